@@ -1,0 +1,7 @@
+namespace AtomicEntities.GameEntity.Elements
+{
+    public interface IClickable
+    {
+        void Click();
+    }
+}

@@ -1,0 +1,8 @@
+namespace AtomicEntities.GameEntity.Elements
+{
+    public interface IToggleable
+    {
+        bool Toggle { get; set; }
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace Game.LetsPlay
+{
+    public enum PlayRoomState
+    {
+        Waiting,
+        Joining,
+        Starting,
+        Playing
+    }
+}

@@ -1,0 +1,12 @@
+namespace Solbetor.Core.Module
+{
+    /// <summary>
+    /// Selects whether a force is applied along a line or as an explosion.
+    /// </summary>
+    public enum TaltaLorForceType
+    {
+        LinearForce,
+        
+        ExplosionForce
+    }
+}

@@ -1,0 +1,13 @@
+namespace Solbetor.Common.Module
+{
+    /// <summary>
+    /// Which search check rejected a target. None means it passed.
+    /// </summary>
+    public enum TaltaLorTargetSearchAreaFail
+    {
+        None,
+        Height,
+        Radius,
+        Angle
+    }
+}
