@@ -1,0 +1,213 @@
+// Replacement for Cysharp UniTask: the promises completed by the player loop (delays, frame waits, yields, predicates).
+using System;
+using System.Threading;
+using UnityEngine;
+
+namespace Cysharp.Threading.Tasks
+{
+    /// <summary>
+    /// A promise checked once per run of its timing until Tick says it is done. A cancellation
+    /// token is looked at on each run (Unity-UniTask's default), or, with cancelImmediately, the
+    /// promise is cancelled from inside CancellationTokenSource.Cancel.
+    /// </summary>
+    internal abstract class LoopPromise : UniTaskPromise, IPlayerLoopItem
+    {
+        private static readonly Action<object> CancelCallback = state => ((LoopPromise)state).CancelNow();
+
+        private readonly int _generation;
+        private CancellationToken _cancellationToken;
+        private CancellationTokenRegistration _registration;
+
+        /// <summary>
+        /// Time.frameCount when the promise was made: runs in that same frame are not counted.
+        /// </summary>
+        protected readonly int StartFrame;
+
+        protected LoopPromise()
+        {
+            _generation = UniTaskLoop.Generation;
+            StartFrame = Time.frameCount;
+        }
+
+        internal UniTask Schedule(PlayerLoopTiming timing, CancellationToken cancellationToken, bool cancelImmediately)
+        {
+            _cancellationToken = cancellationToken;
+            UniTaskLoop.Add(timing, this);
+            if (cancelImmediately && cancellationToken.CanBeCanceled)
+            {
+                _registration = cancellationToken.Register(CancelCallback, this);
+            }
+
+            return new UniTask(this);
+        }
+
+        /// <summary>
+        /// Returns true when the wait is over. An exception faults the promise.
+        /// </summary>
+        protected abstract bool Tick();
+
+        bool IPlayerLoopItem.MoveNext()
+        {
+            if (IsCompleted)
+            {
+                _registration.Dispose();
+                return false;
+            }
+
+            if (_cancellationToken.IsCancellationRequested)
+            {
+                _registration.Dispose();
+                TrySetCanceled(_cancellationToken);
+                return false;
+            }
+
+            bool done;
+            try
+            {
+                done = Tick();
+            }
+            catch (Exception e)
+            {
+                _registration.Dispose();
+                TrySetException(e);
+                return false;
+            }
+
+            if (!done)
+            {
+                return true;
+            }
+
+            _registration.Dispose();
+            TrySetResult();
+            return false;
+        }
+
+        private void CancelNow()
+        {
+            // Work dropped by an engine reset stays dropped.
+            if (_generation == UniTaskLoop.Generation)
+            {
+                TrySetCanceled(_cancellationToken);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Completes at the next run of its timing.
+    /// </summary>
+    internal sealed class YieldPromise : LoopPromise
+    {
+        protected override bool Tick()
+        {
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// Completes at the delayFrameCount-th run of its timing in a later frame than the one it
+    /// was made in; with 0, at the next run of its timing.
+    /// </summary>
+    internal sealed class FramePromise : LoopPromise
+    {
+        private readonly int _delayFrameCount;
+        private int _counted;
+        private bool _started;
+
+        internal FramePromise(int delayFrameCount)
+        {
+            _delayFrameCount = delayFrameCount;
+        }
+
+        protected override bool Tick()
+        {
+            if (_delayFrameCount <= 0)
+            {
+                return true;
+            }
+
+            if (!_started)
+            {
+                if (Time.frameCount == StartFrame)
+                {
+                    return false;
+                }
+
+                _started = true;
+            }
+
+            return ++_counted >= _delayFrameCount;
+        }
+    }
+
+    /// <summary>
+    /// Adds up the frame time at each run of its timing, starting in the frame after the one it
+    /// was made in, and completes on the run where the sum reaches the delay.
+    /// </summary>
+    internal sealed class DelayPromise : LoopPromise
+    {
+        // Float frame times summed over many frames drift by far less than this; without it, for
+        // example, five frames of 0.02f could fall short of 0.1 s and cost a sixth frame.
+        private const double Tolerance = 1e-5;
+
+        private readonly double _delaySeconds;
+        private readonly DelayType _delayType;
+        private readonly bool _fixedTiming;
+        private double _elapsed;
+        private bool _started;
+
+        internal DelayPromise(TimeSpan delay, DelayType delayType, PlayerLoopTiming timing)
+        {
+            _delaySeconds = delay.TotalSeconds;
+            _delayType = delayType;
+            _fixedTiming = UniTaskLoop.IsFixedTiming(timing);
+        }
+
+        protected override bool Tick()
+        {
+            if (!_started)
+            {
+                if (Time.frameCount == StartFrame)
+                {
+                    return false;
+                }
+
+                _started = true;
+            }
+
+            _elapsed += FrameTime();
+            return _elapsed + Tolerance >= _delaySeconds;
+        }
+
+        private double FrameTime()
+        {
+            if (_delayType == DelayType.DeltaTime)
+            {
+                return _fixedTiming ? Time.fixedDeltaTime : Time.deltaTime;
+            }
+
+            // UnscaledDeltaTime and Realtime: the engine's unscaled clock.
+            return _fixedTiming ? Time.fixedUnscaledDeltaTime : Time.unscaledDeltaTime;
+        }
+    }
+
+    /// <summary>
+    /// Completes on the run of its timing where the predicate returns the awaited value.
+    /// </summary>
+    internal sealed class PredicatePromise : LoopPromise
+    {
+        private readonly Func<bool> _predicate;
+        private readonly bool _awaitedValue;
+
+        internal PredicatePromise(Func<bool> predicate, bool awaitedValue)
+        {
+            _predicate = predicate;
+            _awaitedValue = awaitedValue;
+        }
+
+        protected override bool Tick()
+        {
+            return _predicate() == _awaitedValue;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+// Stand-in for UnityEngine.Debug: the log goes to the console; draw calls have no screen to draw on.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static bool isDebugBuild => true;
+
+        public static void Log(object message) => Write(LogType.Log, message, null);
+        public static void Log(object message, Object context) => Write(LogType.Log, message, context);
+        public static void LogWarning(object message) => Write(LogType.Warning, message, null);
+        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message, context);
+        public static void LogError(object message) => Write(LogType.Error, message, null);
+        public static void LogError(object message, Object context) => Write(LogType.Error, message, context);
+        public static void LogException(Exception exception) => Write(LogType.Exception, exception, null);
+        public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception, context);
+        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args), null);
+        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args), null);
+        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args), null);
+
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest) { }
+
+        private static void Write(LogType type, object message, Object context)
+        {
+            var text = message?.ToString() ?? "Null";
+            var line = type == LogType.Log ? text : $"{type}: {text}";
+            if (type == LogType.Log) Console.Out.WriteLine(line);
+            else Console.Error.WriteLine(line);
+        }
+    }
+
+    public enum LogType
+    {
+        Error,
+        Assert,
+        Warning,
+        Log,
+        Exception
+    }
+}

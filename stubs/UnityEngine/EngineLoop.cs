@@ -1,0 +1,141 @@
+// The stand-in engine's own player loop (not a Unity API): runs the [RuntimeInitializeOnLoadMethod] methods,
+// loads scenes and steps frames for the Player and the tests.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Cysharp.Threading.Tasks;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class EngineLoop
+    {
+        private static readonly List<(Object Target, float Time)> Destroys = new();
+        private static float _fixedAccumulator;
+
+        /// <summary>Unscaled length of one frame, in seconds.</summary>
+        public static float FrameTime { get; set; } = 1f / 60f;
+
+        /// <summary>Runs the static [RuntimeInitializeOnLoadMethod] methods of this load type found in the assemblies.</summary>
+        public static void RunInitializeMethods(RuntimeInitializeLoadType loadType, params Assembly[] assemblies)
+        {
+            var methods = assemblies
+                .SelectMany(a => a.GetTypes())
+                .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()?.loadType == loadType);
+            foreach (var m in methods)
+            {
+                try
+                {
+                    m.Invoke(null, null);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException ?? e);
+                }
+            }
+        }
+
+        /// <summary>Unity's start: the initialize methods in their order around loading the first scene.</summary>
+        public static void Boot(string firstScene, params Assembly[] assemblies)
+        {
+            RunInitializeMethods(RuntimeInitializeLoadType.SubsystemRegistration, assemblies);
+            RunInitializeMethods(RuntimeInitializeLoadType.AfterAssembliesLoaded, assemblies);
+            RunInitializeMethods(RuntimeInitializeLoadType.BeforeSplashScreen, assemblies);
+            RunInitializeMethods(RuntimeInitializeLoadType.BeforeSceneLoad, assemblies);
+            SceneManager.LoadScene(firstScene);
+            RunInitializeMethods(RuntimeInitializeLoadType.AfterSceneLoad, assemblies);
+        }
+
+        /// <summary>Runs whole frames.</summary>
+        public static void Step(int frames = 1)
+        {
+            for (var i = 0; i < frames; i++)
+                Frame();
+        }
+
+        /// <summary>Runs frames until this much unscaled time has passed.</summary>
+        public static void RunFor(float seconds) => Step(Mathf.Max(1, Mathf.CeilToInt(seconds / FrameTime - 0.0001f)));
+
+        /// <summary>Destroys every object and clears time, scenes, coroutines and pending tasks.</summary>
+        public static void Reset()
+        {
+            Lifecycle.Reset();
+            Coroutines.Reset();
+            UniTaskLoop.Reset();
+            Destroys.Clear();
+            _fixedAccumulator = 0f;
+            Time.Reset();
+            SceneManager.Reset();
+            Application.Reset();
+        }
+
+        internal static void StartRoutine(IEnumerator routine, Action<Exception> onDone) => Coroutines.StartOwnerless(routine, onDone);
+
+        internal static void ScheduleDestroy(Object target, float delay) => Destroys.Add((target, Time.time + delay));
+
+        private static void Frame()
+        {
+            Time.frameCount++;
+            Time.unscaledDeltaTime = FrameTime;
+            Time.deltaTime = FrameTime * Time.timeScale;
+            Time.unscaledTime += FrameTime;
+            Time.time += Time.deltaTime;
+            UniTaskLoop.Run(PlayerLoopTiming.Initialization);
+            Lifecycle.RunStarts();
+
+            _fixedAccumulator += Time.deltaTime;
+            var frameDelta = Time.deltaTime;
+            while (Time.fixedDeltaTime > 0f && _fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
+            {
+                _fixedAccumulator -= Time.fixedDeltaTime;
+                Time.deltaTime = Time.fixedDeltaTime;
+                Lifecycle.Broadcast("FixedUpdate");
+                Coroutines.Resume(Coroutines.Phase.Fixed);
+                UniTaskLoop.Run(PlayerLoopTiming.FixedUpdate);
+            }
+
+            Time.deltaTime = frameDelta;
+            Lifecycle.RunStarts();
+            Lifecycle.Broadcast("Update");
+            Coroutines.Resume(Coroutines.Phase.Update);
+            UniTaskLoop.Run(PlayerLoopTiming.Update);
+            Lifecycle.Broadcast("LateUpdate");
+            UniTaskLoop.Run(PlayerLoopTiming.LateUpdate);
+            Coroutines.Resume(Coroutines.Phase.EndOfFrame);
+            UniTaskLoop.Run(PlayerLoopTiming.PostLateUpdate);
+            SceneManager.CompletePendingLoads();
+            foreach (var d in Destroys.ToArray())
+            {
+                if (d.Time > Time.time) continue;
+                Destroys.Remove(d);
+                Lifecycle.DestroyNow(d.Target);
+            }
+        }
+    }
+
+    public enum RuntimeInitializeLoadType
+    {
+        AfterSceneLoad = 0,
+        BeforeSceneLoad = 1,
+        AfterAssembliesLoaded = 2,
+        BeforeSplashScreen = 3,
+        SubsystemRegistration = 4
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class RuntimeInitializeOnLoadMethodAttribute : Scripting.PreserveAttribute
+    {
+        public RuntimeInitializeOnLoadMethodAttribute() { }
+        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) => this.loadType = loadType;
+        public RuntimeInitializeLoadType loadType { get; } = RuntimeInitializeLoadType.AfterSceneLoad;
+    }
+}
+
+namespace UnityEngine.Scripting
+{
+    [AttributeUsage(AttributeTargets.All)]
+    public class PreserveAttribute : Attribute { }
+}

@@ -1,0 +1,255 @@
+// Stand-in for UnityEngine.Transform: hierarchy, local pose, and world pose composed through the parents.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> Children = new();
+        private Transform _parent;
+        private Vector3 _localPosition;
+        private Quaternion _localRotation = Quaternion.identity;
+        private Vector3 _localScale = Vector3.one;
+
+        protected internal Transform() { }
+
+        public Transform parent
+        {
+            get => _parent;
+            set => SetParent(value, true);
+        }
+
+        public Transform root => _parent == null ? this : _parent.root;
+        public int childCount => Children.Count;
+        public bool hasChanged { get; set; }
+
+        public Vector3 localPosition
+        {
+            get => _localPosition;
+            set { _localPosition = value; hasChanged = true; }
+        }
+
+        public Quaternion localRotation
+        {
+            get => _localRotation;
+            set { _localRotation = value.normalized; hasChanged = true; }
+        }
+
+        public Vector3 localScale
+        {
+            get => _localScale;
+            set { _localScale = value; hasChanged = true; }
+        }
+
+        public Vector3 position
+        {
+            get => _parent == null ? _localPosition : _parent.TransformPoint(_localPosition);
+            set => localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
+        }
+
+        public Quaternion rotation
+        {
+            get => _parent == null ? _localRotation : _parent.rotation * _localRotation;
+            set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+        }
+
+        public Vector3 eulerAngles
+        {
+            get => rotation.eulerAngles;
+            set => rotation = Quaternion.Euler(value);
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get => _localRotation.eulerAngles;
+            set => localRotation = Quaternion.Euler(value);
+        }
+
+        public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
+
+        public Vector3 forward
+        {
+            get => rotation * Vector3.forward;
+            set => rotation = Quaternion.LookRotation(value);
+        }
+
+        public Vector3 right
+        {
+            get => rotation * Vector3.right;
+            set => rotation = Quaternion.FromToRotation(Vector3.right, value);
+        }
+
+        public Vector3 up
+        {
+            get => rotation * Vector3.up;
+            set => rotation = Quaternion.FromToRotation(Vector3.up, value);
+        }
+
+        public Matrix4x4 localToWorldMatrix =>
+            _parent == null
+                ? Matrix4x4.TRS(_localPosition, _localRotation, _localScale)
+                : _parent.localToWorldMatrix * Matrix4x4.TRS(_localPosition, _localRotation, _localScale);
+
+        public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
+
+        public void SetParent(Transform p) => SetParent(p, true);
+
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == _parent) return;
+            var before = Lifecycle.SnapshotActive(gameObject);
+            var pos = position;
+            var rot = rotation;
+            var scale = lossyScale;
+            _parent?.Children.Remove(this);
+            _parent = p;
+            if (p != null)
+                p.Children.Add(this);
+            else
+                gameObject.MoveToScene(before.Scene);
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                var ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+
+            hasChanged = true;
+            Lifecycle.ApplyActivation(before);
+        }
+
+        private static float Div(float a, float b) => b == 0f ? a : a / b;
+
+        public void SetPositionAndRotation(Vector3 pos, Quaternion rot)
+        {
+            position = pos;
+            rotation = rot;
+        }
+
+        public void SetLocalPositionAndRotation(Vector3 pos, Quaternion rot)
+        {
+            localPosition = pos;
+            localRotation = rot;
+        }
+
+        public void GetPositionAndRotation(out Vector3 pos, out Quaternion rot)
+        {
+            pos = position;
+            rot = rotation;
+        }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            var local = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
+            return _parent == null ? local : _parent.TransformPoint(local);
+        }
+
+        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            var local = _parent == null ? p : _parent.InverseTransformPoint(p);
+            var v = Quaternion.Inverse(_localRotation) * (local - _localPosition);
+            return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
+        }
+
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
+        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
+
+        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        }
+
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+
+        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            var q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self)
+                localRotation = _localRotation * q;
+            else
+                rotation = q * rotation;
+        }
+
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+
+        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            if (relativeTo == Space.Self)
+                localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
+            else
+                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
+
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+
+        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            var dir = worldPosition - position;
+            if (dir.sqrMagnitude > 0f)
+                rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+
+        public Transform GetChild(int index) => Children[index];
+
+        public Transform Find(string n)
+        {
+            var t = this;
+            foreach (var part in n.Split('/'))
+            {
+                t = t.Children.Find(c => c.name == part);
+                if (t == null) return null;
+            }
+
+            return t;
+        }
+
+        public bool IsChildOf(Transform p)
+        {
+            for (var t = this; t != null; t = t._parent)
+                if (t == p) return true;
+            return false;
+        }
+
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent.Children.IndexOf(this);
+
+        public void SetSiblingIndex(int index)
+        {
+            if (_parent == null) return;
+            _parent.Children.Remove(this);
+            _parent.Children.Insert(Mathf.Clamp(index, 0, _parent.Children.Count), this);
+        }
+
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+        public void DetachChildren()
+        {
+            foreach (var c in Children.ToArray())
+                c.SetParent(null);
+        }
+
+        public IEnumerator GetEnumerator() => Children.ToArray().GetEnumerator();
+    }
+}
