@@ -114,27 +114,27 @@ namespace Solbetor.Core
         /// CapsuleCast с отладкой начала и конца каста.
         /// </summary>
         public static bool CapsuleCastNonAllocWithDebug(
-            Vector3 startPos, float capsuleRadius, float capsuleHeight, 
-            Vector3 dirCastNormalized, float distanceCast, out RaycastHit rayCastHit,
-            Collider ignoreCollider = null,
+            Vector3 origin, float radius, float height, 
+            Vector3 direction, float distance, out RaycastHit hit,
+            Collider excludeCollider = null,
             Color debugColor = default, float debugDuration = 0f)
         {
 
             // Нижняя и верхняя точки капсулы
-            Vector3 bottom = startPos;
-            // startPos is the capsule's bottom end, not its lower sphere center. Height 2 and
-            // radius 0.5 give sphere centers at 0.5 and 1.5 above startPos. A height below twice
+            Vector3 bottom = origin;
+            // origin is the capsule's bottom end, not its lower sphere center. Height 2 and
+            // radius 0.5 give sphere centers at 0.5 and 1.5 above origin. A height below twice
             // the radius puts the centers in reverse order.
-            Vector3 top = bottom + Vector3.up * capsuleHeight;
+            Vector3 top = bottom + Vector3.up * height;
 
             // Debug капсулы
-            TaltaLorCustomDrawHelper.DrawCapsule(bottom, top, capsuleRadius, debugColor, debugDuration, 16);
+            TaltaLorCustomDrawHelper.DrawCapsule(bottom, top, radius, debugColor, debugDuration, 16);
             // The second capsule shows the pose after the full distance, not where a hit occurred.
-            TaltaLorCustomDrawHelper.DrawCapsule(bottom + dirCastNormalized * distanceCast, top + dirCastNormalized * distanceCast, capsuleRadius, debugColor, debugDuration, 16);
+            TaltaLorCustomDrawHelper.DrawCapsule(bottom + direction * distance, top + direction * distance, radius, debugColor, debugDuration, 16);
 
 
-            return FirstCastNonAlloc(CastShape.Capsule, bottom + Vector3.up * capsuleRadius, top - Vector3.up * capsuleRadius,
-                dirCastNormalized, capsuleRadius, distanceCast, out rayCastHit, ignoreCollider);
+            return FirstCastNonAlloc(CastShape.Capsule, bottom + Vector3.up * radius, top - Vector3.up * radius,
+                direction, radius, distance, out hit, excludeCollider);
         }
 
         /// <summary>
@@ -157,24 +157,24 @@ namespace Solbetor.Core
         /// <summary>
         /// RayCast с отладкой начала и конца луча.
         /// </summary>
-        public static bool RayCastNonAllocWithDebug(Vector3 startPos,
-            Vector3 dirCastNormalized, float distanceCast, out RaycastHit rayCastHit,
+        public static bool RayCastNonAllocWithDebug(Vector3 origin,
+            Vector3 direction, float distance, out RaycastHit rayCastHit,
             Collider ignoreCollider = null,
             Color debugColorFail = default,
             Color debugColorSuccess = default,
             float debugDuration = 0f)
         {
-            bool successCast =  FirstCastNonAlloc(CastShape.Ray, startPos, startPos, dirCastNormalized, 0f, distanceCast, out rayCastHit, ignoreCollider);
+            bool successCast =  FirstCastNonAlloc(CastShape.Ray, origin, origin, direction, 0f, distance, out rayCastHit, ignoreCollider);
 
             if(successCast)
             {
                 // On success the line ends at the hit point; otherwise it shows the full cast
                 // length.
-                Debug.DrawLine(startPos, rayCastHit.point, debugColorSuccess, debugDuration);
+                Debug.DrawLine(origin, rayCastHit.point, debugColorSuccess, debugDuration);
                 return successCast;
             }
 
-            Debug.DrawRay(startPos, dirCastNormalized * distanceCast, debugColorFail, debugDuration);
+            Debug.DrawRay(origin, direction * distance, debugColorFail, debugDuration);
             return successCast;
         }
 

@@ -29,7 +29,12 @@ namespace Solbetor.Core
         /// Same as LookAt and LookAtInverted, but with the vertical axis left out.
         /// </summary>
         LookAtIgnoreAxisY,
-        LookAtIgnoreAxisYInverted
+        LookAtIgnoreAxisYInverted,
+
+        /// <summary>
+        /// The rotation is left to other code.
+        /// </summary>
+        Manual
     }
 
 	/// <summary>
@@ -107,7 +112,12 @@ namespace Solbetor.Core
         /// </summary>
         RayCast,
         
-        Overlaps
+        Overlaps,
+
+        // Other names in use: a ray cast weapon sets Physics2D, an overlap weapon Physics3D.
+        Physics2D = RayCast,
+        Physics3D = Overlaps,
+        Overlap = Overlaps
     }
     
     /// <summary>
@@ -137,6 +147,10 @@ namespace Solbetor.Core
         CanWalk                     = 1 << 2,
         CanRun                      = 1 << 3,
         CanSprint                   = 1 << 4,
+        // Move, Jump and Gravity name the slots Capability6 to Capability8.
+        Move                        = 1 << 5,
+        Jump                        = 1 << 6,
+        Gravity                     = 1 << 7,
         Capability6                 = 1 << 5,
         Capability7                 = 1 << 6,
         Capability8                 = 1 << 7,
@@ -426,6 +440,8 @@ namespace Solbetor.Core
         Default,
         Runtime,
         Scene,
+        None = Default,
+        KeepSceneObject = Scene,
     }
     
     /// <summary>
@@ -457,7 +473,17 @@ namespace Solbetor.Core
     {
         Velocity,
 
-        Looking
+        Looking,
+
+        // Other names in use for the same two modes: aiming callers pick a Looking name (face
+        // the look direction), the others a Velocity name (face the move direction).
+        Normal = Velocity,
+        Yaw2D = Velocity,
+        LookingDirection = Velocity,
+        Alignment = Looking,
+        Full3D = Looking,
+        PlayerOrientationToLookingDirection = Looking,
+        OrientTowardsOChar = Looking
     }
     
     /// <summary>
@@ -479,7 +505,18 @@ namespace Solbetor.Core
         // right Ancker
         AnchorRightTop,
         AnchorRightMiddle,
-        AnchorRightBottom
+        AnchorRightBottom,
+
+        // Row-column names for the same nine anchors.
+        upLeft = AnchorLeftTop,
+        upCenter = AnchorCenterTop,
+        upRight = AnchorRightTop,
+        middleLeft = AnchorLeftMiddle,
+        middleCenter = AnchorCenterMiddle,
+        middleRight = AnchorRightMiddle,
+        downLeft = AnchorLeftBottom,
+        downCenter = AnchorCenterBottom,
+        downRight = AnchorRightBottom
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ namespace Solbetor.Core
 {
     public static class TaltaLorGoHelper
     {
-        public static T CreateGo<T>(Transform parent, string goName, bool worldPositionStays) where T : Component
+        public static T CreateGo<T>(this Transform parent, string goName, bool worldPositionStays = false) where T : Component
         {
             var newGo = new GameObject(goName);
             newGo.transform.SetParent(parent, worldPositionStays);

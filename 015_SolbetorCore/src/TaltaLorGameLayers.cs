@@ -12,6 +12,8 @@ namespace Solbetor.Core {
 
         #endregion
 
+        public const string CameraIgnore = "CameraIgnore";
+
         #region Utils
 
         /// <summary>
@@ -44,6 +46,13 @@ namespace Solbetor.Core {
 
         public static int GetIgnoreRayCastLayer() {
             return LayerMask.NameToLayer(IgnoreRaycast);
+        }
+
+        /// <summary>
+        /// -1 when the project defines no layer of that name.
+        /// </summary>
+        public static int GetCameraIgnoreLayer() {
+            return LayerMask.NameToLayer(CameraIgnore);
         }
 
         public static LayerMask GetWaterMask() {

@@ -115,14 +115,15 @@ namespace Solbetor.Core
         // ---------------------------
         // ExtForEachInChildren
         // ---------------------------
-        public static void ExtForEachInChildren<T>(this GameObject gameObject, Action<T> action, bool includeInactive = true)
+        public static void ExtForEachInChildren<T>(this GameObject gameObject, Action<T> action, bool includeInactive = true, bool includeMine = true)
             where T : Component
         {
             // The array is taken before the loop, so components the action adds are not visited in
-            // this pass. The result includes the object itself.
+            // this pass. includeMine false skips the components on the object itself.
             T[] components = gameObject.GetComponentsInChildren<T>(includeInactive);
             foreach (T comp in components)
-                action(comp);
+                if (includeMine || comp.gameObject != gameObject)
+                    action(comp);
         }
 
         public static void ExtForEachInChildren<T>(this Transform transform, Action<T> action, bool includeInactive = true)
@@ -176,6 +177,11 @@ namespace Solbetor.Core
                 requiredComp = gameObject.AddComponent<T1>();
 
             return requiredComp;
+        }
+
+        public static T ExtGetOrCreateComponent<T>(this GameObject gameObject) where T : Component
+        {
+            return gameObject.ExtGetOrAddComponent<T>();
         }
 
         /// <summary>

@@ -105,6 +105,14 @@ namespace Solbetor.Core
             return 1 << layerId;
         }
 
+        /// <summary>
+        /// The button index that Unity's mouse input takes.
+        /// </summary>
+        public static int ExtAsInt(this TaltaLorMouseButtonEnum button)
+        {
+            return (int)button;
+        }
+
         public static string ExtToTime(this int seconds)
         {
             TimeSpan ts = TimeSpan.FromSeconds(seconds);

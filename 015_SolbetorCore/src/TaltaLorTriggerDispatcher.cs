@@ -26,4 +26,51 @@ namespace Solbetor.Core
         Transform Transform { get; }
         ITaltaLorTriggerDispatcher TriggerDispatcher { get; }
     }
+
+    /// <summary>
+    /// Raises the trigger messages of the collider on this object as events.
+    /// </summary>
+    public sealed class TaltaLorTriggerDispatcher : TaltaLorMonoBehaviour, ITaltaLorTriggerDispatcher
+    {
+        [SerializeField] private Collider _collider;
+
+        public event Action<Collider> OnEnter;
+        public event Action<Collider> OnStay;
+        public event Action<Collider> OnExit;
+
+        /// <summary>
+        /// The assigned collider, else the first one on this object.
+        /// </summary>
+        public Collider Collider
+        {
+            get
+            {
+                if (!_collider)
+                {
+                    _collider = GetComponent<Collider>();
+                }
+
+                return _collider;
+            }
+        }
+
+        public SphereCollider SphereCollider => Collider as SphereCollider;
+        public CapsuleCollider CapsuleCollider => Collider as CapsuleCollider;
+        public BoxCollider BoxCollider => Collider as BoxCollider;
+
+        private void OnTriggerEnter(Collider other)
+        {
+            OnEnter?.Invoke(other);
+        }
+
+        private void OnTriggerStay(Collider other)
+        {
+            OnStay?.Invoke(other);
+        }
+
+        private void OnTriggerExit(Collider other)
+        {
+            OnExit?.Invoke(other);
+        }
+    }
 }

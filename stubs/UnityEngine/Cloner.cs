@@ -10,6 +10,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (original is IInstantiableAsset asset) return asset.InstantiateCopy();
             if (original is ScriptableObject so)
             {
                 var copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
@@ -62,6 +63,7 @@ namespace UnityEngine
         {
             var go = new GameObject(source.name) { layer = source.gameObject.layer, tag = source.gameObject.tag, isStatic = source.gameObject.isStatic };
             go.SetActiveSilently(false);
+            if (source is RectTransform sourceRect) SerializedDefaults.Copy(sourceRect, go.AddComponent<RectTransform>(), o => o);
             map[source.gameObject] = go;
             map[source] = go.transform;
             go.transform.localPosition = source.localPosition;

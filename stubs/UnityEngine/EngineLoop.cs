@@ -70,6 +70,9 @@ namespace UnityEngine
             Time.Reset();
             SceneManager.Reset();
             Application.Reset();
+            PhysicsWorld.Reset();
+            Animator.ResetAll();
+            Playables.PlayableGraph.ResetAll();
         }
 
         internal static void StartRoutine(IEnumerator routine, Action<Exception> onDone) => Coroutines.StartOwnerless(routine, onDone);
@@ -93,6 +96,8 @@ namespace UnityEngine
                 _fixedAccumulator -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Lifecycle.Broadcast("FixedUpdate");
+                Animator.FixedUpdateAll(Time.deltaTime);
+                PhysicsWorld.Step();
                 Coroutines.Resume(Coroutines.Phase.Fixed);
                 UniTaskLoop.Run(PlayerLoopTiming.FixedUpdate);
             }
@@ -102,6 +107,8 @@ namespace UnityEngine
             Lifecycle.Broadcast("Update");
             Coroutines.Resume(Coroutines.Phase.Update);
             UniTaskLoop.Run(PlayerLoopTiming.Update);
+            Playables.PlayableGraph.UpdateAll(Time.deltaTime, Time.unscaledDeltaTime);
+            Animator.UpdateAll(Time.deltaTime);
             Lifecycle.Broadcast("LateUpdate");
             UniTaskLoop.Run(PlayerLoopTiming.LateUpdate);
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);

@@ -30,7 +30,7 @@ namespace UnityEngine
                 AddComponent(type);
         }
 
-        public Transform transform { get; }
+        public Transform transform { get; private set; }
         public GameObject gameObject => this;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
@@ -67,6 +67,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
+            if (componentType == typeof(RectTransform))
+                return transform as RectTransform ?? ReplaceTransform();
             var c = (Component)Activator.CreateInstance(componentType, true);
             SerializedDefaults.Fill(c);
             c.Attach(this);
@@ -76,6 +78,17 @@ namespace UnityEngine
                     if (t != null && GetComponent(t) == null && !t.IsAbstract) AddComponent(t);
             Lifecycle.OnAdded(c);
             return c;
+        }
+
+        private RectTransform ReplaceTransform()
+        {
+            var rt = (RectTransform)Activator.CreateInstance(typeof(RectTransform), true);
+            SerializedDefaults.Fill(rt);
+            rt.Attach(this);
+            rt.TakeOver(transform);
+            Components[Components.IndexOf(transform)] = rt;
+            transform = rt;
+            return rt;
         }
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));

@@ -62,8 +62,10 @@ namespace UnityEngine
         /// <summary>Copies the serialized fields of one object into another of the same type.</summary>
         internal static void Copy(object from, object to, Func<Object, Object> remap)
         {
+            (from as ISerializationCallbackReceiver)?.OnBeforeSerialize();
             foreach (var f in Fields(from.GetType()))
                 f.SetValue(to, CopyValue(f.GetValue(from), remap, 0));
+            (to as ISerializationCallbackReceiver)?.OnAfterDeserialize();
         }
 
         private static object CopyValue(object value, Func<Object, Object> remap, int depth)
@@ -92,8 +94,10 @@ namespace UnityEngine
             if (depth > MaxDepth || !(IsSerializableClass(type) || (type.IsValueType && !type.IsPrimitive && !type.IsEnum && Fields(type).Length > 0)))
                 return value;
             var clone = Activator.CreateInstance(type, true);
+            (value as ISerializationCallbackReceiver)?.OnBeforeSerialize();
             foreach (var f in Fields(type))
                 f.SetValue(clone, CopyValue(f.GetValue(value), remap, depth + 1));
+            (clone as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return clone;
         }
     }

@@ -7,6 +7,9 @@ namespace Solbetor.Core.Module
     {
         LinearForce,
         
-        ExplosionForce
+        ExplosionForce,
+
+        Default = LinearForce,
+        Explosion = ExplosionForce
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Solbetor.Core
 {
-    public sealed class MultipleStateSelector<TRootEnum>
+    public sealed class TaltaLorMultipleStateSelector<TRootEnum> : ITaltaLorMultipleStateSelector
         where TRootEnum : Enum
     {
         public event Action<StateEntry<TRootEnum>> OnStateChanged;

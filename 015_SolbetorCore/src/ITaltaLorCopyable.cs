@@ -1,0 +1,9 @@
+namespace Solbetor.Core
+{
+    public interface ITaltaLorCopyable
+    {
+        void ApplyFrom(TaltaLorCopyable from);
+
+        void ApplyTo(TaltaLorCopyable to);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Solbetor.Core
+{
+    public sealed class TaltaLorGameInitializedEventBusListener : TaltaLorEventBusListener<TaltaLorGameInitializedEventBus>
+    {
+    }
+}

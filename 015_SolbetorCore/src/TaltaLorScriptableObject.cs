@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Solbetor.Core
+{
+    /// <summary>
+    /// Base of the project's config assets.
+    /// </summary>
+    public abstract class TaltaLorScriptableObject : ScriptableObject
+    {
+        /// <summary>
+        /// Editor message sent when the asset is created or reset in the inspector; subclasses
+        /// fill their defaults here.
+        /// </summary>
+        protected virtual void Reset()
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for Sirenix.OdinInspector.ShowIfAttribute: an inspector-only attribute, no runtime effect.
+using System;
+
+namespace Sirenix.OdinInspector
+{
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+    public sealed class ShowIfAttribute : Attribute
+    {
+        public string Condition;
+        public object Value;
+        public bool Animate = true;
+
+        public ShowIfAttribute(string condition, bool animate = true)
+        {
+            Condition = condition;
+            Animate = animate;
+        }
+
+        public ShowIfAttribute(string condition, object optionalValue, bool animate = true)
+        {
+            Condition = condition;
+            Value = optionalValue;
+            Animate = animate;
+        }
+    }
+}

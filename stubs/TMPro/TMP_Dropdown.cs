@@ -1,0 +1,155 @@
+// Stand-in for TMPro.TMP_Dropdown: a list of options and the chosen index, raising onValueChanged when it changes.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    /// <summary>
+    /// value is an index into options, kept within them; the caption text shows the chosen option's text after each
+    /// change. The pop-up list is not shown here.
+    /// </summary>
+    public class TMP_Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            [SerializeField] private string _text;
+            [SerializeField] private Sprite _image;
+
+            public OptionData() { }
+
+            public OptionData(string text) => _text = text;
+
+            public OptionData(Sprite image) => _image = image;
+
+            public OptionData(string text, Sprite image)
+            {
+                _text = text;
+                _image = image;
+            }
+
+            public string text
+            {
+                get => _text;
+                set => _text = value;
+            }
+
+            public Sprite image
+            {
+                get => _image;
+                set => _image = value;
+            }
+        }
+
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [SerializeField] private TMP_Text _captionText;
+        [SerializeField] private Image _captionImage;
+        [SerializeField] private int _value;
+        [SerializeField] private List<OptionData> _options = new List<OptionData>();
+        [SerializeField] private DropdownEvent _onValueChanged = new DropdownEvent();
+
+        protected TMP_Dropdown() { }
+
+        public TMP_Text captionText
+        {
+            get => _captionText;
+            set
+            {
+                _captionText = value;
+                RefreshShownValue();
+            }
+        }
+
+        public Image captionImage
+        {
+            get => _captionImage;
+            set
+            {
+                _captionImage = value;
+                RefreshShownValue();
+            }
+        }
+
+        public List<OptionData> options
+        {
+            get => _options;
+            set
+            {
+                _options = value ?? new List<OptionData>();
+                RefreshShownValue();
+            }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get => _onValueChanged;
+            set => _onValueChanged = value;
+        }
+
+        /// <summary>Setting a different index (clamped to the options) raises onValueChanged; nothing happens without options.</summary>
+        public int value
+        {
+            get => _value;
+            set => SetValue(value, true);
+        }
+
+        public void SetValueWithoutNotify(int input) => SetValue(input, false);
+
+        private void SetValue(int input, bool sendCallback)
+        {
+            if (_options.Count == 0) return;
+            input = Mathf.Clamp(input, 0, _options.Count - 1);
+            if (input == _value) return;
+            _value = input;
+            RefreshShownValue();
+            if (sendCallback) _onValueChanged.Invoke(_value);
+        }
+
+        /// <summary>Shows the chosen option in the caption text and image.</summary>
+        public void RefreshShownValue()
+        {
+            var data = _value >= 0 && _value < _options.Count ? _options[_value] : null;
+            if (_captionText != null) _captionText.text = data?.text ?? "";
+            if (_captionImage != null)
+            {
+                _captionImage.sprite = data?.image;
+                _captionImage.enabled = _captionImage.sprite != null;
+            }
+        }
+
+        public void AddOptions(List<OptionData> options)
+        {
+            _options.AddRange(options);
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<string> options)
+        {
+            foreach (var text in options)
+                _options.Add(new OptionData(text));
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<Sprite> options)
+        {
+            foreach (var image in options)
+                _options.Add(new OptionData(image));
+            RefreshShownValue();
+        }
+
+        /// <summary>Empties the options and resets value to 0 (without onValueChanged).</summary>
+        public void ClearOptions()
+        {
+            _options.Clear();
+            _value = 0;
+            RefreshShownValue();
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for UnityEngine.Timeline.IMarker/Marker: a point in time on a track. Markers that are INotifications are
+// sent by the playing director as its playhead passes them.
+using System;
+using UnityEngine;
+
+namespace UnityEngine.Timeline
+{
+    public interface IMarker
+    {
+        double time { get; set; }
+        TrackAsset parent { get; }
+        void Initialize(TrackAsset parent);
+    }
+
+    public abstract class Marker : ScriptableObject, IMarker
+    {
+        [SerializeField] private double m_Time;
+
+        public TrackAsset parent { get; private set; }
+
+        public double time
+        {
+            get => m_Time;
+            set => m_Time = Math.Max(0d, value);
+        }
+
+        void IMarker.Initialize(TrackAsset parentTrack)
+        {
+            if (parent != null) return;
+            parent = parentTrack;
+            OnInitialize(parentTrack);
+        }
+
+        public virtual void OnInitialize(TrackAsset aPent) { }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for UnityEngine.Animations.AnimationPlayableOutput: an output that plays its source on an Animator
+// (the Animator is the playerData its behaviours get). The Animator's own controller keeps running.
+using UnityEngine.Playables;
+
+namespace UnityEngine.Animations
+{
+    public struct AnimationPlayableOutput : IPlayableOutput
+    {
+        private readonly PlayableOutputHandle _handle;
+
+        internal AnimationPlayableOutput(PlayableOutputHandle handle) => _handle = handle;
+
+        public static AnimationPlayableOutput Null => default;
+
+        public static AnimationPlayableOutput Create(PlayableGraph graph, string name, Animator target)
+        {
+            var node = new PlayableOutputNode(graph.CheckedData, typeof(AnimationPlayableOutput), name) { Target = target };
+            return new AnimationPlayableOutput(new PlayableOutputHandle(node));
+        }
+
+        public PlayableOutputHandle GetHandle() => _handle;
+
+        public Animator GetTarget() => _handle.Checked.Target as Animator;
+
+        public void SetTarget(Animator value) => _handle.Checked.Target = value;
+
+        public static implicit operator PlayableOutput(AnimationPlayableOutput output) => new PlayableOutput(output._handle);
+
+        public static explicit operator AnimationPlayableOutput(PlayableOutput output) => new AnimationPlayableOutput(output.GetHandle());
+    }
+}

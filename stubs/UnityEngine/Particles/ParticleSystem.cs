@@ -1,0 +1,283 @@
+// Stand-in for UnityEngine.ParticleSystem: module settings held as values, play state advancing with game time.
+namespace UnityEngine
+{
+    public sealed class ParticleSystem : Component
+    {
+        private enum State
+        {
+            Stopped,
+            Playing,
+            Paused
+        }
+
+        [SerializeField] private float _duration = 5f;
+        [SerializeField] private bool _loop = true;
+        [SerializeField] private MinMaxCurve _startDelay = 0f;
+        [SerializeField] private MinMaxCurve _startLifetime = 5f;
+        [SerializeField] private MinMaxGradient _startColor = Color.white;
+        [SerializeField] private ParticleSystemSimulationSpace _simulationSpace = ParticleSystemSimulationSpace.Local;
+        [SerializeField] private bool _colorOverLifetimeEnabled;
+        [SerializeField] private MinMaxGradient _colorOverLifetimeColor = Color.white;
+
+        private State _state;
+        private float _startTime;
+        private float _pausedElapsed;
+        private float _particlesDieAt = float.NegativeInfinity;
+
+        public MainModule main => new MainModule(this);
+        public ColorOverLifetimeModule colorOverLifetime => new ColorOverLifetimeModule(this);
+
+        /// <summary>True from Play until Stop, or until the last particle of a non-looping run has died.</summary>
+        public bool isPlaying => Refresh() == State.Playing;
+        public bool isPaused => Refresh() == State.Paused;
+
+        /// <summary>Stopped, and no particle left alive.</summary>
+        public bool isStopped => Refresh() == State.Stopped && Time.time >= _particlesDieAt;
+
+        public bool isEmitting => Refresh() == State.Playing && (_loop || Elapsed < StartDelay + _duration);
+
+        public void Play(bool withChildren = true)
+        {
+            foreach (var ps in Targets(withChildren))
+                ps.PlaySelf();
+        }
+
+        public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
+        {
+            foreach (var ps in Targets(withChildren))
+                ps.StopSelf(stopBehavior);
+        }
+
+        public void Pause(bool withChildren = true)
+        {
+            foreach (var ps in Targets(withChildren))
+                if (ps.Refresh() == State.Playing)
+                {
+                    ps._pausedElapsed = ps.Elapsed;
+                    ps._state = State.Paused;
+                }
+        }
+
+        public void Clear(bool withChildren = true)
+        {
+            foreach (var ps in Targets(withChildren))
+                ps._particlesDieAt = float.NegativeInfinity;
+        }
+
+        private float StartDelay => _startDelay.Max;
+        private float Lifetime => _startLifetime.Max;
+        private float Elapsed => _state == State.Paused ? _pausedElapsed : Time.time - _startTime;
+
+        private ParticleSystem[] Targets(bool withChildren) =>
+            withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
+
+        private void PlaySelf()
+        {
+            if (!gameObject || !gameObject.activeInHierarchy) return;
+            switch (Refresh())
+            {
+                case State.Playing:
+                    return;
+                case State.Paused:
+                    _startTime = Time.time - _pausedElapsed;
+                    break;
+                default:
+                    _startTime = Time.time;
+                    break;
+            }
+
+            _state = State.Playing;
+        }
+
+        private void StopSelf(ParticleSystemStopBehavior behavior)
+        {
+            var state = Refresh();
+            if (state != State.Stopped)
+            {
+                // Particles already emitted live on for their lifetime unless cleared.
+                var emitted = Elapsed >= StartDelay;
+                var emittingUntil = _loop ? Time.time : Mathf.Min(Time.time, _startTime + StartDelay + _duration);
+                _particlesDieAt = emitted ? emittingUntil + Lifetime : float.NegativeInfinity;
+                _state = State.Stopped;
+            }
+
+            if (behavior == ParticleSystemStopBehavior.StopEmittingAndClear)
+                _particlesDieAt = float.NegativeInfinity;
+        }
+
+        private State Refresh()
+        {
+            if (_state == State.Stopped) return _state;
+            if (!gameObject || !gameObject.activeInHierarchy)
+            {
+                _state = State.Stopped;
+                _particlesDieAt = float.NegativeInfinity;
+            }
+            else if (_state == State.Playing && !_loop && Elapsed >= StartDelay + _duration + Lifetime)
+            {
+                _state = State.Stopped;
+                _particlesDieAt = float.NegativeInfinity;
+            }
+
+            return _state;
+        }
+
+        public struct MainModule
+        {
+            private readonly ParticleSystem _system;
+
+            internal MainModule(ParticleSystem system) => _system = system;
+
+            public float duration
+            {
+                get => _system._duration;
+                set => _system._duration = Mathf.Max(0.05f, value);
+            }
+
+            public bool loop
+            {
+                get => _system._loop;
+                set => _system._loop = value;
+            }
+
+            public MinMaxCurve startDelay
+            {
+                get => _system._startDelay;
+                set => _system._startDelay = value;
+            }
+
+            public MinMaxCurve startLifetime
+            {
+                get => _system._startLifetime;
+                set => _system._startLifetime = value;
+            }
+
+            public MinMaxGradient startColor
+            {
+                get => _system._startColor;
+                set => _system._startColor = value;
+            }
+
+            public ParticleSystemSimulationSpace simulationSpace
+            {
+                get => _system._simulationSpace;
+                set => _system._simulationSpace = value;
+            }
+        }
+
+        public struct ColorOverLifetimeModule
+        {
+            private readonly ParticleSystem _system;
+
+            internal ColorOverLifetimeModule(ParticleSystem system) => _system = system;
+
+            public bool enabled
+            {
+                get => _system._colorOverLifetimeEnabled;
+                set => _system._colorOverLifetimeEnabled = value;
+            }
+
+            public MinMaxGradient color
+            {
+                get => _system._colorOverLifetimeColor;
+                set => _system._colorOverLifetimeColor = value;
+            }
+        }
+
+        public struct MinMaxCurve
+        {
+            [SerializeField] private ParticleSystemCurveMode _mode;
+            [SerializeField] private float _constantMin;
+            [SerializeField] private float _constantMax;
+
+            public MinMaxCurve(float constant)
+            {
+                _mode = ParticleSystemCurveMode.Constant;
+                _constantMin = constant;
+                _constantMax = constant;
+            }
+
+            public MinMaxCurve(float min, float max)
+            {
+                _mode = ParticleSystemCurveMode.TwoConstants;
+                _constantMin = min;
+                _constantMax = max;
+            }
+
+            public ParticleSystemCurveMode mode
+            {
+                get => _mode;
+                set => _mode = value;
+            }
+
+            public float constant
+            {
+                get => _constantMax;
+                set => _constantMax = value;
+            }
+
+            public float constantMin
+            {
+                get => _constantMin;
+                set => _constantMin = value;
+            }
+
+            public float constantMax
+            {
+                get => _constantMax;
+                set => _constantMax = value;
+            }
+
+            internal float Max => _mode == ParticleSystemCurveMode.TwoConstants ? Mathf.Max(_constantMin, _constantMax) : _constantMax;
+
+            public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
+        }
+
+        public struct MinMaxGradient
+        {
+            [SerializeField] private ParticleSystemGradientMode _mode;
+            [SerializeField] private Color _colorMin;
+            [SerializeField] private Color _colorMax;
+
+            public MinMaxGradient(Color color)
+            {
+                _mode = ParticleSystemGradientMode.Color;
+                _colorMin = color;
+                _colorMax = color;
+            }
+
+            public MinMaxGradient(Color min, Color max)
+            {
+                _mode = ParticleSystemGradientMode.TwoColors;
+                _colorMin = min;
+                _colorMax = max;
+            }
+
+            public ParticleSystemGradientMode mode
+            {
+                get => _mode;
+                set => _mode = value;
+            }
+
+            public Color color
+            {
+                get => _colorMax;
+                set => _colorMax = value;
+            }
+
+            public Color colorMin
+            {
+                get => _colorMin;
+                set => _colorMin = value;
+            }
+
+            public Color colorMax
+            {
+                get => _colorMax;
+                set => _colorMax = value;
+            }
+
+            public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
+        }
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for UnityEngine.Playables.IPlayable/PlayableHandle/Playable: a handle to a node of a PlayableGraph.
+using System;
+
+namespace UnityEngine.Playables
+{
+    public interface IPlayable
+    {
+        PlayableHandle GetHandle();
+    }
+
+    public struct PlayableHandle : IEquatable<PlayableHandle>
+    {
+        internal readonly PlayableNode Node;
+
+        internal PlayableHandle(PlayableNode node) => Node = node;
+
+        public static PlayableHandle Null => default;
+
+        public bool IsValid() => Node != null && Node.Valid;
+
+        internal PlayableNode Checked
+        {
+            get
+            {
+                if (!IsValid()) throw new InvalidOperationException("This PlayableHandle is invalid (null or destroyed).");
+                return Node;
+            }
+        }
+
+        public bool Equals(PlayableHandle other) => ReferenceEquals(Node, other.Node);
+        public override bool Equals(object obj) => obj is PlayableHandle h && Equals(h);
+        public override int GetHashCode() => Node?.GetHashCode() ?? 0;
+        public static bool operator ==(PlayableHandle x, PlayableHandle y) => x.Equals(y);
+        public static bool operator !=(PlayableHandle x, PlayableHandle y) => !x.Equals(y);
+    }
+
+    public struct Playable : IPlayable, IEquatable<Playable>
+    {
+        private readonly PlayableHandle _handle;
+
+        internal Playable(PlayableHandle handle) => _handle = handle;
+
+        public static Playable Null => default;
+
+        public static Playable Create(PlayableGraph graph, int inputCount = 0)
+        {
+            var data = graph.CheckedData;
+            return new PlayableNode(data, typeof(Playable), null, inputCount).AsPlayable;
+        }
+
+        public PlayableHandle GetHandle() => _handle;
+
+        public bool IsOfType<T>() where T : struct, IPlayable => _handle.IsValid() && _handle.Node.PlayableType == typeof(T);
+
+        public Type GetPlayableType() => _handle.IsValid() ? _handle.Node.PlayableType : null;
+
+        public bool Equals(Playable other) => _handle == other._handle;
+        public override bool Equals(object obj) => obj is Playable p && Equals(p);
+        public override int GetHashCode() => _handle.GetHashCode();
+        public static bool operator ==(Playable x, Playable y) => x.Equals(y);
+        public static bool operator !=(Playable x, Playable y) => !x.Equals(y);
+    }
+}

@@ -1,0 +1,82 @@
+// Stand-in for UnityEngine.Texture2D: a texture with real pixel storage (SetPixel/GetPixel; Apply has nothing to upload).
+using System;
+
+namespace UnityEngine
+{
+    public sealed class Texture2D : Texture, IInstantiableAsset
+    {
+        private Color[] _pixels;
+
+        public Texture2D(int width, int height)
+        {
+            if (width <= 0 || height <= 0) throw new ArgumentException($"Texture2D size must be positive, got {width}x{height}.");
+            Width = width;
+            Height = height;
+            _pixels = new Color[width * height];
+        }
+
+        public override int width
+        {
+            get => Width;
+            set => throw new InvalidOperationException("Can't set the width of a Texture2D; use Reinitialize.");
+        }
+
+        public override int height
+        {
+            get => Height;
+            set => throw new InvalidOperationException("Can't set the height of a Texture2D; use Reinitialize.");
+        }
+
+        /// <summary>Writes one pixel; coordinates outside the texture wrap or clamp by wrapMode.</summary>
+        public void SetPixel(int x, int y, Color color) => _pixels[Index(x, y)] = color;
+
+        public Color GetPixel(int x, int y) => _pixels[Index(x, y)];
+
+        public Color[] GetPixels() => (Color[])_pixels.Clone();
+
+        public void SetPixels(Color[] colors)
+        {
+            if (colors == null || colors.Length != _pixels.Length)
+                throw new ArgumentException("SetPixels needs one colour per pixel.");
+            Array.Copy(colors, _pixels, colors.Length);
+        }
+
+        /// <summary>Nothing to upload: the pixels are already what GetPixel reads.</summary>
+        public void Apply() { }
+
+        public void Apply(bool updateMipmaps) { }
+
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+
+        public bool Reinitialize(int width, int height)
+        {
+            Width = width;
+            Height = height;
+            _pixels = new Color[width * height];
+            return true;
+        }
+
+        private int Index(int x, int y)
+        {
+            if (wrapMode == TextureWrapMode.Repeat)
+            {
+                x = ((x % Width) + Width) % Width;
+                y = ((y % Height) + Height) % Height;
+            }
+            else
+            {
+                x = Mathf.Clamp(x, 0, Width - 1);
+                y = Mathf.Clamp(y, 0, Height - 1);
+            }
+
+            return y * Width + x;
+        }
+
+        Object IInstantiableAsset.InstantiateCopy()
+        {
+            var copy = new Texture2D(Width, Height) { name = name + "(Clone)", filterMode = filterMode, wrapMode = wrapMode };
+            Array.Copy(_pixels, copy._pixels, _pixels.Length);
+            return copy;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine.UI.Button: raises onClick when clicked or submitted while active and interactable.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [SerializeField] private ButtonClickedEvent _onClick = new ButtonClickedEvent();
+
+        protected Button() { }
+
+        public ButtonClickedEvent onClick
+        {
+            get => _onClick;
+            set => _onClick = value;
+        }
+
+        private void Press()
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            _onClick.Invoke();
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            Press();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData) => Press();
+    }
+}

@@ -1,0 +1,139 @@
+// Stand-in for UnityEngine.Canvas: the root of a UI hierarchy and its render settings (nothing is drawn).
+namespace UnityEngine
+{
+    [RequireComponent(typeof(RectTransform))]
+    public sealed class Canvas : Behaviour
+    {
+        [SerializeField] private RenderMode _renderMode = RenderMode.ScreenSpaceOverlay;
+        [SerializeField] private int _sortingOrder;
+        [SerializeField] private bool _overrideSorting;
+        [SerializeField] private bool _pixelPerfect;
+        [SerializeField] private float _scaleFactor = 1f;
+        [SerializeField] private float _referencePixelsPerUnit = 100f;
+        [SerializeField] private float _planeDistance = 100f;
+        [SerializeField] private Camera _worldCamera;
+
+        internal Canvas() { }
+
+        public RenderMode renderMode
+        {
+            get => _renderMode;
+            set
+            {
+                _renderMode = value;
+                DrivePose();
+            }
+        }
+
+        public Camera worldCamera
+        {
+            get => _worldCamera;
+            set
+            {
+                _worldCamera = value;
+                DrivePose();
+            }
+        }
+
+        public int sortingOrder
+        {
+            get => _sortingOrder;
+            set => _sortingOrder = value;
+        }
+
+        public bool overrideSorting
+        {
+            get => _overrideSorting;
+            set => _overrideSorting = value;
+        }
+
+        public bool pixelPerfect
+        {
+            get => _pixelPerfect;
+            set => _pixelPerfect = value;
+        }
+
+        public float scaleFactor
+        {
+            get => _scaleFactor;
+            set
+            {
+                _scaleFactor = value;
+                DrivePose();
+            }
+        }
+
+        public float referencePixelsPerUnit
+        {
+            get => _referencePixelsPerUnit;
+            set => _referencePixelsPerUnit = value;
+        }
+
+        public float planeDistance
+        {
+            get => _planeDistance;
+            set => _planeDistance = value;
+        }
+
+        /// <summary>No enabled Canvas above this one.</summary>
+        public bool isRootCanvas => ParentCanvas(this) == null;
+
+        /// <summary>The topmost enabled Canvas of this hierarchy (this one if none is above).</summary>
+        public Canvas rootCanvas
+        {
+            get
+            {
+                var root = this;
+                for (var c = ParentCanvas(this); c != null; c = ParentCanvas(c))
+                    root = c;
+                return root;
+            }
+        }
+
+        /// <summary>
+        /// A root canvas drawn over the screen (overlay, or screen-space camera without a camera) covers the screen, as
+        /// Unity drives it: its rect is the Screen size over scaleFactor, and its transform sits at the screen's centre
+        /// scaled by scaleFactor, so world positions under it are screen pixels.
+        /// </summary>
+        internal bool DrivesScreenRect(out Vector2 size)
+        {
+            size = default;
+            if (!enabled || (_renderMode != RenderMode.ScreenSpaceOverlay && !(_renderMode == RenderMode.ScreenSpaceCamera && _worldCamera == null)) ||
+                !isRootCanvas)
+                return false;
+            var scale = _scaleFactor > 0f ? _scaleFactor : 1f;
+            size = new Vector2(Screen.width / scale, Screen.height / scale);
+            return true;
+        }
+
+        /// <summary>Puts a screen-covering root canvas at the screen's centre with scaleFactor as its scale.</summary>
+        internal void DrivePose()
+        {
+            if (!DrivesScreenRect(out _)) return;
+            var host = gameObject.transform;
+            var scale = _scaleFactor > 0f ? _scaleFactor : 1f;
+            var position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
+            if (host.localPosition != position) host.localPosition = position;
+            if (host.localRotation != Quaternion.identity) host.localRotation = Quaternion.identity;
+            if (host.localScale != new Vector3(scale, scale, scale)) host.localScale = new Vector3(scale, scale, scale);
+        }
+
+        private static Canvas ParentCanvas(Canvas c)
+        {
+            for (var t = c.transform.parent; t != null; t = t.parent)
+            {
+                var canvas = t.GetComponent<Canvas>();
+                if (canvas != null && canvas.enabled) return canvas;
+            }
+
+            return null;
+        }
+    }
+
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay,
+        ScreenSpaceCamera,
+        WorldSpace
+    }
+}

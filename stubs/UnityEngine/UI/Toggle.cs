@@ -1,0 +1,64 @@
+// Stand-in for UnityEngine.UI.Toggle: an on/off value that raises onValueChanged when it changes.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        [SerializeField] private bool _isOn;
+        [SerializeField] private Graphic _graphic;
+        [SerializeField] private ToggleEvent _onValueChanged = new ToggleEvent();
+
+        protected Toggle() { }
+
+        /// <summary>Setting a different value raises onValueChanged with it.</summary>
+        public bool isOn
+        {
+            get => _isOn;
+            set => Set(value, true);
+        }
+
+        /// <summary>The checkmark graphic (held only).</summary>
+        public Graphic graphic
+        {
+            get => _graphic;
+            set => _graphic = value;
+        }
+
+        public ToggleEvent onValueChanged
+        {
+            get => _onValueChanged;
+            set => _onValueChanged = value;
+        }
+
+        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+
+        private void Set(bool value, bool sendCallback)
+        {
+            if (_isOn == value) return;
+            _isOn = value;
+            if (sendCallback) _onValueChanged.Invoke(_isOn);
+        }
+
+        private void InternalToggle()
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            isOn = !isOn;
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            InternalToggle();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData) => InternalToggle();
+    }
+}
