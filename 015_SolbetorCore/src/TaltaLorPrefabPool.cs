@@ -169,7 +169,7 @@ namespace Solbetor.Core
                 UnityEngine.Object.Destroy(item.gameObject);
             }
 
-            UnityEngine.Object.Destroy(pool.PoolGameObject);
+            UnityEngine.Object.Destroy(pool.PoolGameObject.gameObject);
         }
 
         public void Dispose()
@@ -182,7 +182,7 @@ namespace Solbetor.Core
                     UnityEngine.Object.Destroy(item.gameObject);
                 }
 
-                UnityEngine.Object.Destroy(pool.PoolGameObject);
+                UnityEngine.Object.Destroy(pool.PoolGameObject.gameObject);
             }
 
             // Cleared after the loop because the dictionary cannot change while it is being
