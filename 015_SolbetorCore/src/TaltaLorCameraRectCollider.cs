@@ -96,7 +96,7 @@ namespace Solbetor.Core
             // Its sign depends on winding, so the next test points it away from the rectangle's
             // centroid.
             Vector3 outward = Vector3.Cross(normal, edge.normalized);
-            if (Vector3.Dot((_cameraRect.BottomLeft + _cameraRect.BottomRight + _cameraRect.TopRight + _cameraRect.TopLeft) * 0.25f - center, outward) < 0f)
+            if (Vector3.Dot((_cameraRect.BottomLeft + _cameraRect.BottomRight + _cameraRect.TopRight + _cameraRect.TopLeft) * 0.25f - center, outward) > 0f)
             {
                 outward = -outward;
             }

@@ -5,11 +5,9 @@ namespace Solbetor.Core
 {
     /// <summary>
     /// Scene installer: in its Awake it fills a container and calls the [TaltaLorInject] methods
-    /// of every component of its scene, inactive ones included. Runs early, so the scene's
-    /// objects are injected before their own Awake, OnEnable and Start where the engine orders
-    /// scripts.
+    /// of every component of its scene, inactive ones included, so they are injected before any
+    /// Start.
     /// </summary>
-    [DefaultExecutionOrder(-1000)]
     public abstract class TaltaLorMonoServiceInstaller : TaltaLorMonoBehaviour
     {
         public abstract void ServiceInstall(TaltaLorServiceContainer container);

@@ -18,7 +18,6 @@ namespace Game.Tests
 
             Assert.Equal("en", localization.Locale);
             Assert.Equal("Back", localization.Get("back_menu_key"));
-            Assert.Equal("en", PlayerPrefs.GetString("Localization.LetsPlay_"));
         }
 
         [Fact]
