@@ -38,9 +38,7 @@ namespace Solbetor.Core
 
         public void ResetAndPlay()
         {
-            // This dereferences _particle before the null check below, so a null _particle throws
-            // here.
-            if (!_particle.IsSceneObject)
+            if (_particle != null && !_particle.IsSceneObject)
             {
                 Debug.LogError("Particle source must be a scene object, not a prefab asset.");
                 return;

@@ -15,12 +15,5 @@ namespace Sirenix.OdinInspector
             Condition = condition;
             Animate = animate;
         }
-
-        public ShowIfAttribute(string condition, object optionalValue, bool animate = true)
-        {
-            Condition = condition;
-            Value = optionalValue;
-            Animate = animate;
-        }
     }
 }

@@ -12,8 +12,6 @@ namespace Sirenix.OdinInspector
             Value = value;
         }
 
-        public string GetText() => Text;
-
         public object GetValue() => Value;
 
         public override string ToString() => Text ?? Value?.ToString() ?? "";

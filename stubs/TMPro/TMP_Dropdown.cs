@@ -21,16 +21,6 @@ namespace TMPro
 
             public OptionData() { }
 
-            public OptionData(string text) => _text = text;
-
-            public OptionData(Sprite image) => _image = image;
-
-            public OptionData(string text, Sprite image)
-            {
-                _text = text;
-                _image = image;
-            }
-
             public string text
             {
                 get => _text;
@@ -57,50 +47,12 @@ namespace TMPro
 
         protected TMP_Dropdown() { }
 
-        public TMP_Text captionText
-        {
-            get => _captionText;
-            set
-            {
-                _captionText = value;
-                RefreshShownValue();
-            }
-        }
-
-        public Image captionImage
-        {
-            get => _captionImage;
-            set
-            {
-                _captionImage = value;
-                RefreshShownValue();
-            }
-        }
-
-        public List<OptionData> options
-        {
-            get => _options;
-            set
-            {
-                _options = value ?? new List<OptionData>();
-                RefreshShownValue();
-            }
-        }
-
-        public DropdownEvent onValueChanged
-        {
-            get => _onValueChanged;
-            set => _onValueChanged = value;
-        }
-
         /// <summary>Setting a different index (clamped to the options) raises onValueChanged; nothing happens without options.</summary>
         public int value
         {
             get => _value;
             set => SetValue(value, true);
         }
-
-        public void SetValueWithoutNotify(int input) => SetValue(input, false);
 
         private void SetValue(int input, bool sendCallback)
         {
@@ -122,34 +74,6 @@ namespace TMPro
                 _captionImage.sprite = data?.image;
                 _captionImage.enabled = _captionImage.sprite != null;
             }
-        }
-
-        public void AddOptions(List<OptionData> options)
-        {
-            _options.AddRange(options);
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (var text in options)
-                _options.Add(new OptionData(text));
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<Sprite> options)
-        {
-            foreach (var image in options)
-                _options.Add(new OptionData(image));
-            RefreshShownValue();
-        }
-
-        /// <summary>Empties the options and resets value to 0 (without onValueChanged).</summary>
-        public void ClearOptions()
-        {
-            _options.Clear();
-            _value = 0;
-            RefreshShownValue();
         }
     }
 }

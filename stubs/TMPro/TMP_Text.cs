@@ -17,8 +17,6 @@ namespace TMPro
         [SerializeField] protected float m_fontSize = 36f;
         [SerializeField] protected FontStyles m_fontStyle = FontStyles.Normal;
         [SerializeField] protected TextAlignmentOptions m_textAlignment = TextAlignmentOptions.TopLeft;
-        [SerializeField] protected bool m_enableAutoSizing;
-        [SerializeField] protected bool m_isRichText = true;
 
         protected TMP_Text() { }
 
@@ -44,18 +42,6 @@ namespace TMPro
         {
             get => m_textAlignment;
             set => m_textAlignment = value;
-        }
-
-        public bool enableAutoSizing
-        {
-            get => m_enableAutoSizing;
-            set => m_enableAutoSizing = value;
-        }
-
-        public bool richText
-        {
-            get => m_isRichText;
-            set => m_isRichText = value;
         }
 
         public float preferredWidth

@@ -44,25 +44,7 @@ namespace UnityEngine.Timeline
 
         public MarkerTrack markerTrack => m_MarkerTrack;
 
-        public int rootTrackCount => m_Tracks.Count;
-        public int outputTrackCount => OutputTracks().Count();
-
-        public TrackAsset GetRootTrack(int index) => m_Tracks[index];
-        public IEnumerable<TrackAsset> GetRootTracks() => m_Tracks.ToArray();
-        public TrackAsset GetOutputTrack(int index) => OutputTracks().ElementAt(index);
-        public IEnumerable<TrackAsset> GetOutputTracks() => OutputTracks().ToArray();
-
-        public void CreateMarkerTrack()
-        {
-            if (m_MarkerTrack != null) return;
-            m_MarkerTrack = CreateInstance<MarkerTrack>();
-            m_MarkerTrack.name = "Markers";
-            m_MarkerTrack.SetParent(this);
-        }
-
         public T CreateTrack<T>() where T : TrackAsset, new() => CreateTrack<T>(null, null);
-
-        public T CreateTrack<T>(string name) where T : TrackAsset, new() => CreateTrack<T>(null, name);
 
         public T CreateTrack<T>(TrackAsset parent, string name) where T : TrackAsset, new() => (T)CreateTrack(typeof(T), parent, name);
 
@@ -83,18 +65,6 @@ namespace UnityEngine.Timeline
             }
 
             return track;
-        }
-
-        public bool DeleteTrack(TrackAsset track)
-        {
-            if (track == null) return false;
-            if (track == m_MarkerTrack)
-            {
-                m_MarkerTrack = null;
-                return true;
-            }
-
-            return m_Tracks.Remove(track) || m_Tracks.Any(t => t.RemoveChild(track));
         }
 
         /// <summary>The timeline playable: each unmuted clip's playable as an input, driven by the playhead.</summary>

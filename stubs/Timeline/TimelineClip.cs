@@ -38,12 +38,6 @@ namespace UnityEngine.Timeline
 
         public double end => m_Start + m_Duration;
 
-        public double clipIn
-        {
-            get => m_ClipIn;
-            set => m_ClipIn = Math.Max(0d, value);
-        }
-
         public double timeScale
         {
             get => m_TimeScale;
@@ -75,14 +69,6 @@ namespace UnityEngine.Timeline
             set => m_EaseOutDuration = Math.Max(0d, Math.Min(value, m_Duration - m_EaseInDuration));
         }
 
-        /// <summary>Always 0: the stand-in does not blend overlapping clips.</summary>
-        public double blendInDuration => 0d;
-        public double blendOutDuration => 0d;
-        public double mixInDuration => m_EaseInDuration;
-        public double mixOutDuration => m_EaseOutDuration;
-
-        public TrackAsset GetParentTrack() => m_ParentTrack;
-
         public double ToLocalTime(double time) => (time - m_Start) * m_TimeScale + m_ClipIn;
 
         /// <summary>1 inside the clip, rising linearly over the ease-in and falling over the ease-out.</summary>
@@ -93,7 +79,5 @@ namespace UnityEngine.Timeline
             if (m_EaseOutDuration > 0d) weight = Math.Min(weight, (end - time) / m_EaseOutDuration);
             return (float)Math.Max(0d, Math.Min(1d, weight));
         }
-
-        internal void SetParent(TrackAsset parent) => m_ParentTrack = parent;
     }
 }

@@ -16,28 +16,9 @@ namespace UnityEngine.Timeline
         [SerializeField] private PlayableAsset m_Parent;
         [SerializeField] private bool m_Muted;
 
-        public bool muted
-        {
-            get => m_Muted;
-            set => m_Muted = value;
-        }
-
         public bool mutedInHierarchy => m_Muted || (m_Parent is TrackAsset t && t.mutedInHierarchy);
 
-        public PlayableAsset parent => m_Parent;
-
-        public TimelineAsset timelineAsset
-        {
-            get
-            {
-                PlayableAsset p = this;
-                while (p is TrackAsset t) p = t.m_Parent;
-                return p as TimelineAsset;
-            }
-        }
-
         public bool hasClips => m_Clips.Count > 0;
-        public bool isEmpty => m_Clips.Count == 0 && m_Markers.Count == 0;
 
         /// <summary>Earliest clip start or marker time (0 when empty).</summary>
         public double start => Times().Select(t => t.Start).DefaultIfEmpty(0d).Min();
@@ -69,34 +50,11 @@ namespace UnityEngine.Timeline
             return clip;
         }
 
-        public bool DeleteClip(TimelineClip clip) => m_Clips.Remove(clip);
-
-        public T CreateMarker<T>(double time) where T : ScriptableObject, IMarker => (T)CreateMarker(typeof(T), time);
-
-        public IMarker CreateMarker(Type type, double time)
-        {
-            if (!typeof(ScriptableObject).IsAssignableFrom(type) || !typeof(IMarker).IsAssignableFrom(type))
-                throw new ArgumentException($"{type.Name} is not a ScriptableObject IMarker.");
-            var marker = (IMarker)ScriptableObject.CreateInstance(type);
-            marker.time = time;
-            marker.Initialize(this);
-            m_Markers.Add((ScriptableObject)marker);
-            return marker;
-        }
-
-        public bool DeleteMarker(IMarker marker) => marker is ScriptableObject so && m_Markers.Remove(so);
-
         public IEnumerable<IMarker> GetMarkers() => m_Markers.OfType<IMarker>().ToArray();
-
-        public int GetMarkerCount() => m_Markers.Count;
-
-        public IMarker GetMarker(int idx) => m_Markers[idx] as IMarker;
 
         internal void SetParent(PlayableAsset value) => m_Parent = value;
 
         internal void AddChild(TrackAsset child) => m_Children.Add(child);
-
-        internal bool RemoveChild(TrackAsset child) => m_Children.Remove(child) || m_Children.Any(c => c.RemoveChild(child));
 
         private IEnumerable<(double Start, double End)> Times() =>
             m_Clips.Select(c => (c.start, c.end)).Concat(m_Markers.OfType<IMarker>().Select(m => (m.time, m.time)));

@@ -40,6 +40,5 @@ namespace Cysharp.Threading.Tasks
     {
         DeltaTime = 0,
         UnscaledDeltaTime = 1,
-        Realtime = 2,
     }
 }

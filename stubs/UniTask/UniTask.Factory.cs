@@ -10,11 +10,6 @@ namespace Cysharp.Threading.Tasks
     {
         public static readonly UniTask CompletedTask = default;
 
-        public static UniTask<T> FromResult<T>(T value)
-        {
-            return new UniTask<T>(value);
-        }
-
         internal static UniTask FromException(Exception exception)
         {
             var promise = new UniTaskPromise();
@@ -111,14 +106,6 @@ namespace Cysharp.Threading.Tasks
         public static UniTask WaitUntil(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
         {
             return WaitFor(predicate, true, timing, cancellationToken, cancelImmediately);
-        }
-
-        /// <summary>
-        /// Like WaitUntil, completing when the predicate returns false.
-        /// </summary>
-        public static UniTask WaitWhile(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
-        {
-            return WaitFor(predicate, false, timing, cancellationToken, cancelImmediately);
         }
 
         private static UniTask WaitFor(Func<bool> predicate, bool awaitedValue, PlayerLoopTiming timing, CancellationToken cancellationToken, bool cancelImmediately)

@@ -19,8 +19,6 @@ namespace Cysharp.Threading.Tasks
             _promise = promise;
         }
 
-        internal UniTaskPromise Promise => _promise;
-
         public Awaiter GetAwaiter()
         {
             return new Awaiter(_promise);
@@ -94,15 +92,6 @@ namespace Cysharp.Threading.Tasks
         public Awaiter GetAwaiter()
         {
             return new Awaiter(_promise, _result);
-        }
-
-        /// <summary>
-        /// Lets the task run to its end without awaiting it; a fault other than cancellation is
-        /// logged through Debug.LogException.
-        /// </summary>
-        public void Forget()
-        {
-            _promise?.Forget();
         }
 
         public readonly struct Awaiter : ICriticalNotifyCompletion

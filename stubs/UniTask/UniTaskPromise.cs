@@ -25,8 +25,6 @@ namespace Cysharp.Threading.Tasks
         private Action _continuation;
         private List<Action> _moreContinuations;
 
-        internal PromiseStatus Status => _status;
-
         internal bool IsCompleted => _status != PromiseStatus.Pending;
 
         internal bool TrySetResult()

@@ -44,35 +44,6 @@ namespace Cysharp.Threading.Tasks
         }
     }
 
-    public static class UnityAsyncExtensions
-    {
-        public static UniTask.Awaiter GetAwaiter(this AsyncOperation asyncOperation)
-        {
-            return asyncOperation.ToUniTask().GetAwaiter();
-        }
-
-        /// <summary>
-        /// Completes when the operation is done: at once if it already is, otherwise when its
-        /// completed event fires.
-        /// </summary>
-        public static UniTask ToUniTask(this AsyncOperation asyncOperation)
-        {
-            if (asyncOperation == null)
-            {
-                throw new ArgumentNullException(nameof(asyncOperation));
-            }
-
-            if (asyncOperation.isDone)
-            {
-                return UniTask.CompletedTask;
-            }
-
-            var promise = new UniTaskPromise();
-            asyncOperation.completed += _ => promise.TrySetResult();
-            return new UniTask(promise);
-        }
-    }
-
     public static class UniTaskCancellationExtensions
     {
         /// <summary>

@@ -6,10 +6,7 @@ namespace Unity.AI.Navigation
 {
     public enum CollectObjects
     {
-        All = 0,
-        Volume = 1,
-        Children = 2,
-        MarkedWithModifier = 3
+        All = 0
     }
 
     public class NavMeshSurface : MonoBehaviour
@@ -20,7 +17,6 @@ namespace Unity.AI.Navigation
         [SerializeField] private Vector3 _center = new Vector3(0f, 2f, 0f);
         [SerializeField] private LayerMask _layerMask = ~0;
         [SerializeField] private NavMeshCollectGeometry _useGeometry = NavMeshCollectGeometry.RenderMeshes;
-        [SerializeField] private int _defaultArea;
         [SerializeField] private bool _ignoreNavMeshAgent = true;
         [SerializeField] private bool _ignoreNavMeshObstacle = true;
         [SerializeField] private bool _overrideTileSize;
@@ -36,7 +32,6 @@ namespace Unity.AI.Navigation
         public Vector3 center { get => _center; set => _center = value; }
         public LayerMask layerMask { get => _layerMask; set => _layerMask = value; }
         public NavMeshCollectGeometry useGeometry { get => _useGeometry; set => _useGeometry = value; }
-        public int defaultArea { get => _defaultArea; set => _defaultArea = value; }
         public bool ignoreNavMeshAgent { get => _ignoreNavMeshAgent; set => _ignoreNavMeshAgent = value; }
         public bool ignoreNavMeshObstacle { get => _ignoreNavMeshObstacle; set => _ignoreNavMeshObstacle = value; }
         public bool overrideTileSize { get => _overrideTileSize; set => _overrideTileSize = value; }

@@ -32,7 +32,6 @@ namespace UnityEngine
         public static bool isMobilePlatform => false;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string unityVersion => "6000.0";
-        public static string version => "0.0.0";
         public static int targetFrameRate { get; set; } = -1;
 
         /// <summary>Set by Quit; the Player stops running frames once it is.</summary>
@@ -71,8 +70,7 @@ namespace UnityEngine
         OSXPlayer = 1,
         WindowsPlayer = 2,
         WindowsEditor = 7,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        LinuxPlayer = 13
     }
 
     public enum SystemLanguage

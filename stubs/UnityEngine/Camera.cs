@@ -6,12 +6,9 @@ namespace UnityEngine
     {
         [SerializeField] private float m_FieldOfView = 60f;
         [SerializeField] private float m_NearClipPlane = 0.3f;
-        [SerializeField] private float m_FarClipPlane = 1000f;
         [SerializeField] private bool m_Orthographic;
         [SerializeField] private float m_OrthographicSize = 5f;
         [SerializeField] private Rect m_NormalizedViewPortRect = new Rect(0f, 0f, 1f, 1f);
-        [SerializeField] private float m_Depth;
-        [SerializeField] private int m_CullingMask = -1;
 
         private float? _aspect;
 
@@ -39,50 +36,6 @@ namespace UnityEngine
             set => m_FieldOfView = Mathf.Clamp(value, 1e-5f, 179f);
         }
 
-        public float nearClipPlane
-        {
-            get => m_NearClipPlane;
-            set => m_NearClipPlane = value;
-        }
-
-        public float farClipPlane
-        {
-            get => m_FarClipPlane;
-            set => m_FarClipPlane = value;
-        }
-
-        public bool orthographic
-        {
-            get => m_Orthographic;
-            set => m_Orthographic = value;
-        }
-
-        /// <summary>Half the vertical size of the view in orthographic mode.</summary>
-        public float orthographicSize
-        {
-            get => m_OrthographicSize;
-            set => m_OrthographicSize = value;
-        }
-
-        public float depth
-        {
-            get => m_Depth;
-            set => m_Depth = value;
-        }
-
-        public int cullingMask
-        {
-            get => m_CullingMask;
-            set => m_CullingMask = value;
-        }
-
-        /// <summary>Normalized viewport rectangle on the screen.</summary>
-        public Rect rect
-        {
-            get => m_NormalizedViewPortRect;
-            set => m_NormalizedViewPortRect = value;
-        }
-
         /// <summary>The camera's rectangle on the screen, in pixels.</summary>
         public Rect pixelRect
         {
@@ -96,9 +49,6 @@ namespace UnityEngine
                 return new Rect(xMin, yMin, Mathf.Max(0f, xMax - xMin), Mathf.Max(0f, yMax - yMin));
             }
         }
-
-        public int pixelWidth => Mathf.RoundToInt(pixelRect.width);
-        public int pixelHeight => Mathf.RoundToInt(pixelRect.height);
 
         /// <summary>Width over height: the pixel rectangle's unless set.</summary>
         public float aspect
@@ -135,34 +85,6 @@ namespace UnityEngine
             return tr.position + tr.rotation * local;
         }
 
-        /// <summary>World point to viewport (x, y over the camera rect, z = distance in front of the camera).</summary>
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            var tr = transform;
-            var local = Quaternion.Inverse(tr.rotation) * (position - tr.position);
-            float nx, ny;
-            if (m_Orthographic)
-            {
-                nx = local.x / (m_OrthographicSize * aspect);
-                ny = local.y / m_OrthographicSize;
-            }
-            else
-            {
-                var t = TanHalfFov;
-                nx = local.x / (local.z * t * aspect);
-                ny = local.y / (local.z * t);
-            }
-
-            return new Vector3((nx + 1f) * 0.5f, (ny + 1f) * 0.5f, local.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            var v = WorldToViewportPoint(position);
-            var r = pixelRect;
-            return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
-        }
-
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
             var r = pixelRect;
@@ -171,8 +93,6 @@ namespace UnityEngine
                 r.height > 0f ? (position.y - r.y) / r.height : 0f,
                 position.z);
         }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 
         /// <summary>A ray from the near plane through the viewport point (z is ignored).</summary>
         public Ray ViewportPointToRay(Vector3 pos)

@@ -37,27 +37,6 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float _until;
-        public WaitForSecondsRealtime(float time) => _until = Time.unscaledTime + time;
-        public override bool keepWaiting => Time.unscaledTime < _until;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-        public WaitUntil(Func<bool> predicate) => _predicate = predicate;
-        public override bool keepWaiting => !_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-        public WaitWhile(Func<bool> predicate) => _predicate = predicate;
-        public override bool keepWaiting => _predicate();
-    }
-
     internal static class Coroutines
     {
         private static readonly List<Coroutine> Running = new();

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild => true;
-
         public static void Log(object message) => Write(LogType.Log, message, null);
         public static void Log(object message, Object context) => Write(LogType.Log, message, context);
         public static void LogWarning(object message) => Write(LogType.Warning, message, null);
@@ -15,9 +13,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => Write(LogType.Error, message, context);
         public static void LogException(Exception exception) => Write(LogType.Exception, exception, null);
         public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception, context);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args), null);
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args), null);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args), null);
 
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

@@ -117,33 +117,16 @@ namespace UnityEngine
         public T[] GetComponents<T>() => Components.Where(c => c && c is T).Cast<T>().ToArray();
         public Component[] GetComponents(Type type) => Components.Where(c => c && type.IsInstanceOfType(c)).ToArray();
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public Component GetComponentInChildren(Type type, bool includeInactive = false) =>
             Hierarchy(includeInactive).SelectMany(g => g.GetComponents(type)).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Hierarchy(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            Hierarchy(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
 
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive) => GetComponentsInParent<T>(includeInactive).FirstOrDefault();
         public Component GetComponentInParent(Type type) => Ancestors(false).SelectMany(g => g.GetComponents(type)).FirstOrDefault();
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
         public T[] GetComponentsInParent<T>(bool includeInactive) => Ancestors(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
 
         private IEnumerable<GameObject> Hierarchy(bool includeInactive)
@@ -179,8 +162,6 @@ namespace UnityEngine
             return All.FirstOrDefault(g => g && g.activeInHierarchy && g.name == name);
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => All.FirstOrDefault(g => g && g.activeInHierarchy && g.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => All.Where(g => g && g.activeInHierarchy && g.tag == tag).ToArray();
     }
 }

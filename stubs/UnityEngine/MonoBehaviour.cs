@@ -13,16 +13,10 @@ namespace UnityEngine
 
         public CancellationToken destroyCancellationToken => (DestroySource ??= new CancellationTokenSource()).Token;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
 
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
 
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
-
         public void StopAllCoroutines() => Coroutines.StopAll(this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
                 else _name = value;
             }
         }
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() => _instanceId;
 
@@ -73,16 +72,9 @@ namespace UnityEngine
             go.transform.root.gameObject.MoveToScene(SceneManagement.SceneManager.DontDestroyOnLoadScene);
         }
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectOfType<T>(false);
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => Find<T>(includeInactive).FirstOrDefault();
-        public static Object FindObjectOfType(Type type) => Find(type, false).FirstOrDefault();
-        public static T FindAnyObjectByType<T>() where T : Object => Find<T>(false).FirstOrDefault();
         public static T FindAnyObjectByType<T>(FindObjectsInactive inactive) where T : Object => Find<T>(inactive == FindObjectsInactive.Include).FirstOrDefault();
         public static T FindFirstObjectByType<T>() where T : Object => Find<T>(false).FirstOrDefault();
         public static T FindFirstObjectByType<T>(FindObjectsInactive inactive) where T : Object => Find<T>(inactive == FindObjectsInactive.Include).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => Find<T>(false).ToArray();
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Find<T>(includeInactive).ToArray();
-        public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object => Find<T>(false).ToArray();
         public static T[] FindObjectsByType<T>(FindObjectsInactive inactive, FindObjectsSortMode sortMode) where T : Object =>
             Find<T>(inactive == FindObjectsInactive.Include).ToArray();
 
@@ -106,15 +98,7 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
+        None = 0
     }
 
     public enum FindObjectsInactive

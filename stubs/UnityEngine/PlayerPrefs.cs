@@ -32,12 +32,8 @@ namespace UnityEngine
 
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Data.Strings.TryGetValue(key, out var v) ? v : defaultValue;
-        public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Data.Ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) => Data.Floats.TryGetValue(key, out var v) ? v : defaultValue;
-
-        public static bool HasKey(string key) => Data.Strings.ContainsKey(key) || Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key);
 
         public static void SetString(string key, string value)
         {
@@ -65,13 +61,6 @@ namespace UnityEngine
             Data.Strings.Remove(key);
             Data.Ints.Remove(key);
             Data.Floats.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            _store = new Store();
-            _loadedFrom = FilePath;
-            Save();
         }
 
         public static void Save()

@@ -23,9 +23,7 @@ namespace UnityEngine
         public enum Edge
         {
             Left,
-            Right,
-            Top,
-            Bottom
+            Right
         }
 
         [SerializeField] private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
@@ -130,21 +128,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get
-            {
-                var ap = anchoredPosition;
-                return new Vector3(ap.x, ap.y, Host.localPosition.z);
-            }
-            set
-            {
-                anchoredPosition = new Vector2(value.x, value.y);
-                var local = Host.localPosition;
-                Host.localPosition = new Vector3(local.x, local.y, value.z);
-            }
-        }
-
         /// <summary>The lower-left corner relative to the lower-left anchor.</summary>
         public Vector2 offsetMin
         {
@@ -179,23 +162,6 @@ namespace UnityEngine
             var delta = _sizeDelta;
             delta[i] = size - parent[i] * (_anchorMax[i] - _anchorMin[i]);
             sizeDelta = delta;
-        }
-
-        /// <summary>Places the rect at <paramref name="inset"/> from one parent edge, anchored to that edge, <paramref name="size"/> long.</summary>
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            var i = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            var end = edge == Edge.Top || edge == Edge.Right;
-            var anchor = end ? 1f : 0f;
-            var ap = anchoredPosition;
-            ChangeRect(() =>
-            {
-                _anchorMin[i] = anchor;
-                _anchorMax[i] = anchor;
-                _sizeDelta[i] = size;
-            });
-            ap[i] = end ? -inset - size * (1f - _pivot[i]) : inset + size * _pivot[i];
-            anchoredPosition = ap;
         }
 
         /// <summary>Nothing is pending here: rects are worked out when read.</summary>

@@ -15,13 +15,6 @@ namespace UnityEngine
         /// <summary>The whole screen: the stand-in's display has no notch or rounded corners.</summary>
         public static Rect safeArea => new Rect(0f, 0f, width, height);
 
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = Mathf.Max(1, width);
-            Screen.height = Mathf.Max(1, height);
-            fullScreen = fullscreen;
-        }
-
         internal static void ResetState()
         {
             width = DefaultWidth;
@@ -34,11 +27,6 @@ namespace UnityEngine
 
     public enum ScreenOrientation
     {
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
+        LandscapeLeft = 3
     }
 }

@@ -7,19 +7,15 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float smoothDeltaTime => deltaTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedUnscaledDeltaTime => fixedDeltaTime;
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float fixedUnscaledTime { get; internal set; }
-        public static float timeSinceLevelLoad => time - LevelLoadTime;
         public static float realtimeSinceStartup => unscaledTime;
-        public static double timeAsDouble => time;
         public static int frameCount { get; internal set; }
         public static bool inFixedTimeStep { get; internal set; }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         internal static float LevelLoadTime;
 

@@ -14,7 +14,6 @@ namespace UnityEngine.AI
 
     public enum NavMeshCollectGeometry
     {
-        RenderMeshes = 0,
-        PhysicsColliders = 1
+        RenderMeshes = 0
     }
 }

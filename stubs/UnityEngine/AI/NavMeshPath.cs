@@ -6,7 +6,6 @@ namespace UnityEngine.AI
     public enum NavMeshPathStatus
     {
         PathComplete = 0,
-        PathPartial = 1,
         PathInvalid = 2
     }
 
@@ -22,19 +21,6 @@ namespace UnityEngine.AI
         public Vector3[] corners => (Vector3[])_corners.Clone();
 
         public NavMeshPathStatus status { get; private set; } = NavMeshPathStatus.PathInvalid;
-
-        public int GetCornersNonAlloc(Vector3[] results)
-        {
-            var count = Math.Min(results.Length, _corners.Length);
-            Array.Copy(_corners, results, count);
-            return count;
-        }
-
-        public void ClearCorners()
-        {
-            _corners = Array.Empty<Vector3>();
-            status = NavMeshPathStatus.PathInvalid;
-        }
 
         internal void Set(NavMeshPathStatus pathStatus, params Vector3[] points)
         {

@@ -20,33 +20,8 @@ namespace UnityEngine
             set => _length = Mathf.Max(0f, value);
         }
 
-        public float frameRate { get; set; } = 60f;
-
         /// <summary>Settable in the stand-in only (Unity takes it from the clip's Loop Time setting).</summary>
         public bool isLooping { get; set; }
-
-        public bool legacy { get; set; }
-
-        public bool empty => _length <= 0f;
-
-        /// <summary>A copy, sorted by time; assigning replaces all events.</summary>
-        public AnimationEvent[] events
-        {
-            get => _events.ToArray();
-            set
-            {
-                _events.Clear();
-                if (value != null) _events.AddRange(value.Where(e => e != null));
-                _events.Sort((a, b) => a.time.CompareTo(b.time));
-            }
-        }
-
-        public void AddEvent(AnimationEvent evt)
-        {
-            if (evt == null) throw new ArgumentNullException(nameof(evt));
-            _events.Add(evt);
-            _events.Sort((a, b) => a.time.CompareTo(b.time));
-        }
 
         internal List<AnimationEvent> EventList => _events;
     }

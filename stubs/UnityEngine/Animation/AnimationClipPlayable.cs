@@ -25,16 +25,8 @@ namespace UnityEngine.Animations
 
         public PlayableHandle GetHandle() => _handle;
 
-        public AnimationClip GetAnimationClip() => _handle.Checked.Clip;
-
-        public bool GetApplyFootIK() => _handle.Checked.ApplyFootIK;
         public void SetApplyFootIK(bool value) => _handle.Checked.ApplyFootIK = value;
-        public bool GetApplyPlayableIK() => _handle.Checked.ApplyPlayableIK;
         public void SetApplyPlayableIK(bool value) => _handle.Checked.ApplyPlayableIK = value;
-
-        public static implicit operator Playable(AnimationClipPlayable playable) => new Playable(playable._handle);
-
-        public static explicit operator AnimationClipPlayable(Playable playable) => new AnimationClipPlayable(playable.GetHandle());
 
         public bool Equals(AnimationClipPlayable other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is AnimationClipPlayable p && Equals(p);

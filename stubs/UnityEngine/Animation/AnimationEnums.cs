@@ -13,7 +13,6 @@ namespace UnityEngine
     public enum AvatarIKHint
     {
         LeftKnee = 0,
-        RightKnee = 1,
         LeftElbow = 2,
         RightElbow = 3
     }
@@ -29,9 +28,7 @@ namespace UnityEngine
         RightFoot = 6,
         Spine = 7,
         Chest = 8,
-        Neck = 9,
         Head = 10,
-        LeftShoulder = 11,
         RightShoulder = 12,
         LeftUpperArm = 13,
         RightUpperArm = 14,
@@ -40,27 +37,20 @@ namespace UnityEngine
         LeftHand = 17,
         RightHand = 18,
         LeftToes = 19,
-        RightToes = 20,
-        LeftEye = 21,
-        RightEye = 22,
-        Jaw = 23,
-        UpperChest = 54,
-        LastBone = 55
+        RightToes = 20
     }
 
     public enum AnimatorUpdateMode
     {
         Normal = 0,
         AnimatePhysics = 1,
-        Fixed = 1,
         UnscaledTime = 2
     }
 
     public enum AnimatorCullingMode
     {
         AlwaysAnimate = 0,
-        CullUpdateTransforms = 1,
-        CullCompletely = 2
+        CullUpdateTransforms = 1
     }
 
     public enum AnimatorControllerParameterType

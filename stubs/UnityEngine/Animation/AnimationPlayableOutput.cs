@@ -19,13 +19,5 @@ namespace UnityEngine.Animations
         }
 
         public PlayableOutputHandle GetHandle() => _handle;
-
-        public Animator GetTarget() => _handle.Checked.Target as Animator;
-
-        public void SetTarget(Animator value) => _handle.Checked.Target = value;
-
-        public static implicit operator PlayableOutput(AnimationPlayableOutput output) => new PlayableOutput(output._handle);
-
-        public static explicit operator AnimationPlayableOutput(PlayableOutput output) => new AnimationPlayableOutput(output.GetHandle());
     }
 }

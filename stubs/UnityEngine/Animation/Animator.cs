@@ -122,7 +122,6 @@ namespace UnityEngine
         }
 
         public bool isHuman => m_Avatar != null && m_Avatar.isHuman;
-        public bool isInitialized => _bound != null;
 
         public float speed
         {
@@ -156,28 +155,9 @@ namespace UnityEngine
             set => m_CullingMode = value;
         }
 
-        public bool keepAnimatorStateOnDisable
-        {
-            get => m_KeepAnimatorStateOnDisable;
-            set => m_KeepAnimatorStateOnDisable = value;
-        }
-
         /// <summary>Root motion of the last update (from the states' root motion velocity), in world space.</summary>
         public Vector3 deltaPosition => _deltaPosition;
         public Quaternion deltaRotation => _deltaRotation;
-        public Vector3 velocity => _velocity;
-
-        public Vector3 rootPosition
-        {
-            get => transform.position;
-            set => transform.position = value;
-        }
-
-        public Quaternion rootRotation
-        {
-            get => transform.rotation;
-            set => transform.rotation = value;
-        }
 
         // Parameters
 
@@ -216,28 +196,12 @@ namespace UnityEngine
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => SetValue(id, AnimatorControllerParameterType.Trigger, 1f, true);
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
         public void ResetTrigger(int id) => SetValue(id, AnimatorControllerParameterType.Trigger, 0f, true);
 
         // Layers
 
-        public int layerCount => m_Controller != null ? m_Controller.LayerDefinitions.Count : 0;
-
-        public string GetLayerName(int layerIndex)
-        {
-            var layers = m_Controller != null ? m_Controller.LayerDefinitions : null;
-            return layers != null && layerIndex >= 0 && layerIndex < layers.Count ? layers[layerIndex].Name : null;
-        }
-
         public int GetLayerIndex(string layerName) =>
             m_Controller != null ? m_Controller.LayerDefinitions.FindIndex(l => l.Name == layerName) : -1;
-
-        public float GetLayerWeight(int layerIndex) => Bind() && ValidLayer(layerIndex) ? _layers[layerIndex].Weight : 0f;
-
-        public void SetLayerWeight(int layerIndex, float weight)
-        {
-            if (Bind() && ValidLayer(layerIndex)) _layers[layerIndex].Weight = weight;
-        }
 
         // States
 
@@ -246,12 +210,6 @@ namespace UnityEngine
 
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
             GoTo(stateNameHash, layer, new Request { Time = normalizedTime });
-
-        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity) =>
-            PlayInFixedTime(StringToHash(stateName), layer, fixedTime);
-
-        public void PlayInFixedTime(int stateNameHash, int layer = -1, float fixedTime = float.NegativeInfinity) =>
-            GoTo(stateNameHash, layer, new Request { Time = fixedTime, FixedTime = true });
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1,
                               float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f) =>
@@ -266,26 +224,6 @@ namespace UnityEngine
                 CrossFade = true,
                 Transition = normalizedTransitionDuration
             });
-
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f,
-                                         float normalizedTransitionTime = 0f) =>
-            CrossFadeInFixedTime(StringToHash(stateName), fixedTransitionDuration, layer, fixedTimeOffset, normalizedTransitionTime);
-
-        /// <summary>Starts a transition of fixedTransitionDuration seconds, the new state starting fixedTimeOffset seconds in.</summary>
-        public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f,
-                                         float normalizedTransitionTime = 0f) =>
-            GoTo(stateHashName, layer, new Request
-            {
-                Time = fixedTimeOffset,
-                FixedTime = true,
-                CrossFade = true,
-                Transition = fixedTransitionDuration,
-                FixedTransition = true
-            });
-
-        public bool HasState(int layerIndex, int stateID) =>
-            m_Controller != null && layerIndex >= 0 && layerIndex < m_Controller.LayerDefinitions.Count &&
-            m_Controller.LayerDefinitions[layerIndex].Find(stateID) != null;
 
         /// <summary>The layer's current state; while a CrossFade runs, the state being left. Zeros before the first update.</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
@@ -348,8 +286,6 @@ namespace UnityEngine
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) => Goal(goal).Rotation = goalRotation;
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) => Goal(goal).PositionWeight = Mathf.Clamp01(value);
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) => Goal(goal).RotationWeight = Mathf.Clamp01(value);
-        public float GetIKPositionWeight(AvatarIKGoal goal) => Goal(goal).PositionWeight;
-        public float GetIKRotationWeight(AvatarIKGoal goal) => Goal(goal).RotationWeight;
 
         /// <summary>The position last set, else the goal's bone position, else the Animator's position.</summary>
         public Vector3 GetIKPosition(AvatarIKGoal goal)
@@ -371,9 +307,6 @@ namespace UnityEngine
 
         public void SetIKHintPositionWeight(AvatarIKHint hint, float value) =>
             _ikHints[hint] = (_ikHints.TryGetValue(hint, out var h) ? h.Position : transform.position, Mathf.Clamp01(value));
-
-        public Vector3 GetIKHintPosition(AvatarIKHint hint) => _ikHints.TryGetValue(hint, out var h) ? h.Position : transform.position;
-        public float GetIKHintPositionWeight(AvatarIKHint hint) => _ikHints.TryGetValue(hint, out var h) ? h.Weight : 0f;
 
         public void SetLookAtPosition(Vector3 lookAtPosition) => LookAtPosition = lookAtPosition;
 

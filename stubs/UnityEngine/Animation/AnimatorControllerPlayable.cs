@@ -9,13 +9,9 @@ namespace UnityEngine.Animations
     {
         private readonly PlayableHandle _handle;
 
-        internal AnimatorControllerPlayable(PlayableHandle handle) => _handle = handle;
-
         public static AnimatorControllerPlayable Null => default;
 
         public PlayableHandle GetHandle() => _handle;
-
-        public static implicit operator Playable(AnimatorControllerPlayable playable) => new Playable(playable._handle);
 
         public bool Equals(AnimatorControllerPlayable other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is AnimatorControllerPlayable p && Equals(p);

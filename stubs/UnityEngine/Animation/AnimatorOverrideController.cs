@@ -36,8 +36,6 @@ namespace UnityEngine
             return _controller != null ? _controller.ResolveClip(original) : original;
         }
 
-        public int overridesCount => OriginalClips.Count();
-
         /// <summary>The override of the original clip with this name, or the original when it has none; null when no clip has it.</summary>
         public AnimationClip this[string name]
         {

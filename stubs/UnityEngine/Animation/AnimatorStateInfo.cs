@@ -27,15 +27,10 @@ namespace UnityEngine
 
         /// <summary>Hash of "LayerName.StateName".</summary>
         public int fullPathHash => _fullPathHash;
-        public int nameHash => _fullPathHash;
         public int shortNameHash => _shortNameHash;
-        public int tagHash => _tagHash;
         /// <summary>Integer part: completed passes; fraction: progress of the current pass. Keeps growing past 1.</summary>
         public float normalizedTime => _normalizedTime;
-        public float length => _length;
         public float speed => _speed;
-        public float speedMultiplier => _speedMultiplier;
-        public bool loop => _loop;
 
         /// <summary>True for the state's short name or its "Layer.State" path.</summary>
         public bool IsName(string name)

@@ -25,9 +25,6 @@ namespace UnityEngine
         internal IEnumerable<AnimationClip> OriginalClips =>
             LayerDefinitions.SelectMany(l => l.States).Select(s => s.Clip).Where(c => c != null).Distinct();
 
-        /// <summary>The clips the states play (overrides applied).</summary>
-        public AnimationClip[] animationClips => OriginalClips.Select(ResolveClip).Where(c => c != null).Distinct().ToArray();
-
         /// <summary>Stand-in only: adds a layer and returns its index. The first layer is the base layer (weight 1).</summary>
         public int AddLayer(string name, float defaultWeight = 1f, bool ikPass = false)
         {
@@ -71,23 +68,6 @@ namespace UnityEngine
             if (def.States.Any(s => s.Name == name)) throw new ArgumentException($"State '{name}' already exists in layer '{def.Name}'.");
             def.States.Add(new AnimatorStateDefinition(def.Name, name, tag ?? "", length, loop, speed, clip, rootMotionVelocity,
                                                        behaviours?.Where(b => b != null).ToList() ?? new List<StateMachineBehaviour>()));
-            return this;
-        }
-
-        /// <summary>Stand-in only: the state a layer enters when the Animator starts or rebinds.</summary>
-        public RuntimeAnimatorController SetDefaultState(int layer, string name)
-        {
-            var def = LayerDefinitions[layer];
-            var index = def.States.FindIndex(s => s.Name == name);
-            if (index < 0) throw new ArgumentException($"State '{name}' not found in layer '{def.Name}'.");
-            def.DefaultState = index;
-            return this;
-        }
-
-        /// <summary>Stand-in only: a behaviour on the layer's state machine; it gets the callbacks of every state of the layer.</summary>
-        public RuntimeAnimatorController AddStateMachineBehaviour(int layer, StateMachineBehaviour behaviour)
-        {
-            LayerDefinitions[layer].Behaviours.Add(behaviour);
             return this;
         }
     }

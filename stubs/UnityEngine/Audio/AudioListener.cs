@@ -10,31 +10,6 @@ namespace UnityEngine
 
     public sealed class AudioListener : AudioBehaviour
     {
-        /// <summary>Master volume, 0..1.</summary>
-        public static float volume
-        {
-            get
-            {
-                AudioClock.Sync();
-                return AudioClock.Volume;
-            }
-            set
-            {
-                AudioClock.Sync();
-                AudioClock.Volume = Mathf.Clamp01(value);
-            }
-        }
-
-        /// <summary>While true, every source stands still.</summary>
-        public static bool pause
-        {
-            get
-            {
-                AudioClock.Sync();
-                return AudioClock.Paused;
-            }
-            set => AudioClock.SetPaused(value);
-        }
     }
 
     /// <summary>
@@ -71,15 +46,6 @@ namespace UnityEngine
             Paused = false;
             Sources.Clear();
             UniTaskLoop.Add(PlayerLoopTiming.PostLateUpdate, FrameTicker);
-        }
-
-        internal static void SetPaused(bool value)
-        {
-            Sync();
-            if (Paused == value) return;
-            if (value) _pausedAt = Time.unscaledTime;
-            else _pausedTotal += Time.unscaledTime - _pausedAt;
-            Paused = value;
         }
 
         internal static void Register(AudioSource source)

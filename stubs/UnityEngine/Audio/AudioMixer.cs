@@ -18,27 +18,10 @@ namespace UnityEngine.Audio
             _parameters[name] = value;
             return true;
         }
-
-        /// <summary>False for a parameter never set.</summary>
-        public bool GetFloat(string name, out float value)
-        {
-            if (name != null && _parameters.TryGetValue(name, out value)) return true;
-            value = 0f;
-            return false;
-        }
-
-        public bool ClearFloat(string name) => name != null && _parameters.Remove(name);
     }
 
     public class AudioMixerGroup : Object
     {
-        /// <summary>Not Unity's (a group is part of a mixer asset there): lets a test or the Player make one.</summary>
-        public AudioMixerGroup(AudioMixer audioMixer, string name)
-        {
-            this.audioMixer = audioMixer;
-            this.name = name ?? "";
-        }
-
         public AudioMixer audioMixer { get; }
     }
 }

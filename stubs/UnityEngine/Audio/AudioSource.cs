@@ -11,8 +11,6 @@ namespace UnityEngine
         [SerializeField] private float _volume = 1f;
         [SerializeField] private float _pitch = 1f;
         [SerializeField] private bool _loop;
-        [SerializeField] private bool _mute;
-        [SerializeField] private float _spatialBlend;
         [SerializeField] private bool _playOnAwake = true;
 
         private bool _wasActive;
@@ -59,18 +57,6 @@ namespace UnityEngine
             }
         }
 
-        public float pitch
-        {
-            get => _pitch;
-            set
-            {
-                Refresh();
-                var position = Position;
-                _pitch = Mathf.Clamp(value, -3f, 3f);
-                Rebase(position);
-            }
-        }
-
         public bool loop
         {
             get => _loop;
@@ -80,56 +66,6 @@ namespace UnityEngine
                 var position = Position;
                 _loop = value;
                 Rebase(position);
-            }
-        }
-
-        public bool mute
-        {
-            get => _mute;
-            set
-            {
-                Refresh();
-                _mute = value;
-            }
-        }
-
-        public float spatialBlend
-        {
-            get => _spatialBlend;
-            set
-            {
-                Refresh();
-                _spatialBlend = Mathf.Clamp01(value);
-            }
-        }
-
-        public bool playOnAwake
-        {
-            get => _playOnAwake;
-            set
-            {
-                Refresh();
-                _playOnAwake = value;
-            }
-        }
-
-        /// <summary>Playback position in seconds within the clip.</summary>
-        public float time
-        {
-            get
-            {
-                Refresh();
-                if (!_playing) return _pendingTime;
-                var position = Position;
-                if (_clip == null || _clip.length <= 0f) return 0f;
-                return _loop ? Mathf.Repeat(position, _clip.length) : Mathf.Min(position, _clip.length);
-            }
-            set
-            {
-                Refresh();
-                var position = Mathf.Max(0f, value);
-                if (_playing) Rebase(position);
-                else _pendingTime = position;
             }
         }
 
@@ -149,34 +85,6 @@ namespace UnityEngine
             Refresh();
             if (!CanPlay()) return;
             StartClip(0f);
-        }
-
-        public void PlayDelayed(float delay)
-        {
-            Refresh();
-            if (!CanPlay()) return;
-            StartClip(Mathf.Max(0f, delay));
-        }
-
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            Refresh();
-            if (clip == null)
-            {
-                Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
-                return;
-            }
-
-            if (!isActiveAndEnabled)
-            {
-                Debug.LogWarning("Can not play a disabled audio source");
-                return;
-            }
-
-            var rate = Mathf.Abs(_pitch);
-            _oneShotEnds.Add(rate > 0f ? LocalClock + clip.length / rate : float.PositiveInfinity);
         }
 
         public void Stop()

@@ -29,8 +29,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() => Listeners.Clear();
 
-        public int GetPersistentEventCount() => 0;
-
         public override string ToString() => $"{base.ToString()} {GetType().FullName} ({Listeners.Count} listeners)";
     }
 }

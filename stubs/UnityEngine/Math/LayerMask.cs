@@ -47,15 +47,6 @@ namespace UnityEngine
             return mask;
         }
 
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= s_LayerNames.Length)
-            {
-                return string.Empty;
-            }
-            return s_LayerNames[layer];
-        }
-
         public static int NameToLayer(string layerName)
         {
             if (string.IsNullOrEmpty(layerName))
@@ -88,16 +79,6 @@ namespace UnityEngine
                 }
             }
             return mask;
-        }
-
-        // Lets other stand-in code (e.g. a tag/layer manager) name a free slot.
-        internal static void SetLayerName(int layer, string layerName)
-        {
-            if (layer < 0 || layer >= s_LayerNames.Length)
-            {
-                throw new ArgumentOutOfRangeException(nameof(layer));
-            }
-            s_LayerNames[layer] = layerName ?? string.Empty;
         }
     }
 }

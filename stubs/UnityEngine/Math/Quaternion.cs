@@ -22,54 +22,11 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
-        public Vector3 eulerAngles
-        {
-            get => ToEulerDegrees(this);
-            set => this = Euler(value);
-        }
+        public Vector3 eulerAngles => ToEulerDegrees(this);
 
         public Quaternion normalized => Normalize(this);
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
 
         public static Quaternion Normalize(Quaternion q)
         {
@@ -113,21 +70,6 @@ namespace UnityEngine
             double half = angle * Mathf.Deg2Rad * 0.5;
             double s = Math.Sin(half) / length;
             return new Quaternion((float)(ax * s), (float)(ay * s), (float)(az * s), (float)Math.Cos(half));
-        }
-
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            double w = Math.Clamp((double)q.w, -1.0, 1.0);
-            double halfAngle = Math.Acos(w);
-            angle = (float)(2.0 * halfAngle * Mathf.Rad2Deg);
-            double s = Math.Sqrt(1.0 - w * w);
-            if (s < 1e-6)
-            {
-                axis = new Vector3(1f, 0f, 0f);
-                return;
-            }
-            axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
         }
 
         // Unity applies Z, then X, then Y: rotation = Ry * Rx * Rz.
@@ -240,10 +182,6 @@ namespace UnityEngine
             return FromBasis(rx, ry, rz, ux, uy, uz, fx, fy, fz);
         }
 
-        public void SetLookRotation(Vector3 view) => this = LookRotation(view);
-
-        public void SetLookRotation(Vector3 view, Vector3 up) => this = LookRotation(view, up);
-
         // Quaternion of the orthonormal matrix whose columns are right, up and forward.
         internal static Quaternion FromBasis(double m00, double m10, double m20, double m01, double m11, double m21, double m02, double m12, double m22)
         {
@@ -336,8 +274,6 @@ namespace UnityEngine
             double length = Math.Sqrt(cx * cx + cy * cy + cz * cz + cw * cw);
             return new Quaternion((float)(cx / length), (float)(cy / length), (float)(cz / length), (float)(cw / length));
         }
-
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) => this = FromToRotation(fromDirection, toDirection);
 
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
 
@@ -458,8 +394,6 @@ namespace UnityEngine
         }
 
         public override string ToString() => ToString(null, null);
-
-        public string ToString(string format) => ToString(format, null);
 
         public string ToString(string format, IFormatProvider formatProvider)
         {

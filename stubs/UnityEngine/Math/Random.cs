@@ -9,21 +9,13 @@ namespace UnityEngine
 
         private static readonly object Gate = new object();
         private static System.Random s_Generator = new System.Random();
-        private static int s_Seed;
 
         public static void InitState(int seed)
         {
             lock (Gate)
             {
-                s_Seed = seed;
                 s_Generator = new System.Random(seed);
             }
-        }
-
-        public static int seed
-        {
-            get => s_Seed;
-            set => InitState(value);
         }
 
         // Uniform in [0, 1], both ends included.
@@ -76,79 +68,6 @@ namespace UnityEngine
                 }
                 return new Vector2((float)(Math.Cos(angle) * radius), (float)(Math.Sin(angle) * radius));
             }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                double z, angle;
-                lock (Gate)
-                {
-                    z = s_Generator.NextDouble() * 2.0 - 1.0;
-                    angle = s_Generator.NextDouble() * 2.0 * Math.PI;
-                }
-                double ring = Math.Sqrt(Math.Max(0.0, 1.0 - z * z));
-                return new Vector3((float)(ring * Math.Cos(angle)), (float)(ring * Math.Sin(angle)), (float)z);
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 direction = onUnitSphere;
-                double radius;
-                lock (Gate)
-                {
-                    radius = Math.Cbrt(s_Generator.NextDouble());
-                }
-                return direction * (float)radius;
-            }
-        }
-
-        // Uniformly distributed rotation.
-        public static Quaternion rotation
-        {
-            get
-            {
-                double u1, u2, u3;
-                lock (Gate)
-                {
-                    u1 = s_Generator.NextDouble();
-                    u2 = s_Generator.NextDouble() * 2.0 * Math.PI;
-                    u3 = s_Generator.NextDouble() * 2.0 * Math.PI;
-                }
-                double a = Math.Sqrt(1.0 - u1);
-                double b = Math.Sqrt(u1);
-                return new Quaternion((float)(a * Math.Sin(u2)), (float)(a * Math.Cos(u2)), (float)(b * Math.Sin(u3)), (float)(b * Math.Cos(u3)));
-            }
-        }
-
-        public static Quaternion rotationUniform => rotation;
-
-        public static Color ColorHSV() => ColorHSV(0f, 1f, 0f, 1f, 0f, 1f, 1f, 1f);
-
-        public static Color ColorHSV(float hueMin, float hueMax) => ColorHSV(hueMin, hueMax, 0f, 1f, 0f, 1f, 1f, 1f);
-
-        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax)
-        {
-            return ColorHSV(hueMin, hueMax, saturationMin, saturationMax, 0f, 1f, 1f, 1f);
-        }
-
-        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax)
-        {
-            return ColorHSV(hueMin, hueMax, saturationMin, saturationMax, valueMin, valueMax, 1f, 1f);
-        }
-
-        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin, float alphaMax)
-        {
-            float h = Mathf.Lerp(hueMin, hueMax, value);
-            float s = Mathf.Lerp(saturationMin, saturationMax, value);
-            float v = Mathf.Lerp(valueMin, valueMax, value);
-            Color result = Color.HSVToRGB(h, s, v, true);
-            result.a = Mathf.Lerp(alphaMin, alphaMax, value);
-            return result;
         }
     }
 }

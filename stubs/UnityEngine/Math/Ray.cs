@@ -32,8 +32,6 @@ namespace UnityEngine
 
         public override string ToString() => ToString(null, null);
 
-        public string ToString(string format) => ToString(format, null);
-
         public string ToString(string format, IFormatProvider formatProvider)
         {
             if (string.IsNullOrEmpty(format))

@@ -21,13 +21,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
-        }
-
         public float this[int index]
         {
             get
@@ -60,19 +53,11 @@ namespace UnityEngine
         public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
         public static Vector3 back => new Vector3(0f, 0f, -1f);
-        public static Vector3 positiveInfinity => new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
         public static Vector3 negativeInfinity => new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
         public float sqrMagnitude => x * x + y * y + z * z;
         public Vector3 normalized => Normalize(this);
-
-        public void Set(float newX, float newY, float newZ)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-        }
 
         public void Normalize()
         {
@@ -87,13 +72,6 @@ namespace UnityEngine
                 return value / length;
             }
             return zero;
-        }
-
-        public void Scale(Vector3 scale)
-        {
-            x *= scale.x;
-            y *= scale.y;
-            z *= scale.z;
         }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -184,66 +162,9 @@ namespace UnityEngine
                 (float)((az * c + oz * s) * length));
         }
 
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            float dx = target.x - current.x;
-            float dy = target.y - current.y;
-            float dz = target.z - current.z;
-            float sqrDistance = dx * dx + dy * dy + dz * dz;
-            if (sqrDistance == 0f || (maxDistanceDelta >= 0f && sqrDistance <= maxDistanceDelta * maxDistanceDelta))
-            {
-                return target;
-            }
-            float distance = (float)Math.Sqrt(sqrDistance);
-            return new Vector3(
-                current.x + dx / distance * maxDistanceDelta,
-                current.y + dy / distance * maxDistanceDelta,
-                current.z + dz / distance * maxDistanceDelta);
-        }
-
-        // Turns current towards target by at most maxRadiansDelta and changes its length by at most maxMagnitudeDelta.
-        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
-        {
-            float currentLength = current.magnitude;
-            float targetLength = target.magnitude;
-            if (currentLength <= kEpsilon || targetLength <= kEpsilon)
-            {
-                return MoveTowards(current, target, maxMagnitudeDelta);
-            }
-
-            Vector3 from = current / currentLength;
-            Vector3 to = target / targetLength;
-            float cos = Mathf.Clamp(Dot(from, to), -1f, 1f);
-            float angle = (float)Math.Acos(cos);
-            float newLength = Mathf.MoveTowards(currentLength, targetLength, maxMagnitudeDelta);
-
-            float step = Mathf.Clamp(maxRadiansDelta, angle - Mathf.PI, angle);
-            if (step >= angle)
-            {
-                return to * newLength;
-            }
-
-            Vector3 orthogonal;
-            if (cos < -0.9999995f || cos > 0.9999995f)
-            {
-                orthogonal = AnyPerpendicular(from);
-            }
-            else
-            {
-                orthogonal = Normalize(to - from * cos);
-            }
-            Vector3 direction = from * (float)Math.Cos(step) + orthogonal * (float)Math.Sin(step);
-            return direction * newLength;
-        }
-
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
         {
             return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-        }
-
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
-        {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
         }
 
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
@@ -301,15 +222,6 @@ namespace UnityEngine
                 vector.z - planeNormal.z * dot / sqrLength);
         }
 
-        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-        {
-            float factor = -2f * Dot(inNormal, inDirection);
-            return new Vector3(
-                factor * inNormal.x + inDirection.x,
-                factor * inNormal.y + inDirection.y,
-                factor * inNormal.z + inDirection.z);
-        }
-
         public static float Angle(Vector3 from, Vector3 to)
         {
             float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
@@ -349,32 +261,6 @@ namespace UnityEngine
             return new Vector3(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z));
         }
 
-        public static void OrthoNormalize(ref Vector3 normal, ref Vector3 tangent)
-        {
-            normal = Normalize(normal);
-            if (normal.sqrMagnitude < 0.5f)
-            {
-                normal = forward;
-            }
-            tangent = tangent - normal * Dot(normal, tangent);
-            tangent = Normalize(tangent);
-            if (tangent.sqrMagnitude < 0.5f)
-            {
-                tangent = AnyPerpendicular(normal);
-            }
-        }
-
-        public static void OrthoNormalize(ref Vector3 normal, ref Vector3 tangent, ref Vector3 binormal)
-        {
-            OrthoNormalize(ref normal, ref tangent);
-            binormal = binormal - normal * Dot(normal, binormal) - tangent * Dot(tangent, binormal);
-            binormal = Normalize(binormal);
-            if (binormal.sqrMagnitude < 0.5f)
-            {
-                binormal = Cross(normal, tangent);
-            }
-        }
-
         // A unit vector perpendicular to the given unit vector.
         internal static Vector3 AnyPerpendicular(Vector3 unit)
         {
@@ -406,8 +292,6 @@ namespace UnityEngine
         public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
 
         public override string ToString() => ToString(null, null);
-
-        public string ToString(string format) => ToString(format, null);
 
         public string ToString(string format, IFormatProvider formatProvider)
         {

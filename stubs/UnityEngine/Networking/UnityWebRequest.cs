@@ -11,9 +11,7 @@ namespace UnityEngine.Networking
         {
             InProgress = 0,
             Success = 1,
-            ConnectionError = 2,
-            ProtocolError = 3,
-            DataProcessingError = 4
+            ConnectionError = 2
         }
 
         private UnityWebRequestAsyncOperation _operation;
@@ -63,12 +61,6 @@ namespace UnityEngine.Networking
             return _operation;
         }
 
-        public void Abort()
-        {
-            if (isDone) return;
-            Finish(Result.ConnectionError, "Request aborted", 0, null);
-        }
-
         public void Dispose()
         {
             downloadHandler = null;
@@ -104,7 +96,6 @@ namespace UnityEngine.Networking
     {
         public virtual byte[] data => null;
         public virtual string text => data == null ? "" : Encoding.UTF8.GetString(data);
-        public virtual bool isDone => true;
 
         public virtual void Dispose()
         {

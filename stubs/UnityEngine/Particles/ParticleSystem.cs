@@ -29,12 +29,9 @@ namespace UnityEngine
 
         /// <summary>True from Play until Stop, or until the last particle of a non-looping run has died.</summary>
         public bool isPlaying => Refresh() == State.Playing;
-        public bool isPaused => Refresh() == State.Paused;
 
         /// <summary>Stopped, and no particle left alive.</summary>
         public bool isStopped => Refresh() == State.Stopped && Time.time >= _particlesDieAt;
-
-        public bool isEmitting => Refresh() == State.Playing && (_loop || Elapsed < StartDelay + _duration);
 
         public void Play(bool withChildren = true)
         {
@@ -128,28 +125,10 @@ namespace UnityEngine
 
             internal MainModule(ParticleSystem system) => _system = system;
 
-            public float duration
-            {
-                get => _system._duration;
-                set => _system._duration = Mathf.Max(0.05f, value);
-            }
-
-            public bool loop
-            {
-                get => _system._loop;
-                set => _system._loop = value;
-            }
-
             public MinMaxCurve startDelay
             {
                 get => _system._startDelay;
                 set => _system._startDelay = value;
-            }
-
-            public MinMaxCurve startLifetime
-            {
-                get => _system._startLifetime;
-                set => _system._startLifetime = value;
             }
 
             public MinMaxGradient startColor
@@ -197,35 +176,10 @@ namespace UnityEngine
                 _constantMax = constant;
             }
 
-            public MinMaxCurve(float min, float max)
-            {
-                _mode = ParticleSystemCurveMode.TwoConstants;
-                _constantMin = min;
-                _constantMax = max;
-            }
-
             public ParticleSystemCurveMode mode
             {
                 get => _mode;
                 set => _mode = value;
-            }
-
-            public float constant
-            {
-                get => _constantMax;
-                set => _constantMax = value;
-            }
-
-            public float constantMin
-            {
-                get => _constantMin;
-                set => _constantMin = value;
-            }
-
-            public float constantMax
-            {
-                get => _constantMax;
-                set => _constantMax = value;
             }
 
             internal float Max => _mode == ParticleSystemCurveMode.TwoConstants ? Mathf.Max(_constantMin, _constantMax) : _constantMax;
@@ -246,35 +200,10 @@ namespace UnityEngine
                 _colorMax = color;
             }
 
-            public MinMaxGradient(Color min, Color max)
-            {
-                _mode = ParticleSystemGradientMode.TwoColors;
-                _colorMin = min;
-                _colorMax = max;
-            }
-
             public ParticleSystemGradientMode mode
             {
                 get => _mode;
                 set => _mode = value;
-            }
-
-            public Color color
-            {
-                get => _colorMax;
-                set => _colorMax = value;
-            }
-
-            public Color colorMin
-            {
-                get => _colorMin;
-                set => _colorMin = value;
-            }
-
-            public Color colorMax
-            {
-                get => _colorMax;
-                set => _colorMax = value;
             }
 
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);

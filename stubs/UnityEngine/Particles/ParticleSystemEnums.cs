@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public enum ParticleSystemSimulationSpace
     {
-        Local = 0,
-        World = 1,
-        Custom = 2
+        Local = 0
     }
 
     public enum ParticleSystemStopBehavior
@@ -17,17 +15,11 @@ namespace UnityEngine
     public enum ParticleSystemCurveMode
     {
         Constant = 0,
-        Curve = 1,
-        TwoCurves = 2,
         TwoConstants = 3
     }
 
     public enum ParticleSystemGradientMode
     {
-        Color = 0,
-        Gradient = 1,
-        TwoColors = 2,
-        TwoGradients = 3,
-        RandomColor = 4
+        Color = 0
     }
 }

@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public Vector3 ClosestPoint(Vector3 position) => PhysicsGeometry.ClosestPoint(WorldShape(), position);
 
-        public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
-
         internal bool IsLive => this && m_Enabled && gameObject && gameObject.activeInHierarchy;
 
         internal PhysicsShape WorldShape() => WorldShape(transform.position, transform.rotation);

@@ -36,11 +36,7 @@ namespace UnityEngine
         /// <summary>The stand-in has no solver, so no impulse is ever applied: this stays zero.</summary>
         public Vector3 impulse { get; }
 
-        public int contactCount => _contacts.Length;
-
         public ContactPoint[] contacts => (ContactPoint[])_contacts.Clone();
-
-        public ContactPoint GetContact(int index) => _contacts[index];
     }
 
     public struct ContactPoint

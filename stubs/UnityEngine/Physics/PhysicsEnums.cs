@@ -22,8 +22,7 @@ namespace UnityEngine
     public enum RigidbodyInterpolation
     {
         None = 0,
-        Interpolate = 1,
-        Extrapolate = 2
+        Interpolate = 1
     }
 
     [Flags]
@@ -33,19 +32,14 @@ namespace UnityEngine
         FreezePositionX = 2,
         FreezePositionY = 4,
         FreezePositionZ = 8,
-        FreezePosition = 14,
         FreezeRotationX = 16,
         FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezeRotation = 112,
-        FreezeAll = 126
+        FreezeRotationZ = 64
     }
 
     public enum CollisionDetectionMode
     {
         Discrete = 0,
-        Continuous = 1,
-        ContinuousDynamic = 2,
-        ContinuousSpeculative = 3
+        ContinuousDynamic = 2
     }
 }

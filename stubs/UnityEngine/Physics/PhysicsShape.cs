@@ -35,15 +35,6 @@ namespace UnityEngine
 
         public Vector3 Centroid => Kind == ShapeKind.Round ? (A + B) * 0.5f : Center;
 
-        public PhysicsShape Translated(Vector3 offset)
-        {
-            var s = this;
-            s.A += offset;
-            s.B += offset;
-            s.Center += offset;
-            return s;
-        }
-
         public Bounds Bounds
         {
             get

@@ -226,20 +226,6 @@ namespace UnityEngine
             AddForceAtPosition(dir.normalized * (explosionForce * falloff), nearest, mode);
         }
 
-        /// <summary>Moves the body to this position at the next physics step.</summary>
-        public void MovePosition(Vector3 position)
-        {
-            _movePosition = position;
-            _sleeping = false;
-        }
-
-        /// <summary>Turns the body to this rotation at the next physics step.</summary>
-        public void MoveRotation(Quaternion rot)
-        {
-            _moveRotation = rot;
-            _sleeping = false;
-        }
-
         public void Sleep()
         {
             _sleeping = true;
@@ -247,8 +233,6 @@ namespace UnityEngine
         }
 
         public void WakeUp() => _sleeping = false;
-
-        public bool IsSleeping() => _sleeping;
 
         /// <summary>One fixed step: pending moves, then (non-kinematic, awake) forces, gravity, damping and the pose.</summary>
         internal void Integrate(float dt)

@@ -16,23 +16,15 @@ namespace UnityEngine.Playables
         internal float EffectiveSpeed;
         internal float EffectiveParentSpeed;
         internal EvaluationType Type;
-        internal bool SeekOccurred;
         internal bool TimeLooped;
-        internal bool TimeHeld;
         internal PlayState EffectivePlayState;
 
-        public ulong frameId => FrameId;
         /// <summary>Seconds since the last evaluation, scaled by the parents' speeds.</summary>
         public float deltaTime => DeltaTime;
         /// <summary>The playable's weight in its parent (a Timeline clip: 1 inside, blended over its ease-in/out).</summary>
         public float weight => Weight;
-        public float effectiveWeight => EffectiveWeight;
         public float effectiveSpeed => EffectiveSpeed;
-        public float effectiveParentSpeed => EffectiveParentSpeed;
         public EvaluationType evaluationType => Type;
-        public bool seekOccurred => SeekOccurred;
         public bool timeLooped => TimeLooped;
-        public bool timeHeld => TimeHeld;
-        public PlayState effectivePlayState => EffectivePlayState;
     }
 }

@@ -50,10 +50,6 @@ namespace UnityEngine.Playables
 
         public PlayableHandle GetHandle() => _handle;
 
-        public bool IsOfType<T>() where T : struct, IPlayable => _handle.IsValid() && _handle.Node.PlayableType == typeof(T);
-
-        public Type GetPlayableType() => _handle.IsValid() ? _handle.Node.PlayableType : null;
-
         public bool Equals(Playable other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is Playable p && Equals(p);
         public override int GetHashCode() => _handle.GetHashCode();

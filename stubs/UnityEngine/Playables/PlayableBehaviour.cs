@@ -24,7 +24,6 @@ namespace UnityEngine.Playables
         public virtual void OnPlayableDestroy(Playable playable) { }
         public virtual void OnBehaviourPlay(Playable playable, FrameData info) { }
         public virtual void OnBehaviourPause(Playable playable, FrameData info) { }
-        public virtual void PrepareData(Playable playable, FrameData info) { }
         public virtual void PrepareFrame(Playable playable, FrameData info) { }
         public virtual void ProcessFrame(Playable playable, FrameData info, object playerData) { }
 

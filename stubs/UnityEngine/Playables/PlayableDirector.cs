@@ -84,45 +84,10 @@ namespace UnityEngine.Playables
             }
         }
 
-        public PlayableGraph playableGraph => _graph;
-
-        public PlayState state => _playing ? PlayState.Playing : PlayState.Paused;
-
-        public bool playOnAwake
-        {
-            get => m_PlayOnAwake;
-            set => m_PlayOnAwake = value;
-        }
-
         public DirectorWrapMode extrapolationMode
         {
             get => m_WrapMode;
             set => m_WrapMode = value;
-        }
-
-        public DirectorUpdateMode timeUpdateMode
-        {
-            get => m_TimeUpdateMode;
-            set => m_TimeUpdateMode = value;
-        }
-
-        public double initialTime
-        {
-            get => m_InitialTime;
-            set => m_InitialTime = value;
-        }
-
-        /// <summary>The playhead, in seconds. Setting it jumps there (markers in between are not sent).</summary>
-        public double time
-        {
-            get => _time;
-            set
-            {
-                _time = value;
-                if (_root == null || !_root.Valid) return;
-                _root.Time = value;
-                _root.Driver?.Seek(_root);
-            }
         }
 
         public double duration => m_PlayableAsset != null ? m_PlayableAsset.duration : 0d;
@@ -185,29 +150,7 @@ namespace UnityEngine.Playables
             if (_graph.IsValid()) Step(0f, FrameData.EvaluationType.Evaluate);
         }
 
-        public void RebuildGraph()
-        {
-            var wasPlaying = _playing;
-            TearDown();
-            if (m_PlayableAsset == null) return;
-            Build();
-            if (!wasPlaying || !_graph.IsValid()) return;
-            _playing = true;
-            _graph.Data.Play();
-        }
-
-        public void SetGenericBinding(Object key, Object value)
-        {
-            if (key == null) return;
-            _bindings[key] = value;
-        }
-
         public Object GetGenericBinding(Object key) => key != null && _bindings.TryGetValue(key, out var value) ? value : null;
-
-        public void ClearGenericBinding(Object key)
-        {
-            if (key != null) _bindings.Remove(key);
-        }
 
         public void SetReferenceValue(PropertyName id, Object value) => _references[id] = value;
 

@@ -44,9 +44,6 @@ namespace UnityEngine.Playables
 
         public bool IsPlaying() => IsValid() && Data.Playing;
 
-        /// <summary>True when every output's source playable is done.</summary>
-        public bool IsDone() => CheckedData.Outputs.All(o => o.Source == null || o.Source.Done);
-
         public void Play() => CheckedData.Play();
 
         public void Stop() => CheckedData.Stop();
@@ -62,55 +59,8 @@ namespace UnityEngine.Playables
             CheckedData.DestroyNode(node);
         }
 
-        public void DestroySubgraph<U>(U playable) where U : struct, IPlayable
-        {
-            var node = playable.GetHandle().Checked;
-            foreach (var input in node.Inputs.ToArray())
-                if (input != null && input.Valid) DestroySubgraph(input.AsPlayable);
-            CheckedData.DestroyNode(node);
-        }
-
-        public void DestroyOutput<U>(U output) where U : struct, IPlayableOutput
-        {
-            var node = output.GetHandle().Node;
-            if (node == null || !node.Valid) return;
-            node.Destroyed = true;
-            CheckedData.Outputs.Remove(node);
-        }
-
-        public DirectorUpdateMode GetTimeUpdateMode() => CheckedData.UpdateMode;
-
         public void SetTimeUpdateMode(DirectorUpdateMode value) => CheckedData.UpdateMode = value;
 
         public IExposedPropertyTable GetResolver() => CheckedData.Resolver;
-
-        public void SetResolver(IExposedPropertyTable value) => CheckedData.Resolver = value;
-
-        public string GetEditorName() => CheckedData.Name;
-
-        public int GetPlayableCount() => CheckedData.Nodes.Count;
-
-        /// <summary>Playables that are no other playable's input.</summary>
-        public int GetRootPlayableCount() => Roots().Length;
-
-        public Playable GetRootPlayable(int index)
-        {
-            var roots = Roots();
-            return index >= 0 && index < roots.Length ? roots[index].AsPlayable : Playable.Null;
-        }
-
-        public int GetOutputCount() => CheckedData.Outputs.Count;
-
-        public PlayableOutput GetOutput(int index)
-        {
-            var outputs = CheckedData.Outputs;
-            return index >= 0 && index < outputs.Count ? new PlayableOutput(new PlayableOutputHandle(outputs[index])) : PlayableOutput.Null;
-        }
-
-        private PlayableNode[] Roots()
-        {
-            var data = CheckedData;
-            return data.Nodes.Where(n => !data.Nodes.Any(o => o.Inputs.Contains(n))).ToArray();
-        }
     }
 }

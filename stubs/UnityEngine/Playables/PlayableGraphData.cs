@@ -304,7 +304,6 @@ namespace UnityEngine.Playables
         public int SourcePort;
         public float Weight = 1f;
         public Object Target;
-        public Object ReferenceObject;
         public object UserData;
         public bool Destroyed;
 

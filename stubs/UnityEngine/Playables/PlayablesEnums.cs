@@ -4,8 +4,7 @@ namespace UnityEngine.Playables
     public enum PlayState
     {
         Paused = 0,
-        Playing = 1,
-        Delayed = 2
+        Playing = 1
     }
 
     public enum DirectorUpdateMode

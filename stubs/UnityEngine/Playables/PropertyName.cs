@@ -13,14 +13,9 @@ namespace UnityEngine
 
         public PropertyName(string name) : this(Register(name)) { }
 
-        public PropertyName(PropertyName other) : this(other.id) { }
-
         public PropertyName(int id) => this.id = id;
 
-        public static bool IsNullOrEmpty(PropertyName prop) => prop.id == 0;
-
         public static implicit operator PropertyName(string name) => new PropertyName(name);
-        public static implicit operator PropertyName(int id) => new PropertyName(id);
 
         public static bool operator ==(PropertyName lhs, PropertyName rhs) => lhs.id == rhs.id;
         public static bool operator !=(PropertyName lhs, PropertyName rhs) => lhs.id != rhs.id;

@@ -27,14 +27,6 @@ namespace UnityEngine.Playables
 
         public static implicit operator Playable(ScriptPlayable<T> playable) => new Playable(playable._handle);
 
-        public static explicit operator ScriptPlayable<T>(Playable playable)
-        {
-            var node = playable.GetHandle().Node;
-            if (node != null && node.Valid && node.Behaviour is not T)
-                throw new InvalidCastException($"Incompatible handle: cannot cast to ScriptPlayable<{typeof(T).Name}>.");
-            return new ScriptPlayable<T>(playable.GetHandle());
-        }
-
         public bool Equals(ScriptPlayable<T> other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is ScriptPlayable<T> p && Equals(p);
         public override int GetHashCode() => _handle.GetHashCode();

@@ -5,7 +5,6 @@ namespace UnityEngine.Rendering.Universal
     {
         [SerializeField] private Material _material;
         [SerializeField] private float _fadeFactor = 1f;
-        [SerializeField] private Vector3 _size = new Vector3(1f, 1f, 1f);
 
         public Material material
         {
@@ -18,12 +17,6 @@ namespace UnityEngine.Rendering.Universal
         {
             get => _fadeFactor;
             set => _fadeFactor = Mathf.Clamp01(value);
-        }
-
-        public Vector3 size
-        {
-            get => _size;
-            set => _size = value;
         }
     }
 }

@@ -40,23 +40,5 @@ namespace UnityEngine
             if (Colors.TryGetValue(id, out var c)) return c;
             return Vectors.TryGetValue(id, out var v) ? new Color(v.x, v.y, v.z, v.w) : fallback;
         }
-
-        internal Vector4 GetVector(int id)
-        {
-            if (Vectors.TryGetValue(id, out var v)) return v;
-            return Colors.TryGetValue(id, out var c) ? new Vector4(c.r, c.g, c.b, c.a) : Vector4.zero;
-        }
-
-        internal float GetFloat(int id)
-        {
-            if (Floats.TryGetValue(id, out var f)) return f;
-            return Ints.TryGetValue(id, out var i) ? i : 0f;
-        }
-
-        internal int GetInt(int id)
-        {
-            if (Ints.TryGetValue(id, out var i)) return i;
-            return Floats.TryGetValue(id, out var f) ? (int)f : 0;
-        }
     }
 }

@@ -19,9 +19,6 @@ namespace UnityEngine
             set => _enabled = value;
         }
 
-        /// <summary>Enabled and on an active GameObject; nothing is culled here.</summary>
-        public bool isVisible => _enabled && gameObject && gameObject.activeInHierarchy;
-
         public Material sharedMaterial
         {
             get => _materials.Length > 0 ? _materials[0] : null;
@@ -71,8 +68,6 @@ namespace UnityEngine
             _materials[index] = copy;
             return copy;
         }
-
-        public bool HasPropertyBlock() => !_block.isEmpty;
 
         /// <summary>Fills <paramref name="properties"/> with the values last set by SetPropertyBlock.</summary>
         public void GetPropertyBlock(MaterialPropertyBlock properties) => properties.Properties.CopyFrom(_block.Properties);

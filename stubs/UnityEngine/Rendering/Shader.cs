@@ -6,7 +6,6 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         private static readonly Dictionary<string, int> Ids = new();
-        private static readonly Dictionary<string, Shader> Found = new();
 
         private Shader() { }
 
@@ -14,17 +13,6 @@ namespace UnityEngine
         public bool isSupported => true;
 
         public int passCount => 1;
-
-        public int renderQueue { get; set; } = 2000;
-
-        /// <summary>The shader of that name; the same object for the same name.</summary>
-        public static Shader Find(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            if (!Found.TryGetValue(name, out var shader) || !shader)
-                Found[name] = shader = new Shader { name = name };
-            return shader;
-        }
 
         /// <summary>One id per property name, the same for the life of the program.</summary>
         public static int PropertyToID(string name)

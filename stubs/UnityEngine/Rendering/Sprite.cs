@@ -12,23 +12,10 @@ namespace UnityEngine
         /// <summary>The sprite's rectangle in the texture, in pixels.</summary>
         public Rect rect { get; private set; }
 
-        public Rect textureRect => rect;
-
         /// <summary>The pivot in pixels from the rect's lower-left corner.</summary>
         public Vector2 pivot { get; private set; }
 
         public float pixelsPerUnit { get; private set; }
-
-        /// <summary>The sprite's extent in world units around its pivot.</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                var size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
-                var center = new Vector3((rect.width * 0.5f - pivot.x) / pixelsPerUnit, (rect.height * 0.5f - pivot.y) / pixelsPerUnit, 0f);
-                return new Bounds(center, size);
-            }
-        }
 
         /// <param name="pivot">Normalized pivot inside rect ((0.5, 0.5) is the centre).</param>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)

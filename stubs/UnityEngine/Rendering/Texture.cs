@@ -27,15 +27,13 @@ namespace UnityEngine
     public enum FilterMode
     {
         Point,
-        Bilinear,
-        Trilinear
+        Bilinear
     }
 
     public enum TextureWrapMode
     {
         Repeat,
         Clamp,
-        Mirror,
-        MirrorOnce
+        Mirror
     }
 }

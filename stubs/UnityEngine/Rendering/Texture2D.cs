@@ -30,31 +30,12 @@ namespace UnityEngine
         /// <summary>Writes one pixel; coordinates outside the texture wrap or clamp by wrapMode.</summary>
         public void SetPixel(int x, int y, Color color) => _pixels[Index(x, y)] = color;
 
-        public Color GetPixel(int x, int y) => _pixels[Index(x, y)];
-
-        public Color[] GetPixels() => (Color[])_pixels.Clone();
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length != _pixels.Length)
-                throw new ArgumentException("SetPixels needs one colour per pixel.");
-            Array.Copy(colors, _pixels, colors.Length);
-        }
-
         /// <summary>Nothing to upload: the pixels are already what GetPixel reads.</summary>
         public void Apply() { }
 
         public void Apply(bool updateMipmaps) { }
 
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-        public bool Reinitialize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-            _pixels = new Color[width * height];
-            return true;
-        }
 
         private int Index(int x, int y)
         {

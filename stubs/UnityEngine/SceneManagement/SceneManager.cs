@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
         public string name => SceneManager.NameOf(Handle);
         public bool isLoaded => Handle != 0 && SceneManager.IsLoaded(Handle);
         public bool IsValid() => Handle != 0;
-        public int handle => Handle;
 
         public GameObject[] GetRootGameObjects()
         {
@@ -29,8 +28,7 @@ namespace UnityEngine.SceneManagement
 
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public static class SceneManager

@@ -5,63 +5,11 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour
     {
         [SerializeField] private RenderMode _renderMode = RenderMode.ScreenSpaceOverlay;
-        [SerializeField] private int _sortingOrder;
-        [SerializeField] private bool _overrideSorting;
-        [SerializeField] private bool _pixelPerfect;
         [SerializeField] private float _scaleFactor = 1f;
         [SerializeField] private float _referencePixelsPerUnit = 100f;
-        [SerializeField] private float _planeDistance = 100f;
         [SerializeField] private Camera _worldCamera;
 
         internal Canvas() { }
-
-        public RenderMode renderMode
-        {
-            get => _renderMode;
-            set
-            {
-                _renderMode = value;
-                DrivePose();
-            }
-        }
-
-        public Camera worldCamera
-        {
-            get => _worldCamera;
-            set
-            {
-                _worldCamera = value;
-                DrivePose();
-            }
-        }
-
-        public int sortingOrder
-        {
-            get => _sortingOrder;
-            set => _sortingOrder = value;
-        }
-
-        public bool overrideSorting
-        {
-            get => _overrideSorting;
-            set => _overrideSorting = value;
-        }
-
-        public bool pixelPerfect
-        {
-            get => _pixelPerfect;
-            set => _pixelPerfect = value;
-        }
-
-        public float scaleFactor
-        {
-            get => _scaleFactor;
-            set
-            {
-                _scaleFactor = value;
-                DrivePose();
-            }
-        }
 
         public float referencePixelsPerUnit
         {
@@ -69,26 +17,8 @@ namespace UnityEngine
             set => _referencePixelsPerUnit = value;
         }
 
-        public float planeDistance
-        {
-            get => _planeDistance;
-            set => _planeDistance = value;
-        }
-
         /// <summary>No enabled Canvas above this one.</summary>
         public bool isRootCanvas => ParentCanvas(this) == null;
-
-        /// <summary>The topmost enabled Canvas of this hierarchy (this one if none is above).</summary>
-        public Canvas rootCanvas
-        {
-            get
-            {
-                var root = this;
-                for (var c = ParentCanvas(this); c != null; c = ParentCanvas(c))
-                    root = c;
-                return root;
-            }
-        }
 
         /// <summary>
         /// A root canvas drawn over the screen (overlay, or screen-space camera without a camera) covers the screen, as
@@ -133,7 +63,6 @@ namespace UnityEngine
     public enum RenderMode
     {
         ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
+        ScreenSpaceCamera
     }
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         [SerializeField] private float _alpha = 1f;
         [SerializeField] private bool _interactable = true;
-        [SerializeField] private bool _blocksRaycasts = true;
         [SerializeField] private bool _ignoreParentGroups;
 
         internal CanvasGroup() { }
@@ -21,12 +20,6 @@ namespace UnityEngine
         {
             get => _interactable;
             set => _interactable = value;
-        }
-
-        public bool blocksRaycasts
-        {
-            get => _blocksRaycasts;
-            set => _blocksRaycasts = value;
         }
 
         public bool ignoreParentGroups

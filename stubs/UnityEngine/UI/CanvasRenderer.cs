@@ -3,18 +3,6 @@ namespace UnityEngine
 {
     public sealed class CanvasRenderer : Component
     {
-        private Color _color = Color.white;
-
         internal CanvasRenderer() { }
-
-        public bool cull { get; set; }
-
-        public Color GetColor() => _color;
-
-        public void SetColor(Color color) => _color = color;
-
-        public float GetAlpha() => _color.a;
-
-        public void SetAlpha(float alpha) => _color.a = alpha;
     }
 }

@@ -14,14 +14,6 @@ namespace UnityEngine.UI
         [SerializeField] private float _colorMultiplier;
         [SerializeField] private float _fadeDuration;
 
-        public Color normalColor { get => _normalColor; set => _normalColor = value; }
-        public Color highlightedColor { get => _highlightedColor; set => _highlightedColor = value; }
-        public Color pressedColor { get => _pressedColor; set => _pressedColor = value; }
-        public Color selectedColor { get => _selectedColor; set => _selectedColor = value; }
-        public Color disabledColor { get => _disabledColor; set => _disabledColor = value; }
-        public float colorMultiplier { get => _colorMultiplier; set => _colorMultiplier = value; }
-        public float fadeDuration { get => _fadeDuration; set => _fadeDuration = value; }
-
         public static ColorBlock defaultColorBlock => new ColorBlock
         {
             _normalColor = new Color32(255, 255, 255, 255),

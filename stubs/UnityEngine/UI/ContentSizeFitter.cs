@@ -18,12 +18,6 @@ namespace UnityEngine.UI
 
         protected ContentSizeFitter() { }
 
-        public FitMode horizontalFit
-        {
-            get => _horizontalFit;
-            set => _horizontalFit = value;
-        }
-
         public FitMode verticalFit
         {
             get => _verticalFit;

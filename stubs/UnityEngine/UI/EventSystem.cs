@@ -12,8 +12,6 @@ namespace UnityEngine.EventSystems
         private static readonly List<EventSystem> Enabled = new();
 
         [SerializeField] private GameObject _firstSelected;
-        [SerializeField] private bool _sendNavigationEvents = true;
-        [SerializeField] private int _dragThreshold = 10;
 
         private GameObject _currentSelected;
         private bool _selecting;
@@ -29,27 +27,9 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public GameObject firstSelectedGameObject
-        {
-            get => _firstSelected;
-            set => _firstSelected = value;
-        }
-
         public GameObject currentSelectedGameObject => _currentSelected;
 
         public bool alreadySelecting => _selecting;
-
-        public bool sendNavigationEvents
-        {
-            get => _sendNavigationEvents;
-            set => _sendNavigationEvents = value;
-        }
-
-        public int pixelDragThreshold
-        {
-            get => _dragThreshold;
-            set => _dragThreshold = value;
-        }
 
         private BaseEventData BaseEventDataCache => _dummyData ??= new BaseEventData(this);
 
@@ -80,11 +60,6 @@ namespace UnityEngine.EventSystems
                 _selecting = false;
             }
         }
-
-        /// <summary>No pointer is tracked over UI here.</summary>
-        public bool IsPointerOverGameObject() => false;
-
-        public bool IsPointerOverGameObject(int pointerId) => false;
 
         protected virtual void OnEnable()
         {

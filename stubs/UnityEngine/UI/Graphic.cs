@@ -7,14 +7,7 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(CanvasRenderer))]
     public abstract class Graphic : UIBehaviour
     {
-        private static Material _defaultMaterial;
-
-        [SerializeField] private Material _material;
         [SerializeField] private Color _color = Color.white;
-        [SerializeField] private bool _raycastTarget = true;
-
-        public static Material defaultGraphicMaterial =>
-            _defaultMaterial ??= new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
 
         public virtual Color color
         {
@@ -22,22 +15,7 @@ namespace UnityEngine.UI
             set => _color = value;
         }
 
-        public virtual bool raycastTarget
-        {
-            get => _raycastTarget;
-            set => _raycastTarget = value;
-        }
-
-        /// <summary>The assigned material, or the default UI material.</summary>
-        public virtual Material material
-        {
-            get => _material != null ? _material : defaultGraphicMaterial;
-            set => _material = value;
-        }
-
         public RectTransform rectTransform => transform as RectTransform ?? GetComponent<RectTransform>();
-
-        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
 
         /// <summary>The nearest enabled Canvas at or above this element.</summary>
         public Canvas canvas
@@ -56,18 +34,9 @@ namespace UnityEngine.UI
 
         /// <summary>Sizes the rect to the graphic's own content; graphics without content keep their size.</summary>
         public virtual void SetNativeSize() { }
-
-        public virtual void SetAllDirty() { }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        [SerializeField] private bool _maskable = true;
-
-        public bool maskable
-        {
-            get => _maskable;
-            set => _maskable = value;
-        }
     }
 }

@@ -9,16 +9,12 @@ namespace UnityEngine.UI
     {
         public enum Corner
         {
-            UpperLeft,
-            UpperRight,
-            LowerLeft,
-            LowerRight
+            UpperLeft
         }
 
         public enum Axis
         {
-            Horizontal,
-            Vertical
+            Horizontal
         }
 
         public enum Constraint
@@ -37,8 +33,6 @@ namespace UnityEngine.UI
 
         protected GridLayoutGroup() { }
 
-        public Corner startCorner { get => m_StartCorner; set => m_StartCorner = value; }
-        public Axis startAxis { get => m_StartAxis; set => m_StartAxis = value; }
         public Vector2 cellSize { get => m_CellSize; set => m_CellSize = value; }
         public Vector2 spacing { get => m_Spacing; set => m_Spacing = value; }
         public Constraint constraint { get => m_Constraint; set => m_Constraint = value; }

@@ -13,7 +13,6 @@ namespace UnityEngine.UI
         [SerializeField] private float _preferredHeight = -1f;
         [SerializeField] private float _flexibleWidth = -1f;
         [SerializeField] private float _flexibleHeight = -1f;
-        [SerializeField] private int _layoutPriority = 1;
 
         protected LayoutElement() { }
 
@@ -24,7 +23,6 @@ namespace UnityEngine.UI
         public virtual float preferredHeight { get => _preferredHeight; set => _preferredHeight = value; }
         public virtual float flexibleWidth { get => _flexibleWidth; set => _flexibleWidth = value; }
         public virtual float flexibleHeight { get => _flexibleHeight; set => _flexibleHeight = value; }
-        public virtual int layoutPriority { get => _layoutPriority; set => _layoutPriority = value; }
 
         internal float Min(int axis) => axis == 0 ? minWidth : minHeight;
         internal float Preferred(int axis) => axis == 0 ? preferredWidth : preferredHeight;

@@ -87,9 +87,5 @@ namespace UnityEngine.UI
             ap[axis] = axis == 0 ? pos + size * child.pivot[axis] : -pos - size * (1f - child.pivot[axis]);
             child.anchoredPosition = ap;
         }
-
-        /// <summary>Keeps the child's size and places it at <paramref name="pos"/> like SetChildAlongAxis.</summary>
-        protected static void SetChildAlongAxis(RectTransform child, int axis, float pos) =>
-            SetChildAlongAxis(child, axis, pos, child.rect.size[axis]);
     }
 }

@@ -33,9 +33,6 @@ namespace UnityEngine.UI
                 Apply(layoutRoot, axis);
         }
 
-        /// <summary>Layout runs immediately here; there is no deferred canvas rebuild.</summary>
-        public static void MarkLayoutForRebuild(RectTransform rect) => ForceRebuildLayoutImmediate(rect);
-
         private static void Apply(RectTransform rt, int axis)
         {
             foreach (var fitter in rt.GetComponents<ContentSizeFitter>())

@@ -36,9 +36,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam = null) =>
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local) && rect.rect.Contains(local);
-
         private static void DriveCanvas(RectTransform rect)
         {
             for (var t = rect.Host; t != null; t = t.parent)

@@ -12,10 +12,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private RectTransform _content;
         [SerializeField] private RectTransform _viewport;
-        [SerializeField] private bool _horizontal = true;
-        [SerializeField] private bool _vertical = true;
-        [SerializeField] private bool _inertia = true;
-        [SerializeField] private float _scrollSensitivity = 1f;
 
         private Vector2 _velocity;
 
@@ -33,56 +29,8 @@ namespace UnityEngine.UI
             set => _viewport = value;
         }
 
-        public bool horizontal
-        {
-            get => _horizontal;
-            set => _horizontal = value;
-        }
-
-        public bool vertical
-        {
-            get => _vertical;
-            set => _vertical = value;
-        }
-
-        public bool inertia
-        {
-            get => _inertia;
-            set => _inertia = value;
-        }
-
-        public float scrollSensitivity
-        {
-            get => _scrollSensitivity;
-            set => _scrollSensitivity = value;
-        }
-
-        public Vector2 velocity
-        {
-            get => _velocity;
-            set => _velocity = value;
-        }
-
-        public void StopMovement() => _velocity = Vector2.zero;
-
         /// <summary>The viewport, or this object's own rect when no viewport is set.</summary>
         private RectTransform ViewRect => _viewport != null ? _viewport : transform as RectTransform ?? GetComponent<RectTransform>();
-
-        public Vector2 normalizedPosition
-        {
-            get => new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition);
-            set
-            {
-                SetNormalizedPosition(value.x, 0);
-                SetNormalizedPosition(value.y, 1);
-            }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get => GetNormalizedPosition(0);
-            set => SetNormalizedPosition(value, 0);
-        }
 
         public float verticalNormalizedPosition
         {

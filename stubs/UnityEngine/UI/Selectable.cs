@@ -11,40 +11,13 @@ namespace UnityEngine.UI
     {
         [SerializeField] private bool _interactable = true;
         [SerializeField] private ColorBlock _colors = ColorBlock.defaultColorBlock;
-        [SerializeField] private Graphic _targetGraphic;
 
         protected Selectable() { }
-
-        public bool interactable
-        {
-            get => _interactable;
-            set
-            {
-                if (_interactable == value) return;
-                _interactable = value;
-                // A control that stops being interactable loses the selection, as in Unity.
-                var es = EventSystem.current;
-                if (!value && es != null && es.currentSelectedGameObject == gameObject && !es.alreadySelecting)
-                    es.SetSelectedGameObject(null);
-            }
-        }
 
         public ColorBlock colors
         {
             get => _colors;
             set => _colors = value;
-        }
-
-        public Graphic targetGraphic
-        {
-            get => _targetGraphic;
-            set => _targetGraphic = value;
-        }
-
-        public Image image
-        {
-            get => _targetGraphic as Image;
-            set => _targetGraphic = value;
         }
 
         /// <summary>True between OnSelect and OnDeselect.</summary>

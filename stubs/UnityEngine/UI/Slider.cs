@@ -19,40 +19,6 @@ namespace UnityEngine.UI
 
         protected Slider() { }
 
-        /// <summary>Changing the range clamps the value into it (raising onValueChanged if that changes it).</summary>
-        public float minValue
-        {
-            get => _minValue;
-            set
-            {
-                if (_minValue == value) return;
-                _minValue = value;
-                Set(_value, true);
-            }
-        }
-
-        public float maxValue
-        {
-            get => _maxValue;
-            set
-            {
-                if (_maxValue == value) return;
-                _maxValue = value;
-                Set(_value, true);
-            }
-        }
-
-        public bool wholeNumbers
-        {
-            get => _wholeNumbers;
-            set
-            {
-                if (_wholeNumbers == value) return;
-                _wholeNumbers = value;
-                Set(_value, true);
-            }
-        }
-
         /// <summary>Clamped to the range (and rounded with wholeNumbers); a different value raises onValueChanged.</summary>
         public virtual float value
         {
@@ -60,19 +26,11 @@ namespace UnityEngine.UI
             set => Set(value, true);
         }
 
-        public float normalizedValue
-        {
-            get => Mathf.Approximately(_minValue, _maxValue) ? 0f : Mathf.InverseLerp(_minValue, _maxValue, value);
-            set => this.value = Mathf.Lerp(_minValue, _maxValue, value);
-        }
-
         public SliderEvent onValueChanged
         {
             get => _onValueChanged;
             set => _onValueChanged = value;
         }
-
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         private float ClampValue(float input)
         {

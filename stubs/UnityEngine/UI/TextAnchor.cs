@@ -6,11 +6,6 @@ namespace UnityEngine
         UpperLeft,
         UpperCenter,
         UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        MiddleLeft
     }
 }

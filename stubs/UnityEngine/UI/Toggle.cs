@@ -13,7 +13,6 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private bool _isOn;
-        [SerializeField] private Graphic _graphic;
         [SerializeField] private ToggleEvent _onValueChanged = new ToggleEvent();
 
         protected Toggle() { }
@@ -25,20 +24,11 @@ namespace UnityEngine.UI
             set => Set(value, true);
         }
 
-        /// <summary>The checkmark graphic (held only).</summary>
-        public Graphic graphic
-        {
-            get => _graphic;
-            set => _graphic = value;
-        }
-
         public ToggleEvent onValueChanged
         {
             get => _onValueChanged;
             set => _onValueChanged = value;
         }
-
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
 
         private void Set(bool value, bool sendCallback)
         {

@@ -7,7 +7,5 @@ namespace UnityEngine.EventSystems
 
         /// <summary>Active in the hierarchy and enabled.</summary>
         public virtual bool IsActive() => isActiveAndEnabled;
-
-        public bool IsDestroyed() => !this;
     }
 }

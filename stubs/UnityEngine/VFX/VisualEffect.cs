@@ -16,7 +16,5 @@ namespace UnityEngine.VFX
 
         /// <summary>Restarts the effect from a fresh state and sends its initial (play) event.</summary>
         public void Reinit() => _awake = isActiveAndEnabled;
-
-        public bool HasAnySystemAwake() => _awake && isActiveAndEnabled;
     }
 }

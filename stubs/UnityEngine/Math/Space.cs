@@ -1,9 +1,0 @@
-// Stand-in for UnityEngine.Space: coordinate space for Transform.Translate/Rotate.
-namespace UnityEngine
-{
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-}
