@@ -16,10 +16,7 @@ namespace UnityEngine
                 var copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
                 SerializedDefaults.Copy(so, copy, o => o);
                 copy.name = so.name + "(Clone)";
-                ScriptableObject.All.Add(copy);
-                Lifecycle.Send(copy, "Awake");
-                Lifecycle.Send(copy, "OnEnable");
-                return copy;
+                return ScriptableObject.Wake(copy);
             }
 
             var sourceGo = original as GameObject ?? ((Component)original).gameObject;

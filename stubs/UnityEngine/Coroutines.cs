@@ -50,19 +50,18 @@ namespace UnityEngine
                 return null;
             }
 
-            var co = new Coroutine { Owner = owner, Root = routine };
-            co.Stack.Push(routine);
+            return Begin(new Coroutine { Owner = owner, Root = routine });
+        }
+
+        internal static void StartOwnerless(IEnumerator routine, Action<Exception> onDone) =>
+            Begin(new Coroutine { Root = routine, OnDone = onDone });
+
+        private static Coroutine Begin(Coroutine co)
+        {
+            co.Stack.Push(co.Root);
             Running.Add(co);
             Advance(co);
             return co;
-        }
-
-        internal static void StartOwnerless(IEnumerator routine, Action<Exception> onDone)
-        {
-            var co = new Coroutine { Root = routine, OnDone = onDone };
-            co.Stack.Push(routine);
-            Running.Add(co);
-            Advance(co);
         }
 
         internal static void Stop(MonoBehaviour owner, Coroutine co)

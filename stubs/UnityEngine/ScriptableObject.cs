@@ -14,6 +14,12 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             SerializedDefaults.Fill(so);
+            return Wake(so);
+        }
+
+        /// <summary>Registers a new instance and sends it Awake and OnEnable, as Unity does on creation.</summary>
+        internal static ScriptableObject Wake(ScriptableObject so)
+        {
             All.Add(so);
             Lifecycle.Send(so, "Awake");
             Lifecycle.Send(so, "OnEnable");

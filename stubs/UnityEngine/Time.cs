@@ -11,13 +11,8 @@ namespace UnityEngine
         public static float fixedUnscaledDeltaTime => fixedDeltaTime;
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float fixedTime { get; internal set; }
-        public static float fixedUnscaledTime { get; internal set; }
         public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; internal set; }
-        public static bool inFixedTimeStep { get; internal set; }
-
-        internal static float LevelLoadTime;
 
         public static float timeScale
         {
@@ -28,10 +23,9 @@ namespace UnityEngine
         internal static void Reset()
         {
             _timeScale = 1f;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = fixedTime = fixedUnscaledTime = LevelLoadTime = 0f;
+            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;
-            inFixedTimeStep = false;
         }
     }
 }

@@ -105,12 +105,8 @@ namespace UnityEngine
         private State Refresh()
         {
             if (_state == State.Stopped) return _state;
-            if (!gameObject || !gameObject.activeInHierarchy)
-            {
-                _state = State.Stopped;
-                _particlesDieAt = float.NegativeInfinity;
-            }
-            else if (_state == State.Playing && !_loop && Elapsed >= StartDelay + _duration + Lifetime)
+            if (!gameObject || !gameObject.activeInHierarchy ||
+                (_state == State.Playing && !_loop && Elapsed >= StartDelay + _duration + Lifetime))
             {
                 _state = State.Stopped;
                 _particlesDieAt = float.NegativeInfinity;

@@ -79,7 +79,6 @@ namespace UnityEngine.SceneManagement
             Loaded.Add(scene.Handle);
             if (mode == LoadSceneMode.Single || !_active.IsValid())
                 _active = scene;
-            Time.LevelLoadTime = Time.time;
             sceneLoaded?.Invoke(scene, mode);
         }
 
