@@ -9,7 +9,7 @@ namespace Modules.UtilityAI
     /// </summary>
     public sealed class RandomWeightedStrategy : IStrategy
     {
-        public static readonly MaxStrategy Default = new MaxStrategy(0);
+        public static readonly RandomWeightedStrategy Default = new();
 
         public bool SelectBest(in Span<Score> buffer, in int count, out int bestIndex)
         {

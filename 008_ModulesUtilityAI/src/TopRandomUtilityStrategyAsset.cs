@@ -12,7 +12,7 @@ namespace Modules.UtilityAI
         /// <summary>
         /// Zero or less leaves the group empty, so selection always fails.
         /// </summary>
-        [SerializeField] int _topCount;
+        [SerializeField] int _topCount = 3;
         public override IStrategy Create(object? context)
             => new TopRandomStrategy(_topCount, _minThreshold);
     }

@@ -1,0 +1,9 @@
+namespace Modules.UtilityAI
+{
+    public delegate Score ReduceFunction(Score a, Score b);
+
+    public enum ReduceFunctionType
+    {
+        Mul, Sum,
+    }
+}
