@@ -56,6 +56,39 @@ namespace Modules.GOAP
             return _pairs.TryGetValue(key, out var found) && found == value;
         }
 
+        /// <summary>
+        /// True when every pair of the other state holds here with the same value; an empty state
+        /// always holds.
+        /// </summary>
+        public bool Overlaps(LocalState other)
+        {
+            foreach (var pair in other)
+            {
+                if (!Overlaps(in pair))
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// True when this state holds at least one of the other state's keys, whatever its value.
+        /// </summary>
+        public bool OverlapsKeys(LocalState other)
+        {
+            foreach (var pair in other)
+            {
+                if (_pairs.ContainsKey(pair.Key))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
         public IEnumerator<KeyValuePair<string, bool>> GetEnumerator()
         {
             return _pairs.GetEnumerator();
