@@ -9,6 +9,7 @@ namespace Solbetor.SaveSystem
         [HideInInspector]
         private string _id;
         private SsSaveSystem _saveSystem;
+        private bool _registered;
 
         public string Id => _id;
 
@@ -32,7 +33,15 @@ namespace Solbetor.SaveSystem
                 return;
             }
 
-            _saveSystem.Register(this);
+            _saveSystem.ExtTryRegister(this, ref _registered);
+        }
+
+        /// <summary>
+        /// A destroyed object leaves the registry, so its copy in a reloaded scene can register.
+        /// </summary>
+        protected virtual void OnDestroy()
+        {
+            _saveSystem?.ExtTryUnRegister(this, ref _registered);
         }
 
         protected void SetSaveId(string id)

@@ -12,10 +12,15 @@ namespace UnityEngine
 
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
-        /// <summary>A folder beside the program unless the Player or a test sets another.</summary>
+        /// <summary>A folder beside the program unless the Player or a test sets another; it exists, as Unity's does.</summary>
         public static string persistentDataPath
         {
-            get => _persistentDataPath ??= Path.Combine(AppContext.BaseDirectory, "PersistentData");
+            get
+            {
+                _persistentDataPath ??= Path.Combine(AppContext.BaseDirectory, "PersistentData");
+                Directory.CreateDirectory(_persistentDataPath);
+                return _persistentDataPath;
+            }
             set => _persistentDataPath = value;
         }
 
