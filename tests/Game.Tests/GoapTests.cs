@@ -47,5 +47,18 @@ namespace Game.Tests
             Assert.Equal((true, "GetAxe Chop GetMatches Light"), Decide(Agent(new Camp(), "hasWood", "hasFire")));
             Assert.Equal((true, ""), Decide(Agent(new Camp { HasWood = true }, "hasWood")));
         }
+
+        [Fact]
+        public void PlannerFailsAtOnceWhenTheWorldHoldsNoneOfTheGoalsKeys()
+        {
+            var actions = new IAction[] { Action("GetAxe", "hasAxe"), Action("Chop", "hasWood", "hasAxe") };
+            var plan = new List<IAction>();
+            Assert.False(AStarPlanner.Default.BuildPlan(new WorldState(Fact("hasAxe")), new LocalState(Fact("hasWood")), actions, plan));
+            Assert.Empty(plan);
+
+            var world = new WorldState(Fact("hasAxe"), new KeyValuePair<string, bool>("hasWood", false));
+            Assert.True(AStarPlanner.Default.BuildPlan(world, new LocalState(Fact("hasWood")), actions, plan));
+            Assert.Equal(new[] { "Chop" }, plan.Select(a => a.Name));
+        }
     }
 }

@@ -74,5 +74,39 @@ namespace Game.Tests
             Assert.True(agent.Evaluate(out choice));
             Assert.Equal("Idle", choice);
         }
+
+        private static IConsideration Consideration(double value, bool applies = true) =>
+            new BaseConsideration(LinearCurve.Default, (out double v) =>
+            {
+                v = value;
+                return applies;
+            });
+
+        [Fact]
+        public void DecisionReducesItsWeightWithItsScoresAndOneFailingRequiredConsiderationLeavesItOut()
+        {
+            var scores = new[] { Consideration(0.5), Consideration(0.8) };
+            Assert.True(new Decision(scores, new IConsideration[0], 2, ReduceFunctionType.Mul).Evaluate(out var mul));
+            Assert.Equal(0.8, mul.value, 9);
+            Assert.True(new Decision(scores, new IConsideration[0], 2, ReduceFunctionType.Sum).Evaluate(out var sum));
+            Assert.Equal(3.3, sum.value, 9);
+
+            var agent = new UtilityAgent<string>.Builder()
+                .AddDecision("Rest", new Decision(0.3))
+                .AddDecision("Flee", new Decision(1, Consideration(1), Consideration(1, applies: false)))
+                .SetStrategy(MaxStrategy.Default)
+                .Build();
+            Assert.True(agent.Evaluate(out var choice));
+            Assert.Equal("Rest", choice);
+            Assert.Equal(new[] { "Rest" }, agent.EvaluateScores().Keys);
+        }
+
+        [Fact]
+        public void MaxStrategyChoosesNothingWhenEveryScoreIsZero()
+        {
+            var agent = new UtilityAgent<string>(MaxStrategy.Default, ("Rest", new Decision(0d)), ("Eat", new Decision(1, Consideration(0))));
+            Assert.False(agent.Evaluate(out var choice));
+            Assert.Null(choice);
+        }
     }
 }
