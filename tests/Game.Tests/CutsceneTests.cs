@@ -82,5 +82,34 @@ namespace Game.Tests
             Assert.Null(director.CurrentCutscene);
             Assert.Equal(1, finished);
         }
+
+        [Fact]
+        public void SecondPlayIsIgnoredAndStopRaisesOnStoppedOnceWithoutThePlayCallback()
+        {
+            Engine.Fresh();
+            var (first, _, _, director) = Scene();
+            var (second, _, _, _) = Scene();
+            var stopped = new List<ICutscene>();
+            var secondPlays = 0;
+            director.OnStopped += stopped.Add;
+            second.OnPlay += _ => secondPlays++;
+
+            director.Play(first);
+            EngineLoop.RunFor(0.5f);
+            director.Play(second);
+            Assert.Same(first, director.CurrentCutscene);
+            Assert.Equal(0, secondPlays);
+
+            director.Stop();
+            EngineLoop.RunFor(2f);
+            Assert.Equal(new ICutscene[] { first }, stopped);
+            Assert.Null(director.CurrentCutscene);
+
+            var callbacks = 0;
+            first.Play(() => callbacks++);
+            first.Stop();
+            EngineLoop.RunFor(2f);
+            Assert.Equal(0, callbacks);
+        }
     }
 }

@@ -79,5 +79,20 @@ namespace Game.Tests
             saveSystem.RestoreCheckpoint();
             Assert.Equal(6, chest.Coins);
         }
+
+        [Fact]
+        public void ASecondSaveableWithTheSameIdThrowsUntilTheFirstIsDestroyed()
+        {
+            Engine.Fresh();
+            var saveSystem = new SsSaveSystem();
+            var first = NewChest(saveSystem, "chest-1");
+
+            var error = Assert.Throws<InvalidOperationException>(() => NewChest(saveSystem, "chest-1"));
+            Assert.Contains("Duplicate save ID", error.Message);
+
+            UnityEngine.Object.Destroy(first.gameObject);
+            EngineLoop.Step();
+            NewChest(saveSystem, "chest-1");
+        }
     }
 }
