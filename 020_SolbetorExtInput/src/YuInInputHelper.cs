@@ -12,7 +12,7 @@ namespace Solbetor.ExtInput
         public static bool IsMobileTouchable()
         {
             return Application.isMobilePlatform
-                && YuInInput.PlayerDefault.ActiveInputType == YuInInputType.Touch
+                && YuInInput.PlayerDefault.ActiveInputType == YuInPlayerInput.YuInInputType.Touch
                 && Touchscreen.current != null;
         }
     }

@@ -623,7 +623,8 @@ namespace Solbetor.ExtInput
             /// </summary>
             Unknown,
             KeyboardMouse,
-            Gamepad
+            Gamepad,
+            Touch
         }
     }
 

@@ -73,6 +73,7 @@ namespace UnityEngine
             PhysicsWorld.Reset();
             Animator.ResetAll();
             Playables.PlayableGraph.ResetAll();
+            InputSystem.InputSystem.ResetState();
         }
 
         internal static void StartRoutine(IEnumerator routine, Action<Exception> onDone) => Coroutines.StartOwnerless(routine, onDone);
@@ -86,6 +87,7 @@ namespace UnityEngine
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.unscaledTime += FrameTime;
             Time.time += Time.deltaTime;
+            InputSystem.InputSystem.Update();
             UniTaskLoop.Run(PlayerLoopTiming.Initialization);
             Lifecycle.RunStarts();
 
