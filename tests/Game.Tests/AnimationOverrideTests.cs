@@ -69,5 +69,52 @@ namespace Game.Tests
             Assert.True(root.transform.position.z > 0f);
             Assert.Equal(blend, animator.GetFloat(YuAnLocomotionParams.VelocityBlend), 3);
         }
-    }
+    
+        [Fact]
+        public void TargetSpeedIsWalkForPureSidewaysRunForDiagonalOrBackAndSprintOnlyStraightAhead()
+        {
+            Engine.Fresh();
+            var config = Config(null);
+            var look = Vector3.forward;
+            Assert.Equal(1.6f, config.CalculateTargetSpeed(Vector3.right, look, true, false));
+            Assert.Equal(4.0f, config.CalculateTargetSpeed(new Vector3(1f, 0f, 1f), look, true, false));
+            Assert.Equal(4.0f, config.CalculateTargetSpeed(Vector3.back, look, true, false));
+            Assert.Equal(4.0f, config.CalculateTargetSpeed(Vector3.forward, look, false, false));
+            Assert.Equal(6.7f, config.CalculateTargetSpeed(Vector3.forward, look, true, false));
+            Assert.Equal(0f, config.CalculateTargetSpeed(Vector3.zero, look, true, false));
+        }
+
+        [Fact]
+        public void UnorderedProfileSpeedsBlendToZero()
+        {
+            Engine.Fresh();
+            var profile = ScriptableObject.CreateInstance<YuAnSpeedBlendProfileConfig>();
+            profile.speedRun = 1f;
+            var velocity = new Vector3(0f, 0f, 3f);
+            Assert.Equal(0f, Config(null, profile: profile).CalcAnimationState(TaltaLorRotationMode.Velocity, velocity, velocity).VelocityBlend);
+        }
+
+        [Fact]
+        public void AnOverrideConfigWithoutBaseControllerLogsAnErrorAndLeavesTheAnimatorsController()
+        {
+            Engine.Fresh();
+            var own = new RuntimeAnimatorController().AddState(0, "Idle");
+            var (root, animator) = Character(Config(null));
+            animator.runtimeAnimatorController = own;
+            var previous = System.Console.Error;
+            var log = new System.IO.StringWriter();
+            System.Console.SetError(log);
+            try
+            {
+                root.SetActive(true);
+            }
+            finally
+            {
+                System.Console.SetError(previous);
+            }
+
+            Assert.Contains("YuAnAnimationOverride requires a RuntimeAnimatorController", log.ToString());
+            Assert.Same(own, animator.runtimeAnimatorController);
+        }
+}
 }

@@ -282,5 +282,52 @@ namespace Game.Tests
             Assert.Equal(view.colorHasInput, view.mouseMove.color);
             Assert.Equal(view.colorHasInput, view.mouseRight.color);
         }
-    }
+    
+        [Fact]
+        public void BlockingTwiceThenUnblockingOnceEnablesTheMapAgainAndTheExternalJumpAnswersWhileBlocked()
+        {
+            var input = Player();
+            try
+            {
+                input.ExternalJumpDownFunc = () => true;
+                YuInInput.BlockAll();
+                YuInInput.BlockAll();
+                Assert.False(input.IsPlayerInputEnabled);
+                Assert.True(input.IsJumpDown);
+
+                YuInInput.UnblockAll();
+                Assert.True(input.IsPlayerInputEnabled);
+            }
+            finally
+            {
+                input.ExternalJumpDownFunc = null;
+                YuInInput.UnblockAll();
+            }
+        }
+
+        private static T Joystick<T>() where T : YuInBaseJoystick
+        {
+            var root = Engine.SceneRoot();
+            var joystick = root.AddComponent<T>();
+            joystick.background = Engine.Child(root, "Background").AddComponent<RectTransform>();
+            joystick.handle = Engine.Child(joystick.background.gameObject, "Handle").AddComponent<RectTransform>();
+            root.SetActive(true);
+            return joystick;
+        }
+
+        [Fact]
+        public void AJoystickGivesZeroInItsDeadZoneLengthOnePastItsRadiusAndTheHorizontalOneDropsY()
+        {
+            Engine.Fresh();
+            var joystick = Joystick<YuInFixedJoystick>();
+            joystick.OnDrag(Pointer(new Vector2(3f, 3f)));
+            Assert.Equal(Vector2.zero, joystick.Direction);
+            joystick.OnDrag(Pointer(new Vector2(300f, 400f)));
+            Assert.Equal(new Vector2(0.6f, 0.8f), joystick.Direction);
+
+            var horizontal = Joystick<YuInHorizontalJoystick>();
+            horizontal.OnDrag(Pointer(new Vector2(-50f, 70f)));
+            Assert.Equal(new Vector2(-0.5f, 0f), horizontal.Direction);
+        }
+}
 }
