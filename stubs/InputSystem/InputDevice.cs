@@ -46,10 +46,6 @@ namespace UnityEngine.InputSystem
             throw new ArgumentException($"No control '{control}' of {valueType.Name} on {name}.");
         }
 
-        internal virtual void MakeCurrent() { }
-
-        internal virtual void OnRemoved() { }
-
         public override string ToString() => $"{displayName} ({layout})";
     }
 
@@ -57,11 +53,8 @@ namespace UnityEngine.InputSystem
     {
         public Keyboard() => anyKey = Add(new AnyKeyControl(this));
 
-        public static Keyboard current { get; private set; }
+        public static Keyboard current => InputSystem.Current<Keyboard>();
         public AnyKeyControl anyKey { get; }
-
-        internal override void MakeCurrent() => current = this;
-        internal override void OnRemoved() => current = current == this ? InputSystem.devices.OfType<Keyboard>().LastOrDefault() : current;
     }
 
     public class Mouse : InputDevice
@@ -76,16 +69,13 @@ namespace UnityEngine.InputSystem
             middleButton = Add(new ButtonControl(this, "middleButton"));
         }
 
-        public static Mouse current { get; private set; }
+        public static Mouse current => InputSystem.Current<Mouse>();
         public Vector2Control position { get; }
         public Vector2Control delta { get; }
         public Vector2Control scroll { get; }
         public ButtonControl leftButton { get; }
         public ButtonControl rightButton { get; }
         public ButtonControl middleButton { get; }
-
-        internal override void MakeCurrent() => current = this;
-        internal override void OnRemoved() => current = current == this ? InputSystem.devices.OfType<Mouse>().LastOrDefault() : current;
     }
 
     public class Gamepad : InputDevice
@@ -97,14 +87,11 @@ namespace UnityEngine.InputSystem
             buttonSouth = Add(new ButtonControl(this, "buttonSouth"));
         }
 
-        public static Gamepad current { get; private set; }
+        public static Gamepad current => InputSystem.Current<Gamepad>();
         public static IReadOnlyList<Gamepad> all => InputSystem.devices.OfType<Gamepad>().ToArray();
         public Vector2Control leftStick { get; }
         public Vector2Control rightStick { get; }
         public ButtonControl buttonSouth { get; }
-
-        internal override void MakeCurrent() => current = this;
-        internal override void OnRemoved() => current = current == this ? InputSystem.devices.OfType<Gamepad>().LastOrDefault() : current;
     }
 
     public class Touchscreen : InputDevice
@@ -118,12 +105,9 @@ namespace UnityEngine.InputSystem
             touches = list;
         }
 
-        public static Touchscreen current { get; private set; }
+        public static Touchscreen current => InputSystem.Current<Touchscreen>();
         public IReadOnlyList<TouchControl> touches { get; }
         public TouchControl primaryTouch => touches[0];
-
-        internal override void MakeCurrent() => current = this;
-        internal override void OnRemoved() => current = current == this ? InputSystem.devices.OfType<Touchscreen>().LastOrDefault() : current;
     }
 
     public class Pen : InputDevice
@@ -135,12 +119,9 @@ namespace UnityEngine.InputSystem
             tip = Add(new ButtonControl(this, "tip"));
         }
 
-        public static Pen current { get; private set; }
+        public static Pen current => InputSystem.Current<Pen>();
         public Vector2Control position { get; }
         public AxisControl pressure { get; }
         public ButtonControl tip { get; }
-
-        internal override void MakeCurrent() => current = this;
-        internal override void OnRemoved() => current = current == this ? InputSystem.devices.OfType<Pen>().LastOrDefault() : current;
     }
 }

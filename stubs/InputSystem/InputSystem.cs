@@ -24,7 +24,6 @@ namespace UnityEngine.InputSystem
         {
             var device = new T { name = name ?? typeof(T).Name };
             Devices.Add(device);
-            device.MakeCurrent();
             onDeviceChange?.Invoke(device, InputDeviceChange.Added);
             return device;
         }
@@ -32,9 +31,11 @@ namespace UnityEngine.InputSystem
         public static void RemoveDevice(InputDevice device)
         {
             if (!Devices.Remove(device)) return;
-            device.OnRemoved();
             onDeviceChange?.Invoke(device, InputDeviceChange.Removed);
         }
+
+        /// <summary>The device of this type added last (Unity's is the one used last).</summary>
+        internal static T Current<T>() where T : InputDevice => Devices.OfType<T>().LastOrDefault();
 
         /// <summary>
         /// Lands the queued control values, in order, and updates the actions that read them. The stand-in's player
