@@ -38,7 +38,7 @@ namespace UnityEngine.InputSystem
         internal static T Current<T>() where T : InputDevice => Devices.OfType<T>().LastOrDefault();
 
         /// <summary>
-        /// Lands the queued control values, in order, and updates the actions that read them. The stand-in's player
+        /// Lands the queued control values of the devices present, in order, and updates the actions that read them. The stand-in's player
         /// loop runs it at the start of each frame; a press counts as this frame's from then on.
         /// </summary>
         public static void Update()
@@ -46,6 +46,7 @@ namespace UnityEngine.InputSystem
             while (Events.Count > 0)
             {
                 var (control, value) = Events.Dequeue();
+                if (!Devices.Contains(control.device)) continue;
                 control.Value = value;
                 foreach (var action in EnabledActions.Where(a => a.name == control.name).ToArray())
                     action.OnControlChanged(control);
