@@ -23,6 +23,19 @@ namespace Solbetor.ExtCamera
         /// </summary>
         [Space(15)]
         public YuCaTpcManagerSetting[] settings;
+
+        public YuCaCameraConfig GetCameraConfig(YuCaCameraView view)
+        {
+            foreach (var setting in settings)
+            {
+                if (setting.cameraView == view)
+                {
+                    return setting.cameraConfig;
+                }
+            }
+
+            return defaultConfig;
+        }
         
         #region Draw Ui
         /// <summary>

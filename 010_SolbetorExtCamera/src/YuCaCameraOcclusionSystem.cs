@@ -65,6 +65,26 @@ namespace Solbetor.ExtCamera
             _hitBuffer = new RaycastHit[_hitBufferSize];
         }
 
+        /// <summary>
+        /// Every _updateInterval frames, casts from the active camera toward the object the tracking
+        /// root follows; without that object or its collider, nothing stays occluded.
+        /// </summary>
+        void LateUpdate()
+        {
+            if (++_frameCounter < _updateInterval) return;
+            _frameCounter = 0;
+
+            var target = _cameraManager.ActiveTrackingTargetSub.TrackingTargetRoot.transform.parent;
+            if (target == null || !target.TryGetComponent(out Collider targetCollider))
+            {
+                ClearOcclusion();
+                return;
+            }
+
+            CollectOccluders(_cameraManager.ActiveCamera, target, targetCollider);
+            ApplyState();
+        }
+
         void CollectOccluders(
             CinemachineVirtualCameraBase camera,
             Transform targetRoot,

@@ -7,6 +7,8 @@ namespace Solbetor.ExtCamera
     {
         Default = 0,
         Aim = 10,
+        PlayerAim = Aim,
+        AimCameraView = Aim,
         Death = 20,
         FirstPerson = 30,
         Temporary = 999,

@@ -6,6 +6,7 @@ namespace Solbetor.ExtCamera
     public enum YuCaRotationBindingMode
     {
         FullRotation,
-        YawOnly
+        YawOnly,
+        FollowSourceRotation = FullRotation
     }
 }

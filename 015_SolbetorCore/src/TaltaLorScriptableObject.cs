@@ -7,6 +7,8 @@ namespace Solbetor.Core
     /// </summary>
     public abstract class TaltaLorScriptableObject : ScriptableObject
     {
+        public string nameSo => name;
+
         /// <summary>
         /// Editor message sent when the asset is created or reset in the inspector; subclasses
         /// fill their defaults here.

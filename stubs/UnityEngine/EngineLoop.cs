@@ -110,6 +110,7 @@ namespace UnityEngine
             Playables.PlayableGraph.UpdateAll(Time.deltaTime, Time.unscaledDeltaTime);
             Animator.UpdateAll(Time.deltaTime);
             Lifecycle.Broadcast("LateUpdate");
+            Unity.Cinemachine.CinemachinePlacement.Run();
             UniTaskLoop.Run(PlayerLoopTiming.LateUpdate);
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);
             UniTaskLoop.Run(PlayerLoopTiming.PostLateUpdate);

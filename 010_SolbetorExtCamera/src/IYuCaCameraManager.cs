@@ -1,0 +1,6 @@
+namespace Solbetor.ExtCamera
+{
+    public interface IYuCaCameraManager
+    {
+    }
+}
