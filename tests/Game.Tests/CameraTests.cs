@@ -107,5 +107,105 @@ namespace Game.Tests
             Near(Behind(pivot, 0f, 60f, 9f), main.transform.position);
             Assert.Equal(70f, main.fieldOfView, 3);
         }
+
+        private static YuCaCameraOccludable Wall(GameObject root, string name, float z, YuCaCameraOccludable.Mode mode)
+        {
+            var wall = Engine.Child(root, name, new Vector3(0, 2, z));
+            wall.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.2f);
+            var renderer = Engine.Child(wall, "Mesh").AddComponent<MeshRenderer>();
+            renderer.sharedMaterial = new Material((Shader)null) { color = new Color(1f, 0.5f, 0.5f, 1f) };
+            var occludable = wall.AddComponent<YuCaCameraOccludable>();
+            Engine.Set(occludable, "_mode", mode);
+            Engine.Set(occludable, "_transparentAlpha", 0.3f);
+            return occludable;
+        }
+
+        private static Color BlockColor(Renderer renderer)
+        {
+            var block = new MaterialPropertyBlock();
+            renderer.GetPropertyBlock(block);
+            var properties = typeof(MaterialPropertyBlock).GetField("Properties", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(block);
+            var colors = (System.Collections.Generic.Dictionary<int, Color>)properties.GetType().GetField("Colors", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(properties);
+            return colors.TryGetValue(Shader.PropertyToID("_Color"), out var color) ? color : Color.clear;
+        }
+
+        [Fact]
+        public void OcclusionHidesOrFadesTheWallsBetweenCameraAndCharacterAndRestoresThem()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            var manager = Rig(root);
+            var occlusion = manager.gameObject.AddComponent<YuCaCameraOcclusionSystem>();
+            Engine.Set(occlusion, "_occlusionMask", (LayerMask)(-1));
+            var character = Character(root, "Hero", Vector3.zero);
+            var hidden = Wall(root, "Hedge", -3f, YuCaCameraOccludable.Mode.Hide);
+            var faded = Wall(root, "Glass", -2f, YuCaCameraOccludable.Mode.Transparent);
+            var hiddenRenderer = hidden.GetComponentInChildren<Renderer>(true);
+            var fadedRenderer = faded.GetComponentInChildren<Renderer>(true);
+            root.SetActive(true);
+            manager.SetTrackingTargetParent(character);
+
+            Run(manager, 0.1f);
+
+            Assert.True(hidden.IsOccluded && faded.IsOccluded);
+            Assert.False(hiddenRenderer.enabled);
+            Assert.True(fadedRenderer.enabled);
+            Assert.Equal(0.3f, BlockColor(fadedRenderer).a, 3);
+            Assert.Equal(0.5f, BlockColor(fadedRenderer).g, 3);
+
+            character.position = new Vector3(20, 0, 0);
+            Run(manager, 0.1f);
+            Assert.False(hidden.IsOccluded || faded.IsOccluded);
+            Assert.True(hiddenRenderer.enabled);
+            Assert.Equal(1f, BlockColor(fadedRenderer).a, 3);
+
+            character.position = Vector3.zero;
+            Run(manager, 0.1f);
+            Assert.False(hiddenRenderer.enabled);
+            occlusion.enabled = false;
+            Assert.True(hiddenRenderer.enabled);
+            Assert.Equal(1f, BlockColor(fadedRenderer).a, 3);
+        }
+
+        [Fact]
+        public void CrosshairShowsOnlyTheCurrentViewsImageSizedByConfigAndScaledByZoom()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            var config = Configs();
+            var dot = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+            var ring = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+            config.crosshair.Add(YuCaCameraView.Default, dot);
+            config.crosshair.Add(YuCaCameraView.Aim, ring);
+            config.crosshairSize.Add(YuCaCameraView.Default, new Vector2(32, 32));
+            config.crosshairSize.Add(YuCaCameraView.Aim, new Vector2(16, 16));
+            var manager = Rig(root, config);
+            var defaultImage = Engine.Child(root, "Dot").AddComponent<UnityEngine.UI.Image>();
+            var aimImage = Engine.Child(root, "Ring").AddComponent<UnityEngine.UI.Image>();
+            var view = Engine.Child(root, "Crosshair").AddComponent<YuCaCameraCrosshairView>();
+            Engine.Set(view, "_cameraManager", manager);
+            Engine.Set(view, "_defaultCrosshair", defaultImage);
+            Engine.Set(view, "_aimCrosshair", aimImage);
+            var character = Character(root, "Hero", Vector3.zero);
+            root.SetActive(true);
+            manager.SetTrackingTargetParent(character);
+
+            Run(manager, 0.1f);
+
+            Assert.True(defaultImage.gameObject.activeSelf);
+            Assert.False(aimImage.gameObject.activeSelf);
+            Assert.Same(dot, defaultImage.sprite);
+            Assert.Equal(new Vector2(32, 32), defaultImage.rectTransform.sizeDelta);
+            Assert.Equal(1f, defaultImage.rectTransform.localScale.x, 3);
+
+            Run(manager, 1.5f, new YuCaCameraIntent { ZoomAxis = -1f });
+            Assert.Equal(1.25f, defaultImage.rectTransform.localScale.x, 2);
+
+            manager.CameraSwitchViewAimDefault(true);
+            Run(manager, 0.1f);
+            Assert.False(defaultImage.gameObject.activeSelf);
+            Assert.True(aimImage.gameObject.activeSelf);
+            Assert.Equal(new Vector2(16, 16), aimImage.rectTransform.sizeDelta);
+        }
     }
 }

@@ -15,6 +15,8 @@ namespace UnityEngine
         private readonly HashSet<string> _keywords = new();
         private int _renderQueue = -1;
 
+        public Material(Shader shader) => this.shader = shader;
+
         public Material(Material source)
         {
             shader = source.shader;
