@@ -42,6 +42,7 @@ namespace Game.Tests
             main.AddComponent<Camera>();
             var manager = Engine.Child(root, name).AddComponent<YuCaCameraManager>();
             Engine.Set(manager, "Config", config ?? Configs());
+            manager.gameObject.AddComponent<Driver>();
             return manager;
         }
 
@@ -53,14 +54,18 @@ namespace Game.Tests
             return character.transform;
         }
 
-        /// <summary>Frames in which the driver (004's InputBehaviour, here the test) hands the rig its intent.</summary>
+        /// <summary>The rig's driver, as 004's InputBehaviour: hands the rig its intent each LateUpdate.</summary>
+        internal sealed class Driver : MonoBehaviour
+        {
+            public YuCaCameraIntent Intent;
+
+            private void LateUpdate() => GetComponent<YuCaCameraManager>().LateTick(Intent, Time.deltaTime);
+        }
+
         internal static void Run(YuCaCameraManager manager, float seconds, YuCaCameraIntent intent = default)
         {
-            for (var t = 0f; t < seconds; t += EngineLoop.FrameTime)
-            {
-                manager.LateTick(intent, Time.deltaTime);
-                EngineLoop.Step();
-            }
+            manager.GetComponent<Driver>().Intent = intent;
+            EngineLoop.RunFor(seconds);
         }
 
         internal static Vector3 Behind(Vector3 pivot, float yaw, float pitch, float distance) =>
