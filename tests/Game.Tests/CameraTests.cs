@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     public class CameraTests
     {
-        private static readonly Vector3 RootOffset = new Vector3(0, 1.5f, 0);
+        internal static readonly Vector3 RootOffset = new Vector3(0, 1.5f, 0);
 
         /// <summary>A per-view config asset as the inspector would fill it.</summary>
         internal static YuCaCameraConfig View(string name, float fov, float distance, float pitch = 20f, float minPitch = -80f, float maxPitch = 80f)
@@ -34,15 +34,23 @@ namespace Game.Tests
             return config;
         }
 
-        /// <summary>A scene's camera rig under root, and Camera.main; root stays inactive.</summary>
-        internal static YuCaCameraManager Rig(GameObject root, YuCaCameraManagerConfig config = null, string name = "CameraRig")
+        /// <summary>An inactive scene root holding Camera.main.</summary>
+        internal static GameObject Scene()
         {
+            var root = Engine.SceneRoot();
             var main = Engine.Child(root, "Main Camera");
             main.tag = "MainCamera";
             main.AddComponent<Camera>();
-            var manager = Engine.Child(root, name).AddComponent<YuCaCameraManager>();
+            return root;
+        }
+
+        /// <summary>A scene's camera rig under parent, driven by the test's Driver or else by its own input.</summary>
+        internal static YuCaCameraManager Rig(GameObject parent, YuCaCameraManagerConfig config = null, bool driven = true, string name = "CameraRig")
+        {
+            var manager = Engine.Child(parent, name).AddComponent<YuCaCameraManager>();
             Engine.Set(manager, "Config", config ?? Configs());
-            manager.gameObject.AddComponent<Driver>();
+            if (driven) manager.gameObject.AddComponent<Driver>();
+            else manager.gameObject.AddComponent<YuCaCameraManagerInput>();
             return manager;
         }
 
@@ -71,6 +79,8 @@ namespace Game.Tests
         internal static Vector3 Behind(Vector3 pivot, float yaw, float pitch, float distance) =>
             pivot - Quaternion.Euler(pitch, yaw, 0f) * Vector3.forward * distance;
 
+        internal static float Yaw(Transform camera) => Quaternion.LookRotation(Vector3.ProjectOnPlane(camera.forward, Vector3.up)).eulerAngles.y;
+
         internal static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
             Assert.True(Vector3.Distance(expected, actual) < tolerance, $"expected {expected}, was {actual}");
 
@@ -78,7 +88,7 @@ namespace Game.Tests
         public void EachViewHasItsCameraAndCameraMainShowsTheLiveOne()
         {
             Engine.Fresh();
-            var root = Engine.SceneRoot();
+            var root = Scene();
             var manager = Rig(root);
             var character = Character(root, "Hero", new Vector3(10, 0, 5));
             root.SetActive(true);
@@ -138,7 +148,7 @@ namespace Game.Tests
         public void OcclusionHidesOrFadesTheWallsBetweenCameraAndCharacterAndRestoresThem()
         {
             Engine.Fresh();
-            var root = Engine.SceneRoot();
+            var root = Scene();
             var manager = Rig(root);
             var occlusion = manager.gameObject.AddComponent<YuCaCameraOcclusionSystem>();
             Engine.Set(occlusion, "_occlusionMask", (LayerMask)(-1));
@@ -176,7 +186,7 @@ namespace Game.Tests
         public void CrosshairShowsOnlyTheCurrentViewsImageSizedByConfigAndScaledByZoom()
         {
             Engine.Fresh();
-            var root = Engine.SceneRoot();
+            var root = Scene();
             var config = Configs();
             var dot = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
             var ring = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);

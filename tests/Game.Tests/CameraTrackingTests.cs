@@ -9,15 +9,11 @@ namespace Game.Tests
 {
     public class CameraTrackingTests
     {
-        private static readonly Vector3 RootOffset = new Vector3(0, 1.5f, 0);
-
-        private static float Yaw(Transform camera) => Quaternion.LookRotation(Vector3.ProjectOnPlane(camera.forward, Vector3.up)).eulerAngles.y;
-
         [Fact]
         public void RebindMovesTheViewToAnotherCharacterThroughTemporaryWithoutACut()
         {
             Engine.Fresh();
-            var root = Engine.SceneRoot();
+            var root = Scene();
             var manager = Rig(root);
             var first = Character(root, "First", Vector3.zero);
             var second = Character(root, "Second", new Vector3(10, 0, 0));
@@ -52,7 +48,7 @@ namespace Game.Tests
         public void BoundViewTurnsWithItsPlatformAndKeepsItsHeadingWhenUnbound()
         {
             Engine.Fresh();
-            var root = Engine.SceneRoot();
+            var root = Scene();
             var manager = Rig(root);
             var character = Character(root, "Hero", Vector3.zero);
             var platform = Engine.Child(root, "Platform").transform;
@@ -78,7 +74,7 @@ namespace Game.Tests
         public void MultipleCameraTargetKeepsTheViewOnItsPlayersCentre()
         {
             Engine.Fresh();
-            var root = Engine.SceneRoot();
+            var root = Scene();
             var manager = Rig(root);
             var group = Engine.Child(root, "Players").AddComponent<YuCaMultipleCameraTarget>();
             group.gameObject.AddComponent<SphereCollider>();
@@ -103,7 +99,7 @@ namespace Game.Tests
         public void TrackingCameraVisibilityShowsAndHidesPerView()
         {
             Engine.Fresh();
-            var root = Engine.SceneRoot();
+            var root = Scene();
             var manager = Rig(root);
             var character = Character(root, "Hero", Vector3.zero);
             var body = Engine.Child(character.gameObject, "Body");
