@@ -3,7 +3,7 @@ using Atomic.Entities;
 namespace AtomicEntities.GameEntity.Core
 {
     /// <summary>
-    /// Marker for behaviours that take part in entity initialisation.
+    /// Behaviours that take part in entity initialisation; Init gets the game entity.
     /// </summary>
-    public interface IGameEntityInit : IEntityInit { }
+    public interface IGameEntityInit : IEntityInit<IGameEntity> { }
 }

@@ -1,0 +1,7 @@
+// Replacement for Atomic.Entities: the marker every behaviour an entity holds carries.
+namespace Atomic.Entities
+{
+    public interface IEntityBehaviour
+    {
+    }
+}
