@@ -251,5 +251,81 @@ namespace Game.Tests
             Assert.NotSame(rootMotion, registry.GetOrAdd(typeof(Transform)));
             Assert.True(registry.GetOrAdd(typeof(Animator)).Value);
         }
+        [Fact]
+        public void TryInstallIfParentNotActiveInHierarchyInstallsNothingWithANullOrActiveParent()
+        {
+            Engine.Fresh();
+            var holder = Engine.Inactive(new GameObject("Holder"));
+            var gameEntity = Engine.Child(holder, "Hero").AddComponent<SceneGameEntity>();
+            var playerContext = Engine.Child(holder, "PlayerContext").AddComponent<ScenePlayerContext>();
+            var active = new GameObject("Active").transform;
+
+            gameEntity.TryInstallIfParentNotActiveInHierarchy(null);
+            gameEntity.TryInstallIfParentNotActiveInHierarchy(active);
+            playerContext.TryInstallIfParentNotActiveInHierarchy(null);
+            playerContext.TryInstallIfParentNotActiveInHierarchy(active);
+
+            Assert.False(gameEntity.Installed);
+            Assert.False(playerContext.Installed);
+        }
+
+        /// <summary>Reads, when it is added to an enabled entity, the value that the last installer adds.</summary>
+        private sealed class SpeedReader : IGameEntityInit, IGameEntityBehaviour
+        {
+            public object Seen;
+
+            public void Init(IGameEntity entity) => Seen = entity.GetValue<float>(Speed);
+        }
+
+        private sealed class PlayerSpeedReader : IPlayerContextInit
+        {
+            public object Seen;
+
+            public void Init(IPlayerContext context) => Seen = context.GetValue<float>(Speed);
+        }
+
+        private sealed class PlainPlayerInstaller : PlayerContextInstaller
+        {
+            public override void Install(IPlayerContext context) => context.AddValue(Speed, 4f);
+        }
+
+        [Fact]
+        public void TheConfigurableInstallersSkipEmptySlotsAndRunEveryInstallerBeforeAddingABehaviour()
+        {
+            var gameEntity = new GameEntity("Hero");
+            gameEntity.Enable();
+            var gameReader = new SpeedReader();
+            var gameInstaller = new GameEntityConfigurableInstaller();
+            Engine.Set(gameInstaller, "_installers", new IGameEntityInstaller[] { null, new PlainInstaller { OnInstall = e => e.AddValue(Speed, 4f) } });
+            Engine.Set(gameInstaller, "_behaviours", new IGameEntityBehaviour[] { gameReader, null });
+            var playerContext = new PlayerContext("Player");
+            playerContext.Enable();
+            var playerReader = new PlayerSpeedReader();
+            var playerInstaller = new PlayerContextConfigurableInstaller();
+            Engine.Set(playerInstaller, "_installers", new IPlayerContextInstaller[] { null, new PlainPlayerInstaller() });
+            Engine.Set(playerInstaller, "_behaviours", new IPlayerContextBehaviour[] { playerReader, null });
+
+            gameInstaller.Install(gameEntity);
+            playerInstaller.Install(playerContext);
+
+            Assert.Equal(4f, gameReader.Seen);
+            Assert.Equal(4f, playerReader.Seen);
+        }
+
+        [Fact]
+        public void AClampedVolumeRaisesOnlyRealChangesAndDisposeDropsItsSubscribersButKeepsTheValue()
+        {
+            var volume = new ReactiveFloatClamp01(0.5f);
+            var heard = new List<float>();
+            volume.Subscribe(heard.Add);
+
+            volume.Value = 1.5f;
+            volume.Value = 1.5f;
+            volume.Dispose();
+
+            Assert.Equal(1f, volume.Value);
+            volume.Value = 0.25f;
+            Assert.Equal(new[] { 1f }, heard);
+        }
     }
 }
