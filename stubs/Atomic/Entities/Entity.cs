@@ -161,6 +161,12 @@ namespace Atomic.Entities
                     call(phase);
         }
 
+        /// <summary>Settings a factory hands to the entity it creates; the entity itself reads none.</summary>
+        [Serializable]
+        public sealed class Settings
+        {
+        }
+
         /// <summary>A When* callback, kept among the behaviours so that it runs in add order.</summary>
         private sealed class Callback : IEntityInit, IEntityEnable, IEntityDisable, IEntityDispose, IEntityFixedTick
         {
