@@ -47,13 +47,13 @@ namespace Game.Tests
             IEntityEnable<IGameEntity>, IEntityDisable<IGameEntity>
         {
             public readonly List<string> Log = new();
-            public int Ticks;
+            public int TickCount;
 
             public void Init(IGameEntity entity) => Log.Add("Init");
             public void Enable(IGameEntity entity) => Log.Add("Enable");
             public void Disable(IGameEntity entity) => Log.Add("Disable");
             public void Dispose(IGameEntity entity) => Log.Add("Dispose");
-            public void Tick(IGameEntity entity, float deltaTime) => Ticks++;
+            public void Tick(IGameEntity entity, float deltaTime) => TickCount++;
         }
 
         private static ValueInstaller Installer(GameObject go, int key, object value)
@@ -87,7 +87,7 @@ namespace Game.Tests
             Assert.Equal(10, found.GetValue<int>(Health));
             Assert.Equal(2.5f, found.GetValue<float>(Speed));
             Assert.Equal(new[] { "Init", "Enable" }, phases.Log);
-            Assert.Equal(3, phases.Ticks);
+            Assert.Equal(3, phases.TickCount);
 
             go.SetActive(false);
             EngineLoop.Step();
@@ -97,7 +97,7 @@ namespace Game.Tests
             EngineLoop.Step();
 
             Assert.Equal(new[] { "Init", "Enable", "Disable", "Enable", "Disable", "Dispose" }, phases.Log);
-            Assert.Equal(5, phases.Ticks);
+            Assert.Equal(5, phases.TickCount);
             Assert.Equal(1, health.Installs);
         }
         /// <summary>Stands for a scene's installer that reads another entity's value when its own entity enables.</summary>
