@@ -93,6 +93,15 @@ namespace UnityEngine
         public static Vector3 ClosestPoint(Vector3 point, Collider collider, Vector3 position, Quaternion rotation) =>
             PhysicsGeometry.ClosestPoint(collider.WorldShape(position, rotation), point);
 
+        /// <summary>
+        /// Whether the two colliders, placed at the given poses, overlap; if so, the direction to move A and the distance that
+        /// separates them.
+        /// </summary>
+        public static bool ComputePenetration(Collider colliderA, Vector3 positionA, Quaternion rotationA, Collider colliderB,
+            Vector3 positionB, Quaternion rotationB, out Vector3 direction, out float distance) =>
+            PhysicsGeometry.Penetration(colliderA.WorldShape(positionA, rotationA), colliderB.WorldShape(positionB, rotationB),
+                out direction, out distance);
+
         // ---------- internals ----------
 
         private static bool HitsTriggers(QueryTriggerInteraction q) =>

@@ -141,6 +141,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Moves the body to position at the next physics step.</summary>
+        public void MovePosition(Vector3 position) => _movePosition = position;
+
+        /// <summary>Turns the body to rotation at the next physics step.</summary>
+        public void MoveRotation(Quaternion rotation) => _moveRotation = rotation;
+
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (m_IsKinematic) return;

@@ -1,0 +1,7 @@
+namespace Solbetor.Kinematic.Engine
+{
+    public interface IYuKiMotorGetter
+    {
+        YuKiMotor Motor { get; }
+    }
+}
