@@ -69,7 +69,7 @@ namespace Solbetor.Kinematic.Motor
 
             // Any mode other than VelocityDirection faces the reference direction.
             // VelocityDirection faces the way of movement, which is zero when standing still.
-            if (_motorModule.ground.rotation.RotationMode != YuKimBaseRotationMode.VelocityDirection)
+            if (_motorModule.ground.rotation.RotationMode != YuKimRotationMode.VelocityDirection)
                 return refPlanarDir.normalized;
             else
                 return moveDirection.normalized;

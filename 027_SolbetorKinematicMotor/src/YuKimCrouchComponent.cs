@@ -104,7 +104,6 @@ namespace Solbetor.Kinematic.Motor
                 Owner.Motor.settings.capsuleRadius,
                 _standingHeight
             );
-            Owner.locomotion.StanceUpdate();
         }
 
         void UpdateStanceMode()
@@ -159,8 +158,8 @@ namespace Solbetor.Kinematic.Motor
 
         public void OnStanceExit(int newStanceMode, int prevStanceMode)
         {
-            // Entering Climbing clears the crouch state so it will not try to stand up later.
-            if (newStanceMode == YuKimStanceMode.Climbing)
+            // Entering Swimming clears the crouch state so it will not try to stand up later.
+            if (newStanceMode == YuKimStanceMode.Swimming)
             {
                 _shouldBeCrouching = false;
                 _isCrouching = false;

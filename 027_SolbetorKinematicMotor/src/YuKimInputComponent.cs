@@ -83,7 +83,7 @@ namespace Solbetor.Kinematic.Motor
         Vector2 CalcLocalInputMove(Vector3 moveDirection, Vector3 rotateDirection)
         {
             // 회전하지 않는다면, moveDirection 으로 이전합니다.
-            if (Owner.ground.rotation.RotationMode == YuKimRotationMode.None)
+            if (Owner.ground.rotation.RotationMode == YuKimRotationMode.VelocityDirection)
                 rotateDirection = moveDirection;
 
             // With no usable facing, the character's forward is used so the normalize below never

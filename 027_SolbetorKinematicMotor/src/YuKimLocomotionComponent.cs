@@ -28,7 +28,7 @@ namespace Solbetor.Kinematic.Motor
         /// <summary>
         /// Starts at the sentinel until the first stance change.
         /// </summary>
-        public int PrevStanceMode { get; private set; } = YuKimStanceMode.EX_Null;
+        public int PrevStanceMode { get; private set; } = YuKimStanceMode.None;
 
 
         /// <summary>
@@ -114,15 +114,15 @@ namespace Solbetor.Kinematic.Motor
             _onEnterMap = new Dictionary<int, Action>
             {
                 { YuKimStanceMode.Crouching, () => Owner.ground.crouch.OnStanceEnter(StanceMode, PrevStanceMode) },
-                { YuKimStanceMode.Climbing, () => Owner.swim.OnStanceEnter() },
-                { YuKimStanceMode.Flying, () => Owner.noClip.OnStanceEnter() }
+                { YuKimStanceMode.Swimming, () => Owner.swim.OnStanceEnter() },
+                { YuKimStanceMode.NoClip, () => Owner.noClip.OnStanceEnter() }
             };
 
             _onExitMap = new Dictionary<int, Action>
             {
                 { YuKimStanceMode.Crouching, () => Owner.ground.crouch.OnStanceExit(StanceMode, PrevStanceMode) },
-                { YuKimStanceMode.Climbing, () => Owner.swim.OnStanceExit() },
-                { YuKimStanceMode.Flying, () => Owner.noClip.OnStanceExit() }
+                { YuKimStanceMode.Swimming, () => Owner.swim.OnStanceExit() },
+                { YuKimStanceMode.NoClip, () => Owner.noClip.OnStanceExit() }
             };
 
             return source;
@@ -147,14 +147,12 @@ namespace Solbetor.Kinematic.Motor
             // Setting the same stance again does nothing and raises no event.
             if (StanceMode == newStanceMode) return;
 
-            // Order matters: the exit callback still sees the old StanceMode, the enter callback
-            // sees the new one, and PrevStanceMode changes only after enter. During exit,
-            // PrevStanceMode is still the stance before the old one.
+            // Both callbacks see the new StanceMode and the old one as PrevStanceMode.
             int oldStanceMode = StanceMode;
-            OnStanceExit(oldStanceMode);
             _stanceMode = newStanceMode;
-            OnStanceEnter(newStanceMode);
             PrevStanceMode = oldStanceMode;
+            OnStanceExit(oldStanceMode);
+            OnStanceEnter(newStanceMode);
 
             // Subscribers hear about the change only after the capsule and camera have been
             // updated.
@@ -191,13 +189,13 @@ namespace Solbetor.Kinematic.Motor
             switch (StanceMode)
             {
                 case YuKimStanceMode.Standing:
-                case YuKimStanceMode.Climbing:
+                case YuKimStanceMode.Swimming:
                 {
                     // Aiming always forces Walking in these stances.
                     if (Owner.ground.rotation.RotationMode == YuKimRotationMode.Aiming)
                         return YuKimGaitMode.Walking;
 
-                    if (StanceMode == YuKimStanceMode.Climbing && Owner.swim.IsUnderWater)
+                    if (StanceMode == YuKimStanceMode.Swimming && Owner.swim.IsUnderWater)
                         return YuKimGaitMode.Walking;
 
                     if (desired == YuKimGaitMode.Sprinting)
