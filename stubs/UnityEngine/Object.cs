@@ -55,6 +55,13 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
 
+        public static Object Instantiate(Object original, SceneManagement.Scene scene)
+        {
+            var copy = Cloner.Clone(original, null, false, null, null);
+            (copy as GameObject)?.MoveToScene(scene);
+            return copy;
+        }
+
         public static void Destroy(Object obj) => Destroy(obj, 0f);
 
         public static void Destroy(Object obj, float t)

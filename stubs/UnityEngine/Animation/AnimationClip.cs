@@ -23,6 +23,8 @@ namespace UnityEngine
         /// <summary>Settable in the stand-in only (Unity takes it from the clip's Loop Time setting).</summary>
         public bool isLooping { get; set; }
 
+        public void AddEvent(AnimationEvent evt) => _events.Add(evt);
+
         internal List<AnimationEvent> EventList => _events;
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Avatar: marks a rig as humanoid and maps human bones to transform names, which
-// Animator.GetBoneTransform finds under the Animator. CreateHuman/CreateGeneric/SetHumanBone are the stand-in's
-// own authoring API (not Unity's; Unity builds avatars in the importer or with AvatarBuilder).
+// Animator.GetBoneTransform finds under the Animator. AvatarBuilder builds one.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +11,10 @@ namespace UnityEngine
         private Avatar() { }
 
         public bool isHuman { get; private set; }
+
+        internal static Avatar Human() => new Avatar { isHuman = true };
+
+        internal void SetBone(HumanBodyBones bone, string transformName) => _bones[bone] = transformName;
 
         internal string BoneName(HumanBodyBones bone) => _bones.TryGetValue(bone, out var n) ? n : null;
     }

@@ -1,0 +1,65 @@
+// Replacement for AudioEngine.AudioSystem: plays the clips of loaded banks' events through AudioSources at their callers.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace AudioEngine
+{
+    public class AudioSystem : MonoBehaviour
+    {
+        private static AudioSystem _instance;
+        private readonly Dictionary<string, AudioClip> _clips = new();
+        private readonly Dictionary<string, float> _lastPlayed = new();
+
+        /// <summary>The scene's audio system, found on first use, so it answers in other components' Awake too.</summary>
+        public static AudioSystem Instance => _instance ? _instance : _instance = FindAnyObjectByType<AudioSystem>(FindObjectsInactive.Include);
+
+        public void Initialize()
+        {
+            _instance = this;
+            _clips.Clear();
+            _lastPlayed.Clear();
+        }
+
+        public void LoadBanks(AudioBank[] banks)
+        {
+            foreach (var bank in banks)
+            {
+                foreach (var audioEvent in bank.Events)
+                {
+                    _clips[bank.name + "." + audioEvent.name] = audioEvent.clip;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Plays the event's clip from an AudioSource that follows source; the same event sounds at most once per
+        /// maxFrequency seconds.
+        /// </summary>
+        public void PlayEvent(AudioEventKey key, Transform source, float maxFrequency = 0.1f)
+        {
+            if (!_clips.TryGetValue(key.Name, out var clip))
+            {
+                Debug.LogWarning($"Audio event '{key.Name}' is not in a loaded bank.");
+                return;
+            }
+
+            var now = Time.unscaledTime;
+            if (_lastPlayed.TryGetValue(key.Name, out var last) && now - last < maxFrequency)
+            {
+                return;
+            }
+
+            _lastPlayed[key.Name] = now;
+            var emitter = source.Find(key.Name);
+            if (!emitter)
+            {
+                emitter = new GameObject(key.Name, typeof(AudioSource)).transform;
+                emitter.SetParent(source, false);
+            }
+
+            var audioSource = emitter.GetComponent<AudioSource>();
+            audioSource.clip = clip;
+            audioSource.Play();
+        }
+    }
+}
