@@ -1,4 +1,5 @@
 using UnityEngine;
+using Solbetor.Core;
 
 
 namespace Solbetor.Common;
@@ -49,6 +50,9 @@ public class TaltaLorAnimatorRagdoll : TaltaLorAnimatorRagdollBase
         Animator.gameObject.ExtForEachInChildren<TaltaLorAnimatorRagdollBinder>(
             arb => { arb.AnimatorRagdoll = this; });
 
-        RootRagdoll.RagdollBuildSuccess = true;
+        if (RootRagdoll)
+        {
+            RootRagdoll.RagdollBuildSuccess = true;
+        }
     }
 }

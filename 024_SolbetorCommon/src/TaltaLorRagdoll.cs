@@ -126,7 +126,7 @@ namespace Solbetor.Common
             // Delayed so other components have finished starting up; RagdollActivate runs with
             // keep left true.
             if (_ragdollOnAwake)
-                Invoke(nameof(RagdollActivate), 0.1f);
+                this.ExtInvokeAfter(0.1f, () => RagdollActivate());
         }
 
         private void CacheBones()
@@ -183,7 +183,7 @@ namespace Solbetor.Common
 
             // While the animator is off, the root follows the hips so the character's position
             // tracks the falling body.
-            if (!_animator.isActiveAndEnabled)
+            if (!_animator.isActiveAndEnabled && _ragdollController != null)
                 _ragdollController.RootPosition = _hips.position;
         }
 
@@ -370,10 +370,11 @@ namespace Solbetor.Common
 
                 if (!value)
                 {
+                    var lastVelocity = _ragdollController?.LastVelocity ?? Vector3.zero;
                     var v = new Vector3(
-                        _ragdollController.LastVelocity.x * _horizontalMultiplier,
-                        _ragdollController.LastVelocity.y * _verticalMultiplier,
-                        _ragdollController.LastVelocity.z * _horizontalMultiplier
+                        lastVelocity.x * _horizontalMultiplier,
+                        lastVelocity.y * _verticalMultiplier,
+                        lastVelocity.z * _horizontalMultiplier
                     );
 
                     part.RigidBody.linearVelocity = v;

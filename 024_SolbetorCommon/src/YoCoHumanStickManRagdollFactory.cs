@@ -45,19 +45,19 @@ namespace Solbetor.Common
             animator.gameObject.ExtForEachInChildren<CharacterJoint>(cj =>
             {
                 if (Application.isPlaying)
-                    Object.Destroy(cj);
+                    Object.DestroyImmediate(cj);
             });
 
             animator.gameObject.ExtForEachInChildren<Rigidbody>(rb =>
             {
                 if (Application.isPlaying)
-                    Object.Destroy(rb);
+                    Object.DestroyImmediate(rb);
             });
             animator.gameObject.ExtForEachInChildren<Collider>(col =>
             {
                 colliders?.Remove(col);
                 if (Application.isPlaying)
-                    Object.Destroy(col);
+                    Object.DestroyImmediate(col);
             });
             return true;
         }

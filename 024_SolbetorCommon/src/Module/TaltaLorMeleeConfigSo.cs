@@ -1,3 +1,4 @@
+using AudioEngine;
 using UnityEngine;
 using Solbetor.Core;
 
@@ -73,6 +74,7 @@ namespace Solbetor.Common.Module
         public Vector3 rightHandScale = Vector3.one;
 
         [Header("Sound Primary Effect")]
+        public AudioEventKey sfxPrimaryKey;
         public float sfxPrimaryStartDelay;
         /// <summary>
         /// Default of 0.1 for the primary sound's MaxFrequency setting; this class does not use it
@@ -81,6 +83,7 @@ namespace Solbetor.Common.Module
         public float sfxPrimaryMaxFrequency = 0.1f;
 
         [Header("Sound Secondary Effect")]
+        public AudioEventKey sfxSecondaryKey;
         public float sfxSecondaryStartDelay;
         public float sfxSecondaryMaxFrequency = 0.1f;
     }

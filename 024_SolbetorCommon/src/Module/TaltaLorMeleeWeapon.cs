@@ -114,7 +114,7 @@ namespace Solbetor.Common.Module
         /// trigger fires. When false, the upper-body state is crossfaded in over 0.1 s on its own
         /// layer.
         /// </summary>
-        private void AttackActionInvoke(ref ParticleSystem vfx, string sfxKey, float sfxMaxFrequency, float sfxStartDelay, string clipNameTrigger, int triggerHash, string clipNameUpperBody, int upperHash, AnimationClip animClip, bool isTrigger)
+        private void AttackActionInvoke(ref ParticleSystem vfx, AudioEventKey sfxKey, float sfxMaxFrequency, float sfxStartDelay, string clipNameTrigger, int triggerHash, string clipNameUpperBody, int upperHash, AnimationClip animClip, bool isTrigger)
         {
             if (vfx)
             {
@@ -122,6 +122,11 @@ namespace Solbetor.Common.Module
                 // previous burst is still playing.
                 vfx.Stop();
                 vfx.Play();
+            }
+
+            if (_audioSystem)
+            {
+                _audioSystem.PlayEvent(sfxKey, transform, sfxMaxFrequency);
             }
 
             // Control animation override
@@ -151,7 +156,7 @@ namespace Solbetor.Common.Module
         {
             AttackActionInvoke(
                 ref _vfxPrimary, 
-                "configSo.sfxPrimaryKey", 
+                configSo.sfxPrimaryKey, 
                 configSo.sfxPrimaryMaxFrequency, 
                 configSo.sfxPrimaryStartDelay, 
                 MeleeAttackPrimary, 
@@ -166,7 +171,7 @@ namespace Solbetor.Common.Module
         {
             AttackActionInvoke(
                 ref _vfxSecondary, 
-                "configSo.sfxSecondaryKey", 
+                configSo.sfxSecondaryKey, 
                 configSo.sfxSecondaryMaxFrequency, 
                 configSo.sfxSecondaryStartDelay, 
                 MeleeAttackSecondary, 

@@ -209,5 +209,12 @@ namespace Solbetor.Common.Module
         {
             return TryGetItem(_currentItemIndex, out item);
         }
+
+        public bool TryGetCurrentItem<T>(out T item) where T : TaltaLorWeaponBase
+        {
+            TryGetCurrentItem(out var current);
+            item = current as T;
+            return item != null;
+        }
     }
 }

@@ -7,5 +7,6 @@ namespace Solbetor.Common.Module
     {
         Free,
         Attack,
+        Occupied = Attack,
     }
 }

@@ -18,14 +18,12 @@ namespace Solbetor.Common.Module
         [SerializeField] private float _cellSize = 5f;
         [SerializeField] private float _tickInterval = 0.1f;
 
-        public TaltaLorTargetHashGrid Grid { get; private set; }
+        /// <summary>
+        /// Made on first use, so targets that wake before the system find it too.
+        /// </summary>
+        public TaltaLorTargetHashGrid Grid => _grid ??= new TaltaLorTargetHashGrid(_cellSize);
+        private TaltaLorTargetHashGrid _grid;
         private float _timer = 0f;
-
-        protected override void AwakeOnce()
-        {
-            base.AwakeOnce();
-            Grid = new TaltaLorTargetHashGrid(_cellSize);
-        }
 
         /// <summary>
         /// Radius only bounds the grid query. The area does its own radius check, so whichever of

@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+namespace Solbetor.Common
+{
+    /// <summary>
+    /// Inspector only: shows the referenced ScriptableObject's fields inline. No runtime effect.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TaltaLorInlineScriptableObjectAttribute : PropertyAttribute
+    {
+        public TaltaLorInlineScriptableObjectAttribute(bool expanded = true)
+        {
+        }
+    }
+}
