@@ -226,5 +226,26 @@ namespace Game.Tests
             Assert.Equal(Color.blue, custom[(int)YuKimAnimManBodyType.Body].color);
             Assert.Equal(customColours[YuKimAnimManBodyType.HeadNeck], custom[(int)YuKimAnimManBodyType.HeadNeck].color);
         }
+
+        [Fact]
+        public void CollidersTheCharacterIgnoresDoNotBlockItAndOverlapsListOnlyTheOthersFirst()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var ignored = KinematicMotorTests.Box("Ignored", new Vector3(0f, 1f, 2f), new Vector3(10f, 4f, 0.5f), Quaternion.identity);
+            var blocking = KinematicMotorTests.Box("Blocking", new Vector3(0f, 1f, 5f), new Vector3(10f, 4f, 0.5f), Quaternion.identity);
+            var character = Character(new Vector3(0f, 0.01f, 0f));
+            character.MotorModule.collision.ignoredColliders.Add(ignored.GetComponent<Collider>());
+            EngineLoop.RunFor(0.3f);
+
+            Play(character, 2f, Move(Vector3.forward, Vector3.forward));
+            Assert.InRange(character.Motor.TransientPosition.z, 4f, 4.75f);
+
+            var found = new Collider[4];
+            var motor = character.Motor;
+            Assert.Equal(1, motor.CharacterOverlap(new Vector3(0f, 1.5f, 3.5f), Quaternion.identity, found, motor.ColliderLayers,
+                QueryTriggerInteraction.Ignore, 1.3f));
+            Assert.Same(blocking.GetComponent<Collider>(), found[0]);
+        }
     }
 }
