@@ -122,6 +122,23 @@ namespace Game.Tests
             return args;
         }
 
+        /// <summary>A ragdoll character as its prefab holds it: bodies on a few bones, get-up states, maybe a controller.</summary>
+        public static TaltaLorRagdoll Ragdoll(GameObject scene, bool withController, out Animator animator)
+        {
+            animator = Humanoid(scene, new RuntimeAnimatorController()
+                .AddState(0, "Idle").AddState(0, "Null")
+                .AddState(0, "StandUpForward", length: 0.5f, loop: false)
+                .AddState(0, "StandUpBack", length: 0.5f, loop: false));
+            foreach (var bone in new[] { HumanBodyBones.Hips, HumanBodyBones.Chest, HumanBodyBones.Head })
+            {
+                Bone(animator, bone).gameObject.AddComponent<BoxCollider>();
+                Bone(animator, bone).gameObject.AddComponent<Rigidbody>();
+            }
+
+            if (withController) animator.gameObject.AddComponent<TestRagdollController>();
+            return animator.gameObject.AddComponent<TaltaLorRagdoll>();
+        }
+
         public static object Get(object target, string field) =>
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
     }
@@ -195,7 +212,7 @@ namespace Game.Tests
 
     public class CommonTests
     {
-        private static TaltaLorShootWeapon Gun(TaltaLorShootSwitcher switcher, string name, string sound)
+        internal static TaltaLorShootWeapon Gun(TaltaLorShootSwitcher switcher, string name, string sound)
         {
             var go = Engine.Child(switcher.gameObject, name);
             var weapon = go.AddComponent<TaltaLorShootWeapon>();
@@ -210,7 +227,7 @@ namespace Game.Tests
             return weapon;
         }
 
-        private static TaltaLorShootSwitcher Guns(out Animator model)
+        internal static TaltaLorShootSwitcher Guns(out Animator model)
         {
             var scene = Engine.SceneRoot();
             model = CommonScene.Humanoid(scene);
@@ -342,18 +359,8 @@ namespace Game.Tests
                 Physics.gravity = Vector3.zero;
                 var containers = new GameObject("Ragdolls").AddComponent<TaltaLorRagdollContainers>();
                 var scene = Engine.SceneRoot();
-                var animator = CommonScene.Humanoid(scene, new RuntimeAnimatorController()
-                    .AddState(0, "Idle").AddState(0, "Null")
-                    .AddState(0, "StandUpForward", length: 0.5f, loop: false)
-                    .AddState(0, "StandUpBack", length: 0.5f, loop: false));
-                foreach (var bone in new[] { HumanBodyBones.Hips, HumanBodyBones.Chest, HumanBodyBones.Head })
-                {
-                    CommonScene.Bone(animator, bone).gameObject.AddComponent<BoxCollider>();
-                    CommonScene.Bone(animator, bone).gameObject.AddComponent<Rigidbody>();
-                }
-
-                var controller = animator.gameObject.AddComponent<TestRagdollController>();
-                var ragdoll = animator.gameObject.AddComponent<TaltaLorRagdoll>();
+                var ragdoll = CommonScene.Ragdoll(scene, true, out var animator);
+                var controller = animator.GetComponent<TestRagdollController>();
                 scene.SetActive(true);
                 var hips = CommonScene.Bone(animator, HumanBodyBones.Hips);
 
