@@ -11,7 +11,7 @@ namespace Atomic.Game
     /// behaviour and the finish-zone listener.
     /// </summary>
     [Serializable]
-    public sealed class GameCycleInstaller
+    public sealed class GameCycleInstaller : IGameContextInstaller
     {
         [SerializeField]
         private Const<float> _targetDelta = 0.03f;

@@ -88,6 +88,7 @@ namespace Atomic.Game
             
             _isStarted = true;
             _gameStart.Invoke();
+            _gamePlay.Invoke();
         }
     }
 }

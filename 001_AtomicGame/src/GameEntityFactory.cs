@@ -11,7 +11,7 @@ namespace Atomic.Game
         : EntityFactory<IGameEntity, Args<IGameContext>>
     {
         // Publics
-        public string EntityType { get; private set; }
+        public string EntityType => name;
 
         // Members
         [SerializeField] private Optional<EntityUpdatePriority> _updatePriority;

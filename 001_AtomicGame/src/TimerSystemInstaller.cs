@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Atomic.Game
 {
     [Serializable]
-    public sealed class TimerSystemInstaller
+    public sealed class TimerSystemInstaller : IGameContextInstaller
     {
         [SerializeField]
         private ReactiveVariable<float> _gameTimer = 20f * 60;

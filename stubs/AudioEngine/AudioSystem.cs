@@ -61,5 +61,20 @@ namespace AudioEngine
             audioSource.clip = clip;
             audioSource.Play();
         }
+
+        /// <summary>An event its caller plays and stops itself, through an AudioSource under this system; an unknown one stays silent.</summary>
+        public AudioEventHandle CreateEvent(string eventName)
+        {
+            if (!_clips.TryGetValue(eventName, out var clip))
+            {
+                Debug.LogWarning($"Audio event '{eventName}' is not in a loaded bank.");
+            }
+
+            var emitter = new GameObject(eventName, typeof(AudioSource));
+            emitter.transform.SetParent(transform, false);
+            var audioSource = emitter.GetComponent<AudioSource>();
+            audioSource.clip = clip;
+            return new AudioEventHandle(audioSource);
+        }
     }
 }

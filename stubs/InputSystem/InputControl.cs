@@ -23,6 +23,9 @@ namespace UnityEngine.InputSystem
 
         internal abstract object Value { get; set; }
 
+        /// <summary>The frame in which the control last went down, for the legacy Input's GetKeyDown.</summary>
+        internal int PressFrame { get; set; } = -1;
+
         internal float Magnitude => Value switch
         {
             Vector2 v => v.magnitude,

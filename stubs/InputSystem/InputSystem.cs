@@ -47,7 +47,9 @@ namespace UnityEngine.InputSystem
             {
                 var (control, value) = Events.Dequeue();
                 if (!Devices.Contains(control.device)) continue;
+                var wasPressed = control.IsPressed();
                 control.Value = value;
+                if (!wasPressed && control.IsPressed()) control.PressFrame = Time.frameCount;
                 foreach (var action in EnabledActions.Where(a => a.name == control.name).ToArray())
                     action.OnControlChanged(control);
             }

@@ -3,7 +3,7 @@ using System;
 
 namespace Unity.Mathematics
 {
-    public static class math
+    public static partial class math
     {
         public static double clamp(double x, double a, double b) => Math.Max(a, Math.Min(b, x));
         public static double min(double x, double y) => Math.Min(x, y);

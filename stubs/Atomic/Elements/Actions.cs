@@ -18,6 +18,18 @@ namespace Atomic.Elements
         void Invoke(T1 arg1, T2 arg2);
     }
 
+    public class InlineAction : IAction
+    {
+        private readonly Action _action;
+
+        public InlineAction(Action action)
+        {
+            _action = action;
+        }
+
+        public void Invoke() => _action();
+    }
+
     public class InlineAction<T> : IAction<T>
     {
         private readonly Action<T> _action;

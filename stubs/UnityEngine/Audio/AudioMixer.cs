@@ -18,10 +18,18 @@ namespace UnityEngine.Audio
             _parameters[name] = value;
             return true;
         }
+
+        public bool GetFloat(string name, out float value) => _parameters.TryGetValue(name ?? "", out value);
     }
 
     public class AudioMixerGroup : Object
     {
         public AudioMixer audioMixer { get; }
+
+        /// <summary>Not Unity's (a group is part of a mixer asset there): lets a test or the Player make one.</summary>
+        public AudioMixerGroup(AudioMixer audioMixer = null)
+        {
+            this.audioMixer = audioMixer;
+        }
     }
 }

@@ -1,0 +1,11 @@
+using Atomic.Entities;
+
+namespace Atomic.Game
+{
+    /// <summary>
+    /// Installer contract narrowed to game contexts.
+    /// </summary>
+    public interface IGameContextInstaller : IEntityInstaller<IGameContext>
+    {
+    }
+}
