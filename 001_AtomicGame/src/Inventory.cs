@@ -197,8 +197,8 @@ namespace Atomic.Game
         
         protected virtual void CountChangedNotify(T item, int count)
         {
-            OnCountChanged?.Invoke(item, count);
             Version++;
+            OnCountChanged?.Invoke(item, count);
         }
 
         public IEnumerator<KeyValuePair<T, int>> GetEnumerator() => _items.GetEnumerator();
