@@ -23,6 +23,7 @@ namespace Game.Tests
             {
                 base.Install(entity, gameContext);
                 new WorldTransformInstaller().Install(entity);
+                new WorldMoveInstaller().Install(entity);
             }
         }
 
@@ -34,10 +35,9 @@ namespace Game.Tests
             public override void Install(IGameEntity entity) => OnInstall(entity);
         }
 
-        [Fact]
-        public void ASpawnPutsAnEntityInTheWorldAtItsPoseAndShowsItsViewADespawnHidesItAndTheNextSpawnReusesIt()
+        /// <summary>A scene's game context with the world installers, its view pool and catalogs, and the debugger.</summary>
+        private static (GameSceneContext Context, GameSceneContextWorldDebugger Debugger, PoseFactory Factory) WorldScene()
         {
-            Engine.Fresh();
             var factory = ScriptableObject.CreateInstance<PoseFactory>();
             factory.name = "Crate";
             var catalog = ScriptableObject.CreateInstance<GameEntityCatalog>();
@@ -63,6 +63,14 @@ namespace Game.Tests
             Engine.Set(debugger, "_gameContext", context);
             root.SetActive(true);
             EngineLoop.Step();
+            return (context, debugger, factory);
+        }
+
+        [Fact]
+        public void ASpawnPutsAnEntityInTheWorldAtItsPoseAndShowsItsViewADespawnHidesItAndTheNextSpawnReusesIt()
+        {
+            Engine.Fresh();
+            var (context, debugger, factory) = WorldScene();
 
             debugger.SpawnEntityInWorld(factory, new Vector3(1, 0, 2), Quaternion.Euler(0, 90, 0));
 
@@ -84,6 +92,19 @@ namespace Game.Tests
             Assert.Equal(new Vector3(5, 0, 5), again.GetWorldPosition().Value);
             Assert.True(view.gameObject.activeSelf);
             Assert.Same(again, view.Entity);
+        }
+
+        [Fact]
+        public void AWorldMemberMovesByItsRequestOncePerRequestAtItsSpeed()
+        {
+            Engine.Fresh();
+            var (context, _, factory) = WorldScene();
+            var entity = context.SpawnEntityInWorld(factory, Vector3.zero, Quaternion.identity);
+
+            entity.GetWorldMoveRequest().Invoke(Vector3.forward);
+            EngineLoop.RunFor(0.1f);
+
+            Assert.Equal(3f * Time.fixedDeltaTime, entity.GetWorldPosition().Value.z, 4);
         }
 
         private static GameSceneEntity Target(GameObject root, string name, Vector3 position)
