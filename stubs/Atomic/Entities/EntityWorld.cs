@@ -108,8 +108,9 @@ namespace Atomic.Entities
     }
 
     /// <summary>
-    /// The members of a source that pass the predicate, judged at each read; the triggers say when a
-    /// member's standing may have changed, and OnAdded/OnRemoved report members as they come and go.
+    /// The members of a source that pass the predicate, judged at each read, so the triggers that would say
+    /// when a member's standing changed have nothing to refresh; OnAdded/OnRemoved report members as they
+    /// come and go.
     /// </summary>
     public class EntityFilter<E> : IReadOnlyEntityCollection<E> where E : IEntity
     {
