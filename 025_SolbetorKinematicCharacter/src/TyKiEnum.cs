@@ -33,7 +33,8 @@ namespace Solbetor.Kinematic.Character
         None,
         Walk,
         Run,
-        Sprint
+        Sprint,
+        Determined = None
     }
 
     public enum YuKiIdleState

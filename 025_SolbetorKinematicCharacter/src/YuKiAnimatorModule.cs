@@ -11,10 +11,10 @@ namespace Solbetor.Kinematic.Character
         
         public bool IsGrounded => Owner.GravityModule.IsGrounded;
         /// <summary>
-        /// LookMoveDirection always faces the move direction, so only forward motion is needed; any
+        /// TowardsMovement always faces the move direction, so only forward motion is needed; any
         /// other method moves freely in every direction.
         /// </summary>
-        public YuKiDirectionState DirectionState => Owner.Config.orientationMethod == YuKiCharacterOrientationMethod.LookMoveDirection ? YuKiDirectionState.Oneway : YuKiDirectionState.Freeform;
+        public YuKiDirectionState DirectionState => Owner.Config.orientationMethod == YuKiOrientationMethod.TowardsMovement ? YuKiDirectionState.Oneway : YuKiDirectionState.Freeform;
         public YuKiLocomotionState LocomotionState => Owner.Config.locomotionState;
         public YuKiLocomotionMovementState LocomotionMovementState => Owner.MovementModule.LocomotionMovementState;
         /// <summary>

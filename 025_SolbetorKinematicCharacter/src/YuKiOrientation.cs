@@ -6,7 +6,8 @@ namespace Solbetor.Kinematic.Character
     public enum YuKiOrientationMethod
     {
         TowardsLook,
-        TowardsMovement
+        TowardsMovement,
+        TowardsCamera = TowardsLook
     }
 
     public enum YuKiCameraViewMode

@@ -24,6 +24,7 @@ namespace UnityEngine
         }
 
         public int GetInstanceID() => _instanceId;
+        public EntityId GetEntityId() => new EntityId(_instanceId);
 
         public override int GetHashCode() => _instanceId;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
