@@ -1,0 +1,95 @@
+using System.Linq;
+using Solbetor.Kinematic.Character;
+using Solbetor.Kinematic.Engine;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The kinematic character (025): a YuKiCharacter with its modules on a YuKiMotor capsule.</summary>
+    public class YuKiCharacterTests
+    {
+        internal static YuKiModelConfigSo Model(string name)
+        {
+            var prefab = Engine.Inactive(new GameObject(name));
+            prefab.AddComponent<Animator>();
+            var model = ScriptableObject.CreateInstance<YuKiModelConfigSo>();
+            model.modelPrefab = prefab.transform;
+            return model;
+        }
+
+        /// <summary>The character as a scene holds it, under the inactive root, built before its first Awake.</summary>
+        internal static YuKiCharacter Character(GameObject root, Vector3 position, params YuKiModelConfigSo[] models)
+        {
+            var go = Engine.Child(root, "Character", position);
+            go.AddComponent<YuKiMotor>();
+            var character = go.AddComponent<YuKiCharacter>();
+            Engine.Set(character, "_configSo", ScriptableObject.CreateInstance<YuKiCharacterConfigSo>());
+            Engine.Set(character, "_features", Engine.Child(go, "Features").transform);
+            var modelModule = character.ModelModule;
+            Engine.Set(modelModule, "_viewModel", Engine.Child(go, "View").AddComponent<YuKiViewModel>());
+            Engine.Set(modelModule, "_modelConfigs", models.Length > 0 ? models : new[] { Model("Model") });
+            return character;
+        }
+
+        internal static YuKiCharacter Character(Vector3 position, params YuKiModelConfigSo[] models)
+        {
+            var root = Engine.SceneRoot();
+            var character = Character(root, position, models);
+            root.SetActive(true);
+            return character;
+        }
+
+        /// <summary>Hands one frame's input to the character the way YuKiPlayerBehaviour does, then runs the frame.</summary>
+        internal static void Play(YuKiCharacter character, YuKiCharacterInputs inputs, float seconds = 0f)
+        {
+            var player = new YuKiPlayerBehaviour();
+            Engine.Set(player, "_character", character);
+            if (inputs.LookVector == Vector3.zero) inputs.LookVector = inputs.MoveVector.normalized;
+            var frames = Mathf.Max(1, Mathf.CeilToInt(seconds / EngineLoop.FrameTime));
+            for (var i = 0; i < frames; i++)
+            {
+                player.HandleCharacterInput(inputs);
+                inputs.IsJumpDown = inputs.IsCrouchDown = inputs.IsCrouchUp = false;
+                EngineLoop.Step();
+            }
+        }
+
+        internal static void Move(YuKiCharacter character, Vector3 move, float seconds) =>
+            Play(character, new YuKiCharacterInputs { MoveVector = move }, seconds);
+
+        private static float PlanarSpeed(YuKiMotor motor) => Vector3.ProjectOnPlane(motor.BaseVelocity, motor.CharacterUp).magnitude;
+
+        [Fact]
+        public void ItRunsSprintsAndWalksAtTheModelsSpeedsFacesItsMovementAndFallsOffALedgeUnderTheConfigGravity()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Box("Floor", new Vector3(0f, -0.5f, 0f), new Vector3(10f, 1f, 10f), Quaternion.identity);
+            KinematicMotorTests.Box("Low floor", new Vector3(0f, -5.5f, 0f), new Vector3(40f, 1f, 40f), Quaternion.identity);
+            var model = Model("Model");
+            var character = Character(new Vector3(-3f, 0.01f, -3f), model);
+            var motor = character.Motor;
+            EngineLoop.RunFor(0.3f);
+            Assert.True(character.GravityModule.IsGrounded);
+
+            Move(character, Vector3.right, 0.5f);
+            Assert.Equal(model.speedRun, PlanarSpeed(motor), 2);
+            Assert.True(Vector3.Angle(Vector3.right, motor.CharacterForward) < 5f);
+            Play(character, new YuKiCharacterInputs { MoveVector = Vector3.forward, IsSprintDown = true }, 0.5f);
+            Assert.Equal(model.speedSprint, PlanarSpeed(motor), 2);
+            Assert.True(Vector3.Angle(Vector3.forward, motor.CharacterForward) < 5f);
+            Play(character, new YuKiCharacterInputs { MoveVector = Vector3.right, IsWalkDown = true }, 0.5f);
+            Assert.Equal(model.speedWalk, PlanarSpeed(motor), 2);
+
+            for (var i = 0; i < 300 && character.GravityModule.IsGrounded; i++) Move(character, Vector3.forward, 0f);
+            Assert.False(character.GravityModule.IsGrounded);
+            Assert.True(motor.TransientPosition.z > 4.5f);
+            var before = motor.BaseVelocity.y;
+            Move(character, Vector3.zero, 0.2f);
+            Assert.Equal(character.Config.gravity.y * 0.2f, motor.BaseVelocity.y - before, 1);
+            EngineLoop.RunFor(1f);
+            Assert.True(character.GravityModule.IsGrounded);
+            Assert.Equal(-5f, motor.TransientPosition.y, 1);
+        }
+    }
+}
