@@ -91,5 +91,82 @@ namespace Game.Tests
             Assert.True(character.GravityModule.IsGrounded);
             Assert.Equal(-5f, motor.TransientPosition.y, 1);
         }
+
+        /// <summary>Runs frames with the given input each frame (a press only in the first) and returns the highest upward speed seen.</summary>
+        private static float TopRise(YuKiCharacter character, YuKiCharacterInputs inputs, float seconds)
+        {
+            var top = float.MinValue;
+            for (var i = 0; i < Mathf.CeilToInt(seconds / EngineLoop.FrameTime); i++)
+            {
+                Play(character, inputs);
+                inputs.IsJumpDown = false;
+                top = Mathf.Max(top, character.Motor.BaseVelocity.y);
+            }
+
+            return top;
+        }
+
+        [Fact]
+        public void AJumpDoubleJumpsOnceInTheAirStillJumpsWhenPressedJustBeforeLandingAndJumpsAwayFromAWall()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            KinematicMotorTests.Box("Wall", new Vector3(3f, 5f, 0f), new Vector3(1f, 10f, 10f), Quaternion.identity);
+            var character = Character(new Vector3(1.7f, 0.01f, 0f));
+            var motor = character.Motor;
+            var jump = character.Config.jumpUpSpeed;
+            EngineLoop.RunFor(0.3f);
+
+            Assert.Equal(jump, TopRise(character, new YuKiCharacterInputs { IsJumpDown = true }, 0.05f), 1);
+            Move(character, Vector3.zero, 0.2f);
+            Assert.True(motor.BaseVelocity.y < jump - 3f);
+            Assert.Equal(jump, TopRise(character, new YuKiCharacterInputs { IsJumpDown = true }, 0.05f), 1);
+            Move(character, Vector3.zero, 0.1f);
+            Assert.True(TopRise(character, new YuKiCharacterInputs { IsJumpDown = true }, 0.1f) < jump - 2f);
+
+            Move(character, Vector3.right, 0.3f);
+            Assert.False(character.GravityModule.IsGrounded);
+            Play(character, new YuKiCharacterInputs { MoveVector = Vector3.right, IsJumpDown = true }, 0.05f);
+            Assert.True(motor.BaseVelocity.x < -jump / 2f);
+
+            while (motor.BaseVelocity.y > 0f || motor.TransientPosition.y > 0.3f) Move(character, Vector3.zero, 0f);
+            Assert.False(character.GravityModule.IsGrounded);
+            Play(character, new YuKiCharacterInputs { IsJumpDown = true });
+            Assert.Equal(jump, TopRise(character, default, 0.1f), 1);
+        }
+
+        [Fact]
+        public void ACrouchPressShrinksTheCapsuleAndSquashesTheViewItStaysDownUnderALowBoxAndStandsOnceClear()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            KinematicMotorTests.Box("Low box", new Vector3(1.5f, 2.1f, 0f), new Vector3(2f, 1f, 4f), Quaternion.identity);
+            var root = Engine.SceneRoot();
+            var model = Model("Model");
+            var character = Character(root, new Vector3(0f, 0.01f, 0f), model);
+            var view = Engine.Child(character.gameObject, "Body").AddComponent<YuKiCrouchView>();
+            root.SetActive(true);
+            var stood = 0;
+            character.CrouchModule.OnUncrouch += () => stood++;
+            EngineLoop.RunFor(0.3f);
+            Assert.Equal(model.colliderCapsuleHeight, character.Motor.Capsule.height);
+
+            Play(character, new YuKiCharacterInputs { IsCrouchDown = true });
+            Assert.Equal(model.colliderCapsuleCrouchHeight, character.Motor.Capsule.height);
+            Assert.Equal(new Vector3(1f, 0.5f, 1f), view.transform.localScale);
+            Move(character, Vector3.right, 1.5f);
+            Assert.InRange(character.Motor.TransientPosition.x, 1f, 2f);
+
+            Play(character, new YuKiCharacterInputs { IsCrouchUp = true }, 0.2f);
+            Assert.True(character.CrouchModule.IsCrouching);
+            Assert.Equal(model.colliderCapsuleCrouchHeight, character.Motor.Capsule.height);
+            Assert.Equal(0, stood);
+
+            Move(character, Vector3.right, 2f);
+            Assert.Equal(1, stood);
+            Assert.False(character.CrouchModule.IsCrouching);
+            Assert.Equal(model.colliderCapsuleHeight, character.Motor.Capsule.height);
+            Assert.Equal(Vector3.one, view.transform.localScale);
+        }
     }
 }
