@@ -168,5 +168,85 @@ namespace Game.Tests
             Assert.Equal(model.colliderCapsuleHeight, character.Motor.Capsule.height);
             Assert.Equal(Vector3.one, view.transform.localScale);
         }
+
+        private static YuKiTeleporter Zone(GameObject root, string name, Vector3 position)
+        {
+            var go = Engine.Child(root, name, position);
+            go.AddComponent<BoxCollider>().isTrigger = true;
+            return go.AddComponent<YuKiTeleporter>();
+        }
+
+        /// <summary>A gravity manager as the scene holds it: a turning body with a mover, a zone on the playground and one on the body, each sending to the other.</summary>
+        private static (YuKiTeleporter Playground, YuKiTeleporter Away) Gravitated<T>(GameObject root, Collider body, Vector3 playgroundZone, Vector3 awayZone) where T : YuKiBaseManager
+        {
+            body.gameObject.AddComponent<Rigidbody>();
+            var manager = Engine.Child(root, typeof(T).Name).AddComponent<T>();
+            var playground = Zone(root, "Playground zone", playgroundZone);
+            var away = Zone(root, "Away zone", awayZone);
+            playground.teleportTo = away;
+            away.teleportTo = playground;
+            Engine.Set(manager, "physicsMover", body.gameObject.AddComponent<YuKiMover>());
+            Engine.Set(manager, "playgroundTeleportingZone", playground);
+            Engine.Set(manager, "planetTeleportingZone", away);
+            return (playground, away);
+        }
+
+        private static void Walk(YuKiCharacter character, System.Func<bool> until, System.Func<Vector3> target)
+        {
+            for (var i = 0; i < 600 && !until(); i++)
+            {
+                var motor = character.Motor;
+                Move(character, Vector3.ProjectOnPlane(target() - motor.TransientPosition, motor.CharacterUp).normalized, 0f);
+            }
+
+            Assert.True(until());
+        }
+
+        [Fact]
+        public void ThePlaygroundZoneSendsTheCharacterToThePlanetWhereGravityPullsToTheCentreAndTheTurningPlanetCarriesItAndTheWayBackRestoresGravity()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var root = Engine.SceneRoot();
+            var centre = new Vector3(0f, 100f, 0f);
+            var planet = Engine.Child(root, "Planet", centre).AddComponent<SphereCollider>();
+            planet.radius = 10f;
+            var (playground, away) = Gravitated<YuKiPlanetManager>(root, planet, new Vector3(-4f, 1f, 0f), centre + new Vector3(0f, 10.5f, 0f));
+            var cubeBody = Engine.Child(root, "Cube", new Vector3(0f, 0f, 100f)).AddComponent<BoxCollider>();
+            cubeBody.size = new Vector3(20f, 20f, 20f);
+            var cube = Gravitated<YuKiCubeManager>(root, cubeBody, new Vector3(4f, 1f, 0f), new Vector3(0f, 10.5f, 100f));
+            var character = Character(root, new Vector3(0f, 0.01f, 0f));
+            root.SetActive(true);
+            var motor = character.Motor;
+            var sentBack = 0;
+            away.OnCharacterTeleport += _ => sentBack++;
+            EngineLoop.RunFor(0.3f);
+
+            Walk(character, () => motor.TransientPosition.y > 50f, () => playground.transform.position);
+            Move(character, Vector3.zero, 1f);
+            Assert.Equal(0, sentBack);
+            Assert.True(Vector3.Angle(centre - motor.TransientPosition, character.Gravity) < 1f);
+            Assert.Equal(10f, character.Gravity.magnitude, 3);
+            Assert.True(Vector3.Angle(motor.CharacterUp, -character.Gravity) < 3f);
+            Assert.Equal(10.01f, (motor.TransientPosition - centre).magnitude, 1);
+            var from = motor.TransientPosition - centre;
+            Move(character, Vector3.zero, 2f);
+            Assert.Equal(20f, Vector3.Angle(from, motor.TransientPosition - centre), 0);
+            Assert.True(Vector3.Angle(motor.CharacterUp, -character.Gravity) < 3f);
+
+            Walk(character, () => motor.TransientPosition.y < 50f, () => away.transform.position);
+            Assert.Equal(1, sentBack);
+            Assert.Equal(new Vector3(0f, -30f, 0f), character.Gravity);
+            Move(character, Vector3.zero, 1f);
+            Assert.True(character.GravityModule.IsGrounded);
+            Assert.True(Vector3.Angle(motor.CharacterUp, Vector3.up) < 1f);
+
+            Walk(character, () => motor.TransientPosition.z > 50f, () => cube.Playground.transform.position);
+            Move(character, Vector3.zero, 1f);
+            var face = cubeBody.transform.InverseTransformDirection(-character.Gravity) / 10f;
+            Assert.Equal(1f, Mathf.Max(Mathf.Abs(face.x), Mathf.Max(Mathf.Abs(face.y), Mathf.Abs(face.z))), 3);
+            Assert.Equal(10f, Vector3.Dot(cubeBody.transform.InverseTransformPoint(motor.TransientPosition), face), 1);
+            Assert.True(Vector3.Angle(motor.CharacterUp, -character.Gravity) < 3f);
+        }
     }
 }
