@@ -248,5 +248,67 @@ namespace Game.Tests
             Assert.Equal(10f, Vector3.Dot(cubeBody.transform.InverseTransformPoint(motor.TransientPosition), face), 1);
             Assert.True(Vector3.Angle(motor.CharacterUp, -character.Gravity) < 3f);
         }
+
+        private static YuKiRbPrefabLauncher Launcher(GameObject root, Vector3 position, Vector3 forward)
+        {
+            var ball = Engine.Child(Engine.Inactive(new GameObject("Assets")), "Ball");
+            ball.AddComponent<SphereCollider>().radius = 0.3f;
+            ball.AddComponent<YuKiExternalForce>();
+            var launcher = Engine.Child(root, "Launcher", position).AddComponent<YuKiRbPrefabLauncher>();
+            launcher.transform.rotation = Quaternion.LookRotation(forward);
+            launcher.prefabToLaunch = ball.GetComponent<Rigidbody>();
+            return launcher;
+        }
+
+        [Fact]
+        public void APadLaunchesTheMotorUnstableGroundLastsUntilExitAndLaunchedBodiesPushACharacterOrNotifyABareMotor()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var root = Engine.SceneRoot();
+            Engine.Child(root, "Pad", new Vector3(-10f, -0.05f, 0f)).AddComponent<BoxCollider>().gameObject.AddComponent<YuKiJumpPad>();
+            var slippery = Engine.Child(root, "Slippery", new Vector3(0f, 1f, 5f)).AddComponent<BoxCollider>();
+            slippery.isTrigger = true;
+            slippery.size = new Vector3(4f, 2f, 2f);
+            slippery.gameObject.AddComponent<YuKiGroundNotStable>();
+            var character = Character(root, new Vector3(-10f, 1f, 0f));
+            root.SetActive(true);
+            var motor = character.Motor;
+
+            var top = 0f;
+            for (var i = 0; i < 60; i++)
+            {
+                Move(character, Vector3.zero, 0f);
+                top = Mathf.Max(top, motor.TransientPosition.y);
+            }
+
+            Assert.True(top > 3f);
+            Move(character, Vector3.zero, 2f);
+            var slope = motor.settings.maxStableSlopeAngle;
+            motor.SetTransformPosition(new Vector3(0f, 0.01f, 2f));
+            Move(character, Vector3.forward, 1f);
+            Assert.False(motor.GroundingStatus.IsStableOnGround);
+            Assert.Equal(0f, motor.settings.maxStableSlopeAngle);
+            Move(character, Vector3.forward, 1f);
+            Move(character, Vector3.zero, 0.5f);
+            Assert.True(motor.TransientPosition.z > 6f);
+            Assert.True(motor.GroundingStatus.IsStableOnGround);
+            Assert.Equal(slope, motor.settings.maxStableSlopeAngle);
+
+            var bare = Engine.Child(root, "Bare motor", new Vector3(10f, 0f, 10f)).AddComponent<YuKiMotor>();
+            var hits = 0;
+            bare.OnExternalHit += (_, force) => hits++;
+            Launcher(root, new Vector3(10f, 1f, 7f), Vector3.forward);
+            Launcher(root, motor.TransientPosition + new Vector3(0f, 1f, -3f), Vector3.forward);
+            Move(character, Vector3.zero, 0.9f);
+            Assert.Equal(0, hits);
+            var from = motor.TransientPosition;
+            Move(character, Vector3.zero, 0.5f);
+            Assert.Equal(1, hits);
+            Assert.True(motor.TransientPosition.z - from.z > 0.5f);
+            Move(character, Vector3.zero, 1f);
+            Assert.Equal(2, hits);
+            Assert.Equal(4, Object.FindObjectsByType<YuKiExternalForce>(FindObjectsInactive.Exclude, FindObjectsSortMode.None).Length);
+        }
     }
 }
