@@ -208,10 +208,10 @@ namespace Solbetor.Kinematic.Character
 
         public void OnCharacterCycleModelChanged()
         {
-            // The body target sits at half the capsule height: a height of 2 gives y = 1. The
-            // plain event fires before the cycle listeners.
-            VirtualTargetBody.localPosition = new Vector3(0, Motor.Capsule.height / 2, 0);
+            // The plain event fires before the cycle listeners. The body target then sits at half
+            // the new model's capsule height: a height of 2 gives y = 1.
             OnCurrentModelChanged?.Invoke();
+            VirtualTargetBody.localPosition = new Vector3(0, Motor.Capsule.height / 2, 0);
             InvokeCycles(c => c.OnCharacterCycleModelChanged(this));
         }
 

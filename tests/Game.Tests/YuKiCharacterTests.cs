@@ -310,5 +310,45 @@ namespace Game.Tests
             Assert.Equal(2, hits);
             Assert.Equal(4, Object.FindObjectsByType<YuKiExternalForce>(FindObjectsInactive.Exclude, FindObjectsSortMode.None).Length);
         }
+
+        [Fact]
+        public void ModelsAreBuiltInactiveTheFirstIsMadeCurrentAtStartWithItsCapsuleModelNextWrapsAndAnAnimatorTurnedOffStopsTheMotor()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var small = Model("Small");
+            small.colliderCapsuleRadius = 0.3f;
+            small.colliderCapsuleHeight = 1.6f;
+            var big = Model("Big");
+            big.colliderCapsuleRadius = 0.5f;
+            big.colliderCapsuleHeight = 2f;
+            var root = Engine.SceneRoot();
+            var character = Character(root, new Vector3(0f, 0.01f, 0f), small, big);
+            root.SetActive(true);
+            var view = character.ModelModule.ViewModel.transform;
+            Assert.Equal(new[] { "Small", "Big" }, Enumerable.Range(0, view.childCount).Select(i => view.GetChild(i).name));
+            Assert.All(Enumerable.Range(0, 2), i => Assert.False(view.GetChild(i).gameObject.activeSelf));
+
+            EngineLoop.Step();
+            Assert.Equal(view.GetChild(0), character.ModelModule.ViewModel.CurrentModel);
+            Assert.True(view.GetChild(0).gameObject.activeSelf);
+            Assert.Equal((0.3f, 1.6f), (character.Motor.Capsule.radius, character.Motor.Capsule.height));
+            Assert.Equal(0.8f, character.VirtualTargetBody.localPosition.y);
+
+            character.ModelModule.ModelNext();
+            Assert.Equal(view.GetChild(1), character.ModelModule.ViewModel.CurrentModel);
+            Assert.False(view.GetChild(0).gameObject.activeSelf);
+            Assert.Equal((0.5f, 2f), (character.Motor.Capsule.radius, character.Motor.Capsule.height));
+            character.ModelModule.ModelNext();
+            Assert.Equal(view.GetChild(0), character.ModelModule.ViewModel.CurrentModel);
+
+            EngineLoop.RunFor(0.3f);
+            view.GetChild(0).GetComponent<Animator>().enabled = false;
+            EngineLoop.Step();
+            var from = character.Motor.TransientPosition;
+            Move(character, Vector3.right, 0.5f);
+            Assert.False(character.Motor.enabled);
+            Assert.Equal(from, character.Motor.TransientPosition);
+        }
     }
 }
