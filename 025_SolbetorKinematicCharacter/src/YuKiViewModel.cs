@@ -81,12 +81,12 @@ namespace Solbetor.Kinematic.Character
                     
                     // Shoot and melee switchers are optional children; hit handlers are attached
                     // only when found.
-                    _currentShootSwitcher = _currentModel.GetComponentInChildren<TaltaLorShootSwitcher>();
+                    _currentShootSwitcher = _currentModel.GetComponentInChildren<TaltaLorShootSwitcher>(true);
                     if (_currentShootSwitcher)
                     {
                         _currentShootSwitcher.OnAttackRayCastHandler += OnAttackRayCastHandler;
                     }
-                    _currentMeleeSwitcher = _currentModel.GetComponentInChildren<TaltaLorMeleeSwitcher>();
+                    _currentMeleeSwitcher = _currentModel.GetComponentInChildren<TaltaLorMeleeSwitcher>(true);
                     if (_currentMeleeSwitcher)
                     {
                         _currentMeleeSwitcher.OnAttackOverlapHandler += OnAttackOverlapHandler;

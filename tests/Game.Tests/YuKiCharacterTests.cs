@@ -1,4 +1,6 @@
 using System.Linq;
+using Solbetor.Common;
+using Solbetor.Common.Module;
 using Solbetor.Kinematic.Character;
 using Solbetor.Kinematic.Engine;
 using UnityEngine;
@@ -350,5 +352,86 @@ namespace Game.Tests
             Assert.False(character.Motor.enabled);
             Assert.Equal(from, character.Motor.TransientPosition);
         }
+
+        /// <summary>A humanoid model prefab holding 024's gun switcher (a pistol and a rifle) and melee switcher (a sword).</summary>
+        internal static YuKiModelConfigSo Armed(params TaltaLorWeaponEffectBaseSo[] effects)
+        {
+            var animator = CommonScene.Humanoid(Engine.Inactive(new GameObject("Assets")));
+            animator.gameObject.AddComponent<TaltaLorAnimatorDispatcherCommon>();
+            var body = Engine.Child(animator.gameObject, "ShootBody").AddComponent<TaltaLorShootBody>();
+            body.aimTarget = Engine.Child(body.gameObject, "AimTarget").AddComponent<TaltaLorShootAimTarget>();
+            body.aimTarget.isHideMeshOnWakeUp = false;
+            var guns = Engine.Child(body.gameObject, "Guns").AddComponent<TaltaLorShootSwitcher>();
+            foreach (var name in new[] { "Pistol", "Rifle" })
+            {
+                var gun = CommonTests.Gun(guns, name, GameAudioBankAPI.ShootGunEvent);
+                gun.weaponKey = name;
+                var shot = ((TaltaLorShootConfigSo)CommonScene.Get(gun, "configSo")).weaponConfigArgs;
+                shot.force = 5f;
+                shot.forceMode = ForceMode.VelocityChange;
+            }
+
+            var sword = Engine.Child(Engine.Child(animator.gameObject, "Melee"), "Sword");
+            sword.transform.parent.gameObject.AddComponent<TaltaLorMeleeSwitcher>();
+            var weapon = sword.AddComponent<TaltaLorMeleeWeapon>();
+            weapon.weaponKey = "Sword";
+            weapon.overlapCapsulePrimary = weapon.overlapCapsuleSecondary = Engine.Child(sword, "Capsule").AddComponent<TaltaLorOverlapCapsule>();
+            weapon.overlapCapsulePrimary.capsuleStart = Engine.Child(sword, "Start").transform;
+            weapon.overlapCapsulePrimary.capsuleEnd = Engine.Child(sword, "End").transform;
+            var melee = ScriptableObject.CreateInstance<TaltaLorMeleeConfigSo>();
+            melee.attackPrimary.animClip = melee.attackSecondary.animClip = new AnimationClip { length = 1f };
+            Engine.Set(weapon, "configSo", melee);
+            var model = ScriptableObject.CreateInstance<YuKiModelConfigSo>();
+            model.modelPrefab = animator.transform;
+            model.avatar = animator.avatar;
+            model.isHumanRagdollAutoBuild = false;
+            model.weaponEffects = effects;
+            return model;
+        }
+
+        [Fact]
+        public void AShootCharacterShowsAGunFiresAndItsShotPushesATaggedCrateAndLeavesADecalKeysPickWeaponsAndALookAtTargetTurnsIt()
+        {
+            Engine.Fresh();
+            CommonScene.Audio("GameAudio", "Shoot_Gun");
+            KinematicMotorTests.Floor();
+            var decal = Engine.Child(Engine.Inactive(new GameObject("Assets")), "Decal").transform;
+            var visual = ScriptableObject.CreateInstance<TaltaLorVisualWeaponEffect>();
+            Engine.Set(visual, "_decalPrefab", decal);
+            var character = Character(Vector3.zero, Armed(visual, ScriptableObject.CreateInstance<TaltaLorRigidbodyTagWeaponEffect>()));
+            var changes = new System.Collections.Generic.List<YuKiWeaponType>();
+            character.OnWeaponChanged += changes.Add;
+            var shots = new System.Collections.Generic.List<string>();
+            character.WeaponModule.OnAttackPrimaryExecuted += (type, key) => shots.Add(type + " " + key);
+            EngineLoop.RunFor(0.2f);
+            var guns = character.ModelModule.ViewModel.CurrentShootSwitcher.transform;
+            var sword = character.ModelModule.ViewModel.CurrentMeleeSwitcher.transform.GetChild(0);
+
+            character.WeaponModule.WeaponType = YuKiWeaponType.Shoot;
+            Assert.True(guns.Find("Pistol").gameObject.activeSelf);
+            Assert.Equal(YuKiWeaponType.Shoot, changes.Last());
+            var shoulder = CommonScene.Bone(character.ModelModule.ViewModel.CurrentAnimatorDispatcher.GetAnimator(), HumanBodyBones.RightShoulder).position;
+            var crate = CommonScene.Crate(new Vector3(shoulder.x, shoulder.y, 4f), 100);
+            EngineLoop.RunFor(0.1f);
+            character.WeaponModule.AttackPrimary();
+            Assert.Equal(new[] { "Shoot Pistol" }, shots);
+            Assert.True(crate.GetComponent<Rigidbody>().linearVelocity.z > 0f);
+            var mark = crate.transform.Find("Decal");
+            Assert.True(Vector3.Angle(Vector3.forward, mark.forward) < 1f);
+
+            character.WeaponModule.ChangeWeaponTypeByKey("Rifle");
+            Assert.True(guns.Find("Rifle").gameObject.activeSelf);
+            Assert.False(guns.Find("Pistol").gameObject.activeSelf);
+            character.WeaponModule.ChangeWeaponTypeByKey("Sword");
+            Assert.Equal(YuKiWeaponType.Melee, character.WeaponModule.WeaponType);
+            Assert.True(sword.gameObject.activeSelf);
+            Assert.False(guns.Find("Rifle").gameObject.activeSelf);
+            Assert.Equal(new[] { YuKiWeaponType.Shoot, YuKiWeaponType.Shoot, YuKiWeaponType.Melee }, changes.Skip(changes.Count - 3));
+
+            character.WeaponModule.LookAtTargetTransform = Engine.Child(character.transform.parent.gameObject, "Target", new Vector3(-5f, 0f, 0f)).transform;
+            EngineLoop.RunFor(0.5f);
+            Assert.True(Vector3.Angle(Vector3.left, character.Motor.CharacterForward) < 2f);
+        }
     }
 }
+
