@@ -4,6 +4,8 @@ using Solbetor.Common.Module;
 using Solbetor.Kinematic.Character;
 using Solbetor.Kinematic.Engine;
 using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -432,6 +434,119 @@ namespace Game.Tests
             EngineLoop.RunFor(0.5f);
             Assert.True(Vector3.Angle(Vector3.left, character.Motor.CharacterForward) < 2f);
         }
+
+        private static YuKiCrosshairView Crosshair(GameObject root, string name)
+        {
+            var view = Engine.Child(root, name).AddComponent<YuKiCrosshairView>();
+            var image = Engine.Child(view.gameObject, "Image");
+            image.AddComponent<RectTransform>();
+            view.crosshairImage = image.AddComponent<Image>();
+            return view;
+        }
+
+        /// <summary>The player as a scene holds it: the new player component over a PlayerInput with the named actions, the orbit camera with its two crosshairs, the character.</summary>
+        private static YuKiCamera Player(GameObject root, YuKiCharacter character)
+        {
+            var go = Engine.Child(root, "Player");
+            var actions = ScriptableObject.CreateInstance<InputActionAsset>();
+            var map = actions.AddActionMap("Player");
+            foreach (var name in new[] { "Move", "Look", "Zoom", "Jump", "Crouch", "Sprint", "Walk", "AttackPrimary", "AttackSecondary", "AttackMiddle" })
+                map.AddAction(name);
+            var input = go.AddComponent<PlayerInput>();
+            input.actions = actions;
+            var cameraGo = Engine.Child(root, "Camera");
+            cameraGo.AddComponent<Camera>();
+            var camera = cameraGo.AddComponent<YuKiCamera>();
+            Engine.Set(camera, "_configSo", ScriptableObject.CreateInstance<YuKiCameraConfigSo>());
+            var none = Crosshair(root, "None crosshair");
+            none.hideOnAwake = false;
+            Engine.Set(camera, "_crosshairNoneView", none);
+            Engine.Set(camera, "_crosshairWeaponView", Crosshair(root, "Weapon crosshair"));
+            var player = go.AddComponent<YuKiPlayer>();
+            Engine.Set(player, "_playerInput", input);
+            Engine.Set(player, "_camera", camera);
+            Engine.Set(player, "_character", character);
+            return camera;
+        }
+
+        private static float Scale(YuKiCrosshairView view) => view.crosshairImage.rectTransform.localScale.x;
+
+        [Fact]
+        public void PlayerInputMovesRelativeToTheOrbitCameraWhichZoomsInRangeIsPulledInByAWallFollowsTheMouseTopDownAndShowsTheGunCrosshair()
+        {
+            Engine.Boot();
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var root = Engine.SceneRoot();
+            var character = Character(root, Vector3.zero, Armed());
+            character.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            var camera = Player(root, character);
+            root.SetActive(true);
+            var follow = character.VirtualFollowPoint;
+            var keyboard = Keyboard.current;
+            var mouse = Mouse.current;
+            try
+            {
+                keyboard.Set("Move", new Vector2(0f, 1f));
+                EngineLoop.RunFor(0.5f);
+                Assert.True(Vector3.Angle(Vector3.right, character.Motor.BaseVelocity) < 1f);
+                keyboard.Set("Move", Vector2.zero);
+                mouse.Set("Look", new Vector2(10f, 0f));
+                EngineLoop.RunFor(0.5f);
+                mouse.Set("Look", Vector2.zero);
+                EngineLoop.Step();
+                Assert.True(Vector3.Angle(Vector3.right, camera.PlanarDirection) > 30f);
+                Assert.Equal(camera.Config.currentDistance, (camera.transform.position - follow.position).magnitude, 2);
+                Assert.True(Vector3.Angle(camera.transform.forward, follow.position - camera.transform.position) < 1f);
+
+                var none = camera.CrosshairNoneView;
+                Assert.True(none.IsShown);
+                keyboard.Set("Zoom", -1f);
+                EngineLoop.RunFor(1f);
+                Assert.Equal(camera.Config.minDistance, camera.Config.currentDistance, 2);
+                Assert.Equal(none.minScale, Scale(none));
+                keyboard.Set("Zoom", 1f);
+                EngineLoop.RunFor(1.5f);
+                keyboard.Set("Zoom", 0f);
+                Assert.Equal(camera.Config.maxDistance, camera.Config.currentDistance, 2);
+                Assert.Equal(none.maxScale, Scale(none));
+                var wall = KinematicMotorTests.Box("Wall", follow.position - camera.transform.forward * 3f, new Vector3(6f, 6f, 0.2f), camera.transform.rotation);
+                EngineLoop.RunFor(0.2f);
+                Assert.True(camera.Config.currentDistance < 3f);
+                Object.Destroy(wall);
+
+                character.Config.orientationMethod = YuKiOrientationMethod.TowardsLook;
+                character.WeaponModule.WeaponType = YuKiWeaponType.Shoot;
+                EngineLoop.Step();
+                Assert.False(camera.CrosshairWeaponView.IsShown);
+                EngineLoop.RunFor(2f);
+                Assert.Equal(character.ModelModule.ViewModel.CurrentModelConfig.ModelConfigSo.aimFollowPoint, follow.localPosition);
+                Assert.True(camera.CrosshairWeaponView.IsShown);
+                Assert.False(none.IsShown);
+                Assert.NotNull(character.WeaponModule.LookAtTargetTransform.GetComponent<YuKiVirtualAimPoint>());
+
+                var topDown = ScriptableObject.CreateInstance<YuKiCameraConfigSo>();
+                topDown.cameraViewMode = YuKiCameraViewMode.TopDown;
+                topDown.canRotate = false;
+                camera.Config = topDown;
+                EngineLoop.RunFor(1.5f);
+                var point = new Vector2(Screen.width * 0.9f, Screen.height * 0.3f);
+                mouse.Set("position", point);
+                mouse.Press("leftButton");
+                EngineLoop.RunFor(1f);
+                var ray = camera.CameraAttached.ScreenPointToRay(point);
+                new Plane(Vector3.up, character.transform.position).Raycast(ray, out var enter);
+                var expected = Vector3.ProjectOnPlane(ray.GetPoint(enter) - character.transform.position, Vector3.up);
+                Assert.True(Vector3.Angle(expected, character.Motor.CharacterForward) < 3f);
+            }
+            finally
+            {
+                keyboard.Set("Move", Vector2.zero);
+                keyboard.Set("Zoom", 0f);
+                mouse.Set("Look", Vector2.zero);
+                mouse.Release("leftButton");
+                EngineLoop.Step();
+            }
+        }
     }
 }
-
