@@ -1,6 +1,7 @@
 using System.Linq;
 using Solbetor.Common;
 using Solbetor.Common.Module;
+using Solbetor.Core;
 using Solbetor.Kinematic.Character;
 using Solbetor.Kinematic.Engine;
 using UnityEngine;
@@ -546,6 +547,38 @@ namespace Game.Tests
                 mouse.Set("Look", Vector2.zero);
                 mouse.Release("leftButton");
                 EngineLoop.Step();
+            }
+        }
+
+        [Fact]
+        public void TheCameraServicePublishesEachViewModeChangeOnceAndTheHideChangerMovesItsObjectsToTheIgnoreLayerInItsModeAndBack()
+        {
+            Engine.Fresh();
+            var events = new System.Collections.Generic.List<YuKiCameraViewMode>();
+            System.Action<YuKiCameraViewModeEvent> heard = e => events.Add(e.CameraViewMode);
+            TaltaLorEventBus.Subscribe(heard);
+            try
+            {
+                YuKiCameraService.SetViewMode(YuKiCameraViewMode.ThirdPerson);
+                events.Clear();
+                var root = Engine.SceneRoot();
+                var head = Engine.Child(root, "Head");
+                head.layer = 3;
+                Engine.Set(Engine.Child(root, "Changer").AddComponent<YuKiDynamicHideLayerChanger>(), "_objects", new[] { head });
+                root.SetActive(true);
+                Assert.Equal(3, head.layer);
+
+                YuKiCameraService.SetViewMode(YuKiCameraViewMode.TopDown);
+                YuKiCameraService.SetViewMode(YuKiCameraViewMode.TopDown);
+                Assert.Equal(new[] { YuKiCameraViewMode.TopDown }, events);
+                Assert.Equal(TaltaLorGameLayers.GetCameraIgnoreLayer(), head.layer);
+                YuKiCameraService.SetViewMode(YuKiCameraViewMode.FirstPerson);
+                Assert.Equal(new[] { YuKiCameraViewMode.TopDown, YuKiCameraViewMode.FirstPerson }, events);
+                Assert.Equal(3, head.layer);
+            }
+            finally
+            {
+                TaltaLorEventBus.Unsubscribe(heard);
             }
         }
     }
