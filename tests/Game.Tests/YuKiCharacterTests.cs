@@ -581,5 +581,87 @@ namespace Game.Tests
                 TaltaLorEventBus.Unsubscribe(heard);
             }
         }
+
+        [Fact]
+        public void AWallInTheIgnoreListIsWalkedThroughAndTheNextOneStopsTheCharacter()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var ignored = KinematicMotorTests.Box("Ignored", new Vector3(2f, 1f, 0f), new Vector3(0.5f, 2f, 4f), Quaternion.identity);
+            KinematicMotorTests.Box("Wall", new Vector3(5f, 1f, 0f), new Vector3(0.5f, 2f, 4f), Quaternion.identity);
+            var character = Character(Vector3.zero);
+            character.CollisionModule.GetIgnoredColliders().Add(ignored.GetComponent<Collider>());
+            EngineLoop.RunFor(0.2f);
+
+            Move(character, Vector3.right, 3f);
+            Assert.Equal(5f - 0.25f - 0.35f, character.Motor.TransientPosition.x, 1);
+        }
+
+        [Fact]
+        public void WithTheAnimatorOffInputLeavesTheCharacterIdle()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var character = Character(Vector3.zero);
+            EngineLoop.RunFor(0.2f);
+            character.ModelModule.ViewModel.CurrentAnimatorDispatcher.GetAnimator().enabled = false;
+            EngineLoop.Step();
+
+            Play(character, new YuKiCharacterInputs { MoveVector = Vector3.right, IsSprintDown = true });
+            Assert.Equal(Vector3.zero, character.MovementModule.MoveDirection);
+            Assert.Equal(YuKiLocomotionMovementState.Idle, character.MovementModule.LocomotionMovementState);
+        }
+
+        [Fact]
+        public void AWeaponChangeRefusedByTheConditionKeepsTheTypeAndRaisesNothing()
+        {
+            Engine.Fresh();
+            var character = Character(Vector3.zero, Armed());
+            EngineLoop.Step();
+            character.WeaponModule.WeaponType = YuKiWeaponType.Shoot;
+            var changes = 0;
+            character.OnWeaponChanged += _ => changes++;
+            character.WeaponModule.Condition.Add(() => false);
+
+            character.WeaponModule.WeaponType = YuKiWeaponType.Melee;
+            character.WeaponModule.ChangeWeaponTypeByKey("Sword");
+            Assert.Equal(YuKiWeaponType.Shoot, character.WeaponModule.WeaponType);
+            Assert.Equal(0, changes);
+            Assert.True(character.ModelModule.ViewModel.CurrentShootSwitcher.transform.Find("Pistol").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TwoCollidersOfOneBodyEnteringADetectorInOneStepFireOnce()
+        {
+            Engine.Fresh();
+            new GameObject("Pad").AddComponent<BoxCollider>().gameObject.AddComponent<YuKiJumpPad>();
+            var go = Engine.Inactive(new GameObject("Body"));
+            var motor = go.AddComponent<YuKiMotor>();
+            Engine.Child(go, "Second collider", new Vector3(0f, 0.2f, 0f)).AddComponent<BoxCollider>();
+            go.SetActive(true);
+
+            EngineLoop.RunFor(0.05f);
+            Assert.Equal(20f, motor.BaseVelocity.y);
+        }
+
+        [Fact]
+        public void UnstableGroundGivesEachMotorItsOwnSlopeLimitBackOnExit()
+        {
+            Engine.Fresh();
+            var zone = new GameObject("Slippery").AddComponent<BoxCollider>();
+            zone.isTrigger = true;
+            zone.gameObject.AddComponent<YuKiGroundNotStable>();
+            var first = new GameObject("First").AddComponent<YuKiMotor>();
+            var second = new GameObject("Second").AddComponent<YuKiMotor>();
+            first.settings.maxStableSlopeAngle = 40f;
+            second.settings.maxStableSlopeAngle = 60f;
+            EngineLoop.RunFor(0.05f);
+            Assert.Equal((0f, 0f), (first.settings.maxStableSlopeAngle, second.settings.maxStableSlopeAngle));
+
+            first.SetTransformPosition(new Vector3(5f, 0f, 0f));
+            second.SetTransformPosition(new Vector3(-5f, 0f, 0f));
+            EngineLoop.RunFor(0.05f);
+            Assert.Equal((40f, 60f), (first.settings.maxStableSlopeAngle, second.settings.maxStableSlopeAngle));
+        }
     }
 }
