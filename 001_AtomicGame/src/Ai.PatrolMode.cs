@@ -12,6 +12,7 @@ namespace Atomic.Game {
 	{
 		Loop,
 		PingPong,
-		Random
+		Random,
+		Sequential = Loop
 	}
 }

@@ -54,7 +54,7 @@ namespace Atomic.Game
         // Navigation
         public static readonly ValueKey<IGameEntity, NavMeshPath> Ai_NavMeshPath = new("Ai_NavMeshPath");
         public static readonly ValueKey<IGameEntity, List<UnityEngine.Vector3>> Ai_NavMeshCorners = new("Ai_NavMeshCorners");
-        public static readonly ValueKey<IGameEntity, int> Ai_NavMeshAgentTypeId = new("Ai_NavMeshAgentTypeId");
+        public static readonly ValueKey<IGameEntity, int> Ai_NavMeshAgentTypeId = new("NavMeshAgentTypeId");
 
         // Flee
         public static readonly ValueKey<IGameEntity, IValue<GameGaitMode>> Ai_FleeGaitMode = new("Ai_FleeGaitMode");
@@ -69,7 +69,7 @@ namespace Atomic.Game
     }
 
     [System.Serializable]
-    public class AI_ApiInstaller
+    public class AI_ApiInstaller : IGameEntityInstaller
     {
         [UnityEngine.SerializeField] private Const<UnityEngine.CapsuleCollider> _selfCollider;
         [UnityEngine.SerializeField] private Const<bool> _godMode;

@@ -4,6 +4,21 @@ using Solbetor.Ai;
 
 namespace Atomic.Game {
     public static class Ai_Bt_SequenceUseCases {
+        /// <summary>
+        /// Patrol and Combat take their NavMesh forms when the entity has an agent type.
+        /// </summary>
+        public static IYuAiBtNode Ai_Bt_BuildRootNode(this IGameEntity entity) {
+            var navMesh = entity.GetValue(Ai_Api.Ai_NavMeshAgentTypeId) >= 0;
+            return new Ai_Bt_RootNode(
+                new Ai_Bt_DecisionAborter(entity, entity.Ai_Bt_BuildIdle()),
+                new Ai_Bt_DecisionAborter(entity, navMesh ? entity.Ai_Bt_BuildNavMeshPatrol() : entity.Ai_Bt_BuildPatrol()),
+                new Ai_Bt_DecisionAborter(entity, entity.Ai_Bt_BuildAlert()),
+                new Ai_Bt_DecisionAborter(entity, navMesh ? entity.Ai_Bt_BuildNavMeshCombat() : entity.Ai_Bt_BuildCombat()),
+                new Ai_Bt_DecisionAborter(entity, entity.Ai_Bt_BuildSearch()),
+                new Ai_Bt_DecisionAborter(entity, entity.Ai_Bt_BuildFlee())
+            );
+        }
+
         public static IYuAiBtNode Ai_Bt_BuildPatrol(this IGameEntity entity) {
             // The wait time is read once here, so later changes to the value do not reach this
             // already built tree.

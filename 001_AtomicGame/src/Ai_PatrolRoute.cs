@@ -32,6 +32,7 @@ namespace Atomic.Game {
             foreach (Transform point in transform) {
                 if(point == transform) continue;
                 if (point.TryGetComponent<AI_PatrolPointMono>(out var pointMono)) {
+                    pointMono.patrolPointData.Position = point.position;
                     _cachedPoints.Add(pointMono.patrolPointData);
                 } else {
                     // Points with a marker component share its data instance, while points without
