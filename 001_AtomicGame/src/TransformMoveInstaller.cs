@@ -5,7 +5,7 @@ namespace Atomic.Game
     using UnityEngine;
 
     [Serializable]
-    public class TransformMoveInstaller
+    public class TransformMoveInstaller : IGameEntityInstaller
     {
         /// <summary>
         /// Default speed is in units per second, scaled by the fixed delta.
@@ -13,5 +13,14 @@ namespace Atomic.Game
         [SerializeField]
         private ReactiveVariable<float> _moveSpeed = 3.125f;
         [SerializeField] private Request<Vector3> _moveRequest = new();
+
+        public void Install(IGameEntity entity)
+        {
+            entity.AddTransformMoveSpeed(_moveSpeed);
+            entity.AddTransformMoveRequest(_moveRequest);
+            entity.AddTransformMoveCommand(new Command<Vector3, float>().AddAction(entity.TransformMoveStep));
+            entity.AddTransformMoveVelocity(new ReactiveVector3());
+            entity.AddBehaviour(new TransformMoveBehaviour());
+        }
     }
 }
