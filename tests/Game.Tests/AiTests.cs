@@ -12,6 +12,7 @@ namespace Game.Tests
     public class AiTests
     {
         private const int Unit = 8;
+        private const int Players = 9;
 
         /// <summary>A scene with a game context whose cycle reaches Playing after its steady frames.</summary>
         private static GameObject CycleScene()
@@ -29,11 +30,11 @@ namespace Game.Tests
             return go.AddComponent<AI_PatrolRouteMono>();
         }
 
-        /// <summary>A character on the Unit layer: capsule, scene entity and the character installer.</summary>
-        private static (GameSceneEntity Entity, AI_CharacterInstaller Character) Character(GameObject root, string name, Vector3 position)
+        /// <summary>A character (a player unless the layer says otherwise): capsule, scene entity and the character installer.</summary>
+        private static (GameSceneEntity Entity, AI_CharacterInstaller Character) Character(GameObject root, string name, Vector3 position, int layer = Players)
         {
             var go = Engine.Child(root, name, position);
-            go.layer = Unit;
+            go.layer = layer;
             var capsule = go.AddComponent<CapsuleCollider>();
             var entity = go.AddComponent<GameSceneEntity>();
             var character = go.AddComponent<AI_CharacterInstaller>();
@@ -42,10 +43,10 @@ namespace Game.Tests
             return (entity, character);
         }
 
-        /// <summary>An AI character facing +Z that sees the Unit layer; flee is off unless a test turns it on.</summary>
-        private static (GameSceneEntity Entity, AI_ApiInstaller Api) Enemy(GameObject root, Vector3 position, AI_PatrolRouteMono route = null)
+        /// <summary>An AI character on the Unit layer facing +Z that sees the Players layer; flee is off unless a test turns it on.</summary>
+        private static (GameSceneEntity Entity, AI_ApiInstaller Api) Enemy(GameObject root, Vector3 position, AI_PatrolRouteMono route = null, float viewAngle = 90f)
         {
-            var (entity, character) = Character(root, "Enemy", position);
+            var (entity, character) = Character(root, "Enemy", position, Unit);
             var api = new AI_ApiInstaller();
             Engine.Set(api, "_selfCollider", new Const<CapsuleCollider>(entity.GetComponent<CapsuleCollider>()));
             Engine.Set(api, "_godMode", new Const<bool>());
@@ -53,7 +54,8 @@ namespace Game.Tests
             Engine.Set(api, "_patrolIndex", new Const<int>());
             Engine.Set(api, "_fleeEnabled", new Const<bool>(false));
             var vision = new Ai_VisionSensorController();
-            Engine.Set(vision, "_targetMask", (LayerMask)(1 << Unit));
+            Engine.Set(vision, "_targetMask", (LayerMask)(1 << Players));
+            Engine.Set(vision, "_angle", viewAngle);
             Engine.Set(api, "_visionSensor", vision);
             Engine.Set(entity, "_installers", new IEntityInstaller[] { character, api });
             return (entity, api);
@@ -87,6 +89,12 @@ namespace Game.Tests
             return visits;
         }
 
+        private static void RunUntil(Func<bool> condition, float seconds)
+        {
+            for (var end = Time.time + seconds; !condition() && Time.time < end;) EngineLoop.Step();
+            Assert.True(condition());
+        }
+
         [Fact]
         public void APatrolWalksItsPointsInOrderWaitingAtEachAndLoopsOnlyOnceTheCycleIsPlaying()
         {
@@ -104,6 +112,72 @@ namespace Game.Tests
 
             Assert.Equal(new[] { 0, 1, 0, 1 }, visits.Take(4).Select(v => v.Point));
             Assert.All(visits.Take(3), v => Assert.InRange(v.Left - v.Arrived, 0.5f, 0.9f));
+        }
+        [Fact]
+        public void AnAiFacesASeenTargetChasesItAfterTheAlertAttacksOnCooldownAndSearchesThenPatrolsOnceAWallHidesIt()
+        {
+            Engine.Fresh();
+            var root = CycleScene();
+            var (enemy, api) = Enemy(root, Vector3.zero);
+            Engine.Set(api, "_alertWait", new Const<float>(0.5f));
+            Engine.Set(api, "_chaseStoppingDistance", new Const<float>(4f));
+            Engine.Set(api, "_attackCooldown", new Const<float>(1f));
+            var (player, _) = Character(root, "Player", new Vector3(1, 0, 8));
+            root.SetActive(true);
+            var decisions = Decisions(enemy);
+            var attacks = 0;
+            enemy.GetAttackCommand().Subscribe(() => attacks++);
+
+            RunUntil(() => decisions.Count > 0, 2f);
+            EngineLoop.RunFor(0.4f);
+            Assert.Equal(Ai_DecisionType.Alert, Decision(enemy));
+            Assert.Same(player, enemy.GetValue(Ai_Api.Ai_Target).Value);
+            Assert.True(Vector3.Dot(enemy.transform.forward, new Vector3(1, 0, 8).normalized) > 0.999f);
+            Assert.Equal(0f, enemy.transform.position.z, 3);
+
+            EngineLoop.RunFor(4f);
+            Assert.Equal(Ai_DecisionType.Combat, Decision(enemy));
+            Assert.InRange(Flat(enemy.transform.position, player.transform.position), 3.9f, 4.1f);
+            Assert.InRange(attacks, 2, 3);
+
+            var wall = Engine.Child(root, "Wall", Vector3.Lerp(enemy.transform.position, player.transform.position, 0.5f));
+            wall.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.2f);
+            EngineLoop.RunFor(1f);
+
+            Assert.Equal(new[] { Ai_DecisionType.Alert, Ai_DecisionType.Combat, Ai_DecisionType.Search, Ai_DecisionType.Patrol }, decisions.Distinct());
+            Assert.Null(enemy.GetValue(Ai_Api.Ai_Target).Value);
+        }
+
+        [Fact]
+        public void ANavMeshChaseBlockedByTheCapsuleCastFollowsThePathBentAsideByAnAgentAheadAndSearchesAtItsEnd()
+        {
+            Engine.Fresh();
+            var root = CycleScene();
+            var (enemy, api) = Enemy(root, Vector3.zero, viewAngle: 180f);
+            Engine.Set(api, "_agentTypeId", 0);
+            Engine.Set(api, "_alertWait", new Const<float>(0.1f));
+            Engine.Set(api, "_attackEnabled", new Const<bool>(false));
+            Character(root, "Player", new Vector3(0, 0, 8));
+            Engine.Set(api, "_pointStoppingDistance", new Const<float>(0.3f));
+            var ledge = Engine.Child(root, "Ledge", new Vector3(0, 1, 8.58f));
+            ledge.AddComponent<BoxCollider>().size = new Vector3(4, 1, 0.4f);
+            var agent = Engine.Child(root, "Agent", new Vector3(-1f, 0, 3f));
+            agent.layer = Unit;
+            agent.AddComponent<SphereCollider>().radius = 0.1f;
+            root.SetActive(true);
+            var decisions = Decisions(enemy);
+            var maxSide = 0f;
+
+            RunUntil(() => decisions.Contains(Ai_DecisionType.Combat), 2f);
+            for (var end = Time.time + 4f; Decision(enemy) == Ai_DecisionType.Combat && Time.time < end;)
+            {
+                EngineLoop.Step();
+                maxSide = Mathf.Max(maxSide, enemy.transform.position.x);
+            }
+
+            Assert.Equal(Ai_DecisionType.Search, Decision(enemy));
+            Assert.InRange(Flat(enemy.transform.position, new Vector3(0, 0, 8)), 0.2f, 0.3f);
+            Assert.True(maxSide > 0.1f);
         }
     }
 }
