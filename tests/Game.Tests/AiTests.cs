@@ -4,6 +4,7 @@ using System.Linq;
 using Atomic.Elements;
 using Atomic.Entities;
 using Atomic.Game;
+using Solbetor.Core;
 using UnityEngine;
 using Xunit;
 
@@ -178,6 +179,58 @@ namespace Game.Tests
             Assert.Equal(Ai_DecisionType.Search, Decision(enemy));
             Assert.InRange(Flat(enemy.transform.position, new Vector3(0, 0, 8)), 0.2f, 0.3f);
             Assert.True(maxSide > 0.1f);
+        }
+
+        [Fact]
+        public void AGameEntityNearItsFrontSendsTheAiTheSafeDistanceAwayWhereItFacesTheSourceASecondThenPatrols()
+        {
+            Engine.Fresh();
+            var root = CycleScene();
+            var (enemy, api) = Enemy(root, Vector3.zero);
+            Engine.Set(api, "_fleeEnabled", new Const<bool>(true));
+            Engine.Set(api, "_fleeOverlapCondition", new Ai_FleeIsGameEntityCondition());
+            Engine.Set(api, "_fleeSafeDistance", new Const<float>(6f));
+            Engine.Child(root, "Rock", new Vector3(1, 0, 1)).AddComponent<SphereCollider>().gameObject.layer = Players;
+            var source = Engine.Child(root, "Crate", new Vector3(0, 0, 2));
+            source.layer = Players;
+            source.AddComponent<BoxCollider>();
+            source.AddComponent<GameSceneEntity>();
+            root.SetActive(true);
+            var decisions = Decisions(enemy);
+
+            RunUntil(() => decisions.Contains(Ai_DecisionType.Flee), 2f);
+            Assert.Equal(new Vector3(0, 0, 2), enemy.GetValue(Ai_Api.Ai_FleeSourcePoint).Value);
+            RunUntil(() => Flat(enemy.transform.position, new Vector3(0, 0, -4)) < 0.15f, 3f);
+            EngineLoop.RunFor(0.6f);
+
+            Assert.Equal(Ai_DecisionType.Flee, Decision(enemy));
+            Assert.True(Vector3.Dot(enemy.transform.forward, Vector3.forward) > 0.999f);
+            EngineLoop.RunFor(0.5f);
+            Assert.Equal(new[] { Ai_DecisionType.Flee, Ai_DecisionType.Patrol }, decisions.Distinct());
+        }
+
+        [Fact]
+        public void OnGameInitializedTheEntityNearARouteGetsItWithBothIndicesAtItsNearestPoint()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            var (enemy, _) = Enemy(root, new Vector3(5, 0, 1));
+            Engine.Set(enemy.gameObject.AddComponent<GameEntityWayPoints>(), "_sceneEntity", enemy);
+            var routeGo = Engine.Child(root, "WayPoints", new Vector3(4, 0, 0));
+            Engine.Child(routeGo, "A", new Vector3(0, 0, 6));
+            Engine.Child(routeGo, "B", new Vector3(6, 0, 6));
+            var route = routeGo.AddComponent<TaltaLorWayPoints>();
+            Engine.Set(route, "_assignmentPoint", routeGo.transform);
+            Engine.Set(route, "_receiverLayerMask", (LayerMask)(1 << Unit));
+            root.SetActive(true);
+            EngineLoop.Step();
+
+            TaltaLorGameInitializedEventBus.Publish();
+
+            Assert.Same(route, enemy.GetWayPoints().Value);
+            Assert.Equal(new Vector3(4, 0, 0), route.WayPoints[enemy.GetWayPointIndex().Value]);
+            Assert.Equal(new Vector3(4, 0, 0), route.NavMeshWayPoints[enemy.GetNavMeshWayPointIndex().Value]);
+            Assert.Equal(3, route.WayPoints.Length);
         }
     }
 }
