@@ -232,5 +232,73 @@ namespace Game.Tests
             Assert.Equal(new Vector3(4, 0, 0), route.NavMeshWayPoints[enemy.GetNavMeshWayPointIndex().Value]);
             Assert.Equal(3, route.WayPoints.Length);
         }
+
+        [Fact]
+        public void APatrolCutOffByAnotherDecisionStartsOverTurningAndWaitingWhenPatrolReturns()
+        {
+            Engine.Fresh();
+            var root = CycleScene();
+            var (enemy, api) = Enemy(root, Vector3.zero, Route(root, new Vector3(0, 0, 6)));
+            Engine.Set(api, "_pointWait", new Const<float>(0.5f));
+            root.SetActive(true);
+            RunUntil(() => enemy.transform.position.z > 1f, 3f);
+
+            enemy.Ai_NewDecision(Ai_DecisionType.Idle);
+            enemy.transform.rotation = Quaternion.Euler(0, 180, 0);
+            RunUntil(() => Decision(enemy) == Ai_DecisionType.Patrol, 1f);
+            var cutAt = enemy.transform.position;
+            EngineLoop.RunFor(0.4f);
+
+            Assert.Equal(cutAt, enemy.transform.position);
+            Assert.True(Vector3.Dot(enemy.transform.forward, Vector3.forward) > 0.999f);
+            EngineLoop.RunFor(0.8f);
+            Assert.True(enemy.transform.position.z > cutAt.z + 0.5f);
+        }
+
+        [Fact]
+        public void TheAlertTimerRestartsFromTheAlertWaitOnEachAlert()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            var (enemy, api) = Enemy(root, Vector3.zero);
+            Engine.Set(api, "_alertWait", new Const<float>(2f));
+            root.SetActive(true);
+            EngineLoop.Step();
+            var timer = enemy.GetValue(Ai_Api.Ai_AlertTimerState);
+
+            enemy.Ai_NewDecision(Ai_DecisionType.Alert);
+            Assert.Equal(2f, timer.Value);
+            timer.Value = 0.3f;
+            enemy.Ai_NewDecision(Ai_DecisionType.Patrol);
+            Assert.Equal(0.3f, timer.Value);
+            enemy.Ai_NewDecision(Ai_DecisionType.Alert);
+            Assert.Equal(2f, timer.Value);
+        }
+
+        [Fact]
+        public void AStoppedChaseResumesOnlyBeyondTheStoppingDistancePlusTheHysteresis()
+        {
+            Engine.Fresh();
+            var root = CycleScene();
+            var (enemy, api) = Enemy(root, Vector3.zero);
+            Engine.Set(api, "_alertWait", new Const<float>(0.1f));
+            Engine.Set(api, "_attackEnabled", new Const<bool>(false));
+            Engine.Set(api, "_chaseStoppingDistance", new Const<float>(2f));
+            Engine.Set(api, "_chaseStoppingHysteresis", new Const<float>(1f));
+            var (player, _) = Character(root, "Player", new Vector3(0, 0, 6));
+            root.SetActive(true);
+            RunUntil(() => Decision(enemy) == Ai_DecisionType.Combat, 2f);
+            EngineLoop.RunFor(2f);
+            var stoppedAt = enemy.transform.position;
+            Assert.InRange(6f - stoppedAt.z, 1.9f, 2f);
+
+            player.transform.position = stoppedAt + new Vector3(0, 0, 2.9f);
+            EngineLoop.RunFor(0.5f);
+            Assert.Equal(stoppedAt, enemy.transform.position);
+
+            player.transform.position = stoppedAt + new Vector3(0, 0, 3.2f);
+            EngineLoop.RunFor(0.5f);
+            Assert.True(enemy.transform.position.z > stoppedAt.z + 0.5f);
+        }
     }
 }
