@@ -33,7 +33,7 @@ namespace Atomic.Game {
             // The log message is written only when the obstacle state changes, not on every
             // update.
             if (hasObstacle != _lastHasObstacle) {
-                Debug.Log(hasObstacle ? "Combat Direct" : "Combat Path");
+                Debug.Log(hasObstacle ? "Combat Path" : "Combat Direct");
             }
 
             if (!hasObstacle) {
