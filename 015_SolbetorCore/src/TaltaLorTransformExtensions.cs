@@ -13,6 +13,17 @@ namespace Solbetor.Core
             return transform != null && transform.gameObject.scene.IsValid();
         }
 
+        /// <summary>
+        /// Destroys every child at the end of the frame.
+        /// </summary>
+        public static void Clear(this Transform transform)
+        {
+            foreach (Transform child in transform)
+            {
+                Object.Destroy(child.gameObject);
+            }
+        }
+
         public static bool ExtIsPrefabAsset(this Transform transform)
         {
             return transform != null && !transform.gameObject.scene.IsValid();

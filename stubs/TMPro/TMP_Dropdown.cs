@@ -21,6 +21,8 @@ namespace TMPro
 
             public OptionData() { }
 
+            public OptionData(string text) => _text = text;
+
             public string text
             {
                 get => _text;
@@ -62,6 +64,30 @@ namespace TMPro
             _value = input;
             RefreshShownValue();
             if (sendCallback) _onValueChanged.Invoke(_value);
+        }
+
+        public List<OptionData> options => _options;
+
+        public DropdownEvent onValueChanged
+        {
+            get => _onValueChanged;
+            set => _onValueChanged = value;
+        }
+
+        /// <summary>Adds one option per text, keeping the chosen index.</summary>
+        public void AddOptions(List<string> options)
+        {
+            foreach (var text in options)
+                _options.Add(new OptionData(text));
+            RefreshShownValue();
+        }
+
+        /// <summary>Drops every option; the chosen index goes back to 0 without onValueChanged.</summary>
+        public void ClearOptions()
+        {
+            _options.Clear();
+            _value = 0;
+            RefreshShownValue();
         }
 
         /// <summary>Shows the chosen option in the caption text and image.</summary>

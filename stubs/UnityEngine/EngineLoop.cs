@@ -59,12 +59,16 @@ namespace UnityEngine
         /// <summary>Runs frames until this much unscaled time has passed.</summary>
         public static void RunFor(float seconds) => Step(Mathf.Max(1, Mathf.CeilToInt(seconds / FrameTime - 0.0001f)));
 
+        /// <summary>The host sends the application to the background (true) or back (false): OnApplicationPause to the active behaviours.</summary>
+        public static void ApplicationPause(bool paused) => Lifecycle.Broadcast("OnApplicationPause", paused);
+
         /// <summary>Destroys every object and clears time, scenes, coroutines and pending tasks.</summary>
         public static void Reset()
         {
             Lifecycle.Reset();
             Coroutines.Reset();
             UniTaskLoop.Reset();
+            DG.Tweening.DOTween.Reset();
             Destroys.Clear();
             _fixedAccumulator = 0f;
             Time.Reset();
@@ -107,6 +111,7 @@ namespace UnityEngine
             Lifecycle.Broadcast("Update");
             Coroutines.Resume(Coroutines.Phase.Update);
             UniTaskLoop.Run(PlayerLoopTiming.Update);
+            DG.Tweening.DOTween.Update();
             Playables.PlayableGraph.UpdateAll(Time.deltaTime, Time.unscaledDeltaTime);
             Animator.UpdateAll(Time.deltaTime);
             Lifecycle.Broadcast("LateUpdate");

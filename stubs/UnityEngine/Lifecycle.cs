@@ -158,6 +158,13 @@ namespace UnityEngine
                     Send(mb, message);
         }
 
+        internal static void Broadcast(string message, object arg)
+        {
+            foreach (var mb in Behaviours.ToArray())
+                if (mb && mb.isActiveAndEnabled && Find(mb.GetType(), message, 1) != null)
+                    Send(mb, message, arg);
+        }
+
         internal static void DestroyNow(Object obj)
         {
             if (!obj) return;

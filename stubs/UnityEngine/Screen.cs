@@ -15,6 +15,13 @@ namespace UnityEngine
         /// <summary>The whole screen: the stand-in's display has no notch or rounded corners.</summary>
         public static Rect safeArea => new Rect(0f, 0f, width, height);
 
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreen = fullscreen;
+        }
+
         internal static void ResetState()
         {
             width = DefaultWidth;

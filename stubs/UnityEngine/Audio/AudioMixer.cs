@@ -18,6 +18,9 @@ namespace UnityEngine.Audio
             _parameters[name] = value;
             return true;
         }
+
+        /// <summary>False, with 0, for a parameter never set.</summary>
+        public bool GetFloat(string name, out float value) => _parameters.TryGetValue(name ?? "", out value);
     }
 
     public class AudioMixerGroup : Object

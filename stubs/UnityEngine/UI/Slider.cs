@@ -26,6 +26,27 @@ namespace UnityEngine.UI
             set => Set(value, true);
         }
 
+        /// <summary>A new bound clamps the value into the range again.</summary>
+        public float minValue
+        {
+            get => _minValue;
+            set
+            {
+                _minValue = value;
+                Set(_value, true);
+            }
+        }
+
+        public float maxValue
+        {
+            get => _maxValue;
+            set
+            {
+                _maxValue = value;
+                Set(_value, true);
+            }
+        }
+
         public SliderEvent onValueChanged
         {
             get => _onValueChanged;
