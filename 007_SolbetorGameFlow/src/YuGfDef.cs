@@ -14,12 +14,16 @@ namespace Solbetor.GameFlow
         Warmup,
         GameContext,
         Gameplay,
+        Boot,
+        Title = MainMenu,
     }
     public enum YuGfGamePlayState
     {
         None,
         Playing,
         Pause,
+        Lobby,
+        Battle = Playing,
         /// <summary>
         /// Failed and Completed use fixed values apart from the running states.
         /// </summary>

@@ -106,6 +106,7 @@ namespace Solbetor.GameFlow
                 if (index == 0) _firstButton = instantiate.gameObject;
             }
 
+            HideNextSceneIfNotExists();
             SelectFirstGameObject();
         }
 
@@ -171,6 +172,8 @@ namespace Solbetor.GameFlow
                 // Unsubscribes before destroying so a destroyed button cannot call back into this
                 // controller.
                 if (item.TryGetComponent<YuGfButtonMenu>(out var buttonMenu)) buttonMenu.OnClick -= ButtonDefOnClick;
+                // Hidden at once, so the search for the first visible button skips it.
+                item.gameObject.SetActive(false);
                 Destroy(item.gameObject);
             }
         }

@@ -65,9 +65,7 @@ namespace Solbetor.GameFlow
                     YuGfSceneManager.Instance.SetProgress(1f);
                     FindAnyObjectByType<YuGfGameWorldContainer>(FindObjectsInactive.Include)?.Show();
                     FindAnyObjectByType<YuGfGamePlayContainer>(FindObjectsInactive.Include)?.Show();
-                    // This path always switches to gameplay with a fade, ignoring the configured
-                    // target state and fade setting.
-                    YuGfSceneManager.Instance.Fadeout(2f, () => YuGfGameFlow.Instance.SetGameplay());
+                    FinishWarmup();
                     return;
                 }
 
@@ -134,18 +132,23 @@ namespace Solbetor.GameFlow
                 // Forces progress to exactly 1, whatever float rounding left in current.
                 YuGfSceneManager.Instance.SetProgress(1f);
 
-                if (_fadeOutOnFinished)
-                {
-                    YuGfSceneManager.Instance.Fadeout(2f, SetGameFlowState);
-                }
-                else
-                {
-                    SetGameFlowState();
-                }
+                FinishWarmup();
             }
             catch (Exception ex)
             {
                 Debug.LogException(ex);
+            }
+        }
+
+        private void FinishWarmup()
+        {
+            if (_fadeOutOnFinished)
+            {
+                YuGfSceneManager.Instance.Fadeout(2f, SetGameFlowState);
+            }
+            else
+            {
+                SetGameFlowState();
             }
         }
 

@@ -1,0 +1,8 @@
+using Solbetor.Core;
+
+namespace Solbetor.GameFlow
+{
+    public sealed class YuGfGamePlayEventBusListener : TaltaLorEventBusListener<YuGfGamePlayEventBus>
+    {
+    }
+}
