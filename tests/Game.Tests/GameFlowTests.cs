@@ -72,6 +72,9 @@ namespace Game.Tests
 
         private static YuGfMenuButtonsConfig.ButtonDef Def(string title, YuGfButtonDefAction action) => new() { title = title, action = action };
 
+        private static YuGfMenuButtonsConfig.ButtonDef Panel(string title, YuGfPanelMenu panel) =>
+            new() { title = title, action = YuGfButtonDefAction.PanelPrefab, panelPrefab = panel };
+
         /// <summary>Loads "Menu" as the first scene with the flow root in it; its warmup opens the title menu after the fade.</summary>
         private static Flow Boot()
         {
@@ -118,11 +121,14 @@ namespace Game.Tests
             (config.mainMenuClip, config.loadingClip, config.pauseMenuClip) = (Clip("MainMenu"), Clip("Loading"), Clip("Pause"));
             (config.debugEffectClip, config.debugVoiceClip, config.debugMusicClip) = (Clip("Effect"), Clip("Voice"), Clip("Music"));
             config.mainMenu.menuButtonsConfig = Buttons(Def("load_game_button", YuGfButtonDefAction.StartGame), Def("Quit", YuGfButtonDefAction.ExitApplication));
+            var settings = Buttons(Panel("Sounds", flow.SoundsPanel), Panel("Graphics", flow.GraphicPanel),
+                Panel("Debug", flow.DebugPanel), Panel("Gamepad", flow.GamepadPanel), Def("Русский", YuGfButtonDefAction.LocaleSet));
+            settings.buttonDefs[4].locale = "ru";
             flow.PauseButtons = config.pauseMenuButtonsConfig = Buttons(
                 Def("Resume", YuGfButtonDefAction.ResumeGame), Def("Next", YuGfButtonDefAction.NextScene),
-                Def("Restart", YuGfButtonDefAction.RestartScene), Def("level_label", YuGfButtonDefAction.PanelPrefab),
-                Def("Main menu", YuGfButtonDefAction.ReturnMainMenu));
-            config.pauseMenuButtonsConfig.buttonDefs[3].panelPrefab = flow.LevelPanel;
+                Def("Restart", YuGfButtonDefAction.RestartScene), Panel("level_label", flow.LevelPanel),
+                Def("Settings", YuGfButtonDefAction.NextMenu), Def("Main menu", YuGfButtonDefAction.ReturnMainMenu));
+            flow.PauseButtons.buttonDefs[4].nextButtonsConfig = settings;
 
             flow.Scenes[Menu] = scene => Engine.Set(scene.AddComponent<YuGfWarmupManager>(), "_gameFlowOnFinished", YuGfGameFlowState.MainMenu);
             foreach (var level in Levels)
@@ -180,11 +186,14 @@ namespace Game.Tests
             return flow;
         }
 
-        /// <summary>Boots straight into the level: loads it, runs its warmup and fade; play is on.</summary>
+        /// <summary>Start from the title menu, then the level's warmup and fade; play is on.</summary>
         private static Flow InLevel(int level = 0)
         {
             var flow = TitleMenu();
-            YuGfSceneManager.Instance.LoadScene(Levels[level]);
+            Click("load_game_button");
+            EngineLoop.RunFor(3.2f);
+            if (level == 0) return flow;
+            YuGfSceneManager.Instance.NextScene();
             EngineLoop.RunFor(3.2f);
             return flow;
         }
@@ -266,6 +275,351 @@ namespace Game.Tests
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
             Assert.Equal(1f, Time.timeScale);
         }
+    
+        private static T Open<T>(params string[] path) where T : Component
+        {
+            PressPause();
+            foreach (var title in path) Click(title);
+            return Object.FindAnyObjectByType<T>(FindObjectsInactive.Exclude);
+        }
+
+        [Fact]
+        public void PauseStopsTimeOnTheUiMapAndPauseOrResumePlaysOnAtTheDebugTimeScale()
+        {
+            InLevel();
+
+            PressPause();
+
+            Assert.True(YuGfGameFlow.Instance.IsPaused);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(YuInInput.PlayerDefault.IsUiInputEnabled);
+            Assert.Equal(new[] { "Resume", "Next", "Restart", "Level", "Settings", "Main menu" }, MenuButtons().Select(Title));
+            YuGfDebug.Instance.TimeScale = YuGfDebug.YuGfDebugTimeScale.X2;
+
+            PressPause();
+            Assert.True(YuGfGameFlow.Instance.IsPlaying);
+            Assert.Equal(2f, Time.timeScale);
+            Assert.True(YuInInput.PlayerDefault.IsPlayerInputEnabled);
+            Assert.False(OpenCanvasExists());
+
+            PressPause();
+            Click("Resume");
+            Assert.True(YuGfGameFlow.Instance.IsPlaying);
+            Assert.False(OpenCanvasExists());
+        }
+
+        private static bool OpenCanvasExists() =>
+            Object.FindObjectsByType<YuGfMenuCanvas>(FindObjectsInactive.Exclude, FindObjectsSortMode.None).Length > 0;
+
+        [Fact]
+        public void PauseMenuRestartReloadsTheLevelAndMainMenuGoesBackToTheTitleMenu()
+        {
+            InLevel();
+
+            PressPause();
+            Click("Restart");
+            Assert.Equal(YuGfGameFlowState.Loading, YuGfGameFlow.Instance.GameFlow);
+            EngineLoop.RunFor(3.2f);
+            Assert.Equal(Levels[0], SceneManager.GetActiveScene().name);
+            Assert.True(YuGfGameFlow.Instance.IsPlaying);
+
+            PressPause();
+            Click("Main menu");
+            EngineLoop.RunFor(2.2f);
+
+            Assert.Equal(Menu, SceneManager.GetActiveScene().name);
+            Assert.Equal(YuGfGameFlowState.MainMenu, YuGfGameFlow.Instance.GameFlow);
+            Assert.Equal(new[] { "Load game", "Quit" }, MenuButtons().Select(Title));
+        }
+
+        [Fact]
+        public void InTheLastLevelThePauseMenuHidesNextSceneAndSelectsTheFirstShownButton()
+        {
+            InLevel(1);
+            Assert.Equal(Levels[1], SceneManager.GetActiveScene().name);
+
+            PressPause();
+            EngineLoop.Step();
+
+            var buttons = MenuButtons();
+            Assert.DoesNotContain("Next", buttons.Select(b => b.ButtonDef.title));
+            Assert.Same(buttons[0].gameObject, EventSystem.current.currentSelectedGameObject);
+        }
+
+        [Fact]
+        public void SoundsPanelSetsAChannelsMixerLevelKeptForTheNextStartAndPlaysTheTestClips()
+        {
+            var flow = InLevel();
+            var panel = Open<YuGfSoundsPanel>("Settings", "Sounds");
+            EngineLoop.RunFor(0.6f);
+            Assert.False(flow.Music.isPlaying);
+            var sliders = panel.GetComponentsInChildren<YuGfSliderWithVolume>();
+            var toggles = panel.GetComponentsInChildren<YuGfToggle>();
+
+            sliders[(int)YuAuMixerType.Effect].slider.value = 0.5f;
+            toggles[(int)YuAuMixerType.Effect].toggle.OnSubmit(null);
+
+            Assert.Equal("50", sliders[(int)YuAuMixerType.Effect].volume.text);
+            Assert.True(flow.Mixer.GetFloat("EffectVolume", out var db));
+            Assert.Equal(-40f, db, 3);
+            var effect = YuAuAudio.Instance.GetAudioSource(YuAuMixerType.Effect);
+            Assert.True(effect.isPlaying);
+            Assert.Same(flow.Config.debugEffectClip, effect.clip);
+            Assert.False(YuAuAudio.Instance.GetAudioSource(YuAuMixerType.Voice).isPlaying);
+
+            toggles[(int)YuAuMixerType.Master].toggle.OnSubmit(null);
+            Assert.True(YuAuAudio.Instance.GetAudioSource(YuAuMixerType.Voice).isPlaying);
+            Assert.Same(flow.Config.debugMusicClip, YuAuAudio.Instance.GetAudioSource(YuAuMixerType.WorldSfx).clip);
+            Assert.True(YuAuAudio.Instance.GetAudioSource(YuAuMixerType.WorldSfx).isPlaying);
+
+            var saved = Application.persistentDataPath;
+            Engine.Fresh();
+            Application.persistentDataPath = saved;
+            var mixer = new AudioMixer();
+            var root = Engine.SceneRoot();
+            Engine.Set(root.AddComponent<YuAuAudio>(), "_audioMixer", mixer);
+            root.SetActive(true);
+            Assert.True(mixer.GetFloat("EffectVolume", out db));
+            Assert.Equal(-40f, db, 3);
+            Assert.Equal(0.5f, YuAuAudio.Instance.GetVolume(YuAuMixerType.Effect), 3);
+        }
+
+        [Fact]
+        public void GraphicsAndDebugPanelsSetTheScreenTheFrameRateCapAndThePlayTimeScale()
+        {
+            InLevel();
+            var graphic = Open<YuGfGraphicPanel>("Settings", "Graphics");
+
+            graphic.GetComponentInChildren<YuGfToggle>().toggle.OnSubmit(null);
+            graphic.GetComponentInChildren<YuGfDropdown>().dropdown.value = 2;
+
+            Assert.False(Screen.fullScreen);
+            Assert.Equal((1280, 720), (Screen.width, Screen.height));
+
+            Click("Back");
+            Click("Debug");
+            var dropdowns = Object.FindAnyObjectByType<YuGfDebugPanel>(FindObjectsInactive.Exclude).GetComponentsInChildren<YuGfDropdown>();
+            dropdowns[0].dropdown.value = dropdowns[0].dropdown.options.FindIndex(o => o.text == "Limit60");
+            dropdowns[2].dropdown.value = 1;
+            PressPause();
+
+            Assert.Equal(60, Application.targetFrameRate);
+            Assert.Equal(0.25f, Time.timeScale);
+        }
+
+        [Fact]
+        public void GamepadPanelSlidersSaveSensitivitiesWithinTheirRange()
+        {
+            InLevel();
+            var sliders = Open<YuGfInputGamepadPanel>("Settings", "Gamepad").GetComponentsInChildren<YuGfSliderWithVolume>();
+
+            sliders[0].slider.value = 5f;
+            sliders[1].slider.value = 0.75f;
+
+            Assert.Equal(YuInInput.GamepadSettings.MoveMaxValue, YuInInput.GamepadSettings.MoveSensitivity);
+            Assert.Equal(0.75f, YuInInput.GamepadSettings.LookSensitivity);
+            Assert.Equal(0.75f, PlayerPrefs.GetFloat("Input.Gamepad.LookSensitivity", 0f));
+        }
+
+        [Fact]
+        public void LocaleButtonSwitchesToRussianAndGoesBackALevel()
+        {
+            InLevel();
+            PressPause();
+            Click("Settings");
+
+            Click("Русский");
+            EngineLoop.Step(2);
+
+            Assert.Equal("ru", TaltaLorApplication.Current.Get<ITaltaLorLocalization>().Locale);
+            Assert.Contains("Уровень", MenuButtons().Select(Title));
+            TaltaLorApplication.Current.Get<ITaltaLorLocalization>().SetLocale("en");
+        }
+
+        [Fact]
+        public void LevelPanelLoadsThePickedLevel()
+        {
+            InLevel();
+            var panel = Open<YuGfLevelPanel>("level_label");
+            var dropdown = panel.GetComponentInChildren<YuGfDropdown>();
+            Assert.Equal(Levels, dropdown.dropdown.options.Select(o => o.text));
+
+            dropdown.dropdown.value = 1;
+            panel.GetComponentInChildren<YuGfButton>().button.OnSubmit(null);
+            EngineLoop.Step(2);
+
+            Assert.Equal(Levels[1], SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void MusicCrossFadesBetweenStateClipsAlsoWithTimeStoppedFollowsAppPauseAndStopsInPlay()
+        {
+            var flow = Boot();
+            EngineLoop.RunFor(1.1f);
+            Assert.Same(flow.Config.loadingClip, flow.Music.clip);
+            Assert.Equal(1f, flow.Music.volume, 3);
+            Time.timeScale = 0f;
+
+            EngineLoop.RunFor(1.05f);
+            Assert.Equal(YuGfGameFlowState.MainMenu, YuGfGameFlow.Instance.GameFlow);
+            Assert.Same(flow.Config.loadingClip, flow.Music.clip);
+            Assert.InRange(flow.Music.volume, 0.1f, 0.9f);
+            EngineLoop.RunFor(0.9f);
+            Assert.Same(flow.Config.mainMenuClip, flow.Music.clip);
+            Assert.Equal(1f, flow.Music.volume, 3);
+            Assert.True(flow.Music.isPlaying);
+
+            EngineLoop.ApplicationPause(true);
+            Assert.False(flow.Music.isPlaying);
+            EngineLoop.ApplicationPause(false);
+            Assert.True(flow.Music.isPlaying);
+
+            Click("load_game_button");
+            EngineLoop.RunFor(3.7f);
+            Assert.True(YuGfGameFlow.Instance.IsPlaying);
+            Assert.False(flow.Music.isPlaying);
+        }
+
+        [Fact]
+        public void PrefabPoolTakesARentedCopyBackAfterTheDelay()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            Engine.Set(root.AddComponent<YuGfPrefabPool>(), "_container", Engine.Child(root, "Container").transform);
+            var prefab = new GameObject("Spark").transform;
+            root.SetActive(true);
+            EngineLoop.Step();
+
+            var spark = YuGfPrefabPool.Instance.PrefabRentAndReturnDelay(prefab, Vector3.one, Quaternion.identity, 0.5f);
+            Assert.True(Vector3.one == spark.position);
+            EngineLoop.RunFor(0.45f);
+            Assert.True(spark.gameObject.activeSelf);
+
+            EngineLoop.RunFor(0.1f);
+            Assert.False(spark.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void WarmupServicesLoadClipsPlayAndClearParticleSystemsAndDestroyTheirPrefabCopies()
+        {
+            var flow = TitleMenu();
+            var clip = Clip("Steps");
+            clip.UnloadAudioData();
+            ParticleSystem sparks = null;
+            flow.Scenes[Levels[0]] = scene =>
+            {
+                sparks = Engine.Child(scene, "Sparks").AddComponent<ParticleSystem>();
+                var clips = ScriptableObject.CreateInstance<YuGfAudioClipWarmupService>();
+                Engine.Set(clips, "_clips", new[] { clip });
+                var particles = ScriptableObject.CreateInstance<YuGfParticleSystemWarmupService>();
+                var prefab = Engine.Child(flow.Prefabs, "Burst");
+                prefab.AddComponent<ParticleSystem>();
+                prefab.AddComponent<TimelineWarmupTests.Probe>();
+                Engine.Set(particles, "_prefabs", new[] { prefab });
+                Engine.Set(scene.AddComponent<YuGfWarmupManager>(), "_serviceConfigs", new YuGfWarmupServiceConfig[] { clips, particles });
+            };
+            (TimelineWarmupTests.Probe.Created, TimelineWarmupTests.Probe.Destroyed) = (0, 0);
+
+            Click("load_game_button");
+            var played = false;
+            for (var i = 0; i < 150; i++)
+            {
+                EngineLoop.Step();
+                played |= sparks != null && sparks.isPlaying;
+            }
+
+            Assert.Equal(AudioDataLoadState.Loaded, clip.loadState);
+            Assert.True(played);
+            Assert.True(sparks.isStopped);
+            Assert.Equal((1, 1), (TimelineWarmupTests.Probe.Created, TimelineWarmupTests.Probe.Destroyed));
+            Assert.Equal(1f, flow.Progress.fillAmount);
+        }
+
+        [Fact]
+        public void ALoadAskedForDuringALoadIsDropped()
+        {
+            TitleMenu();
+
+            YuGfSceneManager.Instance.LoadScene(Levels[0]);
+            YuGfSceneManager.Instance.LoadScene(Levels[1]);
+            EngineLoop.RunFor(3.2f);
+
+            Assert.Equal(Levels[0], SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void ThereIsANextSceneOnlyFromAListedLevelBeforeTheLast()
+        {
+            TitleMenu();
+            Assert.False(YuGfSceneManager.Instance.IsNextScene(out _));
+
+            Click("load_game_button");
+            EngineLoop.Step(2);
+            Assert.True(YuGfSceneManager.Instance.IsNextScene(out var next));
+            Assert.Equal(Levels[1], next);
+
+            YuGfSceneManager.Instance.NextScene();
+            EngineLoop.RunFor(3.2f);
+            Assert.False(YuGfSceneManager.Instance.IsNextScene(out _));
+        }
+
+        [Fact]
+        public void AFadeCutShortByANewOneNeverCompletes()
+        {
+            TitleMenu();
+            YuGfSceneManager.Instance.ShowLoading = true;
+            var (first, second) = (0, 0);
+
+            YuGfSceneManager.Instance.Fadeout(1f, () => first++);
+            EngineLoop.RunFor(0.5f);
+            YuGfSceneManager.Instance.Fadeout(1f, () => second++);
+            EngineLoop.RunFor(2f);
+
+            Assert.Equal((0, 1), (first, second));
+        }
+
+        [Fact]
+        public void APanelButtonWithoutAPanelIsIgnored()
+        {
+            var flow = InLevel();
+            flow.PauseButtons.buttonDefs = new[] { Panel("Empty", null), Def("Resume", YuGfButtonDefAction.ResumeGame) };
+            PressPause();
+
+            Click("Empty");
+            Click("Resume");
+
+            Assert.True(YuGfGameFlow.Instance.IsPlaying);
+            PressPause();
+            Assert.Equal(new[] { "Empty", "Resume" }, MenuButtons().Select(Title));
+        }
+
+        [Fact]
+        public void TimeRunsOnlyWhilePlaying()
+        {
+            InLevel();
+            var gameFlow = YuGfGameFlow.Instance;
+
+            gameFlow.SetPause();
+            Assert.Equal(0f, Time.timeScale);
+            gameFlow.SetPlaying();
+            Assert.Equal(1f, Time.timeScale);
+            gameFlow.SetLoading();
+            Assert.Equal(0f, Time.timeScale);
+        }
+
+        [Fact]
+        public void GameplayChangesReachTheEventBusListener()
+        {
+            var listener = new YuGfGamePlayEventBusListener();
+            var seen = new List<(YuGfGamePlayState, YuGfGamePlayState)>();
+            listener.OnEvent += e => seen.Add((e.OldPlayState, e.NewPlayState));
+            listener.Subscribe();
+
+            InLevel();
+            PressPause();
+            listener.Unsubscribe();
+
+            Assert.Equal(new[] { (YuGfGamePlayState.None, YuGfGamePlayState.Playing), (YuGfGamePlayState.Playing, YuGfGamePlayState.Pause) }, seen);
+        }
     }
 }
-
