@@ -19,8 +19,8 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
     /// <summary>
-    /// The boot scene holds the flow singletons on one kept root; "Menu" and the levels hold a warmup manager, built
-    /// when the scene loads. Prefabs sit under an inactive kept holder.
+    /// The first scene, "Menu", holds the flow singletons on one kept root; "Menu" and the levels hold a warmup manager,
+    /// built when the scene loads. Prefabs sit under an inactive kept holder.
     /// </summary>
     public class GameFlowTests
     {
