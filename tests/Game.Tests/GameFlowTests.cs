@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Solbetor.Audio;
 using Solbetor.Core;
 using Solbetor.ExtInput;
@@ -80,8 +79,6 @@ namespace Game.Tests
         {
             Engine.Boot();
             Engine.Fresh();
-            // The game's async void Start methods run on the frame loop; the test runner must not wait for them.
-            SynchronizationContext.SetSynchronizationContext(null);
             TaltaLorApplication.Current.Get<ITaltaLorLocalization>().SetLocale("en");
             var flow = new Flow { Prefabs = Engine.Inactive(new GameObject("Prefabs")), Mixer = new AudioMixer() };
             Object.DontDestroyOnLoad(flow.Prefabs);
