@@ -62,6 +62,24 @@ namespace AudioEngine
             audioSource.Play();
         }
 
+        /// <summary>Plays the event's clip once from a new AudioSource at position, removed when the clip ends.</summary>
+        public void PlayEventAt(AudioEventKey key, Vector3 position)
+        {
+            if (!_clips.TryGetValue(key.Name, out var clip))
+            {
+                Debug.LogWarning($"Audio event '{key.Name}' is not in a loaded bank.");
+                return;
+            }
+
+            var emitter = new GameObject(key.Name, typeof(AudioSource));
+            emitter.transform.SetParent(transform, false);
+            emitter.transform.position = position;
+            var audioSource = emitter.GetComponent<AudioSource>();
+            audioSource.clip = clip;
+            audioSource.Play();
+            Destroy(emitter, clip ? clip.length : 0f);
+        }
+
         /// <summary>An event its caller plays and stops itself, through an AudioSource under this system; an unknown one stays silent.</summary>
         public AudioEventHandle CreateEvent(string eventName)
         {

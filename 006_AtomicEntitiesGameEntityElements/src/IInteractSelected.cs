@@ -1,0 +1,6 @@
+namespace AtomicEntities.GameEntity.Elements
+{
+    public interface IInteractSelected : ICondition
+    {
+    }
+}
