@@ -1,0 +1,200 @@
+using System.Collections.Generic;
+using System.Linq;
+using Atomic.Entities;
+using AtomicEntities.GameEntity.Core;
+using AtomicEntities.GameEntity.Elements;
+using AudioEngine;
+using AudioEngine.Composite;
+using Solbetor.Core;
+using Solbetor.ExtInput;
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>What a scene holding 006's elements would build: scene game entities and their installer components.</summary>
+    internal static class ElementsScene
+    {
+        public static T Add<T>(GameObject go, params (string Field, object Value)[] fields) where T : Component
+        {
+            var component = go.AddComponent<T>();
+            foreach (var (field, value) in fields)
+                Engine.Set(component, field, value);
+            return component;
+        }
+
+        /// <summary>A scene game entity listing its installers in order, as the inspector does.</summary>
+        public static SceneGameEntity Entity(GameObject go, params MonoBehaviour[] installers)
+        {
+            var entity = go.AddComponent<SceneGameEntity>();
+            Engine.Set(entity, "_installers", installers.Cast<IEntityInstaller>().ToArray());
+            return entity;
+        }
+
+        public static Interactable Interactable(float cooldown)
+        {
+            var interactable = new Interactable();
+            Engine.Set(interactable, "_cooldown", cooldown);
+            return interactable;
+        }
+
+        /// <summary>A prop that other props reach: an entity with an interactable that counts its interactions.</summary>
+        public static SceneGameEntity Target(GameObject root, string name)
+        {
+            var go = Engine.Child(root, name);
+            return Entity(go, Add<InteractableInstaller>(go, ("_interactable", Interactable(0f))));
+        }
+
+        public static AudioEventComposite Sound(string key)
+        {
+            var sound = new AudioEventComposite();
+            Engine.Set(sound, "_event", CommonScene.Key(new AudioEventKey(), key));
+            return sound;
+        }
+
+        /// <summary>How many one-shot sounds of the event the audio system plays now.</summary>
+        public static int Sounds(AudioSystem audio, string key) =>
+            Enumerable.Range(0, audio.transform.childCount).Select(audio.transform.GetChild)
+                .Count(t => t.name == key && t.GetComponent<AudioSource>().isPlaying);
+
+        public static PlayerIntent Intent(bool interactDown) =>
+            new PlayerIntent { Input = new YuInInputSnapshotBuilder { InteractDown = interactDown }.Build() };
+
+        /// <summary>A player as its prefab holds it: transform, control, player, selection, intent resolver and interact-selected.</summary>
+        public static SceneGameEntity Player(GameObject root, Vector3 position, ControlSource control = ControlSource.Player)
+        {
+            var go = Engine.Child(root, "Player", position);
+            var controlValue = new Control();
+            controlValue.AcquireControl(control);
+            return Entity(go,
+                Add<TransformInstaller>(go, ("_transform", go.transform)),
+                Add<ControlInstaller>(go, ("_control", controlValue)),
+                Add<PlayerInstaller>(go),
+                Add<SelectInstaller>(go),
+                Add<PlayerIntentResolverInstaller>(go),
+                Add<InteractSelectedInstaller>(go));
+        }
+    }
+
+    public class GameEntityElementsTests
+    {
+        private static Dictionary<SceneGameEntity, int> CountHits(IEnumerable<SceneGameEntity> targets)
+        {
+            var hits = new Dictionary<SceneGameEntity, int>();
+            foreach (var target in targets)
+            {
+                hits[target] = 0;
+                target.GetInteractable().OnInteracted += _ => hits[target]++;
+            }
+
+            return hits;
+        }
+
+        [Fact]
+        public void OneInteractionWithASwitchLightsEasesSoundsAndReachesItsTargetsAndARepeatWithinTheCooldownDoesNothing()
+        {
+            Engine.Fresh();
+            var audio = CommonScene.Audio("Props", "Lamp", "Click", "Delay");
+            var root = Engine.SceneRoot();
+            var proxied = new[] { ElementsScene.Target(root, "P1"), ElementsScene.Target(root, "P2") };
+            var cycled = new[] { ElementsScene.Target(root, "C1"), ElementsScene.Target(root, "C2") };
+            var random = new[] { ElementsScene.Target(root, "R1"), ElementsScene.Target(root, "R2") };
+            var delayed = new[] { ElementsScene.Target(root, "D1"), ElementsScene.Target(root, "D2") };
+            var sw = Engine.Child(root, "Switch");
+            var lamp = Engine.Child(sw, "Lamp");
+            var bulb = Engine.Child(lamp, "Bulb");
+            var lever = Engine.Child(sw, "Lever");
+            var particles = Engine.Child(sw, "Sparks").AddComponent<ParticleSystem>();
+            var sparks = ElementsScene.Add<TaltaLorParticleSystemSource>(sw, ("_particle", new TaltaLorParticleSourceComposite { source = particles.transform }));
+            ElementsScene.Entity(sw,
+                ElementsScene.Add<InteractableInstaller>(sw, ("_interactable", ElementsScene.Interactable(1f))),
+                ElementsScene.Add<ToggleInteractableInstaller>(sw, ("_toggleables", new Toggleable[]
+                {
+                    ElementsScene.Add<VisibleToggleable>(lamp, ("_gameObjects", new[] { bulb })),
+                    ElementsScene.Add<TransformRotateTweenToggleable>(lever, ("_toggleTransform", lever.transform), ("_trueRotation", new Vector3(0f, 0f, 60f))),
+                    ElementsScene.Add<AudioToggleable>(sw, ("_audio", ElementsScene.Sound("Props.Lamp")))
+                })),
+                ElementsScene.Add<ClickInteractableInstaller>(sw, ("_clickables", new Clickable[]
+                {
+                    ElementsScene.Add<AudioClickable>(sw, ("_audio", ElementsScene.Sound("Props.Click"))),
+                    ElementsScene.Add<ParticleClickable>(sw, ("_particle", sparks))
+                })),
+                ElementsScene.Add<ProxyInteractableInstaller>(sw, ("_proxyTargets", proxied)),
+                ElementsScene.Add<CycleInteractableInstaller>(sw, ("_targets", cycled)),
+                ElementsScene.Add<RandomInteractableInstaller>(sw, ("_targets", random)),
+                ElementsScene.Add<CycleDelayInteractableInstaller>(sw, ("_targets", delayed), ("_executeAfterInteract", ElementsScene.Sound("Props.Delay"))));
+            var player = ElementsScene.Player(root, Vector3.zero);
+            root.SetActive(true);
+            EngineLoop.Step();
+            var hits = CountHits(proxied.Concat(cycled).Concat(random).Concat(delayed));
+            Assert.False(bulb.activeSelf);
+
+            sw.GetComponent<SceneGameEntity>().GetInteractable().Interact(player);
+
+            Assert.True(bulb.activeSelf);
+            Assert.Equal(1, ElementsScene.Sounds(audio, "Props.Lamp"));
+            Assert.Equal(1, ElementsScene.Sounds(audio, "Props.Click"));
+            Assert.True(particles.isPlaying);
+            Assert.All(proxied, p => Assert.Equal(1, hits[p]));
+            Assert.Equal((0, 1), (hits[cycled[0]], hits[cycled[1]]));
+            Assert.Equal(1, random.Sum(r => hits[r]));
+            EngineLoop.RunFor(0.15f);
+            Assert.InRange(lever.transform.localEulerAngles.z, 10f, 30f);
+            Assert.Equal(0, delayed.Sum(d => hits[d]));
+            EngineLoop.RunFor(0.5f);
+            Assert.Equal(60f, lever.transform.localEulerAngles.z, 3);
+            Assert.Equal((0, 1), (hits[delayed[0]], hits[delayed[1]]));
+            Assert.Equal(1, ElementsScene.Sounds(audio, "Props.Delay"));
+
+            sw.GetComponent<SceneGameEntity>().GetInteractable().Interact(player);
+
+            Assert.True(bulb.activeSelf);
+            Assert.All(proxied, p => Assert.Equal(1, hits[p]));
+        }
+
+        [Fact]
+        public void APlayerSelectsThePropInFrontUnselectsItWhenTurningAwayAndItsInteractIntentTogglesIt()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            var player = ElementsScene.Player(root, Vector3.zero);
+            var selects = new Dictionary<string, int>();
+            GameObject Prop(string name, Vector3 position, GameObject bulb)
+            {
+                var go = Engine.Child(root, name, position);
+                go.AddComponent<BoxCollider>();
+                var onSelect = new UnityEvent();
+                selects[name] = 0;
+                onSelect.AddListener(() => selects[name]++);
+                ElementsScene.Entity(go,
+                    ElementsScene.Add<SelectableInstaller>(go),
+                    ElementsScene.Add<SelectableViewInstaller>(go, ("_onSelect", onSelect)),
+                    ElementsScene.Add<InteractableInstaller>(go, ("_interactable", ElementsScene.Interactable(0f))),
+                    ElementsScene.Add<ToggleInteractableInstaller>(go, ("_toggleables", new Toggleable[] { ElementsScene.Add<VisibleToggleable>(go, ("_gameObjects", new[] { bulb })) })));
+                return go;
+            }
+
+            var bulb = Engine.Child(root, "Bulb");
+            var front = Prop("Front", new Vector3(0f, 0f, 2f), bulb).GetComponent<SceneGameEntity>();
+            var behind = Prop("Behind", new Vector3(0f, 0f, -2f), Engine.Child(root, "OtherBulb")).GetComponent<SceneGameEntity>();
+            root.SetActive(true);
+
+            EngineLoop.RunFor(0.2f);
+            Assert.True(front.GetSelectableSelected().Value);
+            Assert.False(behind.GetSelectableSelected().Value);
+            Assert.Equal((1, 0), (selects["Front"], selects["Behind"]));
+
+            player.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            EngineLoop.RunFor(0.25f);
+            Assert.False(front.GetSelectableSelected().Value);
+            Assert.False(player.GetSelect().HasSelected);
+
+            player.transform.rotation = Quaternion.identity;
+            EngineLoop.RunFor(0.25f);
+            Assert.False(bulb.activeSelf);
+            player.GetPlayerIntentCommand().Invoke(ElementsScene.Intent(true));
+            Assert.True(bulb.activeSelf);
+        }
+    }
+}
