@@ -7,6 +7,7 @@ using AudioEngine;
 using AudioEngine.Composite;
 using Solbetor.Core;
 using Solbetor.ExtInput;
+using Solbetor.Kinematic.Engine;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -195,6 +196,139 @@ namespace Game.Tests
             Assert.False(bulb.activeSelf);
             player.GetPlayerIntentCommand().Invoke(ElementsScene.Intent(true));
             Assert.True(bulb.activeSelf);
+        }
+        /// <summary>Stands for another intent candidate of the player's (an attack, a vehicle seat): takes interact presses.</summary>
+        private sealed class Candidate : IPlayerIntentCandidate
+        {
+            public int Priority;
+            public bool Accepts = true;
+            public int Executed;
+
+            public int ActionPriority => Priority;
+            public bool CanActionHandle(in PlayerIntent intent) => Accepts && intent.Input.InteractDown;
+            public void ActionExecute(in PlayerIntent intent) => Executed++;
+        }
+
+        [Fact]
+        public void AControlHandoverIsMirroredIntoPlayerControllableAndTheIntentGoesToTheHighestCandidateThatAcceptsIt()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            var player = ElementsScene.Player(root, Vector3.zero, ControlSource.AI);
+            root.SetActive(true);
+            EngineLoop.Step();
+            var control = player.GetControl();
+            var log = new List<string>();
+            control.OnReleasedControl += s => log.Add("release " + s);
+            control.OnAcquiredControl += s => log.Add("acquire " + s);
+            Assert.False(player.GetPlayerControllable().Value);
+
+            control.AcquireControl(ControlSource.Player);
+            Assert.Equal(new[] { "release AI", "acquire Player" }, log);
+            Assert.True(player.GetPlayerControllable().Value);
+            control.ReleaseControl();
+            Assert.False(player.GetPlayerControllable().Value);
+
+            var low = new Candidate { Priority = 1 };
+            var high = new Candidate { Priority = 5, Accepts = false };
+            player.GetPlayerIntentResolver().Add(low);
+            player.GetPlayerIntentResolver().Add(high);
+            player.GetPlayerIntentCommand().Invoke(ElementsScene.Intent(true));
+            high.Accepts = true;
+            player.GetPlayerIntentCommand().Invoke(ElementsScene.Intent(true));
+            player.GetPlayerIntentCommand().Invoke(ElementsScene.Intent(false));
+            Assert.Equal((1, 1), (low.Executed, high.Executed));
+        }
+
+        [Fact]
+        public void HealthRaisesDamageDeathAndAliveEvents()
+        {
+            Engine.Fresh();
+            var go = Engine.Child(Engine.SceneRoot(), "Crate");
+            ElementsScene.Entity(go, ElementsScene.Add<HealthInstaller>(go));
+            go.transform.parent.gameObject.SetActive(true);
+            var health = go.GetComponent<SceneGameEntity>().GetHealth();
+            var log = new List<string>();
+            health.OnHealthChanged += (from, to) => log.Add(from + ">" + to);
+            health.OnDamageTaken += () => log.Add("hurt");
+            health.OnDeath += () => log.Add("dead");
+            health.OnAlive += () => log.Add("alive");
+
+            health.TakeDamage(2);
+            health.TakeDamage(4);
+            health.Restore(3);
+
+            Assert.Equal(new[] { "5>3", "hurt", "3>0", "dead", "0>3", "alive" }, log);
+            Assert.Equal(3, health.Current);
+        }
+
+        /// <summary>A player with the human motor (its controller, animator behaviour and dust views) and a stun, over a floor.</summary>
+        private static (SceneGameEntity Player, YuKiHumanMotorBehaviour Motor, ParticleSystem Running, ParticleSystem Landed) MotorPlayer()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var root = Engine.SceneRoot();
+            var go = Engine.Child(root, "Player", new Vector3(0f, 1f, 0f));
+            go.AddComponent<YuKiMotor>();
+            var motor = go.AddComponent<YuKiHumanMotorBehaviour>();
+            var animator = go.AddComponent<Animator>();
+            var running = Engine.Child(go, "Running").AddComponent<ParticleSystem>();
+            var landed = Engine.Child(go, "Landed").AddComponent<ParticleSystem>();
+            var humanAnimator = ElementsScene.Add<YuKiHumanAnimatorBehaviour>(go, ("_humanMotorBehaviour", motor), ("_animator", animator));
+            var player = ElementsScene.Entity(go,
+                ElementsScene.Add<HumanMotorInstaller>(go, ("_humanAnimatorBehaviour", humanAnimator)),
+                ElementsScene.Add<StunInstaller>(go),
+                ElementsScene.Add<HumanMotorPoofViewInstaller>(go, ("_running", running), ("_landed", landed)));
+            root.SetActive(true);
+            return (player, motor, running, landed);
+        }
+
+        private static void Move(YuKiHumanMotorBehaviour motor, Vector3 direction, float seconds)
+        {
+            for (var t = 0f; t < seconds; t += EngineLoop.FrameTime)
+            {
+                motor.UpdateMovementIntent(new YuKiHumanMotorBehaviourIntent { MoveDirection = direction });
+                EngineLoop.Step();
+            }
+        }
+
+        [Fact]
+        public void AStunnedPlayerIgnoresMoveIntentsAndTheDustFollowsLandingAndRunning()
+        {
+            var (player, motor, running, landed) = MotorPlayer();
+            Assert.Same(motor, player.GetHumanMotor());
+
+            EngineLoop.RunFor(0.5f);
+            Assert.True(landed.isPlaying);
+            Assert.False(running.isPlaying);
+
+            player.GetStun().SetStun(true);
+            Move(motor, Vector3.forward, 0.5f);
+            Assert.Equal(0f, motor.transform.position.z, 3);
+            Assert.False(running.isPlaying);
+
+            player.GetStun().SetStun(false);
+            Move(motor, Vector3.forward, 0.5f);
+            Assert.True(motor.transform.position.z > 1f);
+            Assert.True(running.isPlaying);
+            Move(motor, Vector3.zero, 0.5f);
+            Assert.False(running.isPlaying);
+        }
+
+        [Fact]
+        public void AnAimIntentIsAppliedWholeBeforeOnAimChanged()
+        {
+            Engine.Fresh();
+            var go = Engine.Child(Engine.SceneRoot(), "Player");
+            ElementsScene.Entity(go, ElementsScene.Add<AimInstaller>(go));
+            go.transform.parent.gameObject.SetActive(true);
+            var aim = go.GetComponent<SceneGameEntity>().GetAim();
+            var seen = new List<(bool, Vector3, Vector3)>();
+            aim.OnAimChanged += () => seen.Add((aim.IsAiming, aim.TargetPoint, aim.TargetDirection));
+
+            aim.ApplyIntent(new AimIntent { IsAiming = true, TargetPoint = new Vector3(1f, 2f, 3f), TargetDirection = Vector3.right });
+
+            Assert.Equal(new[] { (true, new Vector3(1f, 2f, 3f), Vector3.right) }, seen);
         }
     }
 }
