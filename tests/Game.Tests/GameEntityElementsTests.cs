@@ -330,5 +330,61 @@ namespace Game.Tests
 
             Assert.Equal(new[] { (true, new Vector3(1f, 2f, 3f), Vector3.right) }, seen);
         }
+        private static T Zone<T>(GameObject root, string name, Vector3 position, bool trigger, params (string, object)[] fields) where T : BaseInteractableZone
+        {
+            var go = Engine.Child(root, name, position);
+            var box = go.AddComponent<BoxCollider>();
+            box.isTrigger = trigger;
+            return ElementsScene.Add<T>(go, fields.Append(("_collider", (object)box)).ToArray());
+        }
+
+        [Fact]
+        public void APlayersInteractZoneCollectsOnceAndReachesCooldownZonesOncePerCooldownThroughAProxyToo()
+        {
+            Engine.Fresh();
+            var audio = CommonScene.Audio("Zone", "Pick");
+            var root = Engine.SceneRoot();
+            var player = Engine.Child(root, "Player");
+            var capsule = player.AddComponent<CapsuleCollider>();
+            var interactZone = new InteractZone();
+            Engine.Set(interactZone, "_capsuleCollider", capsule);
+            ElementsScene.Entity(player, ElementsScene.Add<InteractZoneInstaller>(player, ("_interactZone", interactZone)));
+            var collect = Zone<CollectZone>(root, "Coin", new Vector3(0.8f, 0f, 0f), true);
+            var rigid = Zone<CollectRigidbodyZone>(root, "Ball", new Vector3(-0.8f, 0f, 0f), false);
+            var body = rigid.gameObject.GetComponent<Rigidbody>();
+            Engine.Set(rigid, "_rigidbody", body);
+            ElementsScene.Add<AudioInteractableZoneView>(rigid.gameObject, ("_audio", ElementsScene.Sound("Zone.Pick")));
+            var healing = Zone<HealingZone>(root, "Spring", new Vector3(0f, 0f, 0.8f), true);
+            var visual = Engine.Child(healing.gameObject, "Glow");
+            var sparkle = Engine.Child(healing.gameObject, "Sparkle").AddComponent<ParticleSystem>();
+            ElementsScene.Add<VisualizerInteractableZoneView>(healing.gameObject, ("_interactable", healing), ("_visual", visual), ("_vfx", sparkle));
+            var damage = Zone<TakeDamageZone>(root, "Spikes", new Vector3(10f, 0f, 0f), true, ("_onceInteract", true));
+            var proxy = Engine.Child(root, "SpikesPlate", new Vector3(0f, 0f, -0.8f));
+            proxy.AddComponent<BoxCollider>().isTrigger = true;
+            ElementsScene.Add<InteractableZoneProxy>(proxy, ("_interactableZone", damage));
+            rigid.CollectEnabled = true;
+            Assert.True(body.isKinematic);
+            var hits = new Dictionary<IInteractable, int>();
+            foreach (var zone in new IInteractable[] { collect, rigid, healing, damage, proxy.GetComponent<InteractableZoneProxy>() })
+            {
+                hits[zone] = 0;
+                zone.OnInteracted += _ => hits[zone]++;
+            }
+
+            root.SetActive(true);
+            EngineLoop.Step();
+            Assert.Equal(1, ElementsScene.Sounds(audio, "Zone.Pick"));
+            Assert.True(sparkle.isPlaying);
+            Assert.True(visual.activeSelf);
+            EngineLoop.RunFor(0.9f);
+            Assert.Equal((1, 1, 1, 1), (hits[collect], hits[rigid], hits[healing], hits[damage]));
+            Assert.Equal(1, hits[proxy.GetComponent<InteractableZoneProxy>()]);
+            Assert.False(collect.gameObject.activeSelf);
+            Assert.False(rigid.gameObject.activeSelf);
+            Assert.False(damage.gameObject.activeSelf);
+
+            EngineLoop.RunFor(0.6f);
+            Assert.Equal((1, 1, 2, 1), (hits[collect], hits[rigid], hits[healing], hits[damage]));
+        }
     }
 }
