@@ -7,10 +7,13 @@ using AudioEngine;
 using AudioEngine.Composite;
 using Solbetor.Core;
 using Solbetor.ExtInput;
+using Solbetor.GameFlow;
 using Solbetor.Kinematic.Engine;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
@@ -338,6 +341,18 @@ namespace Game.Tests
             return ElementsScene.Add<T>(go, fields.Append(("_collider", (object)box)).ToArray());
         }
 
+        /// <summary>A prefab asset as the editor holds it: outside every scene, never awake.</summary>
+        private static GameObject PrefabAsset(string name)
+        {
+            var assets = Engine.Inactive(new GameObject("Assets"));
+            Engine.Set(assets, "_scene", default(Scene));
+            return Engine.Child(assets, name);
+        }
+
+        /// <summary>Where the rented puff effects stand now.</summary>
+        private static Vector3[] Puffs() => Object.FindObjectsByType<ParticleSystem>(FindObjectsInactive.Exclude, FindObjectsSortMode.None)
+            .Where(p => p.name.StartsWith("Puff")).Select(p => p.transform.position).ToArray();
+
         [Fact]
         public void APlayersInteractZoneCollectsOnceAndReachesCooldownZonesOncePerCooldownThroughAProxyToo()
         {
@@ -350,6 +365,12 @@ namespace Game.Tests
             Engine.Set(interactZone, "_capsuleCollider", capsule);
             ElementsScene.Entity(player, ElementsScene.Add<InteractZoneInstaller>(player, ("_interactZone", interactZone)));
             var collect = Zone<CollectZone>(root, "Coin", new Vector3(0.8f, 0f, 0f), true);
+            Engine.Child(root, "Pool").AddComponent<YuGfPrefabPool>();
+            var puff = PrefabAsset("Puff");
+            puff.AddComponent<ParticleSystem>();
+            var puffSource = ElementsScene.Add<TaltaLorParticleSystemSource>(collect.gameObject,
+                ("_particle", new TaltaLorParticleSourceComposite { source = puff.transform, destroyTimer = 0.5f }));
+            ElementsScene.Add<ParticleInteractibleZoneView>(collect.gameObject, ("_particle", puffSource));
             var rigid = Zone<CollectRigidbodyZone>(root, "Ball", new Vector3(-0.8f, 0f, 0f), false);
             var body = rigid.gameObject.GetComponent<Rigidbody>();
             Engine.Set(rigid, "_rigidbody", body);
@@ -374,6 +395,7 @@ namespace Game.Tests
             root.SetActive(true);
             EngineLoop.Step();
             Assert.Equal(1, ElementsScene.Sounds(audio, "Zone.Pick"));
+            Assert.Equal(new[] { collect.transform.position }, Puffs());
             Assert.True(sparkle.isPlaying);
             Assert.True(visual.activeSelf);
             EngineLoop.RunFor(0.9f);
@@ -382,6 +404,7 @@ namespace Game.Tests
             Assert.False(collect.gameObject.activeSelf);
             Assert.False(rigid.gameObject.activeSelf);
             Assert.False(damage.gameObject.activeSelf);
+            Assert.Empty(Puffs());
 
             EngineLoop.RunFor(0.6f);
             Assert.Equal((1, 1, 2, 1), (hits[collect], hits[rigid], hits[healing], hits[damage]));
