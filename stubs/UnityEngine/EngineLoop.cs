@@ -119,6 +119,7 @@ namespace UnityEngine
             Lifecycle.Broadcast("LateUpdate");
             Unity.Cinemachine.CinemachinePlacement.Run();
             UniTaskLoop.Run(PlayerLoopTiming.LateUpdate);
+            GUIDevice.Pass();
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);
             UniTaskLoop.Run(PlayerLoopTiming.PostLateUpdate);
             SceneManager.CompletePendingLoads();

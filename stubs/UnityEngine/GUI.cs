@@ -1,7 +1,34 @@
 // Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent, GUISkin, FontStyle): nothing is
-// drawn and there is no pointer input, so buttons are never pressed and text fields keep their text.
+// drawn; a button is pressed only through GUIDevice, and text fields keep their text.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
+    /// <summary>
+    /// The stand-in's own (not a Unity API): the device side of the immediate-mode GUI. The player loop runs one OnGUI
+    /// pass a frame; a click presses the button of that label in the next pass, and Labels holds what the last pass wrote.
+    /// </summary>
+    public static class GUIDevice
+    {
+        private static readonly HashSet<string> Clicks = new();
+        private static readonly List<string> Drawn = new();
+
+        public static IReadOnlyList<string> Labels => Drawn;
+
+        public static void Click(string label) => Clicks.Add(label);
+
+        internal static bool Press(string label) => Clicks.Remove(label);
+
+        internal static void Draw(string label) => Drawn.Add(label);
+
+        internal static void Pass()
+        {
+            Drawn.Clear();
+            Lifecycle.Broadcast("OnGUI");
+            Clicks.Clear();
+        }
+    }
+
     public static class GUI
     {
         public static GUISkin skin { get; set; } = new GUISkin();
@@ -21,11 +48,11 @@ namespace UnityEngine
         public static void BeginVertical(params GUILayoutOption[] options) { }
         public static void EndVertical() { }
         public static void Space(float pixels) { }
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
+        public static void Label(string text, params GUILayoutOption[] options) => GUIDevice.Draw(text);
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) => GUIDevice.Draw(text);
 
-        /// <summary>No pointer clicks reach the stand-in's GUI: never pressed.</summary>
-        public static bool Button(string text, params GUILayoutOption[] options) => false;
+        /// <summary>Pressed when GUIDevice clicked this label before the pass.</summary>
+        public static bool Button(string text, params GUILayoutOption[] options) => GUIDevice.Press(text);
 
         /// <summary>No keyboard reaches the stand-in's GUI: returns the text unchanged.</summary>
         public static string TextField(string text, params GUILayoutOption[] options) => text;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Solbetor.ExtInput;
 using Solbetor.ExtCamera;
-using Unity.Collections;
 using Unity.Netcode;
 using UnityEngine;
 using Solbetor.Core;

@@ -246,13 +246,16 @@ namespace Solbetor.GNO.Prediction
 
         private void SendAuthoritativeState()
         {
+            var input = IsOwner ? _localInput : _serverInput;
             var state = new YuGnoPredictionState
             {
                 ServerTick = _serverTick,
                 Position = GetPredictionPosition(),
                 Rotation = GetPredictionRotation(),
                 Velocity = GetPredictionVelocity(),
-                IsGroundMoving = GetPredictionIsGroundMoving()
+                IsGroundMoving = GetPredictionIsGroundMoving(),
+                IsSprintHold = input.IsSprintHold,
+                IsWalkHold = input.IsWalkHold
             };
             BroadcastStateRpc(state);
         }
