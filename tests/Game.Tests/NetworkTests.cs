@@ -105,6 +105,30 @@ namespace Game.Tests
             return scene;
         }
 
+        /// <summary>A selectable, interactable crate two metres in front of the first spawn point.</summary>
+        public static SceneGameEntity Crate(ContextScene scene)
+        {
+            var crate = Engine.Child(scene.Root, "Crate", scene.Points[0].position + new Vector3(0f, 0.5f, 2f));
+            crate.AddComponent<BoxCollider>();
+            return ElementsScene.Entity(crate, ElementsScene.Add<SelectableInstaller>(crate),
+                ElementsScene.Add<InteractableInstaller>(crate, ("_interactable", ElementsScene.Interactable(0f))));
+        }
+
+        /// <summary>The simple spawner's scene (Camera.main, the network manager, the player prefab, the spawner with these points), hosting.</summary>
+        public static NetworkManager SimpleHost(params Transform[] spawnPoints)
+        {
+            var root = CameraTests.Scene();
+            var manager = Manager(root);
+            var prefab = Prefab("Player");
+            prefab.AddComponent<YuGnoBasicPlayer>();
+            manager.NetworkConfig.PlayerPrefab = prefab;
+            ElementsScene.Add<YuGnoBasicPlayerSpawner>(Engine.Child(root, "Spawner"), ("spawnPoints", spawnPoints));
+            root.SetActive(true);
+            EngineLoop.Step();
+            manager.StartHost();
+            return manager;
+        }
+
         /// <summary>Holds a device control for a few frames, then lets it go.</summary>
         public static void Tap(string control, int frames = 1)
         {
@@ -175,17 +199,8 @@ namespace Game.Tests
         {
             Engine.Boot();
             Engine.Fresh();
-            var root = CameraTests.Scene();
-            var manager = NetworkScene.Manager(root);
-            var prefab = NetworkScene.Prefab("Player");
-            prefab.AddComponent<YuGnoBasicPlayer>();
-            manager.NetworkConfig.PlayerPrefab = prefab;
-            var point = Engine.Child(root, "Point", new Vector3(2f, 0f, -1f)).transform;
-            ElementsScene.Add<YuGnoBasicPlayerSpawner>(Engine.Child(root, "Spawner"), ("spawnPoints", new[] { point }));
-            root.SetActive(true);
-            EngineLoop.Step();
-
-            manager.StartHost();
+            var point = Engine.Child(Engine.SceneRoot(), "Point", new Vector3(2f, 0f, -1f)).transform;
+            var manager = NetworkScene.SimpleHost(point);
             var player = manager.ConnectedClients[0].PlayerObject.transform;
             Assert.Equal(point.position, player.position);
             try
@@ -208,10 +223,7 @@ namespace Game.Tests
         public void OnTheHostInteractRaisesTheSelectedPropJumpLiftsThePlayerAndMoveInputWalksItThroughTheMotor()
         {
             var scene = NetworkScene.PlayerContext();
-            var crate = Engine.Child(scene.Root, "Crate", scene.Points[0].position + new Vector3(0f, 0.5f, 2f));
-            crate.AddComponent<BoxCollider>();
-            var prop = ElementsScene.Entity(crate, ElementsScene.Add<SelectableInstaller>(crate),
-                ElementsScene.Add<InteractableInstaller>(crate, ("_interactable", ElementsScene.Interactable(0f))));
+            var prop = NetworkScene.Crate(scene);
             scene.Root.SetActive(true);
             EngineLoop.Step();
             scene.Manager.StartHost();
