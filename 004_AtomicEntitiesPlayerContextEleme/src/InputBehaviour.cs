@@ -13,7 +13,7 @@ namespace AtomicEntities.PlayerContext.Elements
     /// Per-frame bridge from player input to camera and character; Tick builds intent, LateTick
     /// drives the camera from the same frame's cached camera intent.
     /// </summary>
-    public sealed class InputBehaviour : IPlayerContextBehaviour
+    public sealed class InputBehaviour : IPlayerContextInit, IPlayerContextTick, IPlayerContextLateTick
     {
         private YuInPlayerInput _playerInput;
         private readonly InputGameEntityBehaviour _gameEntityBehaviour;

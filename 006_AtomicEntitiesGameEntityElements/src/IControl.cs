@@ -9,7 +9,8 @@ namespace AtomicEntities.GameEntity.Elements
     public enum ControlSource
     {
         AI,
-        Player
+        Player,
+        Input = Player
     }
 
     public interface IControl

@@ -6,6 +6,7 @@ namespace AtomicEntities.GameEntity.Elements
     public enum SurfaceType
     {
         Default = 0,
-        Floor = 1
+        Floor = 1,
+        Lava = 2
     }
 }

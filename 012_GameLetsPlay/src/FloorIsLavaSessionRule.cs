@@ -74,7 +74,7 @@ namespace Game.LetsPlay
 
             // Cached total; with zero zones the finish check passes at once because 0 >= 0.
             _countZones = _collectZones.Count;
-            _entity.GetPlaySessionUpdateScoreViewAction()(0, _countZones);
+            _entity.GetPlaySessionUpdateScoreViewAction().Invoke(0, _countZones);
         }
 
         private void EnableCollectZone(ICollectZone collectZone)
@@ -130,7 +130,7 @@ namespace Game.LetsPlay
             // The count is not capped, so a zone that fires more than once can push it past the
             // total; the finish check uses >= for that reason.
             _collectItems++;
-            _entity.GetPlaySessionUpdateScoreViewAction()(_collectItems, _countZones);
+            _entity.GetPlaySessionUpdateScoreViewAction().Invoke(_collectItems, _countZones);
         }
 
         #endregion
@@ -205,7 +205,7 @@ namespace Game.LetsPlay
         private void UpdateTimer(float deltaTime)
         {
             _elapsedTime += deltaTime;
-            _entity.GetPlaySessionUpdateTimerViewAction()(_elapsedTime.ExtFormatTimeElapsed());
+            _entity.GetPlaySessionUpdateTimerViewAction().Invoke(_elapsedTime.ExtFormatTimeElapsed());
         }
 
         #endregion
@@ -351,7 +351,7 @@ namespace Game.LetsPlay
                 _lavaHits,
                 _elapsedTime
             );
-            entity.GetPlaySessionCompleteViewAction()(result);
+            entity.GetPlaySessionCompleteViewAction().Invoke(result);
             ClearSession(entity);
         }
 
@@ -363,7 +363,7 @@ namespace Game.LetsPlay
                 _lavaHits,
                 _elapsedTime
             );
-            entity.GetPlaySessionCancelViewAction()(result);
+            entity.GetPlaySessionCancelViewAction().Invoke(result);
             ClearSession(entity);
         }
 
@@ -375,8 +375,8 @@ namespace Game.LetsPlay
         /// </summary>
         public void ClearSession(IPlaySessionContext entity)
         {
-            entity.GetPlaySessionUpdateScoreViewAction()(0, 0);
-            entity.GetPlaySessionUpdateTitleTaskViewAction()(string.Empty, string.Empty);
+            entity.GetPlaySessionUpdateScoreViewAction().Invoke(0, 0);
+            entity.GetPlaySessionUpdateTitleTaskViewAction().Invoke(string.Empty, string.Empty);
             UnsubscribeSession();
             Dispose();
         }
@@ -432,7 +432,7 @@ namespace Game.LetsPlay
 
         private void UpdateUiText()
         {
-            _entity.GetPlaySessionUpdateTitleTaskViewAction()(
+            _entity.GetPlaySessionUpdateTitleTaskViewAction().Invoke(
                 _localization.Get(_config.title),
                 _localization.Get(_config.task)
             );
