@@ -10,8 +10,6 @@ namespace AudioEngine
         private string _key;
         private AudioEventHandle _handle;
 
-        public bool IsPlaying => _handle.IsPlaying;
-
         /// <summary>(Re)starts the current event from the start: the inspector's key until PlayHandleByKey names another.</summary>
         public void PlayHandle()
         {

@@ -5,8 +5,10 @@ using Atomic.Elements;
 using Atomic.Entities;
 using AtomicEntities.GameEntity.Core;
 using AtomicEntities.GameEntity.Elements;
+using AudioEngine;
 using Game.LetsPlay;
 using Solbetor.Core;
+using Solbetor.GameFlow;
 using Solbetor.Kinematic.Engine;
 using Solbetor.QuickOutline;
 using TMPro;
@@ -225,6 +227,61 @@ namespace Game.Tests
             Assert.False(r.CompleteView.rootView.activeSelf);
             Assert.Equal(("00:00", "0", "0 / 0"), (r.CompleteView.timeText.text, r.CompleteView.lavaHitsText.text, r.CompleteView.collectedText.text));
             Assert.True(r.Join.gameObject.activeSelf);
+        }
+        [Fact]
+        public void EnteringTheCancelZoneWhilePlayingShowsTheCancelPanelForTwoSecondsAndTheRoomResets()
+        {
+            var r = LetsPlayRound.Build();
+            var player = LetsPlayRound.Player(r.Root, "Player", new Vector3(0f, 0f, -8f));
+            r.Root.SetActive(true);
+            r.Play(player);
+            Assert.Equal(PlaySessionState.Playing, r.SessionState);
+
+            LetsPlayRound.Teleport(player, r.Cancel.transform.position - Vector3.up);
+
+            Assert.True(r.CancelView.rootView.activeSelf);
+            Assert.False(r.InGame.rootView.activeSelf);
+            Assert.Equal("0 / 2", r.CancelView.scoreText.text);
+            Assert.Equal((PlayRoomState.Waiting, PlaySessionState.Waiting), (r.RoomState, r.SessionState));
+            Assert.Empty(r.Room.GetPlayersInZone());
+            Assert.All(r.Coins, c => Assert.False(r.Outlined(c)));
+            EngineLoop.RunFor(2f);
+            Assert.False(r.CancelView.rootView.activeSelf);
+            Assert.Equal("0 / 0", r.CancelView.scoreText.text);
+            Assert.True(r.Join.gameObject.activeSelf);
+        }
+
+        private static bool Sounding(AudioSystem audio, string key) => CommonScene.Sounding(audio.transform, key);
+
+        [Fact]
+        public void GameplayMusicStartsTwoSecondsIntoPlayStopsOnCompletionAndTheMiniGameSwitchesTracks()
+        {
+            Engine.Fresh();
+            var audio = CommonScene.Audio("LetsPlay", "Music_GamePlay", "Music_MiniGame");
+            var flow = new GameObject("GameFlow").AddComponent<YuGfGameFlow>();
+            var go = Engine.Inactive(new GameObject("Music"));
+            var eventPlayer = ElementsScene.Add<AudioEventPlayer>(go,
+                ("_eventKey", CommonScene.Key(new AudioEventKey(), LetsPlayBankAPI.MusicGamePlayEvent)));
+            var music = ElementsScene.Add<LetsPlayAudioPlayer>(go, ("_audioEventPlayer", eventPlayer));
+            go.SetActive(true);
+
+            flow.GameFlow = YuGfGameFlowState.Gameplay;
+            EngineLoop.RunFor(1.9f);
+            Assert.False(Sounding(audio, LetsPlayBankAPI.MusicGamePlayEvent));
+            EngineLoop.RunFor(0.2f);
+            Assert.True(Sounding(audio, LetsPlayBankAPI.MusicGamePlayEvent));
+
+            music.PlayMiniGame();
+            EngineLoop.Step();
+            Assert.True(Sounding(audio, LetsPlayBankAPI.MusicMiniGameEvent));
+            Assert.False(Sounding(audio, LetsPlayBankAPI.MusicGamePlayEvent));
+            music.StopMiniGame();
+            EngineLoop.Step();
+            Assert.False(Sounding(audio, LetsPlayBankAPI.MusicMiniGameEvent));
+            Assert.True(Sounding(audio, LetsPlayBankAPI.MusicGamePlayEvent));
+
+            YuGfGamePlayEventBus.Publish(YuGfGamePlayState.Playing, YuGfGamePlayState.Completed);
+            Assert.False(Sounding(audio, LetsPlayBankAPI.MusicGamePlayEvent));
         }
     }
 }
