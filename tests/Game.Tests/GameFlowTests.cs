@@ -26,7 +26,7 @@ namespace Game.Tests
         private const string Menu = "Menu";
         private static readonly string[] Levels = { "Level1", "Level2" };
 
-        private sealed class Flow
+        internal sealed class Flow
         {
             public YuGfBootstrapConfig Config;
             public GameObject Prefabs;
@@ -75,7 +75,7 @@ namespace Game.Tests
             new() { title = title, action = YuGfButtonDefAction.PanelPrefab, panelPrefab = panel };
 
         /// <summary>Loads "Menu" as the first scene with the flow root in it; its warmup opens the title menu after the fade.</summary>
-        private static Flow Boot()
+        internal static Flow Boot()
         {
             Engine.Boot();
             Engine.Fresh();
