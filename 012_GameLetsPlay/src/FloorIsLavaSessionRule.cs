@@ -239,6 +239,16 @@ namespace Game.LetsPlay
                 {
                     continue;
                 }
+                // The motor probes the ground at its fixed step; until then its report still names
+                // the lava the player was just sent back from.
+                if (_respawnReports.TryGetValue(motor, out var respawnReport))
+                {
+                    if (respawnReport.Equals(motor.GroundingStatus))
+                    {
+                        continue;
+                    }
+                    _respawnReports.Remove(motor);
+                }
                 var groundCollider = motor.GroundingStatus.GroundCollider;
                 if (!groundCollider || !groundCollider.TryGetComponent(out Surface surface))
                 {
@@ -284,6 +294,8 @@ namespace Game.LetsPlay
             return _collectItems >= _countZones;
         }
 
+        private readonly Dictionary<YuKiMotor, YuKiGroundingReport> _respawnReports = new();
+
         private void Respawn(IGameEntity player, YuKiMotor motor)
         {
             var startPoint = player.GetTransformStartPoint();
@@ -295,6 +307,7 @@ namespace Game.LetsPlay
             // The hit is counted before the move and only when a start point exists, so each
             // counted hit matches one real respawn.
             RegisterLavaHit();
+            _respawnReports[motor] = motor.GroundingStatus;
             motor.SetTransformPositionAndRotation(
                 startPoint.Value.position,
                 startPoint.Value.rotation,
@@ -384,6 +397,7 @@ namespace Game.LetsPlay
         public void Dispose()
         {
             DisposePlayers();
+            _respawnReports.Clear();
             DisposeCollectZones();
             RestoreSurfaces();
             DisposeUI();
