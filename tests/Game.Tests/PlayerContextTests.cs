@@ -141,5 +141,22 @@ namespace Game.Tests
             EngineLoop.Step();
             Assert.Equal(YuCaCameraView.Default, manager.CameraView);
         }
+        [Fact]
+        public void ACharacterSpawnedUnderAnInactiveGameplayContainerIsInstalledAtOnce()
+        {
+            var root = Level(out var prefabs, new Vector3(3f, 0f, 2f), containerActive: false);
+            var go = Engine.Child(root, "PlayerContext");
+            var spawn = ElementsScene.Add<SpawnGameEntityInstaller>(go,
+                ("_prefabGameEntity", CharacterPrefab(prefabs)), ("_prefabCameraManager", RigPrefab(prefabs)));
+            var context = go.AddComponent<ScenePlayerContext>();
+            Engine.Set(context, "_installers", new IEntityInstaller[] { spawn });
+            root.SetActive(true);
+            EngineLoop.Step();
+
+            var character = (SceneGameEntity)context.GetGameEntity();
+            Assert.False(character.gameObject.activeInHierarchy);
+            Assert.True(character.Installed);
+            Assert.Equal("Player", character.GetTransform().gameObject.tag);
+        }
     }
 }
