@@ -10,12 +10,12 @@ namespace Solbetor.QuickOutline
     {
         [SerializeField] private Material _outlineMaterial;
 
-        public bool IsOutlined { get; private set; }
+        private bool _outlined;
 
         public void EnableOutline()
         {
-            if (IsOutlined) return;
-            IsOutlined = true;
+            if (_outlined) return;
+            _outlined = true;
             foreach (var renderer in GetComponentsInChildren<Renderer>(true))
             {
                 renderer.sharedMaterials = renderer.sharedMaterials.Append(_outlineMaterial).ToArray();
@@ -24,8 +24,8 @@ namespace Solbetor.QuickOutline
 
         public void DisableOutline()
         {
-            if (!IsOutlined) return;
-            IsOutlined = false;
+            if (!_outlined) return;
+            _outlined = false;
             foreach (var renderer in GetComponentsInChildren<Renderer>(true))
             {
                 renderer.sharedMaterials = renderer.sharedMaterials.Where(m => m != _outlineMaterial).ToArray();

@@ -25,7 +25,5 @@ namespace AudioEngine
         }
 
         public void StopHandle() => _handle.Stop();
-
-        private void OnDestroy() => _handle.Dispose();
     }
 }
