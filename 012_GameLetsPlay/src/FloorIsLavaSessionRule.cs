@@ -74,7 +74,7 @@ namespace Game.LetsPlay
 
             // Cached total; with zero zones the finish check passes at once because 0 >= 0.
             _countZones = _collectZones.Count;
-            _entity.GetPlaySessionUpdateScoreViewAction()(0, _countZones);
+            _entity.GetPlaySessionUpdateScoreViewAction().Invoke(0, _countZones);
         }
 
         private void EnableCollectZone(ICollectZone collectZone)
@@ -130,7 +130,7 @@ namespace Game.LetsPlay
             // The count is not capped, so a zone that fires more than once can push it past the
             // total; the finish check uses >= for that reason.
             _collectItems++;
-            _entity.GetPlaySessionUpdateScoreViewAction()(_collectItems, _countZones);
+            _entity.GetPlaySessionUpdateScoreViewAction().Invoke(_collectItems, _countZones);
         }
 
         #endregion
@@ -205,7 +205,7 @@ namespace Game.LetsPlay
         private void UpdateTimer(float deltaTime)
         {
             _elapsedTime += deltaTime;
-            _entity.GetPlaySessionUpdateTimerViewAction()(_elapsedTime.ExtFormatTimeElapsed());
+            _entity.GetPlaySessionUpdateTimerViewAction().Invoke(_elapsedTime.ExtFormatTimeElapsed());
         }
 
         #endregion
@@ -238,6 +238,16 @@ namespace Game.LetsPlay
                 if (!motor || !motor.GroundingStatus.IsStableOnGround)
                 {
                     continue;
+                }
+                // The motor probes the ground at its fixed step; until then its report still names
+                // the lava the player was just sent back from.
+                if (_respawnReports.TryGetValue(motor, out var respawnReport))
+                {
+                    if (respawnReport.Equals(motor.GroundingStatus))
+                    {
+                        continue;
+                    }
+                    _respawnReports.Remove(motor);
                 }
                 var groundCollider = motor.GroundingStatus.GroundCollider;
                 if (!groundCollider || !groundCollider.TryGetComponent(out Surface surface))
@@ -284,6 +294,8 @@ namespace Game.LetsPlay
             return _collectItems >= _countZones;
         }
 
+        private readonly Dictionary<YuKiMotor, YuKiGroundingReport> _respawnReports = new();
+
         private void Respawn(IGameEntity player, YuKiMotor motor)
         {
             var startPoint = player.GetTransformStartPoint();
@@ -295,6 +307,7 @@ namespace Game.LetsPlay
             // The hit is counted before the move and only when a start point exists, so each
             // counted hit matches one real respawn.
             RegisterLavaHit();
+            _respawnReports[motor] = motor.GroundingStatus;
             motor.SetTransformPositionAndRotation(
                 startPoint.Value.position,
                 startPoint.Value.rotation,
@@ -351,7 +364,7 @@ namespace Game.LetsPlay
                 _lavaHits,
                 _elapsedTime
             );
-            entity.GetPlaySessionCompleteViewAction()(result);
+            entity.GetPlaySessionCompleteViewAction().Invoke(result);
             ClearSession(entity);
         }
 
@@ -363,7 +376,7 @@ namespace Game.LetsPlay
                 _lavaHits,
                 _elapsedTime
             );
-            entity.GetPlaySessionCancelViewAction()(result);
+            entity.GetPlaySessionCancelViewAction().Invoke(result);
             ClearSession(entity);
         }
 
@@ -375,8 +388,8 @@ namespace Game.LetsPlay
         /// </summary>
         public void ClearSession(IPlaySessionContext entity)
         {
-            entity.GetPlaySessionUpdateScoreViewAction()(0, 0);
-            entity.GetPlaySessionUpdateTitleTaskViewAction()(string.Empty, string.Empty);
+            entity.GetPlaySessionUpdateScoreViewAction().Invoke(0, 0);
+            entity.GetPlaySessionUpdateTitleTaskViewAction().Invoke(string.Empty, string.Empty);
             UnsubscribeSession();
             Dispose();
         }
@@ -384,6 +397,7 @@ namespace Game.LetsPlay
         public void Dispose()
         {
             DisposePlayers();
+            _respawnReports.Clear();
             DisposeCollectZones();
             RestoreSurfaces();
             DisposeUI();
@@ -432,7 +446,7 @@ namespace Game.LetsPlay
 
         private void UpdateUiText()
         {
-            _entity.GetPlaySessionUpdateTitleTaskViewAction()(
+            _entity.GetPlaySessionUpdateTitleTaskViewAction().Invoke(
                 _localization.Get(_config.title),
                 _localization.Get(_config.task)
             );
