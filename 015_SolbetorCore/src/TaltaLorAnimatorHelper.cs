@@ -79,5 +79,13 @@ namespace Solbetor.Core
         {
             return ExtCalcPhase(animator, layer) >= 0.5f;
         }
+
+        /// <summary>
+        /// Cross-fades to the state on its own layer.
+        /// </summary>
+        public static void ExtCrossFade(this Animator animator, TaltaLorAnimState state, float transition, float timeOffset = 0f)
+        {
+            animator.CrossFade(state.Hash, transition, state.Layer, timeOffset);
+        }
     }
 }

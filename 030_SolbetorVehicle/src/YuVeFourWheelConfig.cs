@@ -113,10 +113,10 @@ namespace Solbetor.Vehicle
             rb.mass = rbMass;
             rb.linearDamping = rbLinearDamping;
             rb.angularDamping = rbAngularDamping;
-            // The automatic flag is set before centerOfMass. Assigning centerOfMass itself
-            // switches Unity's automatic mode off.
+            // Assigning centerOfMass switches Unity's automatic mode off, so it is set only when
+            // automatic mode is off.
             rb.automaticCenterOfMass = rbAutomaticCenterOfMass;
-            rb.centerOfMass = rbCenterOfMass;
+            if (!rbAutomaticCenterOfMass) rb.centerOfMass = rbCenterOfMass;
             rb.interpolation = rbInterpolate;
             rb.collisionDetectionMode = rbCollisionDetection;
             rb.constraints = rbConstraints;

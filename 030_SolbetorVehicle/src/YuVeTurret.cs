@@ -50,8 +50,7 @@ namespace Solbetor.Vehicle
         private bool _isCannonAtRest;                               // Cannonの回転がIdle状態
 
         /// <summary>
-        /// Neither HasAimTarget nor AimPosition is read in this class; rotation always aims at the
-        /// intent's AimPosition.
+        /// A subclass's own aim (HasAimTarget, AimPosition) is used while the intent does not aim.
         /// </summary>
         protected virtual bool HasAimTarget => false;
         protected virtual Vector3 AimPosition => _cannon.position + _cannon.forward * 10f;
@@ -115,14 +114,15 @@ namespace Solbetor.Vehicle
         /// </summary>
         private void UpdateRotation(float deltaTime)
         {
-            var inputActive = _intent.AimEnabled;
+            var inputActive = _intent.AimEnabled || HasAimTarget;
             var hasCannon = _cannon != null;
+            var aimPosition = _intent.AimEnabled ? _intent.AimPosition : AimPosition;
 
-            TargetDirectionFromTurretBase = _intent.AimPosition - _turret.position;
+            TargetDirectionFromTurretBase = aimPosition - _turret.position;
             // Without a cannon, the pitch direction falls back to the turret's direction.
             TargetDirectionFromTurretCannon
                 = hasCannon
-                ? _intent.AimPosition - _cannon.position
+                ? aimPosition - _cannon.position
                 : TargetDirectionFromTurretBase;
 
             if (!inputActive)

@@ -26,6 +26,9 @@ namespace UnityEngine.InputSystem
         /// <summary>The frame in which the control last went down, for the legacy Input's GetKeyDown.</summary>
         internal int PressFrame { get; set; } = -1;
 
+        /// <summary>The frame in which the control last went up, for the legacy Input's GetKeyUp.</summary>
+        internal int ReleaseFrame { get; set; } = -1;
+
         internal float Magnitude => Value switch
         {
             Vector2 v => v.magnitude,

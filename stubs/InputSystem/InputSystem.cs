@@ -50,6 +50,7 @@ namespace UnityEngine.InputSystem
                 var wasPressed = control.IsPressed();
                 control.Value = value;
                 if (!wasPressed && control.IsPressed()) control.PressFrame = Time.frameCount;
+                if (wasPressed && !control.IsPressed()) control.ReleaseFrame = Time.frameCount;
                 foreach (var action in EnabledActions.Where(a => a.name == control.name).ToArray())
                     action.OnControlChanged(control);
             }

@@ -217,8 +217,7 @@ namespace Solbetor.Locomotion.System.V1
             YuLsClimbAnimHelper.PlaySequencer(
                 _ctx.AnimSequencer,
                 _ctx.Params,
-                stateIndex: () => { YuLsClimbEnterAsDropHelper.SnapAfterEnterAsDrop(_ctx.Motor, _ctx.Config, _ctx.Params); _finish = true; },
-                progress: null
+                finishAction: () => { YuLsClimbEnterAsDropHelper.SnapAfterEnterAsDrop(_ctx.Motor, _ctx.Config, _ctx.Params); _finish = true; }
             );
         }
 

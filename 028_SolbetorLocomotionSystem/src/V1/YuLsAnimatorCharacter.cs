@@ -146,7 +146,7 @@ namespace Solbetor.Locomotion.System.V1
             
             // Swimming and stance 999 always count as locomotion, whatever the grounding.
             calculatedAnimStruct.ToLocomotion =
-                (stance is YuKimStanceMode.Stand or YuKimStanceMode.Crouch && isGroundedOrForce) ||
+                (stance is YuKimStanceMode.Standing or YuKimStanceMode.Crouching && isGroundedOrForce) ||
                 (stance is YuKimStanceMode.Swimming) ||
                 (stance is 999);
             calculatedAnimStruct.ToFalling = !calculatedAnimStruct.ToLocomotion;

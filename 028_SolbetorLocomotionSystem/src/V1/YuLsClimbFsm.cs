@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Solbetor.Common;
 using Solbetor.Core;
+using Solbetor.Kinematic.Engine;
+using Solbetor.Kinematic.Motor;
 
 namespace Solbetor.Locomotion.System.V1
 {
