@@ -25,6 +25,11 @@ namespace Solbetor.Locomotion.System.V1
         /// colliders are reported.
         /// </summary>
         private readonly Collider[] _probedColliders = new Collider[8];
+        /// <summary>
+        /// The move input last seen while input was open; the cached input is cleared while the
+        /// sequencer blocks it.
+        /// </summary>
+        private Vector3 _heldMoveDirection;
         public YuLsRollType RollType { get; set; }
 
         // Roll allowed
@@ -141,7 +146,7 @@ namespace Solbetor.Locomotion.System.V1
                         {
                             // The roll exits early only when there is move input; with no input
                             // the clip plays to its end.
-                            var moveDir = Owner.MotorCharacter.MotorModule.input.CachedMotorInputStruct.MoveDirection;
+                            var moveDir = _heldMoveDirection;
                             moveDir = moveDir.normalized;
                             if (moveDir.magnitude > 0f)
                             {
@@ -168,6 +173,7 @@ namespace Solbetor.Locomotion.System.V1
         /// </summary>
         public override void OnInputHandler(ref YuKimMotorInputs cachedMotorInput, ref bool stopNextInputHandlers)
         {
+            _heldMoveDirection = cachedMotorInput.MoveDirection;
             if (Owner.MotorCharacter.MotorModule.input.CachedMotorInputStruct.CalcMoveInput.y > 0f &&
                 cachedMotorInput.IsRoll &&
                 TryToRoll())

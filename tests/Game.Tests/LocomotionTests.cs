@@ -1,0 +1,91 @@
+using Solbetor.Kinematic.Motor;
+using Solbetor.Locomotion.System.V1;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LocomotionTests
+    {
+        private static readonly string[] Layers =
+        {
+            "Base", "LeftArm", "RightArm", "OnlyArms", "UpperBodyLeftArm", "UpperBodyRightArm", "UpperBodyOnlyArms",
+            "UpperBodyNoRoot", "UpperBodyWithRoot", "LowerBody", "FullBody"
+        };
+
+        /// <summary>The character's controller: the layers 028 checks, and the base-layer states its parts play.</summary>
+        private static RuntimeAnimatorController Controller()
+        {
+            var controller = new RuntimeAnimatorController();
+            foreach (var layer in Layers) controller.AddLayer(layer);
+            controller.AddState(0, "Locomotion", loop: true)
+                .AddState(0, "Falling", loop: true)
+                .AddState(0, "RollAction", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 3f))
+                .AddState(0, "MantleStepUp", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 1f))
+                .AddState(0, "MantleLow", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 1f))
+                .AddState(0, "MantleHigh", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 1f))
+                .AddState(0, "LedgeFreeIdle", loop: true)
+                .AddState(0, "LedgeBracedIdle", loop: true)
+                .AddState(0, "LedgeFreeShimmyRight", length: 0.5f, rootMotionVelocity: new Vector3(1f, 0f, 0f))
+                .AddState(0, "LedgeFreeShimmyLeft", length: 0.5f, rootMotionVelocity: new Vector3(-1f, 0f, 0f))
+                .AddState(0, "LedgeFreeExitAsClimbUp", length: 0.5f);
+            return controller;
+        }
+
+        /// <summary>The animator character on a motor character, as the scene holds it, standing on a floor.</summary>
+        internal static YuLsAnimatorCharacter Character(Vector3 position, YuKimRotationMode rotationMode = YuKimRotationMode.LookingDirection)
+        {
+            var go = Engine.Inactive(new GameObject("Player"));
+            go.transform.position = position;
+            go.AddComponent<Solbetor.Kinematic.Engine.YuKiMotor>();
+            KinematicCharacterTests.AddCharacter(go, rotationMode);
+            go.AddComponent<Animator>().runtimeAnimatorController = Controller();
+            var character = go.AddComponent<YuLsAnimatorCharacter>();
+            character.climb.climbConfig = ScriptableObject.CreateInstance<YuLsClimbConfig>();
+            character.mantle.mantleConfig = ScriptableObject.CreateInstance<YuLsMantleConfig>();
+            go.SetActive(true);
+            return character;
+        }
+
+        private static bool InState(YuLsAnimatorCharacter character, string state) =>
+            character.Animator.GetCurrentAnimatorStateInfo(0).IsName(state) ||
+            character.Animator.IsInTransition(0) && character.Animator.GetNextAnimatorStateInfo(0).IsName(state);
+
+        private static float StateTime(YuLsAnimatorCharacter character) =>
+            character.Animator.IsInTransition(0)
+                ? character.Animator.GetNextAnimatorStateInfo(0).normalizedTime
+                : character.Animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
+
+        private static void Play(YuLsAnimatorCharacter character, float seconds, YuKimMotorInputs input) =>
+            KinematicCharacterTests.Play(character.MotorCharacter, seconds, input);
+
+        private static YuKimMotorInputs Forward(bool roll = false, bool jump = false) =>
+            new YuKimMotorInputs { MoveDirection = Vector3.forward, RotateDirection = Vector3.forward, IsRoll = roll, IsJump = jump };
+
+        [Fact]
+        public void RollPlaysItsClipBlocksInputUntilAThirdAndFadesToLocomotion()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var character = Character(new Vector3(0f, 0.01f, 0f));
+            EngineLoop.RunFor(0.3f);
+
+            Play(character, EngineLoop.FrameTime, Forward(roll: true));
+            Play(character, EngineLoop.FrameTime, Forward());
+            Assert.True(InState(character, "RollAction"));
+            Assert.False(character.MotorCharacter.MotorModule.input.IsInputAllowedAsValue);
+
+            for (var i = 0; i < 100 && StateTime(character) < 0.28f; i++) Play(character, EngineLoop.FrameTime, Forward());
+            Assert.True(character.AnimSequencer.InputBlocked);
+            Play(character, 0.05f, Forward());
+            Assert.False(character.AnimSequencer.InputBlocked);
+            Assert.True(character.MotorCharacter.Motor.TransientPosition.z > 0.3f);
+
+            for (var i = 0; i < 100 && InState(character, "RollAction") && !character.Animator.IsInTransition(0); i++) Play(character, EngineLoop.FrameTime, Forward());
+            Assert.InRange(character.Animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 0.8f, 0.85f);
+            Assert.True(character.Animator.GetNextAnimatorStateInfo(0).IsName("Locomotion"));
+            Play(character, EngineLoop.FrameTime * 2, Forward());
+            Assert.True(character.AnimSequencer.IsNotPlaying());
+        }
+    }
+}
