@@ -19,6 +19,7 @@ namespace UnityEngine.Audio
             return true;
         }
 
+        /// <summary>False, with 0, for a parameter never set.</summary>
         public bool GetFloat(string name, out float value) => _parameters.TryGetValue(name ?? "", out value);
     }
 
