@@ -22,7 +22,7 @@ namespace Game.Tests
                 .AddState(0, "Falling", loop: true)
                 .AddState(0, "RollAction", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 3f))
                 .AddState(0, "MantleStepUp", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 1f))
-                .AddState(0, "MantleLow", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 1f))
+                .AddState(0, "MantleLow", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 2f))
                 .AddState(0, "MantleHigh", length: 1f, rootMotionVelocity: new Vector3(0f, 0f, 1f))
                 .AddState(0, "LedgeFreeIdle", loop: true)
                 .AddState(0, "LedgeBracedIdle", loop: true)
@@ -86,6 +86,37 @@ namespace Game.Tests
             Assert.True(character.Animator.GetNextAnimatorStateInfo(0).IsName("Locomotion"));
             Play(character, EngineLoop.FrameTime * 2, Forward());
             Assert.True(character.AnimSequencer.IsNotPlaying());
+        }
+
+        private static bool CapsuleCollision(YuLsAnimatorCharacter character) =>
+            (bool)typeof(Solbetor.Kinematic.Engine.YuKiMotor)
+                .GetField("_capsuleCollisionEnabled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(character.MotorCharacter.Motor);
+
+        [Fact]
+        public void JumpForwardAtALedgeMantlesOntoItAndOnOpenGroundJumps()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            KinematicMotorTests.Box("Ledge", new Vector3(0f, 0.5f, 1.7f), new Vector3(4f, 1f, 2f), Quaternion.identity);
+            var character = Character(new Vector3(0f, 0.01f, 0f));
+            EngineLoop.RunFor(0.3f);
+
+            Play(character, EngineLoop.FrameTime, Forward(jump: true));
+            Play(character, 0.3f, Forward());
+            Assert.True(InState(character, "MantleLow"));
+            Assert.False(CapsuleCollision(character));
+            Play(character, 1.5f, default);
+            Assert.True(CapsuleCollision(character));
+            Assert.True(character.MotorCharacter.MotorModule.ground.IsGrounded);
+            Assert.Equal(1f, character.MotorCharacter.Motor.TransientPosition.y, 1);
+            Assert.True(character.MotorCharacter.Motor.TransientPosition.z > 1f);
+
+            Play(character, 0.5f, new YuKimMotorInputs { MoveDirection = Vector3.right, RotateDirection = Vector3.right });
+            Play(character, EngineLoop.FrameTime, new YuKimMotorInputs { MoveDirection = Vector3.right, RotateDirection = Vector3.right, IsJump = true });
+            Play(character, 0.2f, default);
+            Assert.True(character.AnimSequencer.IsNotPlaying());
+            Assert.True(character.MotorCharacter.Motor.TransientPosition.y > 1.5f);
         }
     }
 }
