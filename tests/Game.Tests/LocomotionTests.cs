@@ -118,5 +118,53 @@ namespace Game.Tests
             Assert.True(character.AnimSequencer.IsNotPlaying());
             Assert.True(character.MotorCharacter.Motor.TransientPosition.y > 1.5f);
         }
+
+        /// <summary>A ledge 4 m up: a slab whose front face is at z = 1, over a floor.</summary>
+        private static void Ledge()
+        {
+            KinematicMotorTests.Floor();
+            KinematicMotorTests.Box("Ledge", new Vector3(0f, 3.7f, 2f), new Vector3(6f, 0.6f, 2f), Quaternion.identity);
+        }
+
+        private static YuKimMotorInputs Move(Vector3 move) => new YuKimMotorInputs { MoveDirection = move, RotateDirection = Vector3.forward };
+
+        /// <summary>Falls forward at the ledge until it grabs it (at most a second).</summary>
+        private static void FallToGrab(YuLsAnimatorCharacter character)
+        {
+            for (var i = 0; i < 60 && !character.MotorCharacter.MotorModule.locomotion.StanceMode.IsClimbing(); i++)
+                Play(character, EngineLoop.FrameTime, Move(Vector3.forward));
+        }
+
+        private static Vector3 Position(YuLsAnimatorCharacter character) => character.MotorCharacter.Motor.TransientPosition;
+
+        [Fact]
+        public void FallingForwardAtALedgeHangsShimmiesRightAndClimbsOntoIt()
+        {
+            Engine.Fresh();
+            Ledge();
+            var character = Character(new Vector3(0f, 2.8f, 0.45f));
+            FallToGrab(character);
+            Play(character, EngineLoop.FrameTime * 2, default);
+            Assert.Equal(YuLsStanceMode.Climbing, character.MotorCharacter.MotorModule.locomotion.StanceMode);
+            Assert.Equal(Vector3.zero, character.MotorCharacter.Motor.BaseVelocity);
+            Assert.True(InState(character, "LedgeFreeIdle"));
+            Assert.Equal(2.1f, Position(character).y, 2);
+
+            Play(character, 0.6f, default);
+            Play(character, EngineLoop.FrameTime, Move(Vector3.right));
+            Assert.True(InState(character, "LedgeFreeShimmyRight"));
+            Play(character, 0.8f, default);
+            Assert.True(InState(character, "LedgeFreeIdle"));
+            Assert.InRange(Position(character).x, 0.4f, 0.6f);
+            Assert.Equal(2.1f, Position(character).y, 2);
+
+            Play(character, EngineLoop.FrameTime, Move(Vector3.forward));
+            Assert.True(InState(character, "LedgeFreeExitAsClimbUp"));
+            Play(character, 1f, default);
+            Assert.Equal(YuKimStanceMode.Standing, character.MotorCharacter.MotorModule.locomotion.StanceMode);
+            Assert.True(character.MotorCharacter.MotorModule.ground.IsGrounded);
+            Assert.Equal(4f, Position(character).y, 1);
+            Assert.True(Position(character).z > 1f);
+        }
     }
 }

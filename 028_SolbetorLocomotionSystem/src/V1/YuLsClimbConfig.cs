@@ -29,8 +29,8 @@ namespace Solbetor.Locomotion.System.V1
         [Header("Wall")]
         public float wallForwardAngleLimit = 30f;
         [Header("Hands")]
-        public Vector3 freeHandReferenceOffset = new Vector3(0f, 1.9f, 0.35f);
-        public Vector3 bracedHandReferenceOffset = new Vector3(0f, 1.7f, 0.35f);
+        public Vector3 freeHandReferenceOffset = new Vector3(0f, 1.9f, 0.7f);
+        public Vector3 bracedHandReferenceOffset = new Vector3(0f, 1.7f, 0.7f);
         public float handReferenceRadius = 0.15f;
         public YuLsClimbHangLength freeHangLength;
         public YuLsClimbHangLength bracedHangLength;
@@ -52,8 +52,8 @@ namespace Solbetor.Locomotion.System.V1
         public float enterAsFallingLedgeSize = 0.3f;
         [Header("Exit To Climb Up")]
         public float exitToClimbUpFreeHangSnapUpOffset = 1.9f;
-        public float exitToClimbUpFreeHangSnapForwardOffset = 0.6f;
+        public float exitToClimbUpFreeHangSnapForwardOffset = 0.8f;
         public float exitToClimbUpBracedHangSnapUpOffset = 1.7f;
-        public float exitToClimbUpBracedHangSnapForwardOffset = 0.6f;
+        public float exitToClimbUpBracedHangSnapForwardOffset = 0.8f;
     }
 }
