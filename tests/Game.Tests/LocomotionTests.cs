@@ -1,4 +1,9 @@
+using System.Linq;
+using Solbetor.Common;
 using Solbetor.Kinematic.Motor;
+using Solbetor.Locomotion.System;
+using Unity.Cinemachine;
+using UnityEngine.InputSystem;
 using Solbetor.Locomotion.System.V1;
 using UnityEngine;
 using Xunit;
@@ -165,6 +170,63 @@ namespace Game.Tests
             Assert.True(character.MotorCharacter.MotorModule.ground.IsGrounded);
             Assert.Equal(4f, Position(character).y, 1);
             Assert.True(Position(character).z > 1f);
+        }
+
+        /// <summary>The debug panels' nine panels under a canvas.</summary>
+        private static TaltaLorDynamicPanels Panels(GameObject scene, Canvas canvas)
+        {
+            var panels = Engine.Child(scene, "Panels").AddComponent<TaltaLorDynamicPanels>();
+            foreach (var name in new[] { "leftTop", "centerTop", "rightTop", "leftMiddle", "centerMiddle", "rightMiddle", "leftBottom", "centerBottom", "rightBottom" })
+            {
+                var panel = Engine.Child(panels.gameObject, name).AddComponent<TaltaLorDynamicPanelUi>();
+                panel.canvas = canvas;
+                Engine.Set(panels, name, panel);
+            }
+
+            return panels;
+        }
+
+        [Fact]
+        public void ThePlayerStartsFromTheInstallerWalksAlongTheCameraPausesAndThePanelsShowTheStance()
+        {
+            Engine.Boot();
+            Engine.Fresh();
+            Assert.Equal("Climbing", YuLsStanceMode.Climbing.ToStanceName());
+            KinematicMotorTests.Floor();
+            var character = Character(new Vector3(0f, 0.01f, 0f), YuKimRotationMode.VelocityDirection);
+            character.gameObject.tag = "Player";
+            var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
+            var scene = Engine.SceneRoot();
+            var installer = scene.AddComponent<YuLsServiceInstaller>();
+            var camera = Engine.Child(scene, "Camera").AddComponent<YuKimCamera>();
+            Engine.Set(camera, "_cinemachineCamera", Engine.Child(camera.gameObject, "Cinemachine").AddComponent<CinemachineCamera>());
+            var dynamicPanels = Engine.Child(scene, "DynamicPanels").AddComponent<YuLsDynamicPanels>();
+            Engine.Set(dynamicPanels, "_dynamicPanels", Panels(scene, canvas));
+            Engine.Set(installer, "_camera", camera);
+            Engine.Set(installer, "_input", Engine.Child(scene, "Input").AddComponent<YuLsInput>());
+            Engine.Set(installer, "_dynamicPanels", dynamicPanels);
+            Engine.Set(installer, "_playerTag", "Player");
+            Engine.Child(scene, "Player").AddComponent<YuLsPlayer>();
+            scene.SetActive(true);
+            EngineLoop.RunFor(0.3f);
+            Assert.Contains(canvas.GetComponentsInChildren<TMPro.TextMeshProUGUI>(), text => text.text == "Standing");
+
+            camera.PlanarDirection = Vector3.right;
+            Keyboard.current.Press("W");
+            EngineLoop.RunFor(0.5f);
+            Keyboard.current.Release("W");
+            var position = character.MotorCharacter.Motor.TransientPosition;
+            Assert.True(position.x > 1f && Mathf.Abs(position.z) < 0.15f);
+
+            Keyboard.current.Press("P");
+            EngineLoop.Step();
+            Assert.Equal(0f, Time.timeScale);
+            Keyboard.current.Release("P");
+            EngineLoop.Step();
+            Keyboard.current.Press("P");
+            EngineLoop.Step();
+            Keyboard.current.Release("P");
+            Assert.Equal(1f, Time.timeScale);
         }
     }
 }
