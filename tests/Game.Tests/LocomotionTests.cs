@@ -228,5 +228,80 @@ namespace Game.Tests
             Keyboard.current.Release("P");
             Assert.Equal(1f, Time.timeScale);
         }
+
+        [Fact]
+        public void AShimmyTowardTheLedgeEndStopsAtTheLastSupportedSample()
+        {
+            Engine.Fresh();
+            Ledge();
+            var character = Character(new Vector3(2.75f, 2.8f, 0.45f));
+            FallToGrab(character);
+            Play(character, 0.6f, default);
+
+            Play(character, EngineLoop.FrameTime, Move(Vector3.right));
+            Assert.True(InState(character, "LedgeFreeShimmyRight"));
+            Play(character, 0.8f, default);
+            Assert.InRange(Position(character).x, 2.9f, 3f);
+        }
+
+        [Fact]
+        public void ClimbingStartsNoSwimAndALetGoLedgeIsGrabbedAgain()
+        {
+            Engine.Fresh();
+            Ledge();
+            var character = Character(new Vector3(0f, 2.8f, 0.45f));
+            Engine.Set(character.MotorCharacter.MotorModule.swim, "_breath", 0.3f);
+            FallToGrab(character);
+            Assert.Equal(YuLsStanceMode.Climbing, character.MotorCharacter.MotorModule.locomotion.StanceMode);
+            Assert.Equal(0.3f, character.MotorCharacter.MotorModule.swim.WaterBreath);
+            Play(character, 0.6f, default);
+
+            Play(character, EngineLoop.FrameTime, Move(Vector3.back));
+            Assert.Equal(YuKimStanceMode.Standing, character.MotorCharacter.MotorModule.locomotion.StanceMode);
+            Play(character, 1.5f, default);
+            Assert.True(character.MotorCharacter.MotorModule.ground.IsGrounded);
+            Assert.Equal(0f, Position(character).y, 1);
+
+            character.MotorCharacter.Motor.SetTransformPosition(new Vector3(0f, 2.8f, 0.45f));
+            FallToGrab(character);
+            Assert.Equal(YuLsStanceMode.Climbing, character.MotorCharacter.MotorModule.locomotion.StanceMode);
+            Assert.Equal(2.1f, Position(character).y, 2);
+        }
+
+        [Fact]
+        public void DisablingTheAnimatorCharacterRemovesItsSequencerConditions()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            var character = Character(new Vector3(0f, 0.01f, 0f));
+            EngineLoop.RunFor(0.3f);
+            Play(character, EngineLoop.FrameTime, Forward(roll: true));
+            var module = character.MotorCharacter.MotorModule;
+            Assert.False(module.input.IsInputAllowedAsValue);
+            Assert.False(module.IsMotorAllowedAsValue);
+
+            character.enabled = false;
+            Assert.True(module.input.IsInputAllowedAsValue);
+            Assert.True(module.IsMotorAllowedAsValue);
+        }
+
+        [Fact]
+        public void InteractFiresOncePerHalfSecondHeld()
+        {
+            Engine.Boot();
+            Engine.Fresh();
+            var input = Engine.Child(Engine.SceneRoot(), "Input").AddComponent<YuLsInput>();
+            input.transform.parent.gameObject.SetActive(true);
+            Keyboard.current.Press("E");
+            var fired = 0;
+            for (var i = 0; i < Mathf.RoundToInt(1.6f / EngineLoop.FrameTime); i++)
+            {
+                EngineLoop.Step();
+                if (input.IsInteract(Time.deltaTime)) fired++;
+            }
+
+            Keyboard.current.Release("E");
+            Assert.Equal(3, fired);
+        }
     }
 }
