@@ -46,6 +46,8 @@ namespace Solbetor.GamePlay
 
             Vector3 normal = _orbitSurface.normalized;
             Quaternion rotation = Quaternion.FromToRotation(Vector3.up, normal);
+            // The height above the centre, along the plane normal, is taken once at the start.
+            float height = Vector3.Dot(transform.position - _center.position, normal);
 
             _tween = DOTween.To(() => angle, x => angle = x, angle + 360f, duration)
                 .SetEase(Ease.Linear)
@@ -54,9 +56,7 @@ namespace Solbetor.GamePlay
                 {
                     float rad = angle * Mathf.Deg2Rad;
 
-                    // The y offset reuses the current local height, so it is measured in the
-                    // tilted frame along the plane normal.
-                    Vector3 localPos = new(Mathf.Sin(rad) * _radius, transform.localPosition.y, Mathf.Cos(rad) * _radius);
+                    Vector3 localPos = new(Mathf.Sin(rad) * _radius, height, Mathf.Cos(rad) * _radius);
                     transform.position = _center.position + rotation * localPos;
 
                     if (_lookForward)

@@ -10,6 +10,10 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => new Sequence();
 
+        /// <summary>Tweens a float from the getter's value when it starts to endValue, writing it through the setter.</summary>
+        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
+            new Tweener(null, () => getter(), x => setter(x), endValue, duration);
+
         /// <summary>Called by the stand-in's frame: steps every running tween; one whose Unity target is gone is killed.</summary>
         internal static void Update()
         {
@@ -41,6 +45,20 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
             t.EaseType = ease;
+            return t;
+        }
+
+        /// <summary>loops -1 runs it forever; Restart begins each loop again from the start value.</summary>
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
+        {
+            t.Loops = loops;
+            return t;
+        }
+
+        /// <summary>Called after each step has written the value.</summary>
+        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
+        {
+            t.Updated = action;
             return t;
         }
 

@@ -6,6 +6,15 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
+    public delegate T DOGetter<out T>();
+
+    public delegate void DOSetter<in T>(T pNewValue);
+
+    public enum LoopType
+    {
+        Restart
+    }
+
     public enum Ease
     {
         Linear,
@@ -24,6 +33,8 @@ namespace DG.Tweening
         internal bool IsIndependentUpdate;
         internal Ease EaseType = Ease.OutQuad;
         internal TweenCallback Completed;
+        internal TweenCallback Updated;
+        internal int Loops = 1;
         internal bool Active = true;
 
         /// <summary>Advances by dt; true once finished, with the time past the end in leftover.</summary>
@@ -53,6 +64,7 @@ namespace DG.Tweening
         private float _start;
         private float _elapsed;
         private bool _started;
+        private int _loop;
 
         internal Tweener(object target, Func<float> getter, Action<float> setter, float end, float duration)
         {
@@ -73,9 +85,16 @@ namespace DG.Tweening
             }
 
             _elapsed += dt;
+            while (_duration > 0f && _elapsed >= _duration && (Loops < 0 || _loop + 1 < Loops))
+            {
+                _elapsed -= _duration;
+                _loop++;
+            }
+
             leftover = Math.Max(0f, _elapsed - _duration);
             var t = _duration <= 0f ? 1f : Math.Min(1f, _elapsed / _duration);
             _setter(_start + (_end - _start) * Evaluate(EaseType, t));
+            Updated?.Invoke();
             return t >= 1f;
         }
 
