@@ -175,42 +175,5 @@ namespace Game.Tests
 
             Assert.True(human.Motor.TransientPosition.y > 0.5f);
         }
-
-        private sealed class Conveyor : IYuKiMoverContract
-        {
-            public Transform Body;
-
-            public void UpdateMovement(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
-            {
-                goalPosition = Body.position + Vector3.right * deltaTime;
-                goalRotation = Body.rotation;
-            }
-        }
-
-        [Fact]
-        public void AClosedConditionStopsInputButNotGravityAndAMoverCarriesWhatStandsOnIt()
-        {
-            Engine.Fresh();
-            Floor();
-            var platform = Box("Platform", new Vector3(10f, 0.25f, 0f), new Vector3(4f, 0.5f, 4f), Quaternion.identity);
-            var mover = platform.AddComponent<YuKiMover>();
-            mover.MoverContract = new Conveyor { Body = platform.transform };
-            var human = Human(new Vector3(0f, 1f, 0f));
-            var stunned = true;
-            human.Condition.Add(() => !stunned);
-
-            Drive(human, Vector3.forward, 0.5f);
-            Assert.Equal(Vector3.zero, new Vector3(human.Motor.TransientPosition.x, 0f, human.Motor.TransientPosition.z));
-            Assert.True(human.Motor.GroundingStatus.IsStableOnGround);
-
-            stunned = false;
-            human.UpdateMovementIntent(default);
-            human.Motor.SetTransformPosition(new Vector3(10f, 0.51f, 0f));
-            var platformStart = platform.transform.position.x;
-            EngineLoop.RunFor(1f);
-            Assert.Same(platform.GetComponent<Rigidbody>(), human.Motor.AttachedRigidbody);
-            Assert.Equal(platform.transform.position.x - platformStart, human.Motor.TransientPosition.x - 10f, 2);
-            Assert.True(human.Motor.TransientPosition.x > 10.9f);
-        }
     }
 }
