@@ -46,7 +46,7 @@ namespace Game.Tests
 
         private static InventoryUiSlot SlotPrefab()
         {
-            var go = Engine.Child(Engine.Inactive(new GameObject("Assets")), "Slot");
+            var go = Engine.Prefab("Slot");
             var slot = go.AddComponent<InventoryUiSlot>();
             Engine.Set(slot, "_icon", Engine.Child(go, "Icon").AddComponent<Image>());
             Engine.Set(slot, "_equip", Engine.Child(go, "Equip").AddComponent<Image>());

@@ -42,7 +42,7 @@ namespace Game.Tests
             factory.name = "Crate";
             var catalog = ScriptableObject.CreateInstance<GameEntityCatalog>();
             Engine.Set(catalog, "_factories", new GameEntityFactory[] { factory });
-            var viewPrefab = Engine.Child(Engine.Inactive(new GameObject("Assets")), "CrateView").AddComponent<GameEntityView>();
+            var viewPrefab = Engine.Prefab("CrateView").AddComponent<GameEntityView>();
             Engine.Set(viewPrefab, "_factory", factory);
             var viewCatalog = ScriptableObject.CreateInstance<GameEntityViewCatalog>();
             Engine.Set(viewCatalog, "_prefabs", new[] { viewPrefab });

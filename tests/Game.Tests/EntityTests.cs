@@ -133,14 +133,11 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>A prefab as the editor keeps it: active, under an inactive holder, so it never wakes itself.</summary>
-        private static GameObject Prefab(string name) => Engine.Child(Engine.Inactive(new GameObject("Assets")), name);
-
         [Fact]
         public void AnEntitySpawnedUnderAnInactiveParentHasItsValuesAtOnceAndEnablesWithTheParent()
         {
             Engine.Fresh();
-            var prefabGo = Prefab("Hero");
+            var prefabGo = Engine.Prefab("Hero");
             var prefab = prefabGo.AddComponent<SceneGameEntity>();
             var phases = new PhaseLog();
             var configurable = new GameEntityConfigurableInstaller();
@@ -180,7 +177,7 @@ namespace Game.Tests
         public void APlayerContextCopiedFromAPrefabInstallsItsOwnInstallersAndTicksEveryFrame()
         {
             Engine.Fresh();
-            var prefabGo = Prefab("PlayerContext");
+            var prefabGo = Engine.Prefab("PlayerContext");
             var prefab = prefabGo.AddComponent<ScenePlayerContext>();
             var composite = prefabGo.AddComponent<ScenePlayerContextCompositeInstaller>();
             Engine.Set(composite, "_installers", new ScenePlayerContextInstaller[] { prefabGo.AddComponent<SelfInstaller>() });

@@ -36,9 +36,6 @@ namespace Game.Tests
             return go.GetComponent<NetworkManager>();
         }
 
-        /// <summary>A prefab asset: a child of an inactive holder, so only its copies wake.</summary>
-        public static GameObject Prefab(string name) => Engine.Child(Engine.Inactive(new GameObject("Assets")), name);
-
         public static YuGnoSwitch Switch(GameObject root, bool initial, List<bool> toggles)
         {
             var go = Engine.Child(root, "Switch");
@@ -50,7 +47,7 @@ namespace Game.Tests
         /// <summary>The motor-predicted player prefab: a game entity with selection and the human motor.</summary>
         public static GameObject PredictedPlayer()
         {
-            var go = Prefab("Player");
+            var go = Engine.Prefab("Player");
             go.AddComponent<YuKiMotor>();
             var motor = go.AddComponent<YuKiHumanMotorBehaviour>();
             var humanAnimator = ElementsScene.Add<YuKiHumanAnimatorBehaviour>(go, ("_humanMotorBehaviour", motor), ("_animator", go.AddComponent<Animator>()));
@@ -119,7 +116,7 @@ namespace Game.Tests
         {
             var root = CameraTests.Scene();
             var manager = Manager(root);
-            var prefab = Prefab("Player");
+            var prefab = Engine.Prefab("Player");
             prefab.AddComponent<YuGnoBasicPlayer>();
             manager.NetworkConfig.PlayerPrefab = prefab;
             ElementsScene.Add<YuGnoBasicPlayerSpawner>(Engine.Child(root, "Spawner"), ("spawnPoints", spawnPoints));

@@ -256,7 +256,7 @@ namespace Game.Tests
 
         private static YuKiRbPrefabLauncher Launcher(GameObject root, Vector3 position, Vector3 forward)
         {
-            var ball = Engine.Child(Engine.Inactive(new GameObject("Assets")), "Ball");
+            var ball = Engine.Prefab("Ball");
             ball.AddComponent<SphereCollider>().radius = 0.3f;
             ball.AddComponent<YuKiExternalForce>();
             var launcher = Engine.Child(root, "Launcher", position).AddComponent<YuKiRbPrefabLauncher>();
@@ -398,7 +398,7 @@ namespace Game.Tests
             Engine.Fresh();
             CommonScene.Audio("GameAudio", "Shoot_Gun");
             KinematicMotorTests.Floor();
-            var decal = Engine.Child(Engine.Inactive(new GameObject("Assets")), "Decal").transform;
+            var decal = Engine.Prefab("Decal").transform;
             var visual = ScriptableObject.CreateInstance<TaltaLorVisualWeaponEffect>();
             Engine.Set(visual, "_decalPrefab", decal);
             var character = Character(Vector3.zero, Armed(visual, ScriptableObject.CreateInstance<TaltaLorRigidbodyTagWeaponEffect>()));
