@@ -16,14 +16,7 @@ namespace Game.Tests
             var log = new List<string>();
             var manager = new TaltaLorWeaponEffectManager();
             foreach (var (name, order, next) in new[] { ("Last", 3, true), ("First", 1, true), ("Stop", 2, false) })
-            {
-                var effect = ScriptableObject.CreateInstance<TestWeaponEffect>();
-                effect.name = name;
-                effect.order = order;
-                effect.next = next;
-                effect.log = log;
-                manager.Register(effect);
-            }
+                manager.Register(TestWeaponEffect.Make(log, name, order, next: next));
 
             manager.InvokeHit(new TaltaLorWeaponEventArgs());
             Assert.Equal(new[] { "First", "Stop" }, log);

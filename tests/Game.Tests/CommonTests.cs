@@ -151,6 +151,13 @@ namespace Game.Tests
         public bool next = true;
         public List<string> log;
 
+        public static TestWeaponEffect Make(List<string> log, string name, int order, bool push = false, bool next = true)
+        {
+            var effect = CreateInstance<TestWeaponEffect>();
+            (effect.name, effect.order, effect.push, effect.next, effect.log) = (name, order, push, next, log);
+            return effect;
+        }
+
         protected override int GetOrder() => order;
 
         public override void OnHit(TaltaLorWeaponEventArgs args, out bool nextEffect)
@@ -323,18 +330,9 @@ namespace Game.Tests
         {
             Engine.Fresh();
             var log = new List<string>();
-            TestWeaponEffect Effect(string name, int order, bool push)
-            {
-                var effect = ScriptableObject.CreateInstance<TestWeaponEffect>();
-                effect.name = name;
-                effect.order = order;
-                effect.push = push;
-                effect.log = log;
-                return effect;
-            }
 
             var manager = new TaltaLorWeaponEffectManager();
-            manager.Register(new TaltaLorWeaponEffectBaseSo[] { Effect("Push", 2, true), Effect("Decal", 1, false) });
+            manager.Register(new TaltaLorWeaponEffectBaseSo[] { TestWeaponEffect.Make(log, "Push", 2, push: true), TestWeaponEffect.Make(log, "Decal", 1) });
             var crate = CommonScene.Crate(new Vector3(0f, 0f, 5f), 30);
             var body = crate.GetComponent<Rigidbody>();
             var hit = CommonScene.Hit(new Vector3(0f, 0f, 4f), crate.GetComponent<Collider>(), 10, 2f);
