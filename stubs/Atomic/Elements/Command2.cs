@@ -6,7 +6,6 @@ namespace Atomic.Elements
 {
     public interface ICommand<T1, T2> : IAction<T1, T2>
     {
-        ICommand<T1, T2> AddAction(Action<T1, T2> action);
     }
 
     public class Command<T1, T2> : ICommand<T1, T2>

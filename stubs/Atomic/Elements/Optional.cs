@@ -10,12 +10,6 @@ namespace Atomic.Elements
         [SerializeField] private bool _active;
         [SerializeField] private T _value;
 
-        public Optional(T value, bool active = true)
-        {
-            _value = value;
-            _active = active;
-        }
-
         public bool Active => _active;
         public T Value => _value;
 

@@ -22,9 +22,5 @@ namespace Atomic.Elements
         public ReactiveQuaternion()
         {
         }
-
-        public ReactiveQuaternion(Quaternion value) : base(value)
-        {
-        }
     }
 }

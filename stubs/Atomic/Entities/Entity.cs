@@ -151,8 +151,6 @@ namespace Atomic.Entities
                 Each<IEntityLateTick>(b => b.LateTick(_owner, deltaTime));
         }
 
-        public void DrawGizmos() => Each<IEntityGizmos>(b => b.DrawGizmos(_owner));
-
         /// <summary>Calls each behaviour that has the phase, in add order; one added meanwhile waits for the next call.</summary>
         private void Each<T>(Action<T> call) where T : IEntityBehaviour
         {

@@ -9,7 +9,6 @@ namespace Atomic.Entities
     {
         event Action<E> OnAdded;
         event Action<E> OnRemoved;
-        bool Contains(E entity);
     }
 
     /// <summary>
@@ -24,10 +23,6 @@ namespace Atomic.Entities
 
         public event Action<E> OnAdded;
         public event Action<E> OnRemoved;
-
-        public int Count => _entities.Count;
-
-        public bool Contains(E entity) => _entities.Contains(entity);
 
         public bool Add(E entity)
         {
@@ -131,8 +126,6 @@ namespace Atomic.Entities
             };
             _source.OnRemoved += e => OnRemoved?.Invoke(e);
         }
-
-        public bool Contains(E entity) => _source.Contains(entity) && _predicate(entity);
 
         public IEnumerator<E> GetEnumerator()
         {

@@ -51,7 +51,6 @@ namespace Atomic.Entities
         private void Update() => Core.Tick(Time.deltaTime);
         private void FixedUpdate() => Core.FixedTick(Time.fixedDeltaTime);
         private void LateUpdate() => Core.LateTick(Time.deltaTime);
-        private void OnDrawGizmos() => Core.DrawGizmos();
         private void OnDisable() => Core.Disable();
         private void OnDestroy() => Core.Dispose();
 
