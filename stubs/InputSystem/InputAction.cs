@@ -7,8 +7,7 @@ namespace UnityEngine.InputSystem
     public enum InputActionType
     {
         Value,
-        Button,
-        PassThrough
+        Button
     }
 
     public enum InputActionPhase
@@ -32,16 +31,14 @@ namespace UnityEngine.InputSystem
         private int _pressFrame = -1;
         private int _releaseFrame = -1;
 
-        public InputAction(string name = null, InputActionType type = default, string expectedControlType = null)
+        public InputAction(string name = null, InputActionType type = default)
         {
             this.name = name;
             this.type = type;
-            this.expectedControlType = expectedControlType;
         }
 
         public string name { get; }
         public InputActionType type { get; }
-        public string expectedControlType { get; }
         public InputActionMap actionMap { get; internal set; }
         public bool enabled { get; private set; }
         public InputActionPhase phase { get; private set; } = InputActionPhase.Disabled;
@@ -140,16 +137,7 @@ namespace UnityEngine.InputSystem
         {
             internal CallbackContext(InputAction action)
             {
-                this.action = action;
-                control = action.activeControl;
-                phase = action.phase;
             }
-
-            public InputAction action { get; }
-            public InputControl control { get; }
-            public InputActionPhase phase { get; }
-
-            public TValue ReadValue<TValue>() where TValue : struct => action.ReadValue<TValue>();
         }
     }
 }

@@ -19,7 +19,7 @@ namespace UnityEngine.InputSystem
 
         public InputAction AddAction(string name, InputActionType type = default, string expectedControlLayout = null)
         {
-            var action = new InputAction(name, type, expectedControlLayout) { actionMap = this };
+            var action = new InputAction(name, type) { actionMap = this };
             _actions.Add(action);
             return action;
         }

@@ -56,12 +56,7 @@ namespace UnityEngine.InputSystem
 
     public enum TouchPhase
     {
-        None,
-        Began,
-        Moved,
-        Ended,
-        Canceled,
-        Stationary
+        None
     }
 }
 

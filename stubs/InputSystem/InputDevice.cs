@@ -20,7 +20,6 @@ namespace UnityEngine.InputSystem
         public string name { get; internal set; }
         public string displayName => name;
         public string layout => GetType().Name;
-        public bool added => InputSystem.devices.Contains(this);
         public IReadOnlyList<InputControl> allControls => _controls;
 
         public void Press(string control) => Set(control, 1f);

@@ -78,9 +78,7 @@ namespace UnityEngine.InputSystem
     {
         public enum UpdateMode
         {
-            ProcessEventsInDynamicUpdate = 1,
-            ProcessEventsInFixedUpdate = 2,
-            ProcessEventsManually = 3
+            ProcessEventsInDynamicUpdate = 1
         }
 
         public UpdateMode updateMode { get; set; } = UpdateMode.ProcessEventsInDynamicUpdate;

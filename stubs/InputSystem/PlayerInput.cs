@@ -7,9 +7,6 @@ namespace UnityEngine.InputSystem
 {
     public enum PlayerNotifications
     {
-        SendMessages,
-        BroadcastMessages,
-        InvokeUnityEvents,
         InvokeCSharpEvents
     }
 
