@@ -20,7 +20,6 @@ namespace Unity.Netcode
 
         public bool IsServer { get; private set; }
         public bool IsHost { get; private set; }
-        public bool IsClient { get; private set; }
         public bool IsListening { get; private set; }
         public ulong LocalClientId { get; private set; }
         public NetworkTickSystem NetworkTickSystem { get; private set; }
@@ -42,7 +41,7 @@ namespace Unity.Netcode
         public bool StartHost()
         {
             if (IsListening) return false;
-            IsServer = IsHost = IsClient = IsListening = true;
+            IsServer = IsHost = IsListening = true;
             LocalClientId = 0;
             _tick = 0;
             _tickTime = 0f;
@@ -50,12 +49,12 @@ namespace Unity.Netcode
 
             var response = new ConnectionApprovalResponse();
             if (ConnectionApprovalCallback != null)
-                ConnectionApprovalCallback(new ConnectionApprovalRequest { ClientNetworkId = LocalClientId }, response);
+                ConnectionApprovalCallback(new ConnectionApprovalRequest(), response);
             else
                 response.Approved = response.CreatePlayerObject = true;
             if (response.Approved)
             {
-                _clients[LocalClientId] = new NetworkClient { ClientId = LocalClientId };
+                _clients[LocalClientId] = new NetworkClient();
                 if (response.CreatePlayerObject && NetworkConfig.PlayerPrefab)
                     Instantiate(NetworkConfig.PlayerPrefab).GetComponent<NetworkObject>().SpawnAsPlayerObject(LocalClientId);
             }
@@ -75,7 +74,7 @@ namespace Unity.Netcode
                 if (networkObject) networkObject.Despawn();
             _spawned.Clear();
             _clients.Clear();
-            IsServer = IsHost = IsClient = IsListening = false;
+            IsServer = IsHost = IsListening = false;
             NetworkTickSystem = null;
         }
 
@@ -101,7 +100,6 @@ namespace Unity.Netcode
 
         public sealed class ConnectionApprovalRequest
         {
-            public ulong ClientNetworkId;
         }
 
         public sealed class ConnectionApprovalResponse
@@ -120,7 +118,6 @@ namespace Unity.Netcode
 
     public class NetworkClient
     {
-        public ulong ClientId;
         public NetworkObject PlayerObject;
     }
 

@@ -12,16 +12,16 @@ namespace Unity.Netcode
 
     public enum RpcDelivery
     {
-        Reliable,
         Unreliable
     }
 
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RpcAttribute : Attribute
     {
-        public RpcAttribute(SendTo target) => Target = target;
+        public RpcAttribute(SendTo target)
+        {
+        }
 
-        public SendTo Target { get; }
         public RpcDelivery Delivery { get; set; }
     }
 
