@@ -6,14 +6,8 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public sealed class ShowIfAttribute : Attribute
     {
-        public string Condition;
-        public object Value;
-        public bool Animate = true;
-
         public ShowIfAttribute(string condition, bool animate = true)
         {
-            Condition = condition;
-            Animate = animate;
         }
     }
 }

@@ -11,9 +11,5 @@ namespace Sirenix.OdinInspector
             Text = text;
             Value = value;
         }
-
-        public object GetValue() => Value;
-
-        public override string ToString() => Text ?? Value?.ToString() ?? "";
     }
 }
