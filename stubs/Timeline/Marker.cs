@@ -8,29 +8,16 @@ namespace UnityEngine.Timeline
     public interface IMarker
     {
         double time { get; set; }
-        TrackAsset parent { get; }
-        void Initialize(TrackAsset parent);
     }
 
     public abstract class Marker : ScriptableObject, IMarker
     {
         [SerializeField] private double m_Time;
 
-        public TrackAsset parent { get; private set; }
-
         public double time
         {
             get => m_Time;
             set => m_Time = Math.Max(0d, value);
         }
-
-        void IMarker.Initialize(TrackAsset parentTrack)
-        {
-            if (parent != null) return;
-            parent = parentTrack;
-            OnInitialize(parentTrack);
-        }
-
-        public virtual void OnInitialize(TrackAsset aPent) { }
     }
 }

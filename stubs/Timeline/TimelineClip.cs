@@ -17,12 +17,8 @@ namespace UnityEngine.Timeline
         [SerializeField] private double m_EaseInDuration;
         [SerializeField] private double m_EaseOutDuration;
         [SerializeField] private Object m_Asset;
-        [SerializeField] private string m_DisplayName = "";
-        [SerializeField] private TrackAsset m_ParentTrack;
 
-        internal TimelineClip(TrackAsset parent) => m_ParentTrack = parent;
-
-        private TimelineClip() { }
+        internal TimelineClip() { }
 
         public double start
         {
@@ -42,12 +38,6 @@ namespace UnityEngine.Timeline
         {
             get => m_TimeScale;
             set => m_TimeScale = value > 0d ? value : 1d;
-        }
-
-        public string displayName
-        {
-            get => m_DisplayName;
-            set => m_DisplayName = value;
         }
 
         /// <summary>The PlayableAsset the clip plays.</summary>

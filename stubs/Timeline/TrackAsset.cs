@@ -39,10 +39,9 @@ namespace UnityEngine.Timeline
         {
             var asset = ScriptableObject.CreateInstance<T>();
             var length = asset.duration;
-            var clip = new TimelineClip(this)
+            var clip = new TimelineClip()
             {
                 asset = asset,
-                displayName = typeof(T).Name,
                 start = hasClips ? m_Clips.Max(c => c.end) : 0d,
                 duration = double.IsInfinity(length) || double.IsNaN(length) || length <= 0d ? TimelineClip.kDefaultClipDurationInSeconds : length
             };
