@@ -16,7 +16,6 @@ namespace Unity.Burst
     /// <summary>Burst compilation is off: there is no Burst compiler here.</summary>
     public sealed class BurstCompilerOptions
     {
-        public bool EnableBurstCompilation => false;
     }
 }
 

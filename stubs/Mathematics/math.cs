@@ -6,7 +6,6 @@ namespace Unity.Mathematics
     public static partial class math
     {
         public static double clamp(double x, double a, double b) => Math.Max(a, Math.Min(b, x));
-        public static double min(double x, double y) => Math.Min(x, y);
         public static double max(double x, double y) => Math.Max(x, y);
         public static double abs(double x) => Math.Abs(x);
         public static double exp(double x) => Math.Exp(x);

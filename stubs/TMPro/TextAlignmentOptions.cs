@@ -4,7 +4,6 @@ namespace TMPro
     public enum TextAlignmentOptions
     {
         TopLeft = 257,
-        Left = 513,
         Center = 514,
         Right = 516
     }
