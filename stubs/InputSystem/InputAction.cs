@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.InputSystem.InputAction: value, phase and press state taken from the controls named like it.
+// Stand-in for UnityEngine.InputSystem.InputAction: value and press state taken from the controls named like it.
 using System;
 using UnityEngine.InputSystem.Users;
 
@@ -10,19 +10,10 @@ namespace UnityEngine.InputSystem
         Button
     }
 
-    public enum InputActionPhase
-    {
-        Disabled,
-        Waiting,
-        Started,
-        Performed,
-        Canceled
-    }
-
     /// <summary>
     /// An enabled action takes each change of a control named like it, from any device, or, once its asset is
     /// associated with a user, only from that user's paired devices. A button is pressed from an actuation of 0.5 on
-    /// and performs once per press; a value action performs on each non-zero change; both cancel on returning to rest.
+    /// and performs once per press; a value action performs on each non-zero change.
     /// </summary>
     public sealed class InputAction
     {
@@ -41,18 +32,14 @@ namespace UnityEngine.InputSystem
         public InputActionType type { get; }
         public InputActionMap actionMap { get; internal set; }
         public bool enabled { get; private set; }
-        public InputActionPhase phase { get; private set; } = InputActionPhase.Disabled;
         public InputControl activeControl { get; private set; }
 
-        public event Action<CallbackContext> started;
         public event Action<CallbackContext> performed;
-        public event Action<CallbackContext> canceled;
 
         public void Enable()
         {
             if (enabled) return;
             enabled = true;
-            phase = InputActionPhase.Waiting;
             InputSystem.EnabledActions.Add(this);
         }
 
@@ -61,7 +48,6 @@ namespace UnityEngine.InputSystem
             if (!enabled) return;
             ResetState();
             enabled = false;
-            phase = InputActionPhase.Disabled;
             InputSystem.EnabledActions.Remove(this);
         }
 
@@ -88,38 +74,20 @@ namespace UnityEngine.InputSystem
             if (!_pressed && wasPressed) _releaseFrame = Time.frameCount;
 
             if (magnitude == 0f)
-            {
-                if (phase == InputActionPhase.Started || phase == InputActionPhase.Performed) Cancel();
                 return;
-            }
 
             if (type == InputActionType.Button && (!_pressed || wasPressed)) return;
-            if (phase == InputActionPhase.Waiting)
-            {
-                phase = InputActionPhase.Started;
-                started?.Invoke(new CallbackContext(this));
-            }
-
-            phase = InputActionPhase.Performed;
             performed?.Invoke(new CallbackContext(this));
             InputSystem.RaiseActionChange(this, InputActionChange.ActionPerformed);
         }
 
-        /// <summary>Back to rest: no value, not pressed; an action in progress is canceled.</summary>
+        /// <summary>Back to rest: no value, not pressed.</summary>
         internal void ResetState()
         {
             _value = null;
             _pressed = false;
             _pressFrame = _releaseFrame = -1;
-            if (phase == InputActionPhase.Started || phase == InputActionPhase.Performed) Cancel();
             activeControl = null;
-        }
-
-        private void Cancel()
-        {
-            phase = InputActionPhase.Canceled;
-            canceled?.Invoke(new CallbackContext(this));
-            phase = InputActionPhase.Waiting;
         }
 
         private bool Accepts(InputDevice device)
