@@ -3,13 +3,8 @@ namespace Sirenix.OdinInspector
 {
     public struct ValueDropdownItem<T>
     {
-        public string Text;
-        public T Value;
-
         public ValueDropdownItem(string text, T value)
         {
-            Text = text;
-            Value = value;
         }
     }
 }
