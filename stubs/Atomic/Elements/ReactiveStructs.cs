@@ -19,8 +19,5 @@ namespace Atomic.Elements
     [Serializable]
     public class ReactiveQuaternion : ReactiveVariable<Quaternion>
     {
-        public ReactiveQuaternion()
-        {
-        }
     }
 }
