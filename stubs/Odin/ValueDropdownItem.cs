@@ -3,17 +3,8 @@ namespace Sirenix.OdinInspector
 {
     public struct ValueDropdownItem<T>
     {
-        public string Text;
-        public T Value;
-
         public ValueDropdownItem(string text, T value)
         {
-            Text = text;
-            Value = value;
         }
-
-        public object GetValue() => Value;
-
-        public override string ToString() => Text ?? Value?.ToString() ?? "";
     }
 }

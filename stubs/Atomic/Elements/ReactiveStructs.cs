@@ -19,12 +19,5 @@ namespace Atomic.Elements
     [Serializable]
     public class ReactiveQuaternion : ReactiveVariable<Quaternion>
     {
-        public ReactiveQuaternion()
-        {
-        }
-
-        public ReactiveQuaternion(Quaternion value) : base(value)
-        {
-        }
     }
 }
