@@ -12,7 +12,5 @@ namespace UnityEngine
         public bool Equals(EntityId other) => _id == other._id;
         public override bool Equals(object obj) => obj is EntityId other && Equals(other);
         public override int GetHashCode() => _id;
-        public static bool operator ==(EntityId a, EntityId b) => a._id == b._id;
-        public static bool operator !=(EntityId a, EntityId b) => a._id != b._id;
     }
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public bool isStatic { get; set; }
@@ -100,33 +99,21 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type) => Components.FirstOrDefault(c => c && c.GetType().Name == type);
-
         public bool TryGetComponent<T>(out T component)
         {
             component = GetComponent<T>();
             return component != null && !(component is Object o && !o);
         }
 
-        public bool TryGetComponent(Type type, out Component component)
-        {
-            component = GetComponent(type);
-            return component;
-        }
-
         public T[] GetComponents<T>() => Components.Where(c => c && c is T).Cast<T>().ToArray();
-        public Component[] GetComponents(Type type) => Components.Where(c => c && type.IsInstanceOfType(c)).ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) =>
-            Hierarchy(includeInactive).SelectMany(g => g.GetComponents(type)).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Hierarchy(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
 
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive) => GetComponentsInParent<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInParent(Type type) => Ancestors(false).SelectMany(g => g.GetComponents(type)).FirstOrDefault();
         public T[] GetComponentsInParent<T>(bool includeInactive) => Ancestors(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
 
         private IEnumerable<GameObject> Hierarchy(bool includeInactive)

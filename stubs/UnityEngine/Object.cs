@@ -52,9 +52,6 @@ namespace UnityEngine
             (T)Cloner.Clone(original, null, true, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
             (T)Cloner.Clone(original, parent, true, position, rotation);
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
 
         public static Object Instantiate(Object original, SceneManagement.Scene scene)
         {
@@ -82,7 +79,6 @@ namespace UnityEngine
 
         public static T FindAnyObjectByType<T>(FindObjectsInactive inactive) where T : Object => Find<T>(inactive == FindObjectsInactive.Include).FirstOrDefault();
         public static T FindFirstObjectByType<T>() where T : Object => Find<T>(false).FirstOrDefault();
-        public static T FindFirstObjectByType<T>(FindObjectsInactive inactive) where T : Object => Find<T>(inactive == FindObjectsInactive.Include).FirstOrDefault();
         public static T[] FindObjectsByType<T>(FindObjectsInactive inactive, FindObjectsSortMode sortMode) where T : Object =>
             Find<T>(inactive == FindObjectsInactive.Include).ToArray();
 

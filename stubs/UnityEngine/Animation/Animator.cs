@@ -163,7 +163,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => SetValue(id, AnimatorControllerParameterType.Float, value, true);
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(StringToHash(name), value, dampTime, deltaTime);
 
         /// <summary>Moves the parameter toward the value, reaching it in about dampTime (a critically damped smoothing).</summary>
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
@@ -194,7 +193,6 @@ namespace UnityEngine
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => GetValue(id) != 0f;
 
-        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => SetValue(id, AnimatorControllerParameterType.Trigger, 1f, true);
         public void ResetTrigger(int id) => SetValue(id, AnimatorControllerParameterType.Trigger, 0f, true);
 
@@ -308,24 +306,9 @@ namespace UnityEngine
         public void SetIKHintPositionWeight(AvatarIKHint hint, float value) =>
             _ikHints[hint] = (_ikHints.TryGetValue(hint, out var h) ? h.Position : transform.position, Mathf.Clamp01(value));
 
-        public void SetLookAtPosition(Vector3 lookAtPosition) => LookAtPosition = lookAtPosition;
+        public void SetLookAtPosition(Vector3 lookAtPosition) { }
 
-        public void SetLookAtWeight(float weight, float bodyWeight = 0f, float headWeight = 1f, float eyesWeight = 0f, float clampWeight = 0.5f)
-        {
-            LookAtWeight = Mathf.Clamp01(weight);
-            LookAtBodyWeight = Mathf.Clamp01(bodyWeight);
-            LookAtHeadWeight = Mathf.Clamp01(headWeight);
-            LookAtEyesWeight = Mathf.Clamp01(eyesWeight);
-            LookAtClampWeight = Mathf.Clamp01(clampWeight);
-        }
-
-        // Held look-at values, readable by the stand-in's users (not Unity API).
-        internal Vector3 LookAtPosition { get; private set; }
-        internal float LookAtWeight { get; private set; }
-        internal float LookAtBodyWeight { get; private set; }
-        internal float LookAtHeadWeight { get; private set; } = 1f;
-        internal float LookAtEyesWeight { get; private set; }
-        internal float LookAtClampWeight { get; private set; } = 0.5f;
+        public void SetLookAtWeight(float weight, float bodyWeight = 0f, float headWeight = 1f, float eyesWeight = 0f, float clampWeight = 0.5f) { }
 
         // ---- internals ----
 

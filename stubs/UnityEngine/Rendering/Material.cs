@@ -57,9 +57,6 @@ namespace UnityEngine
 
         public Color GetColor(int nameID) => Properties.GetColor(nameID, default);
 
-        public void SetFloat(int nameID, float value) => Properties.Floats[nameID] = value;
-        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
-
         public void SetTextureScale(int nameID, Vector2 value)
         {
             var st = ScaleOffset(nameID);

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal readonly Dictionary<int, Vector4> Vectors = new();
         internal readonly Dictionary<int, Texture> Textures = new();
 
-        internal bool IsEmpty => Colors.Count == 0 && Floats.Count == 0 && Ints.Count == 0 && Vectors.Count == 0 && Textures.Count == 0;
-
         internal bool Has(int id) =>
             Colors.ContainsKey(id) || Floats.ContainsKey(id) || Ints.ContainsKey(id) || Vectors.ContainsKey(id) || Textures.ContainsKey(id);
 

@@ -9,7 +9,5 @@ namespace UnityEngine
 
         public void SetColor(int nameID, Color value) => Properties.Colors[nameID] = value;
 
-        public void SetFloat(int nameID, float value) => Properties.Floats[nameID] = value;
-        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
     }
 }
