@@ -29,14 +29,6 @@ namespace UnityEngine
 
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-
     internal static class Coroutines
     {
         private static readonly List<Coroutine> Running = new();
@@ -67,12 +59,6 @@ namespace UnityEngine
         internal static void Stop(MonoBehaviour owner, Coroutine co)
         {
             if (co != null && co.Owner == owner) End(co, null, false);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in Running.ToArray())
-                if (co.Owner == owner && co.Root == routine) End(co, null, false);
         }
 
         internal static void StopAll(MonoBehaviour owner)

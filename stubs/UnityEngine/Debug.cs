@@ -14,14 +14,11 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Write(LogType.Exception, exception, null);
         public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception, context);
 
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest) { }
 
         private static void Write(LogType type, object message, Object context)
         {

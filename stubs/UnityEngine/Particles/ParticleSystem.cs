@@ -6,8 +6,7 @@ namespace UnityEngine
         private enum State
         {
             Stopped,
-            Playing,
-            Paused
+            Playing
         }
 
         [SerializeField] private float _duration = 5f;
@@ -21,7 +20,6 @@ namespace UnityEngine
 
         private State _state;
         private float _startTime;
-        private float _pausedElapsed;
         private float _particlesDieAt = float.NegativeInfinity;
 
         public MainModule main => new MainModule(this);
@@ -45,25 +43,9 @@ namespace UnityEngine
                 ps.StopSelf(stopBehavior);
         }
 
-        public void Pause(bool withChildren = true)
-        {
-            foreach (var ps in Targets(withChildren))
-                if (ps.Refresh() == State.Playing)
-                {
-                    ps._pausedElapsed = ps.Elapsed;
-                    ps._state = State.Paused;
-                }
-        }
-
-        public void Clear(bool withChildren = true)
-        {
-            foreach (var ps in Targets(withChildren))
-                ps._particlesDieAt = float.NegativeInfinity;
-        }
-
         private float StartDelay => _startDelay.Max;
         private float Lifetime => _startLifetime.Max;
-        private float Elapsed => _state == State.Paused ? _pausedElapsed : Time.time - _startTime;
+        private float Elapsed => Time.time - _startTime;
 
         private ParticleSystem[] Targets(bool withChildren) =>
             withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
@@ -75,9 +57,6 @@ namespace UnityEngine
             {
                 case State.Playing:
                     return;
-                case State.Paused:
-                    _startTime = Time.time - _pausedElapsed;
-                    break;
                 default:
                     _startTime = Time.time;
                     break;

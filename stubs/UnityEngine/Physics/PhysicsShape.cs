@@ -138,12 +138,6 @@ namespace UnityEngine
             return box.Center + box.Rotation * c;
         }
 
-        internal static bool BoxContains(in PhysicsShape box, Vector3 p)
-        {
-            var l = ToBoxLocal(box, p);
-            return Mathf.Abs(l.x) <= box.Half.x && Mathf.Abs(l.y) <= box.Half.y && Mathf.Abs(l.z) <= box.Half.z;
-        }
-
         /// <summary>First parameter t in [0,1] where segment a..b is inside the box, or -1 when it never is.</summary>
         private static float SegmentEntersBox(Vector3 a, Vector3 b, in PhysicsShape box)
         {
@@ -240,12 +234,6 @@ namespace UnityEngine
             var v = p - c;
             var d = v.magnitude;
             return d <= s.Radius ? p : c + v * (s.Radius / d);
-        }
-
-        internal static bool Contains(in PhysicsShape s, Vector3 p)
-        {
-            if (s.Kind == ShapeKind.Box) return BoxContains(s, p);
-            return (p - ClosestOnSegment(p, s.A, s.B)).sqrMagnitude <= s.Radius * s.Radius;
         }
 
         // ---------- rays ----------

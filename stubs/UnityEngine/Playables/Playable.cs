@@ -14,8 +14,6 @@ namespace UnityEngine.Playables
 
         internal PlayableHandle(PlayableNode node) => Node = node;
 
-        public static PlayableHandle Null => default;
-
         public bool IsValid() => Node != null && Node.Valid;
 
         internal PlayableNode Checked
@@ -42,18 +40,10 @@ namespace UnityEngine.Playables
 
         public static Playable Null => default;
 
-        public static Playable Create(PlayableGraph graph, int inputCount = 0)
-        {
-            var data = graph.CheckedData;
-            return new PlayableNode(data, typeof(Playable), null, inputCount).AsPlayable;
-        }
-
         public PlayableHandle GetHandle() => _handle;
 
         public bool Equals(Playable other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is Playable p && Equals(p);
         public override int GetHashCode() => _handle.GetHashCode();
-        public static bool operator ==(Playable x, Playable y) => x.Equals(y);
-        public static bool operator !=(Playable x, Playable y) => !x.Equals(y);
     }
 }

@@ -31,8 +31,6 @@ namespace UnityEngine.Playables
             Live.Add(this);
         }
 
-        public event Action<PlayableDirector> played;
-        public event Action<PlayableDirector> paused;
         public event Action<PlayableDirector> stopped;
 
         // ---- engine hooks (not Unity API) ----
@@ -102,19 +100,6 @@ namespace UnityEngine.Playables
             _firstFrame = true;
             _awakeHandled = true;
             _graph.Data.Play();
-            played?.Invoke(this);
-        }
-
-        public void Play(PlayableAsset asset)
-        {
-            playableAsset = asset;
-            Play();
-        }
-
-        public void Play(PlayableAsset asset, DirectorWrapMode mode)
-        {
-            extrapolationMode = mode;
-            Play(asset);
         }
 
         public void Pause()
@@ -123,7 +108,6 @@ namespace UnityEngine.Playables
             _playing = false;
             _graph.Data.PauseBehaviours();
             _graph.Data.Playing = false;
-            paused?.Invoke(this);
         }
 
         public void Resume()
@@ -140,14 +124,6 @@ namespace UnityEngine.Playables
             TearDown();
             _time = m_InitialTime;
             stopped?.Invoke(this);
-        }
-
-        /// <summary>Evaluates the graph at the current time now, building it if needed, without playing it.</summary>
-        public void Evaluate()
-        {
-            if (m_PlayableAsset == null) return;
-            if (!_graph.IsValid()) Build();
-            if (_graph.IsValid()) Step(0f, FrameData.EvaluationType.Evaluate);
         }
 
         public Object GetGenericBinding(Object key) => key != null && _bindings.TryGetValue(key, out var value) ? value : null;

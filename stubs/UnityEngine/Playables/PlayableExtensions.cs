@@ -5,25 +5,12 @@ namespace UnityEngine.Playables
     {
         public static bool IsValid<U>(this U playable) where U : struct, IPlayable => playable.GetHandle().IsValid();
 
-        public static void Destroy<U>(this U playable) where U : struct, IPlayable
-        {
-            var node = playable.GetHandle().Node;
-            if (node != null && node.Valid) node.Graph.DestroyNode(node);
-        }
-
         public static void Play<U>(this U playable) where U : struct, IPlayable => Node(playable).State = PlayState.Playing;
         public static void Pause<U>(this U playable) where U : struct, IPlayable => Node(playable).State = PlayState.Paused;
 
         public static void SetSpeed<U>(this U playable, double value) where U : struct, IPlayable => Node(playable).Speed = value;
 
         public static double GetDuration<U>(this U playable) where U : struct, IPlayable => Node(playable).Duration;
-
-        public static void SetDuration<U>(this U playable, double value) where U : struct, IPlayable
-        {
-            var node = Node(playable);
-            node.Duration = value;
-            node.Done = node.Time >= value;
-        }
 
         public static double GetTime<U>(this U playable) where U : struct, IPlayable => Node(playable).Time;
 

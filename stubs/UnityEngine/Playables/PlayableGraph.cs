@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Playables.PlayableGraph: a graph of playables and outputs. A playing graph in GameTime or
-// UnscaledGameTime mode advances once a frame (EngineLoop calls UpdateAll); Manual graphs advance on Evaluate.
+// UnscaledGameTime mode advances once a frame (EngineLoop calls UpdateAll).
 using System;
 using System.Linq;
 
@@ -36,8 +36,6 @@ namespace UnityEngine.Playables
             PlayableDirector.ResetAll();
         }
 
-        public static PlayableGraph Create() => Create(null);
-
         public static PlayableGraph Create(string name) => new PlayableGraph(new PlayableGraphData(name));
 
         public bool IsValid() => Data != null && !Data.Destroyed;
@@ -45,11 +43,6 @@ namespace UnityEngine.Playables
         public bool IsPlaying() => IsValid() && Data.Playing;
 
         public void Play() => CheckedData.Play();
-
-        public void Stop() => CheckedData.Stop();
-
-        /// <summary>Advances the graph by deltaTime and evaluates it now, playing or not.</summary>
-        public void Evaluate(float deltaTime = 0f) => CheckedData.Evaluate(deltaTime, FrameData.EvaluationType.Evaluate);
 
         public void Destroy() => CheckedData.Destroy();
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Playables.IPlayableOutput/PlayableOutput/ScriptPlayableOutput/PlayableOutputExtensions:
+// Stand-in for UnityEngine.Playables.IPlayableOutput/PlayableOutput/PlayableOutputExtensions:
 // an output plays its source playable; ProcessFrame gets the output's user data (or target) as playerData.
 using System;
 
@@ -14,8 +14,6 @@ namespace UnityEngine.Playables
         internal readonly PlayableOutputNode Node;
 
         internal PlayableOutputHandle(PlayableOutputNode node) => Node = node;
-
-        public static PlayableOutputHandle Null => default;
 
         public bool IsValid() => Node != null && Node.Valid;
 
@@ -39,27 +37,11 @@ namespace UnityEngine.Playables
     {
         private readonly PlayableOutputHandle _handle;
 
-        public static PlayableOutput Null => default;
-
         public PlayableOutputHandle GetHandle() => _handle;
 
         public bool Equals(PlayableOutput other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is PlayableOutput o && Equals(o);
         public override int GetHashCode() => _handle.GetHashCode();
-    }
-
-    public struct ScriptPlayableOutput : IPlayableOutput
-    {
-        private readonly PlayableOutputHandle _handle;
-
-        internal ScriptPlayableOutput(PlayableOutputHandle handle) => _handle = handle;
-
-        public static ScriptPlayableOutput Null => default;
-
-        public static ScriptPlayableOutput Create(PlayableGraph graph, string name) =>
-            new(new PlayableOutputHandle(new PlayableOutputNode(graph.CheckedData, typeof(ScriptPlayableOutput), name)));
-
-        public PlayableOutputHandle GetHandle() => _handle;
     }
 
     public static class PlayableOutputExtensions

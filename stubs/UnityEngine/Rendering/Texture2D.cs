@@ -33,10 +33,6 @@ namespace UnityEngine
         /// <summary>Nothing to upload: the pixels are already what GetPixel reads.</summary>
         public void Apply() { }
 
-        public void Apply(bool updateMipmaps) { }
-
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
         private int Index(int x, int y)
         {
             if (wrapMode == TextureWrapMode.Repeat)

@@ -1,11 +1,11 @@
-// Stand-in for UnityEngine.UI.Button: raises onClick when clicked or submitted while active and interactable.
+// Stand-in for UnityEngine.UI.Button: raises onClick when submitted while active and interactable.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, ISubmitHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -26,12 +26,6 @@ namespace UnityEngine.UI
         {
             if (!IsActive() || !IsInteractable()) return;
             _onClick.Invoke();
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
         }
 
         public virtual void OnSubmit(BaseEventData eventData) => Press();

@@ -34,8 +34,5 @@ namespace UnityEngine.UI
 
         public override int GetHashCode() => HashCode.Combine(_normalColor, _highlightedColor, _pressedColor, _selectedColor, _disabledColor, _colorMultiplier, _fadeDuration);
 
-        public static bool operator ==(ColorBlock a, ColorBlock b) => a.Equals(b);
-
-        public static bool operator !=(ColorBlock a, ColorBlock b) => !a.Equals(b);
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine.EventSystems
 
         public int pointerId { get; set; } = -1;
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public InputButton button { get; set; }
         public bool useDragThreshold { get; set; } = true;
 

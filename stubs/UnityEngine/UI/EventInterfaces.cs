@@ -30,11 +30,6 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
-    }
-
     public interface IInitializePotentialDragHandler : IEventSystemHandler
     {
         void OnInitializePotentialDrag(PointerEventData eventData);
