@@ -42,14 +42,11 @@ namespace UnityEngine
         /// <summary>Set by Quit; the Player stops running frames once it is.</summary>
         public static bool QuitRequested { get; private set; }
 
-        public static event Action quitting;
-
         public static void Quit()
         {
             if (QuitRequested) return;
             QuitRequested = true;
             Lifecycle.Broadcast("OnApplicationQuit");
-            quitting?.Invoke();
         }
 
         public static void OpenURL(string url) => Debug.Log($"OpenURL: {url}");
@@ -57,7 +54,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             QuitRequested = false;
-            quitting = null;
         }
 
         private static SystemLanguage FromCulture(CultureInfo culture)

@@ -99,12 +99,6 @@ namespace UnityEngine
         }
     }
 
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0
-    }
-
     public enum FindObjectsInactive
     {
         Exclude,

@@ -20,12 +20,6 @@ namespace UnityEngine
             Vertical
         }
 
-        public enum Edge
-        {
-            Left,
-            Right
-        }
-
         [SerializeField] private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
         [SerializeField] private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
         [SerializeField] private Vector2 _sizeDelta = new Vector2(100f, 100f);

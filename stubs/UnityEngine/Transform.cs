@@ -22,24 +22,23 @@ namespace UnityEngine
 
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => Children.Count;
-        public bool hasChanged { get; set; }
 
         public Vector3 localPosition
         {
             get => _localPosition;
-            set { _localPosition = value; hasChanged = true; }
+            set { _localPosition = value; }
         }
 
         public Quaternion localRotation
         {
             get => _localRotation;
-            set { _localRotation = value.normalized; hasChanged = true; }
+            set { _localRotation = value.normalized; }
         }
 
         public Vector3 localScale
         {
             get => _localScale;
-            set { _localScale = value; hasChanged = true; }
+            set { _localScale = value; }
         }
 
         public Vector3 position
@@ -108,7 +107,6 @@ namespace UnityEngine
                 localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
 
-            hasChanged = true;
             Lifecycle.ApplyActivation(before);
         }
 

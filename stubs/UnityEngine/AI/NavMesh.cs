@@ -14,11 +14,7 @@ namespace UnityEngine.AI
             if ((areaMask & WalkableMask) == 0 || maxDistance < 0f) return false;
             hit = new NavMeshHit
             {
-                position = sourcePosition,
-                normal = Vector3.up,
-                distance = 0f,
-                mask = WalkableMask,
-                hit = true
+                position = sourcePosition
             };
             return true;
         }
@@ -45,10 +41,6 @@ namespace UnityEngine.AI
     public struct NavMeshHit
     {
         public Vector3 position { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public int mask { get; set; }
-        public bool hit { get; set; }
     }
 
     public struct NavMeshQueryFilter

@@ -7,9 +7,7 @@ namespace UnityEngine.AI
         {
         }
 
-        public NavMeshData(int agentTypeID) => AgentTypeId = agentTypeID;
-
-        internal int AgentTypeId { get; }
+        public NavMeshData(int agentTypeID) { }
     }
 
     public enum NavMeshCollectGeometry

@@ -11,8 +11,6 @@ namespace UnityEngine.Animations
 
         internal AnimationClipPlayable(PlayableHandle handle) => _handle = handle;
 
-        public static AnimationClipPlayable Null => default;
-
         public static AnimationClipPlayable Create(PlayableGraph graph, AnimationClip clip)
         {
             var node = new PlayableNode(graph.CheckedData, typeof(AnimationClipPlayable), null, 0)

@@ -12,8 +12,6 @@ namespace UnityEngine
         public float floatParameter { get; set; }
         public int intParameter { get; set; }
         public Object objectReferenceParameter { get; set; }
-        public AnimatorStateInfo animatorStateInfo { get; internal set; }
-        public bool isFiredByAnimator { get; internal set; }
 
         internal AnimationEvent CopyFor(AnimatorStateInfo info) => new AnimationEvent
         {
@@ -22,9 +20,7 @@ namespace UnityEngine
             stringParameter = stringParameter,
             floatParameter = floatParameter,
             intParameter = intParameter,
-            objectReferenceParameter = objectReferenceParameter,
-            animatorStateInfo = info,
-            isFiredByAnimator = true
+            objectReferenceParameter = objectReferenceParameter
         };
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine.Animations
 
         internal AnimationPlayableOutput(PlayableOutputHandle handle) => _handle = handle;
 
-        public static AnimationPlayableOutput Null => default;
-
         public static AnimationPlayableOutput Create(PlayableGraph graph, string name, Animator target)
         {
             var node = new PlayableOutputNode(graph.CheckedData, typeof(AnimationPlayableOutput), name) { Target = target };

@@ -23,7 +23,6 @@ namespace UnityEngine
         }
 
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
 
         /// <summary>Seconds.</summary>
@@ -60,7 +59,7 @@ namespace UnityEngine
             if (lengthSamples <= 0) throw new ArgumentException("Length of created clip must be larger than 0");
             if (channels <= 0) throw new ArgumentException("Number of channels in created clip must be greater than 0");
             if (frequency <= 0) throw new ArgumentException("Frequency in created clip must be greater than 0");
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
         }
     }
 }

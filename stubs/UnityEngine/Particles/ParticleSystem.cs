@@ -140,45 +140,25 @@ namespace UnityEngine
 
         public struct MinMaxCurve
         {
-            [SerializeField] private ParticleSystemCurveMode _mode;
-            [SerializeField] private float _constantMin;
             [SerializeField] private float _constantMax;
 
             public MinMaxCurve(float constant)
             {
-                _mode = ParticleSystemCurveMode.Constant;
-                _constantMin = constant;
                 _constantMax = constant;
             }
 
-            public ParticleSystemCurveMode mode
-            {
-                get => _mode;
-                set => _mode = value;
-            }
-
-            internal float Max => _mode == ParticleSystemCurveMode.TwoConstants ? Mathf.Max(_constantMin, _constantMax) : _constantMax;
+            internal float Max => _constantMax;
 
             public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
         }
 
         public struct MinMaxGradient
         {
-            [SerializeField] private ParticleSystemGradientMode _mode;
-            [SerializeField] private Color _colorMin;
             [SerializeField] private Color _colorMax;
 
             public MinMaxGradient(Color color)
             {
-                _mode = ParticleSystemGradientMode.Color;
-                _colorMin = color;
                 _colorMax = color;
-            }
-
-            public ParticleSystemGradientMode mode
-            {
-                get => _mode;
-                set => _mode = value;
             }
 
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);

@@ -1,4 +1,4 @@
-// Stand-in for the ParticleSystem enums: simulation space, stop behaviour, curve and gradient modes.
+// Stand-in for the ParticleSystem enums: simulation space and stop behaviour.
 namespace UnityEngine
 {
     public enum ParticleSystemSimulationSpace
@@ -10,16 +10,5 @@ namespace UnityEngine
     {
         StopEmittingAndClear = 0,
         StopEmitting = 1
-    }
-
-    public enum ParticleSystemCurveMode
-    {
-        Constant = 0,
-        TwoConstants = 3
-    }
-
-    public enum ParticleSystemGradientMode
-    {
-        Color = 0
     }
 }

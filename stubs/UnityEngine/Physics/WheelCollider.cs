@@ -20,7 +20,6 @@ namespace UnityEngine
 
     public class WheelCollider : Collider
     {
-        public float radius { get; set; } = 0.5f;
         public float suspensionDistance { get; set; } = 0.3f;
         public float mass { get; set; } = 20f;
         public float wheelDampingRate { get; set; } = 0.25f;

@@ -9,8 +9,6 @@ namespace UnityEngine.Playables
 
         internal ScriptPlayable(PlayableHandle handle) => _handle = handle;
 
-        public static ScriptPlayable<T> Null => default;
-
         public static ScriptPlayable<T> Create(PlayableGraph graph, int inputCount = 0) => Create(graph, null, inputCount);
 
         /// <summary>The behaviour is a copy of the template (a new T when the template is null).</summary>

@@ -41,7 +41,6 @@ namespace UnityEngine.SceneManagement
         private static Scene _dontDestroy;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
 
         internal static Scene DontDestroyOnLoadScene => _dontDestroy.IsValid() ? _dontDestroy : _dontDestroy = Create("DontDestroyOnLoad");
 
@@ -71,7 +70,6 @@ namespace UnityEngine.SceneManagement
                     foreach (var root in old.GetRootGameObjects())
                         Lifecycle.DestroyNow(root);
                     Loaded.Remove(handle);
-                    sceneUnloaded?.Invoke(old);
                 }
             }
 
@@ -117,7 +115,6 @@ namespace UnityEngine.SceneManagement
             _active = default;
             _dontDestroy = default;
             sceneLoaded = null;
-            sceneUnloaded = null;
         }
     }
 }
@@ -129,12 +126,10 @@ namespace UnityEngine
         public bool isDone { get; private set; }
         public float progress => isDone ? 1f : 0.9f;
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
             isDone = true;
-            completed?.Invoke(this);
         }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine.UI
         }
 
         /// <summary>True between OnSelect and OnDeselect.</summary>
-        protected bool hasSelection { get; private set; }
 
         public virtual bool IsInteractable() => _interactable && CanvasGroup.AllowsInteraction(gameObject);
 
@@ -33,9 +32,9 @@ namespace UnityEngine.UI
             es.SetSelectedGameObject(gameObject);
         }
 
-        public virtual void OnSelect(BaseEventData eventData) => hasSelection = true;
+        public virtual void OnSelect(BaseEventData eventData) { }
 
-        public virtual void OnDeselect(BaseEventData eventData) => hasSelection = false;
+        public virtual void OnDeselect(BaseEventData eventData) { }
 
         /// <summary>A left press on an interactable control selects it.</summary>
         public virtual void OnPointerDown(PointerEventData eventData)
