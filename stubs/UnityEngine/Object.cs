@@ -107,7 +107,6 @@ namespace UnityEngine
 
     public enum FindObjectsSortMode
     {
-        None,
-        InstanceID
+        None
     }
 }

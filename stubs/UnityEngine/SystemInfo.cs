@@ -18,9 +18,6 @@ namespace UnityEngine
 
     public enum DeviceType
     {
-        Unknown,
-        Handheld,
-        Console,
         Desktop
     }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
 
     public enum AvatarIKHint
     {
-        LeftKnee = 0,
         LeftElbow = 2,
         RightElbow = 3
     }

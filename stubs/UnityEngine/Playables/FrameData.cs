@@ -5,7 +5,6 @@ namespace UnityEngine.Playables
     {
         public enum EvaluationType
         {
-            Evaluate = 0,
             Playback = 1
         }
 

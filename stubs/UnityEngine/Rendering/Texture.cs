@@ -26,14 +26,11 @@ namespace UnityEngine
 
     public enum FilterMode
     {
-        Point,
         Bilinear
     }
 
     public enum TextureWrapMode
     {
-        Repeat,
-        Clamp,
-        Mirror
+        Repeat
     }
 }

@@ -27,7 +27,7 @@ namespace UnityEngine
             set => throw new InvalidOperationException("Can't set the height of a Texture2D; use Reinitialize.");
         }
 
-        /// <summary>Writes one pixel; coordinates outside the texture wrap or clamp by wrapMode.</summary>
+        /// <summary>Writes one pixel; coordinates outside the texture wrap around.</summary>
         public void SetPixel(int x, int y, Color color) => _pixels[Index(x, y)] = color;
 
         /// <summary>Nothing to upload: the pixels are already what GetPixel reads.</summary>
@@ -35,17 +35,8 @@ namespace UnityEngine
 
         private int Index(int x, int y)
         {
-            if (wrapMode == TextureWrapMode.Repeat)
-            {
-                x = ((x % Width) + Width) % Width;
-                y = ((y % Height) + Height) % Height;
-            }
-            else
-            {
-                x = Mathf.Clamp(x, 0, Width - 1);
-                y = Mathf.Clamp(y, 0, Height - 1);
-            }
-
+            x = ((x % Width) + Width) % Width;
+            y = ((y % Height) + Height) % Height;
             return y * Width + x;
         }
 

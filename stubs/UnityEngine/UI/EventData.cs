@@ -20,8 +20,7 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left,
-            Right
+            Left
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }

@@ -4,8 +4,6 @@ namespace UnityEngine
     public enum TextAnchor
     {
         UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft
+        MiddleLeft = 3
     }
 }
