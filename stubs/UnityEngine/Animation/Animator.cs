@@ -36,7 +36,6 @@ namespace UnityEngine
         private bool _wasActive;
         private Vector3 _deltaPosition;
         private Quaternion _deltaRotation = Quaternion.identity;
-        private Vector3 _velocity;
 
         public Animator()
         {
@@ -282,8 +281,8 @@ namespace UnityEngine
 
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => Goal(goal).Position = goalPosition;
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) => Goal(goal).Rotation = goalRotation;
-        public void SetIKPositionWeight(AvatarIKGoal goal, float value) => Goal(goal).PositionWeight = Mathf.Clamp01(value);
-        public void SetIKRotationWeight(AvatarIKGoal goal, float value) => Goal(goal).RotationWeight = Mathf.Clamp01(value);
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
 
         /// <summary>The position last set, else the goal's bone position, else the Animator's position.</summary>
         public Vector3 GetIKPosition(AvatarIKGoal goal)
@@ -323,8 +322,6 @@ namespace UnityEngine
         {
             public Vector3? Position;
             public Quaternion? Rotation;
-            public float PositionWeight;
-            public float RotationWeight;
         }
 
         private sealed class StateRun
@@ -427,7 +424,6 @@ namespace UnityEngine
                 _parameters[p.Hash] = new Parameter { Type = p.Type, Value = p.DefaultValue };
             _deltaPosition = Vector3.zero;
             _deltaRotation = Quaternion.identity;
-            _velocity = Vector3.zero;
         }
 
         private Parameter GetParameter(int id, AnimatorControllerParameterType type)
@@ -503,7 +499,7 @@ namespace UnityEngine
         private AnimatorStateInfo Info(StateRun run)
         {
             var def = run.Definition;
-            return new AnimatorStateInfo(def.FullPathHash, def.ShortNameHash, def.TagHash, run.NormalizedTime, Length(def), def.Speed, 1f, Loops(def));
+            return new AnimatorStateInfo(def.FullPathHash, def.ShortNameHash, def.TagHash, run.NormalizedTime);
         }
 
         private void UpdateLayer(int index, float step)
@@ -707,7 +703,6 @@ namespace UnityEngine
 
             _deltaPosition = transform.rotation * (local * step);
             _deltaRotation = Quaternion.identity;
-            _velocity = deltaTime > 0f ? _deltaPosition / deltaTime : Vector3.zero;
 
             if (SendToScripts("OnAnimatorMove", null)) return;
             if (m_ApplyRootMotion) transform.position += _deltaPosition;

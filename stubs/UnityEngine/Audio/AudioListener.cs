@@ -24,7 +24,6 @@ namespace UnityEngine
         private static readonly List<AudioSource> Sources = new();
         private static readonly Ticker FrameTicker = new();
 
-        internal static float Volume = 1f;
         internal static bool Paused;
 
         internal static float Now
@@ -42,7 +41,6 @@ namespace UnityEngine
             if (_generation == UniTaskLoop.Generation) return;
             _generation = UniTaskLoop.Generation;
             _pausedTotal = _pausedAt = 0f;
-            Volume = 1f;
             Paused = false;
             Sources.Clear();
             UniTaskLoop.Add(PlayerLoopTiming.PostLateUpdate, FrameTicker);

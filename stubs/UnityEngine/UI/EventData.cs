@@ -10,9 +10,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData : AbstractEventData
     {
-        private readonly EventSystem _eventSystem;
-
-        public BaseEventData(EventSystem eventSystem) => _eventSystem = eventSystem;
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     /// <summary>One pointer (mouse or touch) event; the device side (a test or the Player) fills it and sends it with ExecuteEvents.</summary>
