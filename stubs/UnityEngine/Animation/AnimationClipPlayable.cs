@@ -23,8 +23,8 @@ namespace UnityEngine.Animations
 
         public PlayableHandle GetHandle() => _handle;
 
-        public void SetApplyFootIK(bool value) => _handle.Checked.ApplyFootIK = value;
-        public void SetApplyPlayableIK(bool value) => _handle.Checked.ApplyPlayableIK = value;
+        public void SetApplyFootIK(bool value) { }
+        public void SetApplyPlayableIK(bool value) { }
 
         public bool Equals(AnimationClipPlayable other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is AnimationClipPlayable p && Equals(p);

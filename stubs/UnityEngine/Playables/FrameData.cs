@@ -8,15 +8,11 @@ namespace UnityEngine.Playables
             Playback = 1
         }
 
-        internal ulong FrameId;
         internal float DeltaTime;
         internal float Weight;
-        internal float EffectiveWeight;
         internal float EffectiveSpeed;
-        internal float EffectiveParentSpeed;
         internal EvaluationType Type;
         internal bool TimeLooped;
-        internal PlayState EffectivePlayState;
 
         /// <summary>Seconds since the last evaluation, scaled by the parents' speeds.</summary>
         public float deltaTime => DeltaTime;

@@ -200,7 +200,6 @@ namespace UnityEngine.Playables
             if (_root != null && _root.Valid)
             {
                 var data = _graph.Data;
-                data.FrameId++;
                 _root.Time = _time;
                 _root.AdvanceChildren(deltaTime);
                 _root.Visit(1f, deltaTime, 1f, null, data.Playing, type, looped);

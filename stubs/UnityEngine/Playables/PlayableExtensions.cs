@@ -18,7 +18,6 @@ namespace UnityEngine.Playables
         {
             var node = Node(playable);
             node.Time = value;
-            node.Done = value >= node.Duration;
             node.Driver?.Seek(node);
         }
 

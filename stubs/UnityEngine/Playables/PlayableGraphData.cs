@@ -27,7 +27,6 @@ namespace UnityEngine.Playables
         public PlayableDirector Director;
         public readonly List<PlayableNode> Nodes = new();
         public readonly List<PlayableOutputNode> Outputs = new();
-        public ulong FrameId;
 
         public PlayableGraphData(string name)
         {
@@ -89,7 +88,7 @@ namespace UnityEngine.Playables
 
         public void PauseBehaviours()
         {
-            var info = Frame(0f, 0f, FrameData.EvaluationType.Playback, PlayState.Paused);
+            var info = Frame(0f, 0f, FrameData.EvaluationType.Playback);
             foreach (var node in Nodes.ToArray())
                 node.SetBehaviourPlaying(false, info);
         }
@@ -111,7 +110,6 @@ namespace UnityEngine.Playables
         public void Evaluate(float deltaTime, FrameData.EvaluationType type)
         {
             if (Destroyed) return;
-            FrameId++;
             foreach (var output in Outputs.ToArray())
                 if (output.Source != null && !output.Source.Destroyed)
                     output.Source.Advance(deltaTime);
@@ -120,16 +118,12 @@ namespace UnityEngine.Playables
                     output.Source.Visit(output.Weight, deltaTime, 1f, output.PlayerData, Playing, type);
         }
 
-        public FrameData Frame(float weight, float deltaTime, FrameData.EvaluationType type, PlayState state) => new FrameData
+        public FrameData Frame(float weight, float deltaTime, FrameData.EvaluationType type) => new FrameData
         {
-            FrameId = FrameId,
             DeltaTime = deltaTime,
             Weight = weight,
-            EffectiveWeight = weight,
             EffectiveSpeed = 1f,
-            EffectiveParentSpeed = 1f,
-            Type = type,
-            EffectivePlayState = state
+            Type = type
         };
     }
 
@@ -145,13 +139,10 @@ namespace UnityEngine.Playables
         public double Duration = double.PositiveInfinity;
         public double Speed = 1d;
         public PlayState State = PlayState.Playing;
-        public bool Done;
         public bool BehaviourPlaying;
         public bool GraphStartSent;
         public IPlayableDriver Driver;
         public AnimationClip Clip;
-        public bool ApplyFootIK = true;
-        public bool ApplyPlayableIK;
 
         public PlayableNode(PlayableGraphData graph, Type playableType, IPlayableBehaviour behaviour, int inputCount)
         {
@@ -188,7 +179,6 @@ namespace UnityEngine.Playables
         {
             if (!Valid || State != PlayState.Playing) return;
             Time += deltaTime * Speed;
-            if (Time >= Duration) Done = true;
             AdvanceChildren((float)(deltaTime * Speed));
         }
 
@@ -212,15 +202,11 @@ namespace UnityEngine.Playables
             var playing = parentPlaying && State == PlayState.Playing;
             var info = new FrameData
             {
-                FrameId = Graph.FrameId,
                 DeltaTime = (float)(deltaTime * Speed),
                 Weight = weight,
-                EffectiveWeight = weight,
                 EffectiveSpeed = (float)(parentSpeed * Speed),
-                EffectiveParentSpeed = parentSpeed,
                 Type = type,
-                TimeLooped = looped,
-                EffectivePlayState = playing ? PlayState.Playing : PlayState.Paused
+                TimeLooped = looped
             };
 
             if (Behaviour != null)
