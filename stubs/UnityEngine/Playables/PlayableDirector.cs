@@ -136,8 +136,6 @@ namespace UnityEngine.Playables
             return value;
         }
 
-        public void ClearReferenceValue(PropertyName id) => _references.Remove(id);
-
         // ---- internals ----
 
         private void Build()
