@@ -13,7 +13,7 @@ namespace UnityEngine
         public int intParameter { get; set; }
         public Object objectReferenceParameter { get; set; }
 
-        internal AnimationEvent CopyFor(AnimatorStateInfo info) => new AnimationEvent
+        internal AnimationEvent CopyFor() => new AnimationEvent
         {
             time = time,
             functionName = functionName,

@@ -636,7 +636,7 @@ namespace UnityEngine
                 foreach (var e in clip.EventList.ToArray())
                 {
                     var at = cycle * length + e.time;
-                    if (at >= from && at < to) SendEvent(e.CopyFor(Info(run)));
+                    if (at >= from && at < to) SendEvent(e.CopyFor());
                 }
             }
         }

@@ -25,9 +25,6 @@ namespace UnityEngine.Networking
         public string url { get; set; }
         public string method { get; set; }
         public Result result { get; private set; } = Result.InProgress;
-        public string error { get; private set; }
-        public bool isDone { get; private set; }
-        public long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; set; }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() };
@@ -36,11 +33,11 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             if (_operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its field cannot be altered");
-            _operation = new UnityWebRequestAsyncOperation(this);
+            _operation = new UnityWebRequestAsyncOperation();
             var path = LocalPath(url);
             if (path == null || !File.Exists(path))
             {
-                Finish(Result.ConnectionError, "Cannot connect to destination host", 0, null);
+                Finish(Result.ConnectionError, null);
             }
             else
             {
@@ -51,11 +48,11 @@ namespace UnityEngine.Networking
                 }
                 catch (Exception e) when (e is IOException or UnauthorizedAccessException)
                 {
-                    Finish(Result.ConnectionError, e.Message, 0, null);
+                    Finish(Result.ConnectionError, null);
                     return _operation;
                 }
 
-                Finish(Result.Success, null, 200, bytes);
+                Finish(Result.Success, bytes);
             }
 
             return _operation;
@@ -66,12 +63,9 @@ namespace UnityEngine.Networking
             downloadHandler = null;
         }
 
-        private void Finish(Result outcome, string message, long code, byte[] data)
+        private void Finish(Result outcome, byte[] data)
         {
             result = outcome;
-            error = message;
-            responseCode = code;
-            isDone = true;
             if (downloadHandler is DownloadHandlerBuffer buffer) buffer.Received = data;
             _operation.Complete();
         }
@@ -87,9 +81,7 @@ namespace UnityEngine.Networking
 
     public sealed class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) => webRequest = request;
-
-        public UnityWebRequest webRequest { get; }
+        internal UnityWebRequestAsyncOperation() { }
     }
 
     public abstract class DownloadHandler : IDisposable
