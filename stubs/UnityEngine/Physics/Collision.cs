@@ -5,10 +5,9 @@ namespace UnityEngine
     {
         private readonly ContactPoint[] _contacts;
 
-        internal Collision(Collider other, Vector3 relativeVelocity, Vector3 impulse, ContactPoint[] contacts)
+        internal Collision(Collider other, Vector3 impulse, ContactPoint[] contacts)
         {
             collider = other;
-            this.relativeVelocity = relativeVelocity;
             this.impulse = impulse;
             _contacts = contacts ?? new ContactPoint[0];
         }
@@ -30,9 +29,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The other body's velocity relative to this one.</summary>
-        public Vector3 relativeVelocity { get; }
-
         /// <summary>The stand-in has no solver, so no impulse is ever applied: this stays zero.</summary>
         public Vector3 impulse { get; }
 
@@ -41,19 +37,11 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider, float separation)
+        internal ContactPoint(Collider otherCollider)
         {
-            this.point = point;
-            this.normal = normal;
-            this.thisCollider = thisCollider;
             this.otherCollider = otherCollider;
-            this.separation = separation;
         }
 
-        public Vector3 point { get; }
-        public Vector3 normal { get; }
-        public Collider thisCollider { get; }
         public Collider otherCollider { get; }
-        public float separation { get; }
     }
 }

@@ -409,23 +409,6 @@ namespace UnityEngine
             return false;
         }
 
-        /// <summary>A contact point between two touching shapes: on the surface of the shape met by the other's core.</summary>
-        internal static Vector3 ContactPoint(in PhysicsShape x, in PhysicsShape y)
-        {
-            if (x.Kind == ShapeKind.Round) return RoundContact(x, y);
-            if (y.Kind == ShapeKind.Round) return RoundContact(y, x);
-            return (ClosestOnBox(y, x.Center) + ClosestOnBox(x, y.Center)) * 0.5f;
-        }
-
-        private static Vector3 RoundContact(in PhysicsShape round, in PhysicsShape other)
-        {
-            Distance(round.A, round.B, round.Radius, other, out var qp, out var sp);
-            if (other.Kind == ShapeKind.Box) return sp;
-            var v = qp - sp;
-            var d = v.magnitude;
-            return d > 1e-6f ? sp + v * (Mathf.Min(other.Radius, d) / d) : sp;
-        }
-
         private static bool RoundPenetration(in PhysicsShape x, in PhysicsShape y, out Vector3 direction, out float depth)
         {
             direction = Vector3.zero;
