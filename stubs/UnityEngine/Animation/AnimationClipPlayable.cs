@@ -11,8 +11,6 @@ namespace UnityEngine.Animations
 
         internal AnimationClipPlayable(PlayableHandle handle) => _handle = handle;
 
-        public static AnimationClipPlayable Null => default;
-
         public static AnimationClipPlayable Create(PlayableGraph graph, AnimationClip clip)
         {
             var node = new PlayableNode(graph.CheckedData, typeof(AnimationClipPlayable), null, 0)
@@ -25,8 +23,8 @@ namespace UnityEngine.Animations
 
         public PlayableHandle GetHandle() => _handle;
 
-        public void SetApplyFootIK(bool value) => _handle.Checked.ApplyFootIK = value;
-        public void SetApplyPlayableIK(bool value) => _handle.Checked.ApplyPlayableIK = value;
+        public void SetApplyFootIK(bool value) { }
+        public void SetApplyPlayableIK(bool value) { }
 
         public bool Equals(AnimationClipPlayable other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is AnimationClipPlayable p && Equals(p);

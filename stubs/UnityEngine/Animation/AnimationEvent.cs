@@ -12,19 +12,15 @@ namespace UnityEngine
         public float floatParameter { get; set; }
         public int intParameter { get; set; }
         public Object objectReferenceParameter { get; set; }
-        public AnimatorStateInfo animatorStateInfo { get; internal set; }
-        public bool isFiredByAnimator { get; internal set; }
 
-        internal AnimationEvent CopyFor(AnimatorStateInfo info) => new AnimationEvent
+        internal AnimationEvent CopyFor() => new AnimationEvent
         {
             time = time,
             functionName = functionName,
             stringParameter = stringParameter,
             floatParameter = floatParameter,
             intParameter = intParameter,
-            objectReferenceParameter = objectReferenceParameter,
-            animatorStateInfo = info,
-            isFiredByAnimator = true
+            objectReferenceParameter = objectReferenceParameter
         };
     }
 }

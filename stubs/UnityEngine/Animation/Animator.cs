@@ -36,7 +36,6 @@ namespace UnityEngine
         private bool _wasActive;
         private Vector3 _deltaPosition;
         private Quaternion _deltaRotation = Quaternion.identity;
-        private Vector3 _velocity;
 
         public Animator()
         {
@@ -163,7 +162,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => SetValue(id, AnimatorControllerParameterType.Float, value, true);
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(StringToHash(name), value, dampTime, deltaTime);
 
         /// <summary>Moves the parameter toward the value, reaching it in about dampTime (a critically damped smoothing).</summary>
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
@@ -194,7 +192,6 @@ namespace UnityEngine
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => GetValue(id) != 0f;
 
-        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => SetValue(id, AnimatorControllerParameterType.Trigger, 1f, true);
         public void ResetTrigger(int id) => SetValue(id, AnimatorControllerParameterType.Trigger, 0f, true);
 
@@ -284,8 +281,8 @@ namespace UnityEngine
 
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => Goal(goal).Position = goalPosition;
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) => Goal(goal).Rotation = goalRotation;
-        public void SetIKPositionWeight(AvatarIKGoal goal, float value) => Goal(goal).PositionWeight = Mathf.Clamp01(value);
-        public void SetIKRotationWeight(AvatarIKGoal goal, float value) => Goal(goal).RotationWeight = Mathf.Clamp01(value);
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
 
         /// <summary>The position last set, else the goal's bone position, else the Animator's position.</summary>
         public Vector3 GetIKPosition(AvatarIKGoal goal)
@@ -308,24 +305,9 @@ namespace UnityEngine
         public void SetIKHintPositionWeight(AvatarIKHint hint, float value) =>
             _ikHints[hint] = (_ikHints.TryGetValue(hint, out var h) ? h.Position : transform.position, Mathf.Clamp01(value));
 
-        public void SetLookAtPosition(Vector3 lookAtPosition) => LookAtPosition = lookAtPosition;
+        public void SetLookAtPosition(Vector3 lookAtPosition) { }
 
-        public void SetLookAtWeight(float weight, float bodyWeight = 0f, float headWeight = 1f, float eyesWeight = 0f, float clampWeight = 0.5f)
-        {
-            LookAtWeight = Mathf.Clamp01(weight);
-            LookAtBodyWeight = Mathf.Clamp01(bodyWeight);
-            LookAtHeadWeight = Mathf.Clamp01(headWeight);
-            LookAtEyesWeight = Mathf.Clamp01(eyesWeight);
-            LookAtClampWeight = Mathf.Clamp01(clampWeight);
-        }
-
-        // Held look-at values, readable by the stand-in's users (not Unity API).
-        internal Vector3 LookAtPosition { get; private set; }
-        internal float LookAtWeight { get; private set; }
-        internal float LookAtBodyWeight { get; private set; }
-        internal float LookAtHeadWeight { get; private set; } = 1f;
-        internal float LookAtEyesWeight { get; private set; }
-        internal float LookAtClampWeight { get; private set; } = 0.5f;
+        public void SetLookAtWeight(float weight, float bodyWeight = 0f, float headWeight = 1f, float eyesWeight = 0f, float clampWeight = 0.5f) { }
 
         // ---- internals ----
 
@@ -340,8 +322,6 @@ namespace UnityEngine
         {
             public Vector3? Position;
             public Quaternion? Rotation;
-            public float PositionWeight;
-            public float RotationWeight;
         }
 
         private sealed class StateRun
@@ -444,7 +424,6 @@ namespace UnityEngine
                 _parameters[p.Hash] = new Parameter { Type = p.Type, Value = p.DefaultValue };
             _deltaPosition = Vector3.zero;
             _deltaRotation = Quaternion.identity;
-            _velocity = Vector3.zero;
         }
 
         private Parameter GetParameter(int id, AnimatorControllerParameterType type)
@@ -520,7 +499,7 @@ namespace UnityEngine
         private AnimatorStateInfo Info(StateRun run)
         {
             var def = run.Definition;
-            return new AnimatorStateInfo(def.FullPathHash, def.ShortNameHash, def.TagHash, run.NormalizedTime, Length(def), def.Speed, 1f, Loops(def));
+            return new AnimatorStateInfo(def.FullPathHash, def.ShortNameHash, def.TagHash, run.NormalizedTime);
         }
 
         private void UpdateLayer(int index, float step)
@@ -657,7 +636,7 @@ namespace UnityEngine
                 foreach (var e in clip.EventList.ToArray())
                 {
                     var at = cycle * length + e.time;
-                    if (at >= from && at < to) SendEvent(e.CopyFor(Info(run)));
+                    if (at >= from && at < to) SendEvent(e.CopyFor());
                 }
             }
         }
@@ -724,7 +703,6 @@ namespace UnityEngine
 
             _deltaPosition = transform.rotation * (local * step);
             _deltaRotation = Quaternion.identity;
-            _velocity = deltaTime > 0f ? _deltaPosition / deltaTime : Vector3.zero;
 
             if (SendToScripts("OnAnimatorMove", null)) return;
             if (m_ApplyRootMotion) transform.position += _deltaPosition;

@@ -6,8 +6,7 @@ namespace UnityEngine
         private enum State
         {
             Stopped,
-            Playing,
-            Paused
+            Playing
         }
 
         [SerializeField] private float _duration = 5f;
@@ -21,7 +20,6 @@ namespace UnityEngine
 
         private State _state;
         private float _startTime;
-        private float _pausedElapsed;
         private float _particlesDieAt = float.NegativeInfinity;
 
         public MainModule main => new MainModule(this);
@@ -45,25 +43,9 @@ namespace UnityEngine
                 ps.StopSelf(stopBehavior);
         }
 
-        public void Pause(bool withChildren = true)
-        {
-            foreach (var ps in Targets(withChildren))
-                if (ps.Refresh() == State.Playing)
-                {
-                    ps._pausedElapsed = ps.Elapsed;
-                    ps._state = State.Paused;
-                }
-        }
-
-        public void Clear(bool withChildren = true)
-        {
-            foreach (var ps in Targets(withChildren))
-                ps._particlesDieAt = float.NegativeInfinity;
-        }
-
         private float StartDelay => _startDelay.Max;
         private float Lifetime => _startLifetime.Max;
-        private float Elapsed => _state == State.Paused ? _pausedElapsed : Time.time - _startTime;
+        private float Elapsed => Time.time - _startTime;
 
         private ParticleSystem[] Targets(bool withChildren) =>
             withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
@@ -75,9 +57,6 @@ namespace UnityEngine
             {
                 case State.Playing:
                     return;
-                case State.Paused:
-                    _startTime = Time.time - _pausedElapsed;
-                    break;
                 default:
                     _startTime = Time.time;
                     break;
@@ -161,45 +140,25 @@ namespace UnityEngine
 
         public struct MinMaxCurve
         {
-            [SerializeField] private ParticleSystemCurveMode _mode;
-            [SerializeField] private float _constantMin;
             [SerializeField] private float _constantMax;
 
             public MinMaxCurve(float constant)
             {
-                _mode = ParticleSystemCurveMode.Constant;
-                _constantMin = constant;
                 _constantMax = constant;
             }
 
-            public ParticleSystemCurveMode mode
-            {
-                get => _mode;
-                set => _mode = value;
-            }
-
-            internal float Max => _mode == ParticleSystemCurveMode.TwoConstants ? Mathf.Max(_constantMin, _constantMax) : _constantMax;
+            internal float Max => _constantMax;
 
             public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
         }
 
         public struct MinMaxGradient
         {
-            [SerializeField] private ParticleSystemGradientMode _mode;
-            [SerializeField] private Color _colorMin;
             [SerializeField] private Color _colorMax;
 
             public MinMaxGradient(Color color)
             {
-                _mode = ParticleSystemGradientMode.Color;
-                _colorMin = color;
                 _colorMax = color;
-            }
-
-            public ParticleSystemGradientMode mode
-            {
-                get => _mode;
-                set => _mode = value;
             }
 
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);

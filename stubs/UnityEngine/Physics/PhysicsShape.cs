@@ -138,12 +138,6 @@ namespace UnityEngine
             return box.Center + box.Rotation * c;
         }
 
-        internal static bool BoxContains(in PhysicsShape box, Vector3 p)
-        {
-            var l = ToBoxLocal(box, p);
-            return Mathf.Abs(l.x) <= box.Half.x && Mathf.Abs(l.y) <= box.Half.y && Mathf.Abs(l.z) <= box.Half.z;
-        }
-
         /// <summary>First parameter t in [0,1] where segment a..b is inside the box, or -1 when it never is.</summary>
         private static float SegmentEntersBox(Vector3 a, Vector3 b, in PhysicsShape box)
         {
@@ -240,12 +234,6 @@ namespace UnityEngine
             var v = p - c;
             var d = v.magnitude;
             return d <= s.Radius ? p : c + v * (s.Radius / d);
-        }
-
-        internal static bool Contains(in PhysicsShape s, Vector3 p)
-        {
-            if (s.Kind == ShapeKind.Box) return BoxContains(s, p);
-            return (p - ClosestOnSegment(p, s.A, s.B)).sqrMagnitude <= s.Radius * s.Radius;
         }
 
         // ---------- rays ----------
@@ -419,23 +407,6 @@ namespace UnityEngine
             direction = Vector3.zero;
             depth = 0f;
             return false;
-        }
-
-        /// <summary>A contact point between two touching shapes: on the surface of the shape met by the other's core.</summary>
-        internal static Vector3 ContactPoint(in PhysicsShape x, in PhysicsShape y)
-        {
-            if (x.Kind == ShapeKind.Round) return RoundContact(x, y);
-            if (y.Kind == ShapeKind.Round) return RoundContact(y, x);
-            return (ClosestOnBox(y, x.Center) + ClosestOnBox(x, y.Center)) * 0.5f;
-        }
-
-        private static Vector3 RoundContact(in PhysicsShape round, in PhysicsShape other)
-        {
-            Distance(round.A, round.B, round.Radius, other, out var qp, out var sp);
-            if (other.Kind == ShapeKind.Box) return sp;
-            var v = qp - sp;
-            var d = v.magnitude;
-            return d > 1e-6f ? sp + v * (Mathf.Min(other.Radius, d) / d) : sp;
         }
 
         private static bool RoundPenetration(in PhysicsShape x, in PhysicsShape y, out Vector3 direction, out float depth)

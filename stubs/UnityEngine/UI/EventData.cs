@@ -10,9 +10,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData : AbstractEventData
     {
-        private readonly EventSystem _eventSystem;
-
-        public BaseEventData(EventSystem eventSystem) => _eventSystem = eventSystem;
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     /// <summary>One pointer (mouse or touch) event; the device side (a test or the Player) fills it and sends it with ExecuteEvents.</summary>
@@ -20,15 +18,13 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left,
-            Right
+            Left
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public int pointerId { get; set; } = -1;
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public InputButton button { get; set; }
         public bool useDragThreshold { get; set; } = true;
 
