@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Texture2D: a texture with real pixel storage (SetPixel/GetPixel; Apply has nothing to upload).
+// Stand-in for UnityEngine.Texture2D: a texture holding its pixels (SetPixel; Apply has nothing to upload).
 using System;
 
 namespace UnityEngine
@@ -30,7 +30,7 @@ namespace UnityEngine
         /// <summary>Writes one pixel; coordinates outside the texture wrap around.</summary>
         public void SetPixel(int x, int y, Color color) => _pixels[Index(x, y)] = color;
 
-        /// <summary>Nothing to upload: the pixels are already what GetPixel reads.</summary>
+        /// <summary>Nothing to upload: no renderer reads the pixels.</summary>
         public void Apply() { }
 
         private int Index(int x, int y)
