@@ -44,8 +44,6 @@ namespace Solbetor.GameFlow
             }
         }
 
-        public YuGfGamePlayState GamePlay => _gamePlay;
-
         public bool IsPaused => _gamePlay == YuGfGamePlayState.Pause;
 
         public bool IsPlaying => _gamePlay == YuGfGamePlayState.Playing;
