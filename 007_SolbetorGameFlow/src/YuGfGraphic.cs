@@ -29,18 +29,13 @@ namespace Solbetor.GameFlow
             set
             {
                 _graphicResolution = value;
-                switch (value)
+                (int width, int height) = value switch
                 {
-                    case YuGfGraphicResolution.R1600x900:
-                        Screen.SetResolution(1600, 900, Screen.fullScreen);
-                        break;
-                    case YuGfGraphicResolution.R1280x720:
-                        Screen.SetResolution(1280, 720, Screen.fullScreen);
-                        break;
-                    default:
-                        Screen.SetResolution(1920, 1080, Screen.fullScreen);
-                        break;
-                }
+                    YuGfGraphicResolution.R1600x900 => (1600, 900),
+                    YuGfGraphicResolution.R1280x720 => (1280, 720),
+                    _ => (1920, 1080),
+                };
+                Screen.SetResolution(width, height, Screen.fullScreen);
             }
         }
     }
