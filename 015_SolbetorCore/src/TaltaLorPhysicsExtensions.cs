@@ -129,8 +129,7 @@ namespace Solbetor.Core
         public static void ExtGetPointsAndRadius(this CapsuleCollider capsule, out Vector3 p0, out Vector3 p1, out float radius)
         {
             Transform t = capsule.transform;
-            Vector3 scale = t.lossyScale;
-            scale = new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z));
+            Vector3 scale = t.lossyScale.ExtAbs();
 
             Vector3 axis;
             float axisScale;
@@ -169,8 +168,7 @@ namespace Solbetor.Core
         /// </summary>
         public static float ExtGetRadius(this Collider collider)
         {
-            Vector3 scale = collider.transform.lossyScale;
-            scale = new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z));
+            Vector3 scale = collider.transform.lossyScale.ExtAbs();
 
             switch (collider)
             {
