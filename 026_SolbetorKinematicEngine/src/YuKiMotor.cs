@@ -182,7 +182,7 @@ namespace Solbetor.Kinematic.Engine
                 CharacterMotor.UpdateVelocity(ref velocity, deltaTime);
                 BaseVelocity = velocity;
 
-                Move((BaseVelocity + AttachedRigidBodyVelocity) * deltaTime);
+                Move(Velocity * deltaTime);
 
                 transform.SetPositionAndRotation(_transientPosition, _transientRotation);
             }
