@@ -251,9 +251,7 @@ namespace Solbetor.Kinematic.Engine
                 return;
             }
 
-            var report = new HitStabilityReport { IsStable = IsStableNormal(hit.normal) };
-            CharacterMotor.ProcessHitStabilityReport(hit.collider, hit.normal, hit.point, _transientPosition,
-                _transientRotation, ref report);
+            var report = StabilityReport(hit);
             status.FoundAnyGround = true;
             status.IsStableOnGround = report.IsStable;
             status.GroundNormal = status.InnerGroundNormal = status.OuterGroundNormal = hit.normal;
@@ -291,9 +289,7 @@ namespace Solbetor.Kinematic.Engine
                 var advance = Mathf.Max(0f, hit.distance - SkinWidth);
                 _transientPosition += direction * advance;
 
-                var report = new HitStabilityReport { IsStable = IsStableNormal(hit.normal) };
-                CharacterMotor.ProcessHitStabilityReport(hit.collider, hit.normal, hit.point, _transientPosition,
-                    _transientRotation, ref report);
+                var report = StabilityReport(hit);
                 CharacterMotor.MovementHit(hit.collider, hit.normal, hit.point, ref report);
 
                 // Grounded, an unstable hit is a wall: slide along it without climbing it.
@@ -341,7 +337,14 @@ namespace Solbetor.Kinematic.Engine
         private bool IsValid(Collider other) =>
             other && other != Capsule && (CharacterMotor == null || CharacterMotor.CanCollideWith(other));
 
-        private bool IsStableNormal(Vector3 normal) => Vector3.Angle(CharacterUp, normal) < settings.maxStableSlopeAngle;
+        /// <summary>The hit's stability by slope, as the character then judges it at the current pose.</summary>
+        private HitStabilityReport StabilityReport(RaycastHit hit)
+        {
+            var report = new HitStabilityReport { IsStable = Vector3.Angle(CharacterUp, hit.normal) < settings.maxStableSlopeAngle };
+            CharacterMotor.ProcessHitStabilityReport(hit.collider, hit.normal, hit.point, _transientPosition,
+                _transientRotation, ref report);
+            return report;
+        }
 
         private void CapsulePoints(Vector3 position, Quaternion rotation, out Vector3 bottom, out Vector3 top)
         {
