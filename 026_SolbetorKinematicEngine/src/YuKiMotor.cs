@@ -233,7 +233,8 @@ namespace Solbetor.Kinematic.Engine
         private void ProbeGround(float deltaTime)
         {
             LastGroundingStatus = GroundingStatus;
-            var status = new YuKiGroundingReport { GroundNormal = CharacterUp, InnerGroundNormal = CharacterUp, OuterGroundNormal = CharacterUp };
+            var up = CharacterUp;
+            var status = new YuKiGroundingReport { GroundNormal = up, InnerGroundNormal = up, OuterGroundNormal = up };
             AttachedRigidbody = null;
             if (_unGroundTime > 0f)
             {
@@ -243,7 +244,6 @@ namespace Solbetor.Kinematic.Engine
                 return;
             }
 
-            var up = CharacterUp;
             var reach = 3f * SkinWidth + (LastGroundingStatus.IsStableOnGround ? GroundSnapDistance : 0f);
             if (!_groundingEnabled || !Sweep(_transientPosition + up * SkinWidth, -up, reach, out var hit))
             {
