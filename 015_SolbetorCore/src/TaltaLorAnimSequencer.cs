@@ -161,7 +161,7 @@ namespace Solbetor.Core
                 Debug.Log($"{nameof(TaltaLorAnimSequencer)} : play {clip.State.Name} (layer {clip.State.Layer}, transition {clip.Transition}, offset {clip.TimeOffset})");
             }
 
-            _animator.CrossFade(clip.State.Hash, clip.Transition, clip.State.Layer, clip.TimeOffset);
+            _animator.ExtCrossFade(clip.State, clip.Transition, clip.TimeOffset);
         }
 
         /// <summary>
