@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace Solbetor.Core
 {
     /// <summary>
@@ -12,11 +10,7 @@ namespace Solbetor.Core
         /// </summary>
         public bool Visible
         {
-            set
-            {
-                Cursor.visible = value;
-                Cursor.lockState = value ? CursorLockMode.None : CursorLockMode.Locked;
-            }
+            set => TaltaLorApplicationHelper.CursorVisible(value);
         }
     }
 }
