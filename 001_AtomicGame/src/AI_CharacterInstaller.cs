@@ -37,11 +37,9 @@ namespace Atomic.Game
 
         private bool CapsuleCast(Vector3 point)
         {
-            var center = _capsule.transform.TransformPoint(_capsule.center);
-            var half = Vector3.up * Mathf.Max(0f, _capsule.height * 0.5f - _capsule.radius);
-            var dir = point - center;
-            dir.y = 0f;
-            return Physics.CapsuleCast(center - half, center + half, _capsule.radius, dir.normalized, dir.magnitude, _obstacleMask, QueryTriggerInteraction.Ignore);
+            _capsule.ExtGetPointsAndRadius(out var bottom, out var top, out var radius);
+            var dir = (point - (bottom + top) * 0.5f).ExtWithZeroY();
+            return Physics.CapsuleCast(bottom, top, radius, dir.normalized, dir.magnitude, _obstacleMask, QueryTriggerInteraction.Ignore);
         }
     }
 }
