@@ -1,5 +1,6 @@
 using Atomic.Elements;
 using Atomic.Entities;
+using Solbetor.Core;
 using UnityEngine;
 
 namespace Atomic.Game {
@@ -11,34 +12,36 @@ namespace Atomic.Game {
         private IExpression<bool> _condition;
         private Ai_VisionSensorController _vision;
         private IReactiveVariable<IGameEntity> _target;
-        private float _targetTimer;
-        private float _fleeTimer;
+        private TaltaLorRandomCooldown _targetCooldown;
+        private TaltaLorRandomCooldown _fleeCooldown;
 
         public void Init(IGameEntity entity) {
             _condition = entity.GetValue(Ai_Api.Ai_Condition);
             _vision = entity.GetValue(Ai_Api.Ai_VisionSensor);
             _target = entity.GetValue(Ai_Api.Ai_Target);
+            _targetCooldown = RandomCooldown(entity, Ai_Api.Ai_TargetSensorCooldownMin, Ai_Api.Ai_TargetSensorCooldownMax);
+            _fleeCooldown = RandomCooldown(entity, Ai_Api.Ai_FleeSensorCooldownMin, Ai_Api.Ai_FleeSensorCooldownMax);
         }
 
         public void FixedTick(IGameEntity entity, float deltaTime) {
             if (!_condition.Invoke()) return;
 
-            _targetTimer -= deltaTime;
-            if (_targetTimer <= 0f) {
-                _targetTimer = RandomCooldown(entity, Ai_Api.Ai_TargetSensorCooldownMin, Ai_Api.Ai_TargetSensorCooldownMax);
+            _targetCooldown.Tick(deltaTime);
+            if (_targetCooldown.IsCompleted()) {
+                _targetCooldown.ResetTime();
                 SenseTarget(entity);
             }
 
             if (!entity.GetValue(Ai_Api.Ai_FleeEnabled).Value) return;
-            _fleeTimer -= deltaTime;
-            if (_fleeTimer <= 0f) {
-                _fleeTimer = RandomCooldown(entity, Ai_Api.Ai_FleeSensorCooldownMin, Ai_Api.Ai_FleeSensorCooldownMax);
+            _fleeCooldown.Tick(deltaTime);
+            if (_fleeCooldown.IsCompleted()) {
+                _fleeCooldown.ResetTime();
                 SenseFlee(entity);
             }
         }
 
-        private static float RandomCooldown(IGameEntity entity, ValueKey<IGameEntity, IValue<float>> min, ValueKey<IGameEntity, IValue<float>> max) {
-            return Random.Range(entity.GetValue(min).Value, entity.GetValue(max).Value);
+        private static TaltaLorRandomCooldown RandomCooldown(IGameEntity entity, ValueKey<IGameEntity, IValue<float>> min, ValueKey<IGameEntity, IValue<float>> max) {
+            return new TaltaLorRandomCooldown(entity.GetValue(min).Value, entity.GetValue(max).Value);
         }
 
         /// <summary>
