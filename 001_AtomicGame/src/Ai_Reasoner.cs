@@ -79,8 +79,7 @@ namespace Atomic.Game {
 
             var transform = entity.GetTransform();
             var source = _vision.Targets[0].position;
-            var away = transform.position - source;
-            away.y = 0f;
+            var away = (transform.position - source).ExtWithZeroY();
             if (away.sqrMagnitude <= Mathf.Epsilon) away = -transform.forward;
 
             entity.GetValue(Ai_Api.Ai_FleeSourcePoint).Value = source;

@@ -1,4 +1,5 @@
 using Atomic.Entities;
+using Solbetor.Core;
 using UnityEngine;
 
 namespace Atomic.Game {
@@ -47,8 +48,7 @@ namespace Atomic.Game {
         }
 
         public static void Ai_RotateTo(this IGameEntity entity, Vector3 point) {
-            var dir = point - entity.GetTransform().position;
-            dir.y = 0f;
+            var dir = (point - entity.GetTransform().position).ExtWithZeroY();
             entity.GetRotateCommand().Invoke(dir.normalized);
         }
 
