@@ -7,13 +7,8 @@ namespace SampleGame
     /// </summary>
     public sealed class StubEffect : Effect
     {
-        private readonly StubEffectConfig _config;
-        private readonly IGameEntity _target;
-
         public StubEffect(StubEffectConfig config, IGameEntity target)
         {
-            _config = config;
-            _target = target;
         }
 
         public override void Update(float deltaTime)
