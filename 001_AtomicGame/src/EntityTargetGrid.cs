@@ -54,8 +54,8 @@ namespace Atomic.Game
             for (var x = min.x; x <= max.x; x++)
             for (var y = min.y; y <= max.y; y++)
                 if (_cells.TryGetValue(new Vector2Int(x, y), out var items))
-                    foreach (var item in items.ToArray())
-                        yield return item;
+                    for (var i = 0; i < items.Count; i++)
+                        yield return items[i];
         }
 
         public void DrawGizmos()
