@@ -139,8 +139,7 @@ namespace Game.Tests
         {
             var block = new MaterialPropertyBlock();
             renderer.GetPropertyBlock(block);
-            var properties = typeof(MaterialPropertyBlock).GetField("Properties", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(block);
-            var colors = (System.Collections.Generic.Dictionary<int, Color>)properties.GetType().GetField("Colors", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(properties);
+            var colors = (System.Collections.Generic.Dictionary<int, Color>)Engine.Get(Engine.Get(block, "Properties"), "Colors");
             return colors.TryGetValue(Shader.PropertyToID("_Color"), out var color) ? color : Color.clear;
         }
 

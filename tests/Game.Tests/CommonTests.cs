@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using AudioEngine;
 using Solbetor.Common;
 using Solbetor.Common.Module;
@@ -138,9 +137,6 @@ namespace Game.Tests
             if (withController) animator.gameObject.AddComponent<TestRagdollController>();
             return animator.gameObject.AddComponent<TaltaLorRagdoll>();
         }
-
-        public static object Get(object target, string field) =>
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
     }
 
     /// <summary>A hit effect as 025 writes them: logs itself, may push what it hit, may end the chain.</summary>
@@ -450,7 +446,7 @@ namespace Game.Tests
             EngineLoop.RunFor(0.15f);
             Assert.Null(seen.Last());
 
-            var ring = (TaltaLorTargetRing)CommonScene.Get(slots, "_meleeRing");
+            var ring = (TaltaLorTargetRing)Engine.Get(slots, "_meleeRing");
             Assert.Equal(18, ring.Slots.Count);
             Assert.All(ring.Slots, s => Assert.Equal(12f, Vector3.Distance(s.Position, near.transform.position), 3));
         }
@@ -516,7 +512,7 @@ namespace Game.Tests
             speed = 4.2f;
             panels.UpdateItems();
             Assert.Equal("4.2", row.text.text);
-            var panelRect = (RectTransform)CommonScene.Get(panels.rightBottom, "_panelRect");
+            var panelRect = (RectTransform)Engine.Get(panels.rightBottom, "_panelRect");
             Assert.Equal(new Vector2(1f, 0f), panelRect.anchorMin);
             Assert.Same(canvas.transform, panelRect.parent);
             Assert.True(row.text.transform.IsChildOf(panelRect));

@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         private static UnityEvent FinishEvent(CutsceneListener listener) =>
-            (UnityEvent)typeof(CutsceneListener).GetField("finishEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(listener);
+            (UnityEvent)Engine.Get(listener, "finishEvent");
 
         [Fact]
         public void DirectorPlaysTheCutsceneThroughItsMarkerReactionToTheEnd()

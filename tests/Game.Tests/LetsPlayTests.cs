@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Atomic.Elements;
 using Atomic.Entities;
 using AtomicEntities.GameEntity.Core;
@@ -39,9 +38,6 @@ namespace Game.Tests
         public Material Stone, LavaMaterial, Outline;
         public List<CollectZone> Coins = new();
         public readonly List<string> Log = new();
-
-        public static T Field<T>(object target, string name) =>
-            (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
         public static TaltaLorTriggerDispatcher Trigger(GameObject root, string name, Vector3 position)
         {
@@ -124,8 +120,8 @@ namespace Game.Tests
             var sessionGo = Engine.Child(r.Root, "Session");
             var sessionInstaller = ElementsScene.Add<PlaySessionContextInstaller>(sessionGo,
                 ("_playSessionRuleConfig", new ReactiveVariable<PlaySessionRuleConfig>(config)));
-            Engine.Set(Field<object>(sessionInstaller, "_cancelZone"), "_triggerDispatcher", r.Cancel);
-            Engine.Set(Field<object>(sessionInstaller, "_finishZone"), "_triggerDispatcher", r.Finish);
+            Engine.Set(Engine.Get(sessionInstaller, "_cancelZone"), "_triggerDispatcher", r.Cancel);
+            Engine.Set(Engine.Get(sessionInstaller, "_finishZone"), "_triggerDispatcher", r.Finish);
             var sessionView = ElementsScene.Add<PlaySessionContextViewInstaller>(sessionGo,
                 ("_cancelZone", r.Cancel.gameObject), ("_finishZone", r.Finish.gameObject), ("_inGameCanvas", r.InGame),
                 ("_cancelCanvas", r.CancelView), ("_completeCanvas", r.CompleteView));
@@ -134,9 +130,9 @@ namespace Game.Tests
 
             var roomGo = Engine.Child(r.Root, "Room");
             var roomInstaller = ElementsScene.Add<PlayRoomContextInstaller>(roomGo, ("_startPoints", r.StartPoints));
-            Engine.Set(Field<object>(roomInstaller, "_joinZone"), "_triggerDispatcher", r.Join);
-            var timer = Field<object>(roomInstaller, "_timer");
-            void Hook(string field, string entry) => Field<UnityEvent>(timer, field).AddListener(() => r.Log.Add(entry));
+            Engine.Set(Engine.Get(roomInstaller, "_joinZone"), "_triggerDispatcher", r.Join);
+            var timer = Engine.Get(roomInstaller, "_timer");
+            void Hook(string field, string entry) => ((UnityEvent)Engine.Get(timer, field)).AddListener(() => r.Log.Add(entry));
             Hook("_onTimerStarted", "start");
             Hook("_onTimerSecondTick", "s");
             Hook("_onTimerThreeTick", "3");

@@ -94,9 +94,7 @@ namespace Game.Tests
         }
 
         private static bool CapsuleCollision(YuLsAnimatorCharacter character) =>
-            (bool)typeof(Solbetor.Kinematic.Engine.YuKiMotor)
-                .GetField("_capsuleCollisionEnabled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .GetValue(character.MotorCharacter.Motor);
+            (bool)Engine.Get(character.MotorCharacter.Motor, "_capsuleCollisionEnabled");
 
         [Fact]
         public void JumpForwardAtALedgeMantlesOntoItAndOnOpenGroundJumps()

@@ -369,7 +369,7 @@ namespace Game.Tests
             {
                 var gun = CommonTests.Gun(guns, name, GameAudioBankAPI.ShootGunEvent);
                 gun.weaponKey = name;
-                var shot = ((TaltaLorShootConfigSo)CommonScene.Get(gun, "configSo")).weaponConfigArgs;
+                var shot = ((TaltaLorShootConfigSo)Engine.Get(gun, "configSo")).weaponConfigArgs;
                 shot.force = 5f;
                 shot.forceMode = ForceMode.VelocityChange;
             }
