@@ -50,8 +50,6 @@ namespace Game.Tests
             return row;
         }
 
-        private static TMP_Text Text(GameObject parent, string name = "Text") => Engine.Child(parent, name).AddComponent<TextMeshProUGUI>();
-
         private static YuGfPanelMenu Panel<T>(Flow flow, params (string Field, Object Prefab)[] rows) where T : MonoBehaviour
         {
             var go = Engine.Child(flow.Prefabs, typeof(T).Name);
@@ -86,9 +84,9 @@ namespace Game.Tests
             var buttonPrefab = Row<YuGfButtonMenu>(flow, "ButtonMenu", (b, go) =>
             {
                 Engine.Set(b, "_button", go.AddComponent<Button>());
-                Engine.Set(b, "_text", Text(go));
+                Engine.Set(b, "_text", Engine.Text(go));
             });
-            var titlePrefab = Row<YuGfTitleMenu>(flow, "TitleMenu", (t, go) => Engine.Set(t, "_text", Text(go)));
+            var titlePrefab = Row<YuGfTitleMenu>(flow, "TitleMenu", (t, go) => Engine.Set(t, "_text", Engine.Text(go)));
             var canvasGo = Engine.Child(flow.Prefabs, "MenuCanvas");
             var canvas = canvasGo.AddComponent<Canvas>();
             var menuCanvas = canvasGo.AddComponent<YuGfMenuCanvas>();
@@ -99,10 +97,10 @@ namespace Game.Tests
             foreach (var image in new[] { "_backgroundImage", "_headerImage", "_footerImage" })
                 Engine.Set(menuCanvas, image, Engine.Child(canvasGo, image).AddComponent<Image>());
 
-            var toggle = Row<YuGfToggle>(flow, "Toggle", (t, go) => (t.toggle, t.label) = (go.AddComponent<Toggle>(), Text(go)));
-            var slider = Row<YuGfSliderWithVolume>(flow, "Slider", (s, go) => (s.slider, s.label, s.volume) = (go.AddComponent<Slider>(), Text(go), Text(go, "Volume")));
-            var dropdown = Row<YuGfDropdown>(flow, "Dropdown", (d, go) => (d.dropdown, d.label, d.dropdownLabel) = (go.AddComponent<TMP_Dropdown>(), Text(go), Text(go, "Caption")));
-            var button = Row<YuGfButton>(flow, "Button", (b, go) => (b.button, b.label) = (go.AddComponent<Button>(), Text(go)));
+            var toggle = Row<YuGfToggle>(flow, "Toggle", (t, go) => (t.toggle, t.label) = (go.AddComponent<Toggle>(), Engine.Text(go)));
+            var slider = Row<YuGfSliderWithVolume>(flow, "Slider", (s, go) => (s.slider, s.label, s.volume) = (go.AddComponent<Slider>(), Engine.Text(go), Engine.Text(go, "Volume")));
+            var dropdown = Row<YuGfDropdown>(flow, "Dropdown", (d, go) => (d.dropdown, d.label, d.dropdownLabel) = (go.AddComponent<TMP_Dropdown>(), Engine.Text(go), Engine.Text(go, "Caption")));
+            var button = Row<YuGfButton>(flow, "Button", (b, go) => (b.button, b.label) = (go.AddComponent<Button>(), Engine.Text(go)));
             flow.SoundsPanel = Panel<YuGfSoundsPanel>(flow, ("_sliderWithVolumePrefab", slider), ("_togglePrefab", toggle));
             flow.GraphicPanel = Panel<YuGfGraphicPanel>(flow, ("_togglePrefab", toggle), ("_dropdownPrefab", dropdown), ("_sliderWithVolumePrefab", slider));
             flow.DebugPanel = Panel<YuGfDebugPanel>(flow, ("_togglePrefab", toggle), ("_dropdownPrefab", dropdown));
@@ -156,7 +154,7 @@ namespace Game.Tests
             Engine.Set(sceneManager, "_sceneLoadingEffect", Engine.Child(flow.LoadingCanvas, "Effect").AddComponent<YuGfSceneLoadingEffect>());
             var music = root.AddComponent<YuGfMusic>();
             Engine.Set(music, "_audioSource", flow.Music = Engine.Child(root, "Music").AddComponent<AudioSource>());
-            Engine.Set(root.AddComponent<YuGfFps>(), "_fpsText", Text(root, "Fps"));
+            Engine.Set(root.AddComponent<YuGfFps>(), "_fpsText", Engine.Text(root, "Fps"));
             root.AddComponent<YuGfDebug>();
             root.AddComponent<YuGfGraphic>();
             root.AddComponent<YuGfTimeScale>();

@@ -10,7 +10,6 @@ using Solbetor.Core;
 using Solbetor.GameFlow;
 using Solbetor.Kinematic.Engine;
 using Solbetor.QuickOutline;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -46,8 +45,6 @@ namespace Game.Tests
             go.AddComponent<BoxCollider>().isTrigger = true;
             return go.AddComponent<TaltaLorTriggerDispatcher>();
         }
-
-        private static TMP_Text Text(GameObject parent, string name) => Engine.Child(parent, name).AddComponent<TextMeshProUGUI>();
 
         private static T Panel<T>(GameObject root, string name) where T : BasePlaySessionView
         {
@@ -104,13 +101,13 @@ namespace Game.Tests
             r.Finish = Trigger(r.Root, "FinishZone", new Vector3(5f, 1f, 0f));
             r.StartPoints = Engine.Child(r.Root, "StartPoints", new Vector3(0f, 0f, -4f)).AddComponent<TaltaLorStartPoints>();
             r.InGame = Panel<PlaySessionInGameView>(r.Root, "InGamePanel");
-            (r.InGame.titleText, r.InGame.taskText) = (Text(r.InGame.rootView, "Title"), Text(r.InGame.rootView, "Task"));
-            (r.InGame.scoreText, r.InGame.timerText) = (Text(r.InGame.rootView, "Score"), Text(r.InGame.rootView, "Timer"));
+            (r.InGame.titleText, r.InGame.taskText) = (Engine.Text(r.InGame.rootView, "Title"), Engine.Text(r.InGame.rootView, "Task"));
+            (r.InGame.scoreText, r.InGame.timerText) = (Engine.Text(r.InGame.rootView, "Score"), Engine.Text(r.InGame.rootView, "Timer"));
             r.CancelView = Panel<PlaySessionCancelView>(r.Root, "CancelPanel");
-            r.CancelView.scoreText = Text(r.CancelView.rootView, "Score");
+            r.CancelView.scoreText = Engine.Text(r.CancelView.rootView, "Score");
             r.CompleteView = Panel<PlaySessionCompleteView>(r.Root, "CompletePanel");
-            (r.CompleteView.timeText, r.CompleteView.lavaHitsText) = (Text(r.CompleteView.rootView, "Time"), Text(r.CompleteView.rootView, "LavaHits"));
-            r.CompleteView.collectedText = Text(r.CompleteView.rootView, "Collected");
+            (r.CompleteView.timeText, r.CompleteView.lavaHitsText) = (Engine.Text(r.CompleteView.rootView, "Time"), Engine.Text(r.CompleteView.rootView, "LavaHits"));
+            r.CompleteView.collectedText = Engine.Text(r.CompleteView.rootView, "Collected");
 
             var config = ScriptableObject.CreateInstance<FloorIsLavaSessionRuleConfig>();
             Engine.Set(config, "_lavaMaterial", r.LavaMaterial);
