@@ -36,6 +36,15 @@ namespace Game.Tests
             return entity;
         }
 
+        /// <summary>The human motor as a character holds it: the motor, its controller and the animator behaviour, installed.</summary>
+        public static HumanMotorInstaller HumanMotor(GameObject go)
+        {
+            go.AddComponent<YuKiMotor>();
+            var human = go.AddComponent<YuKiHumanMotorBehaviour>();
+            var humanAnimator = Add<YuKiHumanAnimatorBehaviour>(go, ("_humanMotorBehaviour", human), ("_animator", go.AddComponent<Animator>()));
+            return Add<HumanMotorInstaller>(go, ("_humanAnimatorBehaviour", humanAnimator));
+        }
+
         public static Interactable Interactable(float cooldown)
         {
             var interactable = new Interactable();

@@ -58,13 +58,11 @@ namespace Game.Tests
         public static SceneGameEntity Player(GameObject root, string name, Vector3 position)
         {
             var go = Engine.Child(root, name, position);
-            go.AddComponent<YuKiMotor>();
-            var human = go.AddComponent<YuKiHumanMotorBehaviour>();
-            var humanAnimator = ElementsScene.Add<YuKiHumanAnimatorBehaviour>(go, ("_humanMotorBehaviour", human), ("_animator", go.AddComponent<Animator>()));
+            var humanMotor = ElementsScene.HumanMotor(go);
             var interactZone = new InteractZone();
             Engine.Set(interactZone, "_capsuleCollider", go.GetComponent<CapsuleCollider>());
             return ElementsScene.Entity(go,
-                ElementsScene.Add<HumanMotorInstaller>(go, ("_humanAnimatorBehaviour", humanAnimator)),
+                humanMotor,
                 ElementsScene.Add<InteractZoneInstaller>(go, ("_interactZone", interactZone)));
         }
 

@@ -48,13 +48,10 @@ namespace Game.Tests
         public static GameObject PredictedPlayer()
         {
             var go = Engine.Prefab("Player");
-            go.AddComponent<YuKiMotor>();
-            var motor = go.AddComponent<YuKiHumanMotorBehaviour>();
-            var humanAnimator = ElementsScene.Add<YuKiHumanAnimatorBehaviour>(go, ("_humanMotorBehaviour", motor), ("_animator", go.AddComponent<Animator>()));
             var entity = ElementsScene.Entity(go,
                 ElementsScene.Add<TransformInstaller>(go, ("_transform", go.transform)),
                 ElementsScene.Add<SelectInstaller>(go),
-                ElementsScene.Add<HumanMotorInstaller>(go, ("_humanAnimatorBehaviour", humanAnimator)));
+                ElementsScene.HumanMotor(go));
             go.AddComponent<NetworkObject>();
             go.AddComponent<YuGnoPlayerSpawnerTarget>();
             ElementsScene.Add<YuGnoPlayerNetworkBehaviour>(go, ("_gameEntity", entity));

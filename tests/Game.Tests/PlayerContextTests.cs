@@ -43,13 +43,10 @@ namespace Game.Tests
         internal static SceneGameEntity CharacterPrefab(GameObject prefabs)
         {
             var go = Engine.Child(prefabs, "Character");
-            go.AddComponent<YuKiMotor>();
-            var human = go.AddComponent<YuKiHumanMotorBehaviour>();
-            var humanAnimator = ElementsScene.Add<YuKiHumanAnimatorBehaviour>(go, ("_humanMotorBehaviour", human), ("_animator", go.AddComponent<Animator>()));
             return ElementsScene.Entity(go,
                 ElementsScene.Add<TransformInstaller>(go, ("_transform", go.transform)),
                 ElementsScene.Add<ControlInstaller>(go, ("_control", new Control())),
-                ElementsScene.Add<HumanMotorInstaller>(go, ("_humanAnimatorBehaviour", humanAnimator)));
+                ElementsScene.HumanMotor(go));
         }
 
         /// <summary>A camera rig prefab that nothing drives but its owner.</summary>
