@@ -76,14 +76,6 @@ namespace Game.Tests
             .Select(s => (s.transform.Find("Icon").GetComponent<Image>().sprite, s.transform.Find("Stack").GetComponent<TextMeshProUGUI>().text))
             .ToArray();
 
-        private static void Tap(string key)
-        {
-            Keyboard.current.Press(key);
-            EngineLoop.Step();
-            Keyboard.current.Release(key);
-            EngineLoop.Step();
-        }
-
         [Fact]
         public void TheTradeScreenShowsIconsAndStacksMovesOneUnitOnEAndTheFocusOnDAndLeavesTheSourcesUnchanged()
         {
@@ -117,14 +109,14 @@ namespace Game.Tests
             Assert.Equal(new[] { (coin.Icon, "50") }, Shown(panels[3]));
             Assert.Empty(Shown(panels[1]));
 
-            Tap("D");
-            Tap("E");
+            Engine.Tap("D");
+            Engine.Tap("E");
 
             Assert.Equal(new[] { (sword.Icon, "1"), (apple.Icon, "2") }, Shown(panels[0]));
             Assert.Equal(new[] { (apple.Icon, "1") }, Shown(panels[1]));
 
-            Tap("D");
-            Tap("E");
+            Engine.Tap("D");
+            Engine.Tap("E");
 
             Assert.Equal(new[] { (sword.Icon, "1"), (apple.Icon, "3") }, Shown(panels[0]));
             Assert.Empty(Shown(panels[1]));

@@ -9,7 +9,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
-using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -207,15 +206,6 @@ namespace Game.Tests
             EngineLoop.Step();
         }
 
-        /// <summary>Esc on the keyboard: the Pause action of whichever map is on.</summary>
-        private static void PressPause()
-        {
-            Keyboard.current.Press("Pause");
-            EngineLoop.Step();
-            Keyboard.current.Release("Pause");
-            EngineLoop.Step();
-        }
-
         [Fact]
         public void BootOpensTheTitleMenuWithLocalizedButtonsAndStartLoadsTheFirstLevel()
         {
@@ -273,7 +263,7 @@ namespace Game.Tests
     
         private static T Open<T>(params string[] path) where T : Component
         {
-            PressPause();
+            Engine.Tap("Pause");
             foreach (var title in path) Click(title);
             return Object.FindAnyObjectByType<T>(FindObjectsInactive.Exclude);
         }
@@ -283,7 +273,7 @@ namespace Game.Tests
         {
             InLevel();
 
-            PressPause();
+            Engine.Tap("Pause");
 
             Assert.True(YuGfGameFlow.Instance.IsPaused);
             Assert.Equal(0f, Time.timeScale);
@@ -291,13 +281,13 @@ namespace Game.Tests
             Assert.Equal(new[] { "Resume", "Next", "Restart", "Level", "Settings", "Main menu" }, MenuButtons().Select(Title));
             YuGfDebug.Instance.TimeScale = YuGfDebug.YuGfDebugTimeScale.X2;
 
-            PressPause();
+            Engine.Tap("Pause");
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
             Assert.Equal(2f, Time.timeScale);
             Assert.True(YuInInput.PlayerDefault.IsPlayerInputEnabled);
             Assert.False(OpenCanvasExists());
 
-            PressPause();
+            Engine.Tap("Pause");
             Click("Resume");
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
             Assert.False(OpenCanvasExists());
@@ -311,14 +301,14 @@ namespace Game.Tests
         {
             InLevel();
 
-            PressPause();
+            Engine.Tap("Pause");
             Click("Restart");
             Assert.Equal(YuGfGameFlowState.Loading, YuGfGameFlow.Instance.GameFlow);
             EngineLoop.RunFor(3.2f);
             Assert.Equal(Levels[0], SceneManager.GetActiveScene().name);
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
 
-            PressPause();
+            Engine.Tap("Pause");
             Click("Main menu");
             EngineLoop.RunFor(2.2f);
 
@@ -333,7 +323,7 @@ namespace Game.Tests
             InLevel(1);
             Assert.Equal(Levels[1], SceneManager.GetActiveScene().name);
 
-            PressPause();
+            Engine.Tap("Pause");
             EngineLoop.Step();
 
             var buttons = MenuButtons();
@@ -396,7 +386,7 @@ namespace Game.Tests
             var dropdowns = Object.FindAnyObjectByType<YuGfDebugPanel>(FindObjectsInactive.Exclude).GetComponentsInChildren<YuGfDropdown>();
             dropdowns[0].dropdown.value = dropdowns[0].dropdown.options.FindIndex(o => o.text == "Limit60");
             dropdowns[2].dropdown.value = 1;
-            PressPause();
+            Engine.Tap("Pause");
 
             Assert.Equal(60, Application.targetFrameRate);
             Assert.Equal(0.25f, Time.timeScale);
@@ -420,7 +410,7 @@ namespace Game.Tests
         public void LocaleButtonSwitchesToRussianAndGoesBackALevel()
         {
             InLevel();
-            PressPause();
+            Engine.Tap("Pause");
             Click("Settings");
 
             Click("Русский");
@@ -578,13 +568,13 @@ namespace Game.Tests
         {
             var flow = InLevel();
             flow.PauseButtons.buttonDefs = new[] { Panel("Empty", null), Def("Resume", YuGfButtonDefAction.ResumeGame) };
-            PressPause();
+            Engine.Tap("Pause");
 
             Click("Empty");
             Click("Resume");
 
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
-            PressPause();
+            Engine.Tap("Pause");
             Assert.Equal(new[] { "Empty", "Resume" }, MenuButtons().Select(Title));
         }
 
@@ -611,7 +601,7 @@ namespace Game.Tests
             listener.Subscribe();
 
             InLevel();
-            PressPause();
+            Engine.Tap("Pause");
             listener.Unsubscribe();
 
             Assert.Equal(new[] { (YuGfGamePlayState.None, YuGfGamePlayState.Playing), (YuGfGamePlayState.Playing, YuGfGamePlayState.Pause) }, seen);

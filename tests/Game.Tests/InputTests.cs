@@ -121,19 +121,11 @@ namespace Game.Tests
             var pause = root.AddComponent<YuInPauseInputMono>();
             root.SetActive(true);
 
-            void TapP()
-            {
-                Keyboard.current.Press("KeyP");
-                EngineLoop.Step();
-                Keyboard.current.Release("KeyP");
-                EngineLoop.Step();
-            }
-
-            TapP();
+            Engine.Tap("KeyP");
             Assert.Equal(0f, Time.timeScale);
-            TapP();
+            Engine.Tap("KeyP");
             Assert.Equal(1f, Time.timeScale);
-            TapP();
+            Engine.Tap("KeyP");
             pause.enabled = false;
             Assert.Equal(1f, Time.timeScale);
         }
