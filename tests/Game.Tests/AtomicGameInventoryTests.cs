@@ -63,9 +63,9 @@ namespace Game.Tests
             for (var i = 0; i < panels.Length; i++)
             {
                 var binding = Activator.CreateInstance(bindingType);
-                bindingType.GetField("type").SetValue(binding, (InventoryTradeUiView.ViewType)i);
-                bindingType.GetField("view").SetValue(binding, panels[i]);
-                bindingType.GetField("settings").SetValue(binding, new InventoryUiSettings { columns = 2, rows = 2 });
+                Engine.Set(binding, "type", (InventoryTradeUiView.ViewType)i);
+                Engine.Set(binding, "view", panels[i]);
+                Engine.Set(binding, "settings", new InventoryUiSettings { columns = 2, rows = 2 });
                 bindings.SetValue(binding, i);
             }
             Engine.Set(tradeView, "_bindings", bindings);
