@@ -122,14 +122,6 @@ namespace Game.Tests
             manager.StartHost();
             return manager;
         }
-
-        /// <summary>Holds a device control for a few frames, then lets it go.</summary>
-        public static void Tap(string control, int frames = 1)
-        {
-            Keyboard.current.Press(control);
-            EngineLoop.Step(frames);
-            Keyboard.current.Release(control);
-        }
     }
 
     public class NetworkTests
@@ -228,13 +220,13 @@ namespace Game.Tests
             EngineLoop.RunFor(0.5f);
             Assert.True(motor.Motor.GroundingStatus.IsStableOnGround);
 
-            NetworkScene.Tap("Interact");
-            EngineLoop.Step(2);
+            Engine.Tap("Interact");
+            EngineLoop.Step();
             Assert.Equal(new IGameEntity[] { player.GetComponent<SceneGameEntity>() }, interactions);
 
             var ground = player.transform.position.y;
-            NetworkScene.Tap("Jump");
-            EngineLoop.Step(4);
+            Engine.Tap("Jump");
+            EngineLoop.Step(3);
             Assert.False(motor.Motor.GroundingStatus.IsStableOnGround);
             Assert.True(player.transform.position.y > ground + 0.1f);
             EngineLoop.RunFor(1f);
