@@ -50,7 +50,7 @@ namespace Game.Tests
             var slot = go.AddComponent<InventoryUiSlot>();
             Engine.Set(slot, "_icon", Engine.Child(go, "Icon").AddComponent<Image>());
             Engine.Set(slot, "_equip", Engine.Child(go, "Equip").AddComponent<Image>());
-            Engine.Set(slot, "_stack", Engine.Child(go, "Stack").AddComponent<TextMeshProUGUI>());
+            Engine.Set(slot, "_stack", Engine.Text(go, "Stack"));
             Engine.Set(slot, "_cursor", Engine.Child(go, "Cursor").AddComponent<Image>());
             return slot;
         }
