@@ -50,7 +50,7 @@ namespace Game.Tests
             var slot = go.AddComponent<InventoryUiSlot>();
             Engine.Set(slot, "_icon", Engine.Child(go, "Icon").AddComponent<Image>());
             Engine.Set(slot, "_equip", Engine.Child(go, "Equip").AddComponent<Image>());
-            Engine.Set(slot, "_stack", Engine.Child(go, "Stack").AddComponent<TextMeshProUGUI>());
+            Engine.Set(slot, "_stack", Engine.Text(go, "Stack"));
             Engine.Set(slot, "_cursor", Engine.Child(go, "Cursor").AddComponent<Image>());
             return slot;
         }
@@ -63,9 +63,9 @@ namespace Game.Tests
             for (var i = 0; i < panels.Length; i++)
             {
                 var binding = Activator.CreateInstance(bindingType);
-                bindingType.GetField("type").SetValue(binding, (InventoryTradeUiView.ViewType)i);
-                bindingType.GetField("view").SetValue(binding, panels[i]);
-                bindingType.GetField("settings").SetValue(binding, new InventoryUiSettings { columns = 2, rows = 2 });
+                Engine.Set(binding, "type", (InventoryTradeUiView.ViewType)i);
+                Engine.Set(binding, "view", panels[i]);
+                Engine.Set(binding, "settings", new InventoryUiSettings { columns = 2, rows = 2 });
                 bindings.SetValue(binding, i);
             }
             Engine.Set(tradeView, "_bindings", bindings);
@@ -75,14 +75,6 @@ namespace Game.Tests
             .Where(s => s.IsNotEmpty())
             .Select(s => (s.transform.Find("Icon").GetComponent<Image>().sprite, s.transform.Find("Stack").GetComponent<TextMeshProUGUI>().text))
             .ToArray();
-
-        private static void Tap(string key)
-        {
-            Keyboard.current.Press(key);
-            EngineLoop.Step();
-            Keyboard.current.Release(key);
-            EngineLoop.Step();
-        }
 
         [Fact]
         public void TheTradeScreenShowsIconsAndStacksMovesOneUnitOnEAndTheFocusOnDAndLeavesTheSourcesUnchanged()
@@ -117,14 +109,14 @@ namespace Game.Tests
             Assert.Equal(new[] { (coin.Icon, "50") }, Shown(panels[3]));
             Assert.Empty(Shown(panels[1]));
 
-            Tap("D");
-            Tap("E");
+            Engine.Tap("D");
+            Engine.Tap("E");
 
             Assert.Equal(new[] { (sword.Icon, "1"), (apple.Icon, "2") }, Shown(panels[0]));
             Assert.Equal(new[] { (apple.Icon, "1") }, Shown(panels[1]));
 
-            Tap("D");
-            Tap("E");
+            Engine.Tap("D");
+            Engine.Tap("E");
 
             Assert.Equal(new[] { (sword.Icon, "1"), (apple.Icon, "3") }, Shown(panels[0]));
             Assert.Empty(Shown(panels[1]));

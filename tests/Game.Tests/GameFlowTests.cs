@@ -9,7 +9,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
-using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -50,8 +49,6 @@ namespace Game.Tests
             return row;
         }
 
-        private static TMP_Text Text(GameObject parent, string name = "Text") => Engine.Child(parent, name).AddComponent<TextMeshProUGUI>();
-
         private static YuGfPanelMenu Panel<T>(Flow flow, params (string Field, Object Prefab)[] rows) where T : MonoBehaviour
         {
             var go = Engine.Child(flow.Prefabs, typeof(T).Name);
@@ -86,9 +83,9 @@ namespace Game.Tests
             var buttonPrefab = Row<YuGfButtonMenu>(flow, "ButtonMenu", (b, go) =>
             {
                 Engine.Set(b, "_button", go.AddComponent<Button>());
-                Engine.Set(b, "_text", Text(go));
+                Engine.Set(b, "_text", Engine.Text(go));
             });
-            var titlePrefab = Row<YuGfTitleMenu>(flow, "TitleMenu", (t, go) => Engine.Set(t, "_text", Text(go)));
+            var titlePrefab = Row<YuGfTitleMenu>(flow, "TitleMenu", (t, go) => Engine.Set(t, "_text", Engine.Text(go)));
             var canvasGo = Engine.Child(flow.Prefabs, "MenuCanvas");
             var canvas = canvasGo.AddComponent<Canvas>();
             var menuCanvas = canvasGo.AddComponent<YuGfMenuCanvas>();
@@ -99,10 +96,10 @@ namespace Game.Tests
             foreach (var image in new[] { "_backgroundImage", "_headerImage", "_footerImage" })
                 Engine.Set(menuCanvas, image, Engine.Child(canvasGo, image).AddComponent<Image>());
 
-            var toggle = Row<YuGfToggle>(flow, "Toggle", (t, go) => (t.toggle, t.label) = (go.AddComponent<Toggle>(), Text(go)));
-            var slider = Row<YuGfSliderWithVolume>(flow, "Slider", (s, go) => (s.slider, s.label, s.volume) = (go.AddComponent<Slider>(), Text(go), Text(go, "Volume")));
-            var dropdown = Row<YuGfDropdown>(flow, "Dropdown", (d, go) => (d.dropdown, d.label, d.dropdownLabel) = (go.AddComponent<TMP_Dropdown>(), Text(go), Text(go, "Caption")));
-            var button = Row<YuGfButton>(flow, "Button", (b, go) => (b.button, b.label) = (go.AddComponent<Button>(), Text(go)));
+            var toggle = Row<YuGfToggle>(flow, "Toggle", (t, go) => (t.toggle, t.label) = (go.AddComponent<Toggle>(), Engine.Text(go)));
+            var slider = Row<YuGfSliderWithVolume>(flow, "Slider", (s, go) => (s.slider, s.label, s.volume) = (go.AddComponent<Slider>(), Engine.Text(go), Engine.Text(go, "Volume")));
+            var dropdown = Row<YuGfDropdown>(flow, "Dropdown", (d, go) => (d.dropdown, d.label, d.dropdownLabel) = (go.AddComponent<TMP_Dropdown>(), Engine.Text(go), Engine.Text(go, "Caption")));
+            var button = Row<YuGfButton>(flow, "Button", (b, go) => (b.button, b.label) = (go.AddComponent<Button>(), Engine.Text(go)));
             flow.SoundsPanel = Panel<YuGfSoundsPanel>(flow, ("_sliderWithVolumePrefab", slider), ("_togglePrefab", toggle));
             flow.GraphicPanel = Panel<YuGfGraphicPanel>(flow, ("_togglePrefab", toggle), ("_dropdownPrefab", dropdown), ("_sliderWithVolumePrefab", slider));
             flow.DebugPanel = Panel<YuGfDebugPanel>(flow, ("_togglePrefab", toggle), ("_dropdownPrefab", dropdown));
@@ -156,7 +153,7 @@ namespace Game.Tests
             Engine.Set(sceneManager, "_sceneLoadingEffect", Engine.Child(flow.LoadingCanvas, "Effect").AddComponent<YuGfSceneLoadingEffect>());
             var music = root.AddComponent<YuGfMusic>();
             Engine.Set(music, "_audioSource", flow.Music = Engine.Child(root, "Music").AddComponent<AudioSource>());
-            Engine.Set(root.AddComponent<YuGfFps>(), "_fpsText", Text(root, "Fps"));
+            Engine.Set(root.AddComponent<YuGfFps>(), "_fpsText", Engine.Text(root, "Fps"));
             root.AddComponent<YuGfDebug>();
             root.AddComponent<YuGfGraphic>();
             root.AddComponent<YuGfTimeScale>();
@@ -206,15 +203,6 @@ namespace Game.Tests
         private static void Click(string title)
         {
             MenuButtons().First(b => b.ButtonDef.title == title).Button.OnSubmit(null);
-            EngineLoop.Step();
-        }
-
-        /// <summary>Esc on the keyboard: the Pause action of whichever map is on.</summary>
-        private static void PressPause()
-        {
-            Keyboard.current.Press("Pause");
-            EngineLoop.Step();
-            Keyboard.current.Release("Pause");
             EngineLoop.Step();
         }
 
@@ -275,7 +263,7 @@ namespace Game.Tests
     
         private static T Open<T>(params string[] path) where T : Component
         {
-            PressPause();
+            Engine.Tap("Pause");
             foreach (var title in path) Click(title);
             return Object.FindAnyObjectByType<T>(FindObjectsInactive.Exclude);
         }
@@ -285,7 +273,7 @@ namespace Game.Tests
         {
             InLevel();
 
-            PressPause();
+            Engine.Tap("Pause");
 
             Assert.True(YuGfGameFlow.Instance.IsPaused);
             Assert.Equal(0f, Time.timeScale);
@@ -293,13 +281,13 @@ namespace Game.Tests
             Assert.Equal(new[] { "Resume", "Next", "Restart", "Level", "Settings", "Main menu" }, MenuButtons().Select(Title));
             YuGfDebug.Instance.TimeScale = YuGfDebug.YuGfDebugTimeScale.X2;
 
-            PressPause();
+            Engine.Tap("Pause");
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
             Assert.Equal(2f, Time.timeScale);
             Assert.True(YuInInput.PlayerDefault.IsPlayerInputEnabled);
             Assert.False(OpenCanvasExists());
 
-            PressPause();
+            Engine.Tap("Pause");
             Click("Resume");
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
             Assert.False(OpenCanvasExists());
@@ -313,14 +301,14 @@ namespace Game.Tests
         {
             InLevel();
 
-            PressPause();
+            Engine.Tap("Pause");
             Click("Restart");
             Assert.Equal(YuGfGameFlowState.Loading, YuGfGameFlow.Instance.GameFlow);
             EngineLoop.RunFor(3.2f);
             Assert.Equal(Levels[0], SceneManager.GetActiveScene().name);
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
 
-            PressPause();
+            Engine.Tap("Pause");
             Click("Main menu");
             EngineLoop.RunFor(2.2f);
 
@@ -335,7 +323,7 @@ namespace Game.Tests
             InLevel(1);
             Assert.Equal(Levels[1], SceneManager.GetActiveScene().name);
 
-            PressPause();
+            Engine.Tap("Pause");
             EngineLoop.Step();
 
             var buttons = MenuButtons();
@@ -398,7 +386,7 @@ namespace Game.Tests
             var dropdowns = Object.FindAnyObjectByType<YuGfDebugPanel>(FindObjectsInactive.Exclude).GetComponentsInChildren<YuGfDropdown>();
             dropdowns[0].dropdown.value = dropdowns[0].dropdown.options.FindIndex(o => o.text == "Limit60");
             dropdowns[2].dropdown.value = 1;
-            PressPause();
+            Engine.Tap("Pause");
 
             Assert.Equal(60, Application.targetFrameRate);
             Assert.Equal(0.25f, Time.timeScale);
@@ -422,7 +410,7 @@ namespace Game.Tests
         public void LocaleButtonSwitchesToRussianAndGoesBackALevel()
         {
             InLevel();
-            PressPause();
+            Engine.Tap("Pause");
             Click("Settings");
 
             Click("Русский");
@@ -580,13 +568,13 @@ namespace Game.Tests
         {
             var flow = InLevel();
             flow.PauseButtons.buttonDefs = new[] { Panel("Empty", null), Def("Resume", YuGfButtonDefAction.ResumeGame) };
-            PressPause();
+            Engine.Tap("Pause");
 
             Click("Empty");
             Click("Resume");
 
             Assert.True(YuGfGameFlow.Instance.IsPlaying);
-            PressPause();
+            Engine.Tap("Pause");
             Assert.Equal(new[] { "Empty", "Resume" }, MenuButtons().Select(Title));
         }
 
@@ -613,7 +601,7 @@ namespace Game.Tests
             listener.Subscribe();
 
             InLevel();
-            PressPause();
+            Engine.Tap("Pause");
             listener.Unsubscribe();
 
             Assert.Equal(new[] { (YuGfGamePlayState.None, YuGfGamePlayState.Playing), (YuGfGamePlayState.Playing, YuGfGamePlayState.Pause) }, seen);

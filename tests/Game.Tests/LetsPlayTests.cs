@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Atomic.Elements;
 using Atomic.Entities;
 using AtomicEntities.GameEntity.Core;
@@ -11,7 +10,6 @@ using Solbetor.Core;
 using Solbetor.GameFlow;
 using Solbetor.Kinematic.Engine;
 using Solbetor.QuickOutline;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -40,9 +38,6 @@ namespace Game.Tests
         public List<CollectZone> Coins = new();
         public readonly List<string> Log = new();
 
-        public static T Field<T>(object target, string name) =>
-            (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-
         public static TaltaLorTriggerDispatcher Trigger(GameObject root, string name, Vector3 position)
         {
             var go = Engine.Child(root, name, position);
@@ -50,8 +45,6 @@ namespace Game.Tests
             go.AddComponent<BoxCollider>().isTrigger = true;
             return go.AddComponent<TaltaLorTriggerDispatcher>();
         }
-
-        private static TMP_Text Text(GameObject parent, string name) => Engine.Child(parent, name).AddComponent<TextMeshProUGUI>();
 
         private static T Panel<T>(GameObject root, string name) where T : BasePlaySessionView
         {
@@ -65,13 +58,11 @@ namespace Game.Tests
         public static SceneGameEntity Player(GameObject root, string name, Vector3 position)
         {
             var go = Engine.Child(root, name, position);
-            go.AddComponent<YuKiMotor>();
-            var human = go.AddComponent<YuKiHumanMotorBehaviour>();
-            var humanAnimator = ElementsScene.Add<YuKiHumanAnimatorBehaviour>(go, ("_humanMotorBehaviour", human), ("_animator", go.AddComponent<Animator>()));
+            var humanMotor = ElementsScene.HumanMotor(go);
             var interactZone = new InteractZone();
             Engine.Set(interactZone, "_capsuleCollider", go.GetComponent<CapsuleCollider>());
             return ElementsScene.Entity(go,
-                ElementsScene.Add<HumanMotorInstaller>(go, ("_humanAnimatorBehaviour", humanAnimator)),
+                humanMotor,
                 ElementsScene.Add<InteractZoneInstaller>(go, ("_interactZone", interactZone)));
         }
 
@@ -108,13 +99,13 @@ namespace Game.Tests
             r.Finish = Trigger(r.Root, "FinishZone", new Vector3(5f, 1f, 0f));
             r.StartPoints = Engine.Child(r.Root, "StartPoints", new Vector3(0f, 0f, -4f)).AddComponent<TaltaLorStartPoints>();
             r.InGame = Panel<PlaySessionInGameView>(r.Root, "InGamePanel");
-            (r.InGame.titleText, r.InGame.taskText) = (Text(r.InGame.rootView, "Title"), Text(r.InGame.rootView, "Task"));
-            (r.InGame.scoreText, r.InGame.timerText) = (Text(r.InGame.rootView, "Score"), Text(r.InGame.rootView, "Timer"));
+            (r.InGame.titleText, r.InGame.taskText) = (Engine.Text(r.InGame.rootView, "Title"), Engine.Text(r.InGame.rootView, "Task"));
+            (r.InGame.scoreText, r.InGame.timerText) = (Engine.Text(r.InGame.rootView, "Score"), Engine.Text(r.InGame.rootView, "Timer"));
             r.CancelView = Panel<PlaySessionCancelView>(r.Root, "CancelPanel");
-            r.CancelView.scoreText = Text(r.CancelView.rootView, "Score");
+            r.CancelView.scoreText = Engine.Text(r.CancelView.rootView, "Score");
             r.CompleteView = Panel<PlaySessionCompleteView>(r.Root, "CompletePanel");
-            (r.CompleteView.timeText, r.CompleteView.lavaHitsText) = (Text(r.CompleteView.rootView, "Time"), Text(r.CompleteView.rootView, "LavaHits"));
-            r.CompleteView.collectedText = Text(r.CompleteView.rootView, "Collected");
+            (r.CompleteView.timeText, r.CompleteView.lavaHitsText) = (Engine.Text(r.CompleteView.rootView, "Time"), Engine.Text(r.CompleteView.rootView, "LavaHits"));
+            r.CompleteView.collectedText = Engine.Text(r.CompleteView.rootView, "Collected");
 
             var config = ScriptableObject.CreateInstance<FloorIsLavaSessionRuleConfig>();
             Engine.Set(config, "_lavaMaterial", r.LavaMaterial);
@@ -124,8 +115,8 @@ namespace Game.Tests
             var sessionGo = Engine.Child(r.Root, "Session");
             var sessionInstaller = ElementsScene.Add<PlaySessionContextInstaller>(sessionGo,
                 ("_playSessionRuleConfig", new ReactiveVariable<PlaySessionRuleConfig>(config)));
-            Engine.Set(Field<object>(sessionInstaller, "_cancelZone"), "_triggerDispatcher", r.Cancel);
-            Engine.Set(Field<object>(sessionInstaller, "_finishZone"), "_triggerDispatcher", r.Finish);
+            Engine.Set(Engine.Get(sessionInstaller, "_cancelZone"), "_triggerDispatcher", r.Cancel);
+            Engine.Set(Engine.Get(sessionInstaller, "_finishZone"), "_triggerDispatcher", r.Finish);
             var sessionView = ElementsScene.Add<PlaySessionContextViewInstaller>(sessionGo,
                 ("_cancelZone", r.Cancel.gameObject), ("_finishZone", r.Finish.gameObject), ("_inGameCanvas", r.InGame),
                 ("_cancelCanvas", r.CancelView), ("_completeCanvas", r.CompleteView));
@@ -134,9 +125,9 @@ namespace Game.Tests
 
             var roomGo = Engine.Child(r.Root, "Room");
             var roomInstaller = ElementsScene.Add<PlayRoomContextInstaller>(roomGo, ("_startPoints", r.StartPoints));
-            Engine.Set(Field<object>(roomInstaller, "_joinZone"), "_triggerDispatcher", r.Join);
-            var timer = Field<object>(roomInstaller, "_timer");
-            void Hook(string field, string entry) => Field<UnityEvent>(timer, field).AddListener(() => r.Log.Add(entry));
+            Engine.Set(Engine.Get(roomInstaller, "_joinZone"), "_triggerDispatcher", r.Join);
+            var timer = Engine.Get(roomInstaller, "_timer");
+            void Hook(string field, string entry) => ((UnityEvent)Engine.Get(timer, field)).AddListener(() => r.Log.Add(entry));
             Hook("_onTimerStarted", "start");
             Hook("_onTimerSecondTick", "s");
             Hook("_onTimerThreeTick", "3");

@@ -48,13 +48,10 @@ namespace Game.Tests
         public static GameObject PredictedPlayer()
         {
             var go = Engine.Prefab("Player");
-            go.AddComponent<YuKiMotor>();
-            var motor = go.AddComponent<YuKiHumanMotorBehaviour>();
-            var humanAnimator = ElementsScene.Add<YuKiHumanAnimatorBehaviour>(go, ("_humanMotorBehaviour", motor), ("_animator", go.AddComponent<Animator>()));
             var entity = ElementsScene.Entity(go,
                 ElementsScene.Add<TransformInstaller>(go, ("_transform", go.transform)),
                 ElementsScene.Add<SelectInstaller>(go),
-                ElementsScene.Add<HumanMotorInstaller>(go, ("_humanAnimatorBehaviour", humanAnimator)));
+                ElementsScene.HumanMotor(go));
             go.AddComponent<NetworkObject>();
             go.AddComponent<YuGnoPlayerSpawnerTarget>();
             ElementsScene.Add<YuGnoPlayerNetworkBehaviour>(go, ("_gameEntity", entity));
@@ -124,14 +121,6 @@ namespace Game.Tests
             EngineLoop.Step();
             manager.StartHost();
             return manager;
-        }
-
-        /// <summary>Holds a device control for a few frames, then lets it go.</summary>
-        public static void Tap(string control, int frames = 1)
-        {
-            Keyboard.current.Press(control);
-            EngineLoop.Step(frames);
-            Keyboard.current.Release(control);
         }
     }
 
@@ -231,13 +220,13 @@ namespace Game.Tests
             EngineLoop.RunFor(0.5f);
             Assert.True(motor.Motor.GroundingStatus.IsStableOnGround);
 
-            NetworkScene.Tap("Interact");
-            EngineLoop.Step(2);
+            Engine.Tap("Interact");
+            EngineLoop.Step();
             Assert.Equal(new IGameEntity[] { player.GetComponent<SceneGameEntity>() }, interactions);
 
             var ground = player.transform.position.y;
-            NetworkScene.Tap("Jump");
-            EngineLoop.Step(4);
+            Engine.Tap("Jump");
+            EngineLoop.Step(3);
             Assert.False(motor.Motor.GroundingStatus.IsStableOnGround);
             Assert.True(player.transform.position.y > ground + 0.1f);
             EngineLoop.RunFor(1f);
