@@ -21,12 +21,22 @@ namespace Cysharp.Threading.Tasks
         /// <summary>
         /// Time.frameCount when the promise was made: runs in that same frame are not counted.
         /// </summary>
-        protected readonly int StartFrame;
+        private readonly int _startFrame;
+        private bool _started;
 
         protected LoopPromise()
         {
             _generation = UniTaskLoop.Generation;
-            StartFrame = Time.frameCount;
+            _startFrame = Time.frameCount;
+        }
+
+        /// <summary>
+        /// True from the first run in a later frame than the one the promise was made in.
+        /// </summary>
+        protected bool Started()
+        {
+            _started = _started || Time.frameCount != _startFrame;
+            return _started;
         }
 
         internal UniTask Schedule(PlayerLoopTiming timing, CancellationToken cancellationToken, bool cancelImmediately)
@@ -112,7 +122,6 @@ namespace Cysharp.Threading.Tasks
     {
         private readonly int _delayFrameCount;
         private int _counted;
-        private bool _started;
 
         internal FramePromise(int delayFrameCount)
         {
@@ -126,17 +135,7 @@ namespace Cysharp.Threading.Tasks
                 return true;
             }
 
-            if (!_started)
-            {
-                if (Time.frameCount == StartFrame)
-                {
-                    return false;
-                }
-
-                _started = true;
-            }
-
-            return ++_counted >= _delayFrameCount;
+            return Started() && ++_counted >= _delayFrameCount;
         }
     }
 
@@ -154,7 +153,6 @@ namespace Cysharp.Threading.Tasks
         private readonly DelayType _delayType;
         private readonly bool _fixedTiming;
         private double _elapsed;
-        private bool _started;
 
         internal DelayPromise(TimeSpan delay, DelayType delayType, PlayerLoopTiming timing)
         {
@@ -165,14 +163,9 @@ namespace Cysharp.Threading.Tasks
 
         protected override bool Tick()
         {
-            if (!_started)
+            if (!Started())
             {
-                if (Time.frameCount == StartFrame)
-                {
-                    return false;
-                }
-
-                _started = true;
+                return false;
             }
 
             _elapsed += FrameTime();
