@@ -1,4 +1,4 @@
-// Replacement for Cysharp UniTask: the async method builders behind async UniTask, UniTask<T> and UniTaskVoid methods.
+// Replacement for Cysharp UniTask: the async method builders behind async UniTask and UniTaskVoid methods.
 using System;
 using System.Runtime.CompilerServices;
 
@@ -12,23 +12,6 @@ namespace Cysharp.Threading.Tasks.CompilerServices
     // A method that finishes without suspending allocates nothing (unless it throws).
 
     internal sealed class StateMachinePromise<TStateMachine> : UniTaskPromise
-        where TStateMachine : IAsyncStateMachine
-    {
-        internal TStateMachine StateMachine;
-        internal readonly Action MoveNextAction;
-
-        internal StateMachinePromise()
-        {
-            MoveNextAction = Step;
-        }
-
-        private void Step()
-        {
-            StateMachine.MoveNext();
-        }
-    }
-
-    internal sealed class StateMachinePromise<TStateMachine, T> : UniTaskPromise<T>
         where TStateMachine : IAsyncStateMachine
     {
         internal TStateMachine StateMachine;
@@ -115,77 +98,6 @@ namespace Cysharp.Threading.Tasks.CompilerServices
             if (_moveNext == null)
             {
                 var box = new StateMachinePromise<TStateMachine>();
-                // This builder lives inside stateMachine: set the fields first, then copy.
-                _promise = box;
-                _moveNext = box.MoveNextAction;
-                box.StateMachine = stateMachine;
-            }
-
-            return _moveNext;
-        }
-    }
-
-    public struct AsyncUniTaskMethodBuilder<T>
-    {
-        private UniTaskPromise<T> _promise;
-        private Action _moveNext;
-        private T _result;
-
-        public static AsyncUniTaskMethodBuilder<T> Create()
-        {
-            return default;
-        }
-
-        public UniTask<T> Task => _promise != null ? new UniTask<T>(_promise) : new UniTask<T>(_result);
-
-        public void Start<TStateMachine>(ref TStateMachine stateMachine)
-            where TStateMachine : IAsyncStateMachine
-        {
-            stateMachine.MoveNext();
-        }
-
-        public void SetStateMachine(IAsyncStateMachine stateMachine)
-        {
-        }
-
-        public void SetResult(T result)
-        {
-            if (_promise == null)
-            {
-                _result = result;
-            }
-            else
-            {
-                _promise.TrySetResult(result);
-            }
-        }
-
-        public void SetException(Exception exception)
-        {
-            _promise ??= new UniTaskPromise<T>();
-            _promise.TrySetException(exception);
-        }
-
-        public void AwaitOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
-            where TAwaiter : INotifyCompletion
-            where TStateMachine : IAsyncStateMachine
-        {
-            awaiter.OnCompleted(GetMoveNext(ref stateMachine));
-        }
-
-        public void AwaitUnsafeOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
-            where TAwaiter : ICriticalNotifyCompletion
-            where TStateMachine : IAsyncStateMachine
-        {
-            awaiter.UnsafeOnCompleted(GetMoveNext(ref stateMachine));
-        }
-
-        private Action GetMoveNext<TStateMachine>(ref TStateMachine stateMachine)
-            where TStateMachine : IAsyncStateMachine
-        {
-            if (_moveNext == null)
-            {
-                var box = new StateMachinePromise<TStateMachine, T>();
                 // This builder lives inside stateMachine: set the fields first, then copy.
                 _promise = box;
                 _moveNext = box.MoveNextAction;

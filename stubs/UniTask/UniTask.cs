@@ -69,69 +69,6 @@ namespace Cysharp.Threading.Tasks
     }
 
     /// <summary>
-    /// An awaitable operation with a result.
-    /// </summary>
-    [AsyncMethodBuilder(typeof(AsyncUniTaskMethodBuilder<>))]
-    public readonly struct UniTask<T>
-    {
-        private readonly UniTaskPromise<T> _promise;
-        private readonly T _result;
-
-        internal UniTask(T result)
-        {
-            _promise = null;
-            _result = result;
-        }
-
-        internal UniTask(UniTaskPromise<T> promise)
-        {
-            _promise = promise;
-            _result = default;
-        }
-
-        public Awaiter GetAwaiter()
-        {
-            return new Awaiter(_promise, _result);
-        }
-
-        public readonly struct Awaiter : ICriticalNotifyCompletion
-        {
-            private readonly UniTaskPromise<T> _promise;
-            private readonly T _result;
-
-            internal Awaiter(UniTaskPromise<T> promise, T result)
-            {
-                _promise = promise;
-                _result = result;
-            }
-
-            public bool IsCompleted => _promise == null || _promise.IsCompleted;
-
-            public T GetResult()
-            {
-                return _promise == null ? _result : _promise.GetResult();
-            }
-
-            public void OnCompleted(Action continuation)
-            {
-                UnsafeOnCompleted(continuation);
-            }
-
-            public void UnsafeOnCompleted(Action continuation)
-            {
-                if (_promise == null)
-                {
-                    continuation();
-                }
-                else
-                {
-                    _promise.AddContinuation(continuation);
-                }
-            }
-        }
-    }
-
-    /// <summary>
     /// The return type of fire-and-forget async methods. Their unhandled exceptions, other than
     /// cancellation, are logged through Debug.LogException.
     /// </summary>

@@ -169,29 +169,4 @@ namespace Cysharp.Threading.Tasks
             }
         }
     }
-
-    /// <summary>
-    /// A promise that also carries a result value.
-    /// </summary>
-    internal class UniTaskPromise<T> : UniTaskPromise
-    {
-        private T _result;
-
-        internal bool TrySetResult(T result)
-        {
-            if (IsCompleted)
-            {
-                return false;
-            }
-
-            _result = result;
-            return TrySetResult();
-        }
-
-        internal T GetResult()
-        {
-            ThrowIfNotSucceeded();
-            return _result;
-        }
-    }
 }
