@@ -185,22 +185,20 @@ namespace Cysharp.Threading.Tasks
     }
 
     /// <summary>
-    /// Completes on the run of its timing where the predicate returns the awaited value.
+    /// Completes on the run of its timing where the predicate returns true.
     /// </summary>
     internal sealed class PredicatePromise : LoopPromise
     {
         private readonly Func<bool> _predicate;
-        private readonly bool _awaitedValue;
 
-        internal PredicatePromise(Func<bool> predicate, bool awaitedValue)
+        internal PredicatePromise(Func<bool> predicate)
         {
             _predicate = predicate;
-            _awaitedValue = awaitedValue;
         }
 
         protected override bool Tick()
         {
-            return _predicate() == _awaitedValue;
+            return _predicate();
         }
     }
 }

@@ -67,11 +67,6 @@ namespace Cysharp.Threading.Tasks
             return new FramePromise(delayFrameCount).Schedule(delayTiming, cancellationToken, cancelImmediately);
         }
 
-        public static UniTask Delay(int millisecondsDelay, bool ignoreTimeScale = false, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
-        {
-            return Delay(TimeSpan.FromMilliseconds(millisecondsDelay), ignoreTimeScale, delayTiming, cancellationToken, cancelImmediately);
-        }
-
         /// <summary>
         /// Counts game time (unscaled with ignoreTimeScale) from the next frame on, and completes
         /// at the timing's run where the counted time reaches the delay. A token already
@@ -105,11 +100,6 @@ namespace Cysharp.Threading.Tasks
         /// </summary>
         public static UniTask WaitUntil(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
         {
-            return WaitFor(predicate, true, timing, cancellationToken, cancelImmediately);
-        }
-
-        private static UniTask WaitFor(Func<bool> predicate, bool awaitedValue, PlayerLoopTiming timing, CancellationToken cancellationToken, bool cancelImmediately)
-        {
             if (predicate == null)
             {
                 throw new ArgumentNullException(nameof(predicate));
@@ -122,7 +112,7 @@ namespace Cysharp.Threading.Tasks
 
             try
             {
-                if (predicate() == awaitedValue)
+                if (predicate())
                 {
                     return CompletedTask;
                 }
@@ -132,7 +122,7 @@ namespace Cysharp.Threading.Tasks
                 return FromException(e);
             }
 
-            return new PredicatePromise(predicate, awaitedValue).Schedule(timing, cancellationToken, cancelImmediately);
+            return new PredicatePromise(predicate).Schedule(timing, cancellationToken, cancelImmediately);
         }
 
         /// <summary>
