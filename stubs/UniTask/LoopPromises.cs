@@ -7,16 +7,11 @@ namespace Cysharp.Threading.Tasks
 {
     /// <summary>
     /// A promise checked once per run of its timing until Tick says it is done. A cancellation
-    /// token is looked at on each run (Unity-UniTask's default), or, with cancelImmediately, the
-    /// promise is cancelled from inside CancellationTokenSource.Cancel.
+    /// token is looked at on each run (Unity-UniTask's default).
     /// </summary>
     internal abstract class LoopPromise : UniTaskPromise, IPlayerLoopItem
     {
-        private static readonly Action<object> CancelCallback = state => ((LoopPromise)state).CancelNow();
-
-        private readonly int _generation;
         private CancellationToken _cancellationToken;
-        private CancellationTokenRegistration _registration;
 
         /// <summary>
         /// Time.frameCount when the promise was made: runs in that same frame are not counted.
@@ -26,7 +21,6 @@ namespace Cysharp.Threading.Tasks
 
         protected LoopPromise()
         {
-            _generation = UniTaskLoop.Generation;
             _startFrame = Time.frameCount;
         }
 
@@ -39,15 +33,10 @@ namespace Cysharp.Threading.Tasks
             return _started;
         }
 
-        internal UniTask Schedule(PlayerLoopTiming timing, CancellationToken cancellationToken, bool cancelImmediately)
+        internal UniTask Schedule(PlayerLoopTiming timing, CancellationToken cancellationToken)
         {
             _cancellationToken = cancellationToken;
             UniTaskLoop.Add(timing, this);
-            if (cancelImmediately && cancellationToken.CanBeCanceled)
-            {
-                _registration = cancellationToken.Register(CancelCallback, this);
-            }
-
             return new UniTask(this);
         }
 
@@ -60,13 +49,11 @@ namespace Cysharp.Threading.Tasks
         {
             if (IsCompleted)
             {
-                _registration.Dispose();
                 return false;
             }
 
             if (_cancellationToken.IsCancellationRequested)
             {
-                _registration.Dispose();
                 TrySetCanceled(_cancellationToken);
                 return false;
             }
@@ -78,7 +65,6 @@ namespace Cysharp.Threading.Tasks
             }
             catch (Exception e)
             {
-                _registration.Dispose();
                 TrySetException(e);
                 return false;
             }
@@ -88,18 +74,8 @@ namespace Cysharp.Threading.Tasks
                 return true;
             }
 
-            _registration.Dispose();
             TrySetResult();
             return false;
-        }
-
-        private void CancelNow()
-        {
-            // Work dropped by an engine reset stays dropped.
-            if (_generation == UniTaskLoop.Generation)
-            {
-                TrySetCanceled(_cancellationToken);
-            }
         }
     }
 

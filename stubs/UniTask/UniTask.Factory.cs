@@ -38,21 +38,21 @@ namespace Cysharp.Threading.Tasks
         /// </summary>
         public static UniTask Yield(PlayerLoopTiming timing)
         {
-            return new YieldPromise().Schedule(timing, default, false);
+            return new YieldPromise().Schedule(timing, default);
         }
 
         /// <summary>
         /// Completes at the timing's run in the next frame, never in the current one.
         /// </summary>
-        public static UniTask NextFrame(PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask NextFrame(PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
-            return DelayFrame(1, timing, cancellationToken, cancelImmediately);
+            return DelayFrame(1, timing, cancellationToken);
         }
 
         /// <summary>
         /// Completes at the timing's run delayFrameCount frames after the current one.
         /// </summary>
-        public static UniTask DelayFrame(int delayFrameCount, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask DelayFrame(int delayFrameCount, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
             if (delayFrameCount < 0)
             {
@@ -64,22 +64,22 @@ namespace Cysharp.Threading.Tasks
                 return FromCanceled(cancellationToken);
             }
 
-            return new FramePromise(delayFrameCount).Schedule(delayTiming, cancellationToken, cancelImmediately);
+            return new FramePromise(delayFrameCount).Schedule(delayTiming, cancellationToken);
         }
 
         /// <summary>
         /// Counts game time (unscaled with ignoreTimeScale) from the next frame on, and completes
         /// at the timing's run where the counted time reaches the delay. A token already
         /// cancelled gives a cancelled task at once; one cancelled later is seen at the next run
-        /// of the timing (at once, inside Cancel, with cancelImmediately).
+        /// of the timing.
         /// </summary>
-        public static UniTask Delay(TimeSpan delayTimeSpan, bool ignoreTimeScale = false, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask Delay(TimeSpan delayTimeSpan, bool ignoreTimeScale = false, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
             var delayType = ignoreTimeScale ? DelayType.UnscaledDeltaTime : DelayType.DeltaTime;
-            return Delay(delayTimeSpan, delayType, delayTiming, cancellationToken, cancelImmediately);
+            return Delay(delayTimeSpan, delayType, delayTiming, cancellationToken);
         }
 
-        public static UniTask Delay(TimeSpan delayTimeSpan, DelayType delayType, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask Delay(TimeSpan delayTimeSpan, DelayType delayType, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
             if (delayTimeSpan < TimeSpan.Zero)
             {
@@ -91,14 +91,14 @@ namespace Cysharp.Threading.Tasks
                 return FromCanceled(cancellationToken);
             }
 
-            return new DelayPromise(delayTimeSpan, delayType, delayTiming).Schedule(delayTiming, cancellationToken, cancelImmediately);
+            return new DelayPromise(delayTimeSpan, delayType, delayTiming).Schedule(delayTiming, cancellationToken);
         }
 
         /// <summary>
         /// Checks the predicate now, then once per run of the timing, and completes when it
         /// returns true. An exception from the predicate faults the task.
         /// </summary>
-        public static UniTask WaitUntil(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask WaitUntil(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
             if (predicate == null)
             {
@@ -122,7 +122,7 @@ namespace Cysharp.Threading.Tasks
                 return FromException(e);
             }
 
-            return new PredicatePromise(predicate).Schedule(timing, cancellationToken, cancelImmediately);
+            return new PredicatePromise(predicate).Schedule(timing, cancellationToken);
         }
 
         /// <summary>
