@@ -37,7 +37,7 @@ namespace UnityEngine.Timeline
         {
             var time = node.Time;
             var end = _timeline.duration;
-            foreach (var (clip, track, clipNode, input) in _clips.ToArray())
+            foreach (var (clip, track, clipNode, input) in _clips)
             {
                 if (!clipNode.Valid) continue;
                 var active = !track.mutedInHierarchy && IsActive(clip, time, end);
