@@ -37,9 +37,8 @@ namespace AudioEngine
         /// </summary>
         public void PlayEvent(AudioEventKey key, Transform source, float maxFrequency = 0.1f)
         {
-            if (!_clips.TryGetValue(key.Name, out var clip))
+            if (!TryGetClip(key.Name, out var clip))
             {
-                Debug.LogWarning($"Audio event '{key.Name}' is not in a loaded bank.");
                 return;
             }
 
@@ -65,34 +64,44 @@ namespace AudioEngine
         /// <summary>Plays the event's clip once from a new AudioSource at position, removed when the clip ends.</summary>
         public void PlayEventAt(AudioEventKey key, Vector3 position)
         {
-            if (!_clips.TryGetValue(key.Name, out var clip))
+            if (!TryGetClip(key.Name, out var clip))
             {
-                Debug.LogWarning($"Audio event '{key.Name}' is not in a loaded bank.");
                 return;
             }
 
-            var emitter = new GameObject(key.Name, typeof(AudioSource));
-            emitter.transform.SetParent(transform, false);
-            emitter.transform.position = position;
-            var audioSource = emitter.GetComponent<AudioSource>();
-            audioSource.clip = clip;
+            var audioSource = NewEmitter(key.Name, clip);
+            audioSource.transform.position = position;
             audioSource.Play();
-            Destroy(emitter, clip ? clip.length : 0f);
+            Destroy(audioSource.gameObject, clip ? clip.length : 0f);
         }
 
         /// <summary>An event its caller plays and stops itself, through an AudioSource under this system; an unknown one stays silent.</summary>
         public AudioEventHandle CreateEvent(string eventName)
         {
-            if (!_clips.TryGetValue(eventName, out var clip))
+            TryGetClip(eventName, out var clip);
+            return new AudioEventHandle(NewEmitter(eventName, clip));
+        }
+
+        /// <summary>The event's clip from a loaded bank; an unknown event is warned about and gives null.</summary>
+        private bool TryGetClip(string eventName, out AudioClip clip)
+        {
+            if (_clips.TryGetValue(eventName, out clip))
             {
-                Debug.LogWarning($"Audio event '{eventName}' is not in a loaded bank.");
+                return true;
             }
 
+            Debug.LogWarning($"Audio event '{eventName}' is not in a loaded bank.");
+            return false;
+        }
+
+        /// <summary>A new AudioSource on its own GameObject under this system, holding clip.</summary>
+        private AudioSource NewEmitter(string eventName, AudioClip clip)
+        {
             var emitter = new GameObject(eventName, typeof(AudioSource));
             emitter.transform.SetParent(transform, false);
             var audioSource = emitter.GetComponent<AudioSource>();
             audioSource.clip = clip;
-            return new AudioEventHandle(audioSource);
+            return audioSource;
         }
     }
 }
