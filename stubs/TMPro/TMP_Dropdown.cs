@@ -53,17 +53,15 @@ namespace TMPro
         public int value
         {
             get => _value;
-            set => SetValue(value, true);
-        }
-
-        private void SetValue(int input, bool sendCallback)
-        {
-            if (_options.Count == 0) return;
-            input = Mathf.Clamp(input, 0, _options.Count - 1);
-            if (input == _value) return;
-            _value = input;
-            RefreshShownValue();
-            if (sendCallback) _onValueChanged.Invoke(_value);
+            set
+            {
+                if (_options.Count == 0) return;
+                var input = Mathf.Clamp(value, 0, _options.Count - 1);
+                if (input == _value) return;
+                _value = input;
+                RefreshShownValue();
+                _onValueChanged.Invoke(_value);
+            }
         }
 
         public List<OptionData> options => _options;
