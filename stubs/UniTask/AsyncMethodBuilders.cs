@@ -28,23 +28,6 @@ namespace Cysharp.Threading.Tasks.CompilerServices
         }
     }
 
-    internal sealed class StateMachineBox<TStateMachine>
-        where TStateMachine : IAsyncStateMachine
-    {
-        internal TStateMachine StateMachine;
-        internal readonly Action MoveNextAction;
-
-        internal StateMachineBox()
-        {
-            MoveNextAction = Step;
-        }
-
-        private void Step()
-        {
-            StateMachine.MoveNext();
-        }
-    }
-
     public struct AsyncUniTaskMethodBuilder
     {
         private UniTaskPromise _promise;
@@ -110,7 +93,8 @@ namespace Cysharp.Threading.Tasks.CompilerServices
 
     public struct AsyncUniTaskVoidMethodBuilder
     {
-        private Action _moveNext;
+        // Suspends and resumes the method as the UniTask builder does; that builder's task is never read.
+        private AsyncUniTaskMethodBuilder _steps;
 
         public static AsyncUniTaskVoidMethodBuilder Create()
         {
@@ -149,28 +133,14 @@ namespace Cysharp.Threading.Tasks.CompilerServices
             where TAwaiter : INotifyCompletion
             where TStateMachine : IAsyncStateMachine
         {
-            awaiter.OnCompleted(GetMoveNext(ref stateMachine));
+            _steps.AwaitOnCompleted(ref awaiter, ref stateMachine);
         }
 
         public void AwaitUnsafeOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
             where TAwaiter : ICriticalNotifyCompletion
             where TStateMachine : IAsyncStateMachine
         {
-            awaiter.UnsafeOnCompleted(GetMoveNext(ref stateMachine));
-        }
-
-        private Action GetMoveNext<TStateMachine>(ref TStateMachine stateMachine)
-            where TStateMachine : IAsyncStateMachine
-        {
-            if (_moveNext == null)
-            {
-                var box = new StateMachineBox<TStateMachine>();
-                // This builder lives inside stateMachine: set the field first, then copy.
-                _moveNext = box.MoveNextAction;
-                box.StateMachine = stateMachine;
-            }
-
-            return _moveNext;
+            _steps.AwaitUnsafeOnCompleted(ref awaiter, ref stateMachine);
         }
     }
 }
