@@ -1,4 +1,4 @@
-// Replacement for Cysharp UniTask: the async method builders behind async UniTask, UniTask<T> and UniTaskVoid methods.
+// Replacement for Cysharp UniTask: the async method builders behind async UniTask and UniTaskVoid methods.
 using System;
 using System.Runtime.CompilerServices;
 
@@ -18,40 +18,6 @@ namespace Cysharp.Threading.Tasks.CompilerServices
         internal readonly Action MoveNextAction;
 
         internal StateMachinePromise()
-        {
-            MoveNextAction = Step;
-        }
-
-        private void Step()
-        {
-            StateMachine.MoveNext();
-        }
-    }
-
-    internal sealed class StateMachinePromise<TStateMachine, T> : UniTaskPromise<T>
-        where TStateMachine : IAsyncStateMachine
-    {
-        internal TStateMachine StateMachine;
-        internal readonly Action MoveNextAction;
-
-        internal StateMachinePromise()
-        {
-            MoveNextAction = Step;
-        }
-
-        private void Step()
-        {
-            StateMachine.MoveNext();
-        }
-    }
-
-    internal sealed class StateMachineBox<TStateMachine>
-        where TStateMachine : IAsyncStateMachine
-    {
-        internal TStateMachine StateMachine;
-        internal readonly Action MoveNextAction;
-
-        internal StateMachineBox()
         {
             MoveNextAction = Step;
         }
@@ -125,80 +91,10 @@ namespace Cysharp.Threading.Tasks.CompilerServices
         }
     }
 
-    public struct AsyncUniTaskMethodBuilder<T>
-    {
-        private UniTaskPromise<T> _promise;
-        private Action _moveNext;
-        private T _result;
-
-        public static AsyncUniTaskMethodBuilder<T> Create()
-        {
-            return default;
-        }
-
-        public UniTask<T> Task => _promise != null ? new UniTask<T>(_promise) : new UniTask<T>(_result);
-
-        public void Start<TStateMachine>(ref TStateMachine stateMachine)
-            where TStateMachine : IAsyncStateMachine
-        {
-            stateMachine.MoveNext();
-        }
-
-        public void SetStateMachine(IAsyncStateMachine stateMachine)
-        {
-        }
-
-        public void SetResult(T result)
-        {
-            if (_promise == null)
-            {
-                _result = result;
-            }
-            else
-            {
-                _promise.TrySetResult(result);
-            }
-        }
-
-        public void SetException(Exception exception)
-        {
-            _promise ??= new UniTaskPromise<T>();
-            _promise.TrySetException(exception);
-        }
-
-        public void AwaitOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
-            where TAwaiter : INotifyCompletion
-            where TStateMachine : IAsyncStateMachine
-        {
-            awaiter.OnCompleted(GetMoveNext(ref stateMachine));
-        }
-
-        public void AwaitUnsafeOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
-            where TAwaiter : ICriticalNotifyCompletion
-            where TStateMachine : IAsyncStateMachine
-        {
-            awaiter.UnsafeOnCompleted(GetMoveNext(ref stateMachine));
-        }
-
-        private Action GetMoveNext<TStateMachine>(ref TStateMachine stateMachine)
-            where TStateMachine : IAsyncStateMachine
-        {
-            if (_moveNext == null)
-            {
-                var box = new StateMachinePromise<TStateMachine, T>();
-                // This builder lives inside stateMachine: set the fields first, then copy.
-                _promise = box;
-                _moveNext = box.MoveNextAction;
-                box.StateMachine = stateMachine;
-            }
-
-            return _moveNext;
-        }
-    }
-
     public struct AsyncUniTaskVoidMethodBuilder
     {
-        private Action _moveNext;
+        // Suspends and resumes the method as the UniTask builder does; that builder's task is never read.
+        private AsyncUniTaskMethodBuilder _steps;
 
         public static AsyncUniTaskVoidMethodBuilder Create()
         {
@@ -237,28 +133,14 @@ namespace Cysharp.Threading.Tasks.CompilerServices
             where TAwaiter : INotifyCompletion
             where TStateMachine : IAsyncStateMachine
         {
-            awaiter.OnCompleted(GetMoveNext(ref stateMachine));
+            _steps.AwaitOnCompleted(ref awaiter, ref stateMachine);
         }
 
         public void AwaitUnsafeOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
             where TAwaiter : ICriticalNotifyCompletion
             where TStateMachine : IAsyncStateMachine
         {
-            awaiter.UnsafeOnCompleted(GetMoveNext(ref stateMachine));
-        }
-
-        private Action GetMoveNext<TStateMachine>(ref TStateMachine stateMachine)
-            where TStateMachine : IAsyncStateMachine
-        {
-            if (_moveNext == null)
-            {
-                var box = new StateMachineBox<TStateMachine>();
-                // This builder lives inside stateMachine: set the field first, then copy.
-                _moveNext = box.MoveNextAction;
-                box.StateMachine = stateMachine;
-            }
-
-            return _moveNext;
+            _steps.AwaitUnsafeOnCompleted(ref awaiter, ref stateMachine);
         }
     }
 }

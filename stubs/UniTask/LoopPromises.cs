@@ -7,37 +7,36 @@ namespace Cysharp.Threading.Tasks
 {
     /// <summary>
     /// A promise checked once per run of its timing until Tick says it is done. A cancellation
-    /// token is looked at on each run (Unity-UniTask's default), or, with cancelImmediately, the
-    /// promise is cancelled from inside CancellationTokenSource.Cancel.
+    /// token is looked at on each run (Unity-UniTask's default).
     /// </summary>
     internal abstract class LoopPromise : UniTaskPromise, IPlayerLoopItem
     {
-        private static readonly Action<object> CancelCallback = state => ((LoopPromise)state).CancelNow();
-
-        private readonly int _generation;
         private CancellationToken _cancellationToken;
-        private CancellationTokenRegistration _registration;
 
         /// <summary>
         /// Time.frameCount when the promise was made: runs in that same frame are not counted.
         /// </summary>
-        protected readonly int StartFrame;
+        private readonly int _startFrame;
+        private bool _started;
 
         protected LoopPromise()
         {
-            _generation = UniTaskLoop.Generation;
-            StartFrame = Time.frameCount;
+            _startFrame = Time.frameCount;
         }
 
-        internal UniTask Schedule(PlayerLoopTiming timing, CancellationToken cancellationToken, bool cancelImmediately)
+        /// <summary>
+        /// True from the first run in a later frame than the one the promise was made in.
+        /// </summary>
+        protected bool Started()
+        {
+            _started = _started || Time.frameCount != _startFrame;
+            return _started;
+        }
+
+        internal UniTask Schedule(PlayerLoopTiming timing, CancellationToken cancellationToken)
         {
             _cancellationToken = cancellationToken;
             UniTaskLoop.Add(timing, this);
-            if (cancelImmediately && cancellationToken.CanBeCanceled)
-            {
-                _registration = cancellationToken.Register(CancelCallback, this);
-            }
-
             return new UniTask(this);
         }
 
@@ -50,13 +49,11 @@ namespace Cysharp.Threading.Tasks
         {
             if (IsCompleted)
             {
-                _registration.Dispose();
                 return false;
             }
 
             if (_cancellationToken.IsCancellationRequested)
             {
-                _registration.Dispose();
                 TrySetCanceled(_cancellationToken);
                 return false;
             }
@@ -68,7 +65,6 @@ namespace Cysharp.Threading.Tasks
             }
             catch (Exception e)
             {
-                _registration.Dispose();
                 TrySetException(e);
                 return false;
             }
@@ -78,18 +74,8 @@ namespace Cysharp.Threading.Tasks
                 return true;
             }
 
-            _registration.Dispose();
             TrySetResult();
             return false;
-        }
-
-        private void CancelNow()
-        {
-            // Work dropped by an engine reset stays dropped.
-            if (_generation == UniTaskLoop.Generation)
-            {
-                TrySetCanceled(_cancellationToken);
-            }
         }
     }
 
@@ -112,7 +98,6 @@ namespace Cysharp.Threading.Tasks
     {
         private readonly int _delayFrameCount;
         private int _counted;
-        private bool _started;
 
         internal FramePromise(int delayFrameCount)
         {
@@ -126,17 +111,7 @@ namespace Cysharp.Threading.Tasks
                 return true;
             }
 
-            if (!_started)
-            {
-                if (Time.frameCount == StartFrame)
-                {
-                    return false;
-                }
-
-                _started = true;
-            }
-
-            return ++_counted >= _delayFrameCount;
+            return Started() && ++_counted >= _delayFrameCount;
         }
     }
 
@@ -154,7 +129,6 @@ namespace Cysharp.Threading.Tasks
         private readonly DelayType _delayType;
         private readonly bool _fixedTiming;
         private double _elapsed;
-        private bool _started;
 
         internal DelayPromise(TimeSpan delay, DelayType delayType, PlayerLoopTiming timing)
         {
@@ -165,14 +139,9 @@ namespace Cysharp.Threading.Tasks
 
         protected override bool Tick()
         {
-            if (!_started)
+            if (!Started())
             {
-                if (Time.frameCount == StartFrame)
-                {
-                    return false;
-                }
-
-                _started = true;
+                return false;
             }
 
             _elapsed += FrameTime();
@@ -192,22 +161,20 @@ namespace Cysharp.Threading.Tasks
     }
 
     /// <summary>
-    /// Completes on the run of its timing where the predicate returns the awaited value.
+    /// Completes on the run of its timing where the predicate returns true.
     /// </summary>
     internal sealed class PredicatePromise : LoopPromise
     {
         private readonly Func<bool> _predicate;
-        private readonly bool _awaitedValue;
 
-        internal PredicatePromise(Func<bool> predicate, bool awaitedValue)
+        internal PredicatePromise(Func<bool> predicate)
         {
             _predicate = predicate;
-            _awaitedValue = awaitedValue;
         }
 
         protected override bool Tick()
         {
-            return _predicate() == _awaitedValue;
+            return _predicate();
         }
     }
 }

@@ -38,21 +38,21 @@ namespace Cysharp.Threading.Tasks
         /// </summary>
         public static UniTask Yield(PlayerLoopTiming timing)
         {
-            return new YieldPromise().Schedule(timing, default, false);
+            return new YieldPromise().Schedule(timing, default);
         }
 
         /// <summary>
         /// Completes at the timing's run in the next frame, never in the current one.
         /// </summary>
-        public static UniTask NextFrame(PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask NextFrame(PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
-            return DelayFrame(1, timing, cancellationToken, cancelImmediately);
+            return DelayFrame(1, timing, cancellationToken);
         }
 
         /// <summary>
         /// Completes at the timing's run delayFrameCount frames after the current one.
         /// </summary>
-        public static UniTask DelayFrame(int delayFrameCount, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask DelayFrame(int delayFrameCount, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
             if (delayFrameCount < 0)
             {
@@ -64,27 +64,22 @@ namespace Cysharp.Threading.Tasks
                 return FromCanceled(cancellationToken);
             }
 
-            return new FramePromise(delayFrameCount).Schedule(delayTiming, cancellationToken, cancelImmediately);
-        }
-
-        public static UniTask Delay(int millisecondsDelay, bool ignoreTimeScale = false, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
-        {
-            return Delay(TimeSpan.FromMilliseconds(millisecondsDelay), ignoreTimeScale, delayTiming, cancellationToken, cancelImmediately);
+            return new FramePromise(delayFrameCount).Schedule(delayTiming, cancellationToken);
         }
 
         /// <summary>
         /// Counts game time (unscaled with ignoreTimeScale) from the next frame on, and completes
         /// at the timing's run where the counted time reaches the delay. A token already
         /// cancelled gives a cancelled task at once; one cancelled later is seen at the next run
-        /// of the timing (at once, inside Cancel, with cancelImmediately).
+        /// of the timing.
         /// </summary>
-        public static UniTask Delay(TimeSpan delayTimeSpan, bool ignoreTimeScale = false, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask Delay(TimeSpan delayTimeSpan, bool ignoreTimeScale = false, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
             var delayType = ignoreTimeScale ? DelayType.UnscaledDeltaTime : DelayType.DeltaTime;
-            return Delay(delayTimeSpan, delayType, delayTiming, cancellationToken, cancelImmediately);
+            return Delay(delayTimeSpan, delayType, delayTiming, cancellationToken);
         }
 
-        public static UniTask Delay(TimeSpan delayTimeSpan, DelayType delayType, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
+        public static UniTask Delay(TimeSpan delayTimeSpan, DelayType delayType, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
             if (delayTimeSpan < TimeSpan.Zero)
             {
@@ -96,19 +91,14 @@ namespace Cysharp.Threading.Tasks
                 return FromCanceled(cancellationToken);
             }
 
-            return new DelayPromise(delayTimeSpan, delayType, delayTiming).Schedule(delayTiming, cancellationToken, cancelImmediately);
+            return new DelayPromise(delayTimeSpan, delayType, delayTiming).Schedule(delayTiming, cancellationToken);
         }
 
         /// <summary>
         /// Checks the predicate now, then once per run of the timing, and completes when it
         /// returns true. An exception from the predicate faults the task.
         /// </summary>
-        public static UniTask WaitUntil(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default, bool cancelImmediately = false)
-        {
-            return WaitFor(predicate, true, timing, cancellationToken, cancelImmediately);
-        }
-
-        private static UniTask WaitFor(Func<bool> predicate, bool awaitedValue, PlayerLoopTiming timing, CancellationToken cancellationToken, bool cancelImmediately)
+        public static UniTask WaitUntil(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
         {
             if (predicate == null)
             {
@@ -122,7 +112,7 @@ namespace Cysharp.Threading.Tasks
 
             try
             {
-                if (predicate() == awaitedValue)
+                if (predicate())
                 {
                     return CompletedTask;
                 }
@@ -132,7 +122,7 @@ namespace Cysharp.Threading.Tasks
                 return FromException(e);
             }
 
-            return new PredicatePromise(predicate, awaitedValue).Schedule(timing, cancellationToken, cancelImmediately);
+            return new PredicatePromise(predicate).Schedule(timing, cancellationToken);
         }
 
         /// <summary>
@@ -210,84 +200,6 @@ namespace Cysharp.Threading.Tasks
             }
 
             return new UniTask(promise);
-        }
-
-        public static UniTask<T[]> WhenAll<T>(IEnumerable<UniTask<T>> tasks)
-        {
-            if (tasks == null)
-            {
-                throw new ArgumentNullException(nameof(tasks));
-            }
-
-            return WhenAll(tasks as UniTask<T>[] ?? tasks.ToArray());
-        }
-
-        /// <summary>
-        /// Completes with the tasks' results, in the tasks' order, when every task has
-        /// completed; the first fault or cancellation ends it at once.
-        /// </summary>
-        public static UniTask<T[]> WhenAll<T>(params UniTask<T>[] tasks)
-        {
-            if (tasks == null)
-            {
-                throw new ArgumentNullException(nameof(tasks));
-            }
-
-            var results = new T[tasks.Length];
-            UniTaskPromise<T[]> promise = null;
-            int remaining = tasks.Length;
-            for (int i = 0; i < tasks.Length; i++)
-            {
-                var awaiter = tasks[i].GetAwaiter();
-                if (awaiter.IsCompleted)
-                {
-                    remaining--;
-                    try
-                    {
-                        results[i] = awaiter.GetResult();
-                    }
-                    catch (Exception e)
-                    {
-                        promise ??= new UniTaskPromise<T[]>();
-                        promise.TrySetException(e);
-                    }
-
-                    continue;
-                }
-
-                promise ??= new UniTaskPromise<T[]>();
-                var whole = promise;
-                int index = i;
-                awaiter.UnsafeOnCompleted(() =>
-                {
-                    try
-                    {
-                        results[index] = awaiter.GetResult();
-                    }
-                    catch (Exception e)
-                    {
-                        whole.TrySetException(e);
-                        return;
-                    }
-
-                    if (--remaining == 0)
-                    {
-                        whole.TrySetResult(results);
-                    }
-                });
-            }
-
-            if (promise == null)
-            {
-                return new UniTask<T[]>(results);
-            }
-
-            if (remaining == 0)
-            {
-                promise.TrySetResult(results);
-            }
-
-            return new UniTask<T[]>(promise);
         }
     }
 }
