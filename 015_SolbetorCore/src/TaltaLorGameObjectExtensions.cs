@@ -100,13 +100,12 @@ namespace Solbetor.Core
                 var go = t.gameObject;
                 foreach (var type in componentsToDel)
                 {
-                    // Destroy is deferred to the end of the frame, so the removed components can
-                    // still be found until then.
+                    // Removed at once, so a rebuild in the same frame adds them again.
                     if (typeof(Component).IsAssignableFrom(type))
                     {
                         var comp = go.GetComponent(type);
                         if (comp != null)
-                            UnityEngine.Object.Destroy(comp);
+                            UnityEngine.Object.DestroyImmediate(comp);
                     }
                 }
             });

@@ -26,19 +26,8 @@ namespace Solbetor.Common
         protected void AddComponentsToAllOfType(params System.Type[] componentsToAdd)
             => Animator.gameObject.ExtAddComponentsToAllOfType<Rigidbody>(componentsToAdd);
 
-        /// <summary>
-        /// Removed at once, so a rebuild in the same frame adds them again.
-        /// </summary>
         protected void DelComponentsFromAllOfType(params System.Type[] componentsToDel)
-            => Animator.gameObject.ExtForEachInChildren<Rigidbody>(rb =>
-            {
-                foreach (var type in componentsToDel)
-                {
-                    var comp = rb.GetComponent(type);
-                    if (comp)
-                        Object.DestroyImmediate(comp);
-                }
-            });
+            => Animator.gameObject.ExtDelComponentsFromAllOfType<Rigidbody>(componentsToDel);
 
         public virtual void RagdollClear()
             => YoCoHumanStickManRagdollFactory.RemovePhysics(Animator);
