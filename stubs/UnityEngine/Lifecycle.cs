@@ -32,8 +32,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(Object target, string name) => Find(target.GetType(), name) != null;
-
         internal static object Send(Object target, string name) => Invoke(target, Find(target.GetType(), name), null);
 
         internal static object Send(Object target, string name, object arg) => Invoke(target, Find(target.GetType(), name, 1), new[] { arg });
@@ -154,14 +152,14 @@ namespace UnityEngine
         internal static void Broadcast(string message)
         {
             foreach (var mb in Behaviours.ToArray())
-                if (mb && mb.Started && mb.isActiveAndEnabled && Has(mb, message))
+                if (mb && mb.Started && mb.isActiveAndEnabled)
                     Send(mb, message);
         }
 
         internal static void Broadcast(string message, object arg)
         {
             foreach (var mb in Behaviours.ToArray())
-                if (mb && mb.isActiveAndEnabled && Find(mb.GetType(), message, 1) != null)
+                if (mb && mb.isActiveAndEnabled)
                     Send(mb, message, arg);
         }
 
