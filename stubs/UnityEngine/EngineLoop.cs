@@ -75,6 +75,8 @@ namespace UnityEngine
             SceneManager.Reset();
             Application.Reset();
             PhysicsWorld.Reset();
+            Screen.ResetState();
+            Cursor.ResetState();
             Animator.ResetAll();
             Playables.PlayableGraph.ResetAll();
             InputSystem.InputSystem.ResetState();
