@@ -18,15 +18,30 @@ namespace UnityEngine
         /// <summary>Unscaled length of one frame, in seconds.</summary>
         public static float FrameTime { get; set; } = 1f / 60f;
 
-        /// <summary>Runs the static [RuntimeInitializeOnLoadMethod] methods of this load type found in the assemblies.</summary>
-        public static void RunInitializeMethods(RuntimeInitializeLoadType loadType, params Assembly[] assemblies)
+        /// <summary>Unity's start: the initialize methods in their order around loading the first scene.</summary>
+        public static void Boot(string firstScene, params Assembly[] assemblies)
         {
             var methods = assemblies
                 .SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                .Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()?.loadType == loadType);
-            foreach (var m in methods)
+                .Select(m => (Method: m, Attribute: m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()))
+                .Where(x => x.Attribute != null)
+                .ToList();
+            RunInitializeMethods(methods, RuntimeInitializeLoadType.SubsystemRegistration);
+            RunInitializeMethods(methods, RuntimeInitializeLoadType.AfterAssembliesLoaded);
+            RunInitializeMethods(methods, RuntimeInitializeLoadType.BeforeSplashScreen);
+            RunInitializeMethods(methods, RuntimeInitializeLoadType.BeforeSceneLoad);
+            SceneManager.LoadScene(firstScene);
+            RunInitializeMethods(methods, RuntimeInitializeLoadType.AfterSceneLoad);
+        }
+
+        /// <summary>Runs the found [RuntimeInitializeOnLoadMethod] methods of this load type.</summary>
+        private static void RunInitializeMethods(List<(MethodInfo Method, RuntimeInitializeOnLoadMethodAttribute Attribute)> methods,
+            RuntimeInitializeLoadType loadType)
+        {
+            foreach (var (m, attribute) in methods)
             {
+                if (attribute.loadType != loadType) continue;
                 try
                 {
                     m.Invoke(null, null);
@@ -36,17 +51,6 @@ namespace UnityEngine
                     Debug.LogException(e.InnerException ?? e);
                 }
             }
-        }
-
-        /// <summary>Unity's start: the initialize methods in their order around loading the first scene.</summary>
-        public static void Boot(string firstScene, params Assembly[] assemblies)
-        {
-            RunInitializeMethods(RuntimeInitializeLoadType.SubsystemRegistration, assemblies);
-            RunInitializeMethods(RuntimeInitializeLoadType.AfterAssembliesLoaded, assemblies);
-            RunInitializeMethods(RuntimeInitializeLoadType.BeforeSplashScreen, assemblies);
-            RunInitializeMethods(RuntimeInitializeLoadType.BeforeSceneLoad, assemblies);
-            SceneManager.LoadScene(firstScene);
-            RunInitializeMethods(RuntimeInitializeLoadType.AfterSceneLoad, assemblies);
         }
 
         /// <summary>Runs whole frames.</summary>
