@@ -56,15 +56,11 @@ namespace UnityEngine
         internal static Snapshot SnapshotActive(GameObject go)
         {
             var s = new Snapshot { Scene = go.scene };
-            Collect(go.transform, s);
+            var all = new List<GameObject>();
+            Gather(go.transform, all);
+            foreach (var g in all)
+                s.States.Add((g, g.activeInHierarchy));
             return s;
-        }
-
-        private static void Collect(Transform t, Snapshot s)
-        {
-            s.States.Add((t.gameObject, t.gameObject.activeInHierarchy));
-            foreach (var c in t.Children)
-                Collect(c, s);
         }
 
         internal static void ApplyActivation(Snapshot s)
