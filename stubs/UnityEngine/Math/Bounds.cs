@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Bounds: exact axis-aligned bounding box math.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -81,14 +80,7 @@ namespace UnityEngine
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
+            MathFormat.Defaults(ref format, ref formatProvider, "F2");
             return "Center: " + m_Center.ToString(format, formatProvider) + ", Extents: " + m_Extents.ToString(format, formatProvider);
         }
     }

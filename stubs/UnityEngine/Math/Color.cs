@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Color: exact RGBA float colour math.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -55,14 +54,7 @@ namespace UnityEngine
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F3";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
+            MathFormat.Defaults(ref format, ref formatProvider, "F3");
             return "RGBA(" + r.ToString(format, formatProvider) + ", " + g.ToString(format, formatProvider) + ", "
                 + b.ToString(format, formatProvider) + ", " + a.ToString(format, formatProvider) + ")";
         }

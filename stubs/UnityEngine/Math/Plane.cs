@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Plane: unit normal and signed distance (points p with dot(normal, p) + distance == 0).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -34,14 +33,7 @@ namespace UnityEngine
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
+            MathFormat.Defaults(ref format, ref formatProvider, "F2");
             return "(normal:(" + m_Normal.x.ToString(format, formatProvider) + ", " + m_Normal.y.ToString(format, formatProvider)
                 + ", " + m_Normal.z.ToString(format, formatProvider) + "), distance:" + m_Distance.ToString(format, formatProvider) + ")";
         }

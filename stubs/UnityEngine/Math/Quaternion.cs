@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Quaternion: exact rotation math (Unity's ZXY Euler order, left-handed, degrees).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -397,14 +396,7 @@ namespace UnityEngine
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F5";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
+            MathFormat.Defaults(ref format, ref formatProvider, "F5");
             return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ", "
                 + z.ToString(format, formatProvider) + ", " + w.ToString(format, formatProvider) + ")";
         }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Ray: origin plus unit direction.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -34,14 +33,7 @@ namespace UnityEngine
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
+            MathFormat.Defaults(ref format, ref formatProvider, "F2");
             return "Origin: " + m_Origin.ToString(format, formatProvider) + ", Dir: " + m_Direction.ToString(format, formatProvider);
         }
     }

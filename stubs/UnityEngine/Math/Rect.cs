@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Rect: exact 2D rectangle (x/y is the minimum corner).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -115,14 +114,7 @@ namespace UnityEngine
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
+            MathFormat.Defaults(ref format, ref formatProvider, "F2");
             return "(x:" + x.ToString(format, formatProvider) + ", y:" + y.ToString(format, formatProvider)
                 + ", width:" + width.ToString(format, formatProvider) + ", height:" + height.ToString(format, formatProvider) + ")";
         }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Vector3: exact 3D vector math.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -295,14 +294,7 @@ namespace UnityEngine
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
+            MathFormat.Defaults(ref format, ref formatProvider, "F2");
             return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ", "
                 + z.ToString(format, formatProvider) + ")";
         }
