@@ -38,7 +38,7 @@ namespace UnityEngine
             get
             {
                 var p = Host.parent;
-                return p == null ? null : p as RectTransform ?? p.GetComponent<RectTransform>();
+                return p == null ? null : p as RectTransform;
             }
         }
 
@@ -208,7 +208,7 @@ namespace UnityEngine
             into.Add((rt, rt.anchoredPosition, rt.Size));
             foreach (var child in rt.Host.Children)
             {
-                var childRect = child as RectTransform ?? child.GetComponent<RectTransform>();
+                var childRect = child as RectTransform;
                 if (childRect != null) Collect(childRect, into);
             }
         }

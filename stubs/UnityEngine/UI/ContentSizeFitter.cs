@@ -28,7 +28,7 @@ namespace UnityEngine.UI
         {
             var fit = axis == 0 ? _horizontalFit : _verticalFit;
             if (fit == FitMode.Unconstrained) return;
-            var rt = transform as RectTransform ?? GetComponent<RectTransform>();
+            var rt = transform as RectTransform;
             if (rt == null) return;
             var size = LayoutRebuilder.Sizes(rt, axis);
             rt.SetSizeWithCurrentAnchors((RectTransform.Axis)axis, fit == FitMode.MinSize ? size.Min : size.Preferred);

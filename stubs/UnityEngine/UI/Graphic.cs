@@ -15,7 +15,7 @@ namespace UnityEngine.UI
             set => _color = value;
         }
 
-        public RectTransform rectTransform => transform as RectTransform ?? GetComponent<RectTransform>();
+        public RectTransform rectTransform => transform as RectTransform;
 
         /// <summary>The nearest enabled Canvas at or above this element.</summary>
         public Canvas canvas

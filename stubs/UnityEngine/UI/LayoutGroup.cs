@@ -27,7 +27,7 @@ namespace UnityEngine.UI
             set => m_ChildAlignment = value;
         }
 
-        protected RectTransform rectTransform => transform as RectTransform ?? GetComponent<RectTransform>();
+        protected RectTransform rectTransform => transform as RectTransform;
 
         /// <summary>The child rects this group lays out, in sibling order.</summary>
         protected List<RectTransform> rectChildren
@@ -40,7 +40,7 @@ namespace UnityEngine.UI
                 foreach (Transform child in rt.Host)
                 {
                     if (!child.gameObject.activeInHierarchy) continue;
-                    var childRect = child as RectTransform ?? child.GetComponent<RectTransform>();
+                    var childRect = child as RectTransform;
                     if (childRect == null) continue;
                     var element = child.GetComponent<LayoutElement>();
                     if (element != null && element.isActiveAndEnabled && element.ignoreLayout) continue;

@@ -49,7 +49,7 @@ namespace UnityEngine.UI
         {
             foreach (Transform child in rt.Host)
             {
-                var childRect = child as RectTransform ?? child.GetComponent<RectTransform>();
+                var childRect = child as RectTransform;
                 if (childRect != null) yield return childRect;
             }
         }

@@ -30,7 +30,7 @@ namespace UnityEngine.UI
         }
 
         /// <summary>The viewport, or this object's own rect when no viewport is set.</summary>
-        private RectTransform ViewRect => _viewport != null ? _viewport : transform as RectTransform ?? GetComponent<RectTransform>();
+        private RectTransform ViewRect => _viewport != null ? _viewport : transform as RectTransform;
 
         public float verticalNormalizedPosition
         {
