@@ -54,13 +54,7 @@ namespace UnityEngine.Playables
                 }
 
                 if (!director._playing || !director._graph.IsValid()) continue;
-                var dt = director.m_TimeUpdateMode switch
-                {
-                    DirectorUpdateMode.GameTime => deltaTime,
-                    DirectorUpdateMode.UnscaledGameTime or DirectorUpdateMode.DSPClock => unscaledDeltaTime,
-                    _ => -1f
-                };
-                if (dt < 0f) continue;
+                if (PlayableGraphData.FrameDelta(director.m_TimeUpdateMode, deltaTime, unscaledDeltaTime) is not float dt) continue;
                 if (director._firstFrame) dt = 0f;
                 director._firstFrame = false;
                 director.Step(dt, FrameData.EvaluationType.Playback);

@@ -40,18 +40,18 @@ namespace UnityEngine.Playables
             foreach (var graph in All.ToArray())
             {
                 if (graph.Destroyed || !graph.Playing || graph.Director != null) continue;
-                switch (graph.UpdateMode)
-                {
-                    case DirectorUpdateMode.GameTime:
-                        graph.Evaluate(deltaTime, FrameData.EvaluationType.Playback);
-                        break;
-                    case DirectorUpdateMode.UnscaledGameTime:
-                    case DirectorUpdateMode.DSPClock:
-                        graph.Evaluate(unscaledDeltaTime, FrameData.EvaluationType.Playback);
-                        break;
-                }
+                if (FrameDelta(graph.UpdateMode, deltaTime, unscaledDeltaTime) is float dt)
+                    graph.Evaluate(dt, FrameData.EvaluationType.Playback);
             }
         }
+
+        /// <summary>This frame's time step in that update mode; null in Manual, which the frame does not advance.</summary>
+        internal static float? FrameDelta(DirectorUpdateMode mode, float deltaTime, float unscaledDeltaTime) => mode switch
+        {
+            DirectorUpdateMode.GameTime => deltaTime,
+            DirectorUpdateMode.UnscaledGameTime or DirectorUpdateMode.DSPClock => unscaledDeltaTime,
+            _ => null
+        };
 
         public void Play()
         {
