@@ -60,11 +60,13 @@ namespace UnityEngine
         }
 
         /// <summary>Copies the serialized fields of one object into another of the same type.</summary>
-        internal static void Copy(object from, object to, Func<Object, Object> remap)
+        internal static void Copy(object from, object to, Func<Object, Object> remap) => CopyFields(from, to, remap, 0);
+
+        private static void CopyFields(object from, object to, Func<Object, Object> remap, int depth)
         {
             (from as ISerializationCallbackReceiver)?.OnBeforeSerialize();
             foreach (var f in Fields(from.GetType()))
-                f.SetValue(to, CopyValue(f.GetValue(from), remap, 0));
+                f.SetValue(to, CopyValue(f.GetValue(from), remap, depth));
             (to as ISerializationCallbackReceiver)?.OnAfterDeserialize();
         }
 
@@ -94,10 +96,7 @@ namespace UnityEngine
             if (depth > MaxDepth || !(IsSerializableClass(type) || (type.IsValueType && !type.IsPrimitive && !type.IsEnum && Fields(type).Length > 0)))
                 return value;
             var clone = Activator.CreateInstance(type, true);
-            (value as ISerializationCallbackReceiver)?.OnBeforeSerialize();
-            foreach (var f in Fields(type))
-                f.SetValue(clone, CopyValue(f.GetValue(value), remap, depth + 1));
-            (clone as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+            CopyFields(value, clone, remap, depth + 1);
             return clone;
         }
     }
