@@ -28,7 +28,6 @@ namespace UnityEngine
 
             root.name = sourceGo.name + "(Clone)";
             var t = root.transform;
-            t.localScale = sourceGo.transform.localScale;
             if (parent != null)
             {
                 t.SetParent(parent, false);
@@ -43,11 +42,6 @@ namespace UnityEngine
             {
                 t.position = position.Value;
                 t.rotation = rotation ?? Quaternion.identity;
-            }
-            else if (parent == null)
-            {
-                t.localPosition = sourceGo.transform.localPosition;
-                t.localRotation = sourceGo.transform.localRotation;
             }
 
             var before = Lifecycle.SnapshotActive(root);
