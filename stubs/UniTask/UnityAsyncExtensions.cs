@@ -29,7 +29,7 @@ namespace Cysharp.Threading.Tasks
             }
 
             var promise = new UniTaskPromise();
-            EngineLoop.StartRoutine(enumerator, exception =>
+            Coroutines.StartOwnerless(enumerator, exception =>
             {
                 if (exception == null)
                 {

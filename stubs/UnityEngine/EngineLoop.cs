@@ -86,8 +86,6 @@ namespace UnityEngine
             InputSystem.InputSystem.ResetState();
         }
 
-        internal static void StartRoutine(IEnumerator routine, Action<Exception> onDone) => Coroutines.StartOwnerless(routine, onDone);
-
         internal static void ScheduleDestroy(Object target, float delay) => Destroys.Add((target, Time.time + delay));
 
         private static void Frame()
