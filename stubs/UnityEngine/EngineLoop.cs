@@ -1,7 +1,6 @@
 // The stand-in engine's own player loop (not a Unity API): runs the [RuntimeInitializeOnLoadMethod] methods,
 // loads scenes and steps frames for the Player and the tests.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
