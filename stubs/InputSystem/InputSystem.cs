@@ -31,6 +31,7 @@ namespace UnityEngine.InputSystem
         public static void RemoveDevice(InputDevice device)
         {
             if (!Devices.Remove(device)) return;
+            Users.InputUser.UnpairFromAll(device);
             onDeviceChange?.Invoke(device, InputDeviceChange.Removed);
         }
 

@@ -39,6 +39,12 @@ namespace UnityEngine.InputSystem.Users
             if (valid) Paired[_id].Remove(device);
         }
 
+        /// <summary>A removed device leaves every user it was paired with (the engine keeps it as a lost device).</summary>
+        internal static void UnpairFromAll(InputDevice device)
+        {
+            foreach (var devices in Paired.Values) devices.Remove(device);
+        }
+
         /// <summary>From now on only this user's paired devices drive the asset's actions.</summary>
         public void AssociateActionsWithUser(InputActionAsset actions)
         {

@@ -23,12 +23,6 @@ namespace Game.Tests
             return YuInInput.PlayerDefault;
         }
 
-        private static void Disconnect(Gamepad pad)
-        {
-            InputSystem.RemoveDevice(pad);
-            YuInInput.PlayerDefault.User.UnpairDevice(pad);
-        }
-
         private static string Log(Action action)
         {
             var previous = Console.Out;
@@ -109,7 +103,7 @@ namespace Game.Tests
                 YuInInput.GamepadSettings.MoveSensitivity = 1f;
                 YuInInput.GamepadSettings.LookSensitivity = 1f;
                 YuInInput.KeyboardMouseSettings.LookSensitivity = 1f;
-                Disconnect(pad);
+                InputSystem.RemoveDevice(pad);
             }
         }
 
@@ -171,10 +165,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGamepadConnectedAfterTheStartIsPairedASecondIsNotAndARemovedOneIsOnlyLogged()
+        public void AGamepadConnectedAfterTheStartIsPairedASecondIsNotAndAfterTheFirstIsRemovedANewOneIs()
         {
             var input = Player();
-            Gamepad first = null, second = null;
+            Gamepad first = null, second = null, third = null;
             try
             {
                 var log = Log(() => first = InputSystem.AddDevice<Gamepad>("Pad 1"));
@@ -191,12 +185,19 @@ namespace Game.Tests
 
                 log = Log(() => InputSystem.RemoveDevice(first));
                 Assert.Contains("[YuInInput] Gamepad unavailable: Pad 1", log);
-                Assert.Contains(first, input.User.pairedDevices);
+                Assert.DoesNotContain(first, input.User.pairedDevices);
+
+                log = Log(() => third = InputSystem.AddDevice<Gamepad>("Pad 3"));
+                Assert.Contains("[YuInInput] Gamepad paired: Pad 3", log);
+                third.Press("Jump");
+                EngineLoop.Step();
+                Assert.True(input.IsJumpDown);
             }
             finally
             {
-                Disconnect(first);
-                Disconnect(second);
+                InputSystem.RemoveDevice(first);
+                InputSystem.RemoveDevice(second);
+                InputSystem.RemoveDevice(third);
             }
         }
 

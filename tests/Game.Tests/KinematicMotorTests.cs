@@ -90,6 +90,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HumanMotorToldToGoStraightBackTurnsRoundUprightAndGrounded()
+        {
+            Engine.Fresh();
+            Floor();
+            var human = Human(new Vector3(0f, 0.01f, 0f));
+            var motor = human.Motor;
+            EngineLoop.RunFor(0.2f);
+
+            Drive(human, Vector3.back, 1f);
+
+            Assert.True(Vector3.Angle(Vector3.back, motor.CharacterForward) < 5f);
+            Assert.True(Vector3.Angle(Vector3.up, motor.CharacterUp) < 0.01f);
+            Assert.True(motor.GroundingStatus.IsStableOnGround);
+            Assert.True(motor.TransientPosition.z < -2f);
+        }
+
+        [Fact]
         public void SetTransformPositionAndRotationReadsBackAtOnceAndTheNextStepStartsThere()
         {
             Engine.Fresh();

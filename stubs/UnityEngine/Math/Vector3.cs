@@ -260,11 +260,12 @@ namespace UnityEngine
             return new Vector3(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z));
         }
 
-        // A unit vector perpendicular to the given unit vector.
+        // A unit vector perpendicular to the given unit vector, level when that one is level: opposite vectors
+        // turn about an axis that is vertical then, as the engine turns them.
         internal static Vector3 AnyPerpendicular(Vector3 unit)
         {
-            Vector3 axis = Math.Abs(unit.x) < 0.9f ? right : up;
-            return Normalize(Cross(unit, axis));
+            Vector3 axis = Math.Abs(unit.y) < 0.9f ? up : right;
+            return Normalize(Cross(axis, unit));
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
