@@ -116,7 +116,7 @@ namespace Solbetor.Vehicle
         {
             var inputActive = _intent.AimEnabled || HasAimTarget;
             var hasCannon = _cannon != null;
-            var aimPosition = _intent.AimEnabled ? _intent.AimPosition : AimPosition;
+            var aimPosition = _intent.AimEnabled || !HasAimTarget ? _intent.AimPosition : AimPosition;
 
             TargetDirectionFromTurretBase = aimPosition - _turret.position;
             // Without a cannon, the pitch direction falls back to the turret's direction.

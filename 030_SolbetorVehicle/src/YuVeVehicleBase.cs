@@ -1,14 +1,16 @@
 using Solbetor.Core;
 using Solbetor.ExtInput;
+using UnityEngine;
 
 namespace Solbetor.Vehicle
 {
     /// <summary>
-    /// Common base for vehicles. IsInputEnabled is only stored here; nothing in this class reads
-    /// it.
+    /// Common base for vehicles. IsInputEnabled starts on; the vehicle's input drivers read it.
     /// </summary>
     public abstract class YuVeVehicleBase : TaltaLorMonoBehaviour , IYuInInputControllable
     {
-        public bool IsInputEnabled { get; set; }
+        [SerializeField] bool _isInputEnabled = true;
+
+        public bool IsInputEnabled { get => _isInputEnabled; set => _isInputEnabled = value; }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Solbetor.Core;
 using Solbetor.GamePlay;
 using Solbetor.Vehicle;
@@ -48,8 +50,6 @@ namespace Game.Tests
             MainCamera();
             var (arcade, arcadeWheels) = Car<YuVeVehicleFourWheelArcadeEngine, YuVeVehicleArcadeInputTest>("config", YuVeWheelTorqueMode.Rear);
             var (simulator, simulatorWheels) = Car<YuVeVehicleFourWheelSimulatorEngine, YuVeVehicleSimulatorInputTest>("_config", YuVeWheelTorqueMode.Front);
-            arcade.IsInputEnabled = true;
-            simulator.IsInputEnabled = true;
 
             Keyboard.current.Set("Move", new Vector2(0f, 1f));
             EngineLoop.RunFor(0.4f);
@@ -116,6 +116,34 @@ namespace Game.Tests
             Assert.Equal("Target", auto.Target.name);
             Assert.True(auto.IsTargetAimed);
             Assert.True(Vector3.Angle(auto.transform.Find("Turret").forward, Vector3.left) < 1f);
+        }
+
+        [Fact]
+        public void ATurretWithoutACannonIdlesAndGoesBackToRestAfterResetWithNothingLogged()
+        {
+            Engine.Fresh();
+            var (turret, _) = Turret<YuVeTurret>(Vector3.zero);
+            Engine.Set(turret, "_cannon", null);
+            var turretTransform = turret.transform.Find("Turret");
+            var errors = new StringWriter();
+            var stderr = Console.Error;
+            Console.SetError(errors);
+            try
+            {
+                EngineLoop.RunFor(0.2f);
+                turret.SetIntent(new YuVeTurretIntent { AimEnabled = true, AimPosition = new Vector3(10f, 0f, 0f) });
+                EngineLoop.RunFor(0.5f);
+                Assert.True(Vector3.Angle(turretTransform.forward, Vector3.forward) > 20f);
+                turret.ResetIntent();
+                EngineLoop.RunFor(1f);
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+
+            Assert.Equal("", errors.ToString());
+            Assert.True(Vector3.Angle(turretTransform.forward, Vector3.forward) < 0.01f);
         }
 
         [Fact]
