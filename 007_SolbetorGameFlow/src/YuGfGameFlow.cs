@@ -21,7 +21,8 @@ namespace Solbetor.GameFlow
         private YuGfGamePlayState _gamePlay;
 
         /// <summary>
-        /// Reaching Gameplay starts play: the play state becomes Playing; nothing else sets it.
+        /// Reaching Gameplay starts play (the play state becomes Playing) and reaching Lobby sets the play
+        /// state Lobby; no other flow state changes it.
         /// </summary>
         public YuGfGameFlowState GameFlow
         {
@@ -40,6 +41,10 @@ namespace Solbetor.GameFlow
                 if (value == YuGfGameFlowState.Gameplay)
                 {
                     SetGamePlay(YuGfGamePlayState.Playing);
+                }
+                else if (value == YuGfGameFlowState.Lobby)
+                {
+                    SetGamePlay(YuGfGamePlayState.Lobby);
                 }
             }
         }

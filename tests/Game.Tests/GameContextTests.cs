@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Atomic.Entities;
 using AtomicEntities.GameContext.Core;
 using AtomicEntities.GameContext.Elements;
@@ -23,9 +22,6 @@ namespace Game.Tests
             [TaltaLorInject]
             private void Construct(IGameContext context, YuGfPrefabPool pool, AudioSystem audio) => Services.AddRange(new object[] { context, pool, audio });
         }
-
-        private static void SetGamePlay(YuGfGamePlayState state) =>
-            typeof(YuGfGameFlow).GetMethod("SetGamePlay", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(YuGfGameFlow.Instance, new object[] { state });
 
         [Fact]
         public void TheGameContextHidesTheCursorBootsToTitleTogglesTheCursorSpawnsThePlayerContextAndServesLaterSpawns()
@@ -72,9 +68,9 @@ namespace Game.Tests
             EngineLoop.RunFor(0.2f);
             Assert.Equal(YuGfGameFlowState.Title, YuGfGameFlow.Instance.GameFlow);
 
-            SetGamePlay(YuGfGamePlayState.Lobby);
+            YuGfGameFlow.Instance.GameFlow = YuGfGameFlowState.Lobby;
             Assert.True(Cursor.visible);
-            SetGamePlay(YuGfGamePlayState.Battle);
+            YuGfGameFlow.Instance.GameFlow = YuGfGameFlowState.Gameplay;
             Assert.False(Cursor.visible);
 
             var later = Engine.Child(prefabs, "Later").AddComponent<ServiceUser>();
