@@ -41,6 +41,9 @@ namespace Atomic.Game
 
         void BindVolumeInstall(IReactiveVariable<float> prop, AudioMixerGroup group, string param)
         {
+            // The current value is queued first, so Init leaves the mixer at it even when loading
+            // changes nothing (a saved 0 on a channel that starts at 0).
+            _changeVolumeQueue.Enqueue(new ChangeAudioMixerGroupStruct { Group = group, Param = param, Volume = prop.Value });
             // The subscription handle goes into the composite so Dispose stops all four mixer
             // updates together.
             prop.Subscribe(v =>

@@ -286,13 +286,14 @@ namespace Game.Tests
         {
             Engine.Fresh();
             PlayerPrefs.SetFloat("AudioMusicVolume", 0.25f);
+            PlayerPrefs.SetFloat("AudioEffectVolume", 0f);
             var config = ScriptableObject.CreateInstance<GameAudioConfig>();
             config.audioMasterVolume = 0.5f;
             var (audio, mixer) = AudioScene(config);
 
             Assert.Equal(-40f, Db(mixer, "MasterVolume"), 3);
             Assert.Equal(-60f, Db(mixer, "MusicVolume"), 3);
-            Assert.Equal(-16f, Db(mixer, "EffectVolume"), 3);
+            Assert.Equal(-80f, Db(mixer, "EffectVolume"), 3);
             Assert.Equal(-16f, Db(mixer, "UiVolume"), 3);
 
             audio.GetUiVolume().Value = 1f;
