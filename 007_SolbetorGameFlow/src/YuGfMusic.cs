@@ -163,8 +163,9 @@ namespace Solbetor.GameFlow
                 return;
             }
 
-            // Same clip already playing: skip, so repeated state events do not restart the track.
-            if (_audioSource.clip == clip && _audioSource.isPlaying)
+            // Same clip already playing with no fade running: skip, so repeated state events do not
+            // restart the track. During a fade the source may still hold the clip being faded out.
+            if (_audioSource.clip == clip && _audioSource.isPlaying && !_fadeTween.IsActive())
             {
                 return;
             }

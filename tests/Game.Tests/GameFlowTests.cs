@@ -466,6 +466,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStateChangeDuringACrossFadePlaysTheRequestedClip()
+        {
+            var flow = Boot();
+            EngineLoop.RunFor(2.15f);
+            Assert.Equal(YuGfGameFlowState.MainMenu, YuGfGameFlow.Instance.GameFlow);
+            Assert.Same(flow.Config.loadingClip, flow.Music.clip);
+
+            Click("load_game_button");
+            EngineLoop.RunFor(1.2f);
+            Assert.Equal(YuGfGameFlowState.Loading, YuGfGameFlow.Instance.GameFlow);
+            Assert.Same(flow.Config.loadingClip, flow.Music.clip);
+            Assert.Equal(1f, flow.Music.volume, 3);
+            Assert.True(flow.Music.isPlaying);
+        }
+
+        [Fact]
         public void PrefabPoolTakesARentedCopyBackAfterTheDelay()
         {
             Engine.Fresh();
