@@ -16,17 +16,6 @@ namespace Game.Tests
 {
     public class AtomicGameTests
     {
-        /// <summary>Stands for a game's factory asset: its entities get a world pose.</summary>
-        private sealed class PoseFactory : GameEntityFactory
-        {
-            protected override void Install(IGameEntity entity, IGameContext gameContext)
-            {
-                base.Install(entity, gameContext);
-                new WorldTransformInstaller().Install(entity);
-                new WorldMoveInstaller().Install(entity);
-            }
-        }
-
         /// <summary>Stands for a scene's installer component: runs the given plain installers.</summary>
         private sealed class PlainInstallers : GameSceneEntityInstaller
         {
@@ -36,10 +25,12 @@ namespace Game.Tests
         }
 
         /// <summary>A scene's game context with the world installers, its view pool and catalogs, and the debugger.</summary>
-        private static (GameSceneContext Context, GameSceneContextWorldDebugger Debugger, PoseFactory Factory) WorldScene()
+        private static (GameSceneContext Context, GameSceneContextWorldDebugger Debugger, GameEntityFactory Factory) WorldScene()
         {
-            var factory = ScriptableObject.CreateInstance<PoseFactory>();
+            var factory = ScriptableObject.CreateInstance<GameEntityConfigurableFactory>();
             factory.name = "Crate";
+            Engine.Set(Engine.Get(factory, "_installer"), "_installers",
+                new IGameEntityInstaller[] { new WorldTransformInstaller(), new WorldMoveInstaller(), new WorldRotateInstaller() });
             var catalog = ScriptableObject.CreateInstance<GameEntityCatalog>();
             Engine.Set(catalog, "_factories", new GameEntityFactory[] { factory });
             var viewPrefab = Engine.Prefab("CrateView").AddComponent<GameEntityView>();
