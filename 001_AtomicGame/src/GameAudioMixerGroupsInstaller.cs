@@ -41,12 +41,7 @@ namespace Atomic.Game
 
         void BindVolumeInstall(IReactiveVariable<float> prop, AudioMixerGroup group, string param)
         {
-            // The current value is queued first, so Init leaves the mixer at it even when loading
-            // changes nothing (a saved 0 on a channel that starts at 0).
-            _changeVolumeQueue.Enqueue(new ChangeAudioMixerGroupStruct { Group = group, Param = param, Volume = prop.Value });
-            // The subscription handle goes into the composite so Dispose stops all four mixer
-            // updates together.
-            prop.Subscribe(v =>
+            Action<float> apply = v =>
             {
                 // Before Init the mixer is not written; every change is queued, including repeats,
                 // and replayed in arrival order.
@@ -64,7 +59,13 @@ namespace Atomic.Game
                 // Maps 0..1 onto -80..0 dB, so 0 gives -80 dB, 1 gives 0 dB and the mixer
                 // parameter must carry this exposed name.
                 group.audioMixer.SetFloat(param, TaltaLorAudioHelper.NormalizedToAudioDecibel(v, -80, 0));
-            }).AddTo(_disposableComposite);
+            };
+            // The current value goes first, so Init leaves the mixer at it even when loading
+            // changes nothing (a saved 0 on a channel that starts at 0).
+            apply(prop.Value);
+            // The subscription handle goes into the composite so Dispose stops all four mixer
+            // updates together.
+            prop.Subscribe(apply).AddTo(_disposableComposite);
         }
 
         public void Init(IGameAudio entity)
