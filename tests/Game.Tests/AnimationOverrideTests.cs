@@ -101,19 +101,9 @@ namespace Game.Tests
             var own = new RuntimeAnimatorController().AddState(0, "Idle");
             var (root, animator) = Character(Config(null));
             animator.runtimeAnimatorController = own;
-            var previous = System.Console.Error;
-            var log = new System.IO.StringWriter();
-            System.Console.SetError(log);
-            try
-            {
-                root.SetActive(true);
-            }
-            finally
-            {
-                System.Console.SetError(previous);
-            }
+            var log = Engine.Errors(() => root.SetActive(true));
 
-            Assert.Contains("YuAnAnimationOverride requires a RuntimeAnimatorController", log.ToString());
+            Assert.Contains("YuAnAnimationOverride requires a RuntimeAnimatorController", log);
             Assert.Same(own, animator.runtimeAnimatorController);
         }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using AtomicEntities.GameEntity.Core;
 using AtomicEntities.GameEntity.Elements;
 using UnityEngine;
@@ -103,20 +102,13 @@ namespace Game.Tests
             var collect = ElementsScene.Add<CollectZone>(coin, ("_collider", coin.AddComponent<BoxCollider>()));
             var collected = 0;
             collect.OnInteracted += _ => collected++;
-            var errors = new StringWriter();
-            var stderr = Console.Error;
-            Console.SetError(errors);
-            try
+            var errors = Engine.Errors(() =>
             {
                 root.SetActive(true);
                 EngineLoop.Step();
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
+            });
 
-            Assert.Contains("Control is not installed", errors.ToString());
+            Assert.Contains("Control is not installed", errors);
             Assert.False(player.HasPlayerControllable());
 
             collect.Interact(player);

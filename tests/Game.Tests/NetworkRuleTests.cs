@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using AtomicEntities.GameEntity.Core;
 using AtomicEntities.GameEntity.Elements;
 using Solbetor.ExtInput;
@@ -87,20 +86,10 @@ namespace Game.Tests
         public void TheSimpleSpawnerWithoutSpawnPointsLogsAnErrorAndSpawnsNobody()
         {
             Engine.Fresh();
-            var previous = Console.Error;
-            var log = new StringWriter();
-            Console.SetError(log);
-            NetworkManager manager;
-            try
-            {
-                manager = NetworkScene.SimpleHost();
-            }
-            finally
-            {
-                Console.SetError(previous);
-            }
+            NetworkManager manager = null;
+            var log = Engine.Errors(() => manager = NetworkScene.SimpleHost());
 
-            Assert.Contains("YuGnoBasicPlayerSpawner: Spawn Points are not assigned.", log.ToString());
+            Assert.Contains("YuGnoBasicPlayerSpawner: Spawn Points are not assigned.", log);
             Assert.Null(manager.ConnectedClients[0].PlayerObject);
             Assert.Empty(UnityEngine.Object.FindObjectsByType<YuGnoBasicPlayer>(FindObjectsInactive.Exclude, FindObjectsSortMode.None));
         }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Solbetor.Core;
 using Solbetor.GamePlay;
 using Solbetor.Vehicle;
@@ -125,10 +123,7 @@ namespace Game.Tests
             var (turret, _) = Turret<YuVeTurret>(Vector3.zero);
             Engine.Set(turret, "_cannon", null);
             var turretTransform = turret.transform.Find("Turret");
-            var errors = new StringWriter();
-            var stderr = Console.Error;
-            Console.SetError(errors);
-            try
+            var errors = Engine.Errors(() =>
             {
                 EngineLoop.RunFor(0.2f);
                 turret.SetIntent(new YuVeTurretIntent { AimEnabled = true, AimPosition = new Vector3(10f, 0f, 0f) });
@@ -136,13 +131,9 @@ namespace Game.Tests
                 Assert.True(Vector3.Angle(turretTransform.forward, Vector3.forward) > 20f);
                 turret.ResetIntent();
                 EngineLoop.RunFor(1f);
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
+            });
 
-            Assert.Equal("", errors.ToString());
+            Assert.Equal("", errors);
             Assert.True(Vector3.Angle(turretTransform.forward, Vector3.forward) < 0.01f);
         }
 
