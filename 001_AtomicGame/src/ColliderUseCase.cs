@@ -49,7 +49,7 @@ namespace Atomic.Game
 
                 // Example: a 90 degree view gives cos 45 ≈ 0.707, so anything more than 45 degrees
                 // off forward is rejected here.
-                if (dot < cosRight)
+                if (!(dot >= cosRight))
                 {
                     continue;
                 }
