@@ -187,10 +187,11 @@ namespace Atomic.Game
         {
             if (_observers.TryGetValue(item, out var observers))
             {
-                // The count is captured up front, so observers added during notification are not
+                // The list is copied up front, so observers added during notification are not
                 // called this round.
-                for (int i = 0, n = observers.Count; i < n; i++)
-                    observers[i].OnStateChanged(count);
+                var snapshot = observers.ToArray();
+                for (int i = 0, n = snapshot.Length; i < n; i++)
+                    snapshot[i].OnStateChanged(count);
             }
             CountChangedNotify(item, count);
         }
