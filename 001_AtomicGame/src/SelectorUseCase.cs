@@ -21,10 +21,11 @@ namespace Atomic.Game
         {
             if (GameEntityUseCase.TryGameEntity(col, out var entity) && GameEntityAPI.HasSelectableTag(entity))
             {
-                // Clears the active selection after notifying the target, so handlers can still
-                // read it during the deselect.
+                // Clears the active selection, if it is this target, after notifying the target,
+                // so handlers can still read it during the deselect.
                 GameEntityAPI.GetDeselectedCommand(entity).Invoke(from);
-                GameEntityAPI.GetSelectorActive(from).Value = null;
+                if (GameEntityAPI.GetSelectorActive(from).Value == entity)
+                    GameEntityAPI.GetSelectorActive(from).Value = null;
             }
         }
     }
