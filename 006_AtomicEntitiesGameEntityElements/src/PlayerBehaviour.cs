@@ -39,6 +39,8 @@ namespace AtomicEntities.GameEntity.Elements
             // Syncs the initial state, because no acquire event fires for control held before
             // subscription.
             _controllable.Value = _control.IsControlledBy(ControlSource.Player);
+            if (_controllable.Value)
+                _select.Condition.Add(SelectConditionAllow);
         }
 
         public void Dispose(IGameEntity entity)
