@@ -92,14 +92,15 @@ namespace AtomicEntities.GameEntity.Elements
             var wasSelected = Selected;
 
             // Catches destroyed selectors, since Unity's overloaded == treats them as null.
-            _selectors.RemoveWhere(selector => selector == null);
+            _selectors.RemoveWhere(selector => selector == null || (selector is UnityEngine.Object obj && obj == null));
 
             var selected = Selected;
 
-            // When the condition fails, this writes false every LateTick but leaves selectors in
-            // the set, so Selected can disagree with the flag.
-            if (wasSelected && !selected || !Condition.Invoke())
-                ApplySelection(false);
+            // When the condition fails, the flag reads false but selectors stay in the set, so
+            // Selected can disagree with the flag until the condition holds again.
+            var shown = selected && Condition.Invoke();
+            if (wasSelected && !selected || _selected.Value != shown)
+                ApplySelection(shown);
         }
 
         private void ApplySelection(bool selected)
