@@ -28,6 +28,13 @@ namespace AtomicEntities.GameEntity.Elements
             _interactable.OnInteracted -= OnInteracted;
         }
 
+        private void Update()
+        {
+            // Keeps the visual in sync with the idle state once a cooldown has started or ended.
+            if (_visual.activeSelf != _interactable.IsIdle)
+                _visual.SetActive(_interactable.IsIdle);
+        }
+
         private void OnInteracted(IGameEntity interactor)
         {
             // For a cooldown zone the timer is set only after listeners run, so at this point

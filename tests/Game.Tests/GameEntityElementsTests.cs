@@ -406,7 +406,7 @@ namespace Game.Tests
             Assert.Equal(1, ElementsScene.Sounds(audio, "Zone.Pick"));
             Assert.Equal(new[] { collect.transform.position }, Puffs());
             Assert.True(sparkle.isPlaying);
-            Assert.True(visual.activeSelf);
+            Assert.False(visual.activeSelf);
             EngineLoop.RunFor(0.9f);
             Assert.Equal((1, 1, 1, 1), (hits[collect], hits[rigid], hits[healing], hits[damage]));
             Assert.Equal(1, hits[proxy.GetComponent<InteractableZoneProxy>()]);
