@@ -1,11 +1,12 @@
 using System;
+using UnityEngine;
 
 namespace Modules.UtilityAI
 {
     [Serializable]
     public sealed class ConstCurve : ICurve
     {
-        private double _value;
+        [SerializeField] private double _value;
 
         public ConstCurve(double value)
         {
