@@ -107,8 +107,10 @@ namespace Modules.UtilityAI
                         }
 
                     // 全ての任意軸を反映させる
-                    foreach (var s in _scoreBuffer)
+                    for (int i = 0; i <= _optionalConsiderations.Length; i++)
                     {
+                        if (i > 0 && _scoreState[i - 1] is not ScoreState.Evaluated) continue;
+                        var s = _scoreBuffer[i];
                         resultScore.Value = _reduceFunc(resultScore, s).Value;
                         resultScore.Weight *= s.Weight;
                     }
