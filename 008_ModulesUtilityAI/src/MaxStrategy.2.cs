@@ -21,7 +21,7 @@ namespace Modules.UtilityAI
             bool ok = false;
             for (int i = 0; i < count; i++)
             {
-                if (maxValue >= buffer[i].Value) continue;
+                if (maxValue >= buffer[i].Value * buffer[i].Weight) continue;
                 maxValue = buffer[i].Value * buffer[i].Weight;
                 bestIndex = i;
                 ok = true;
