@@ -14,14 +14,14 @@ namespace Modules.UtilityAI
         {
             bestIndex = 0;
             bool ok = false;
-            int i = 0;
+            int i = 0, n = 0;
             for (; i < count; i++)
             {
                 if (_minThreshold >= buffer[i].Value)
                     continue;
 
-                // The int overload of Random.Range excludes count, so the index stays in range.
-                bestIndex = UnityEngine.Random.Range(0, count);
+                // The int overload of Random.Range excludes its upper bound; each eligible entry replaces the pick with probability 1/n, so the choice is uniform.
+                if (UnityEngine.Random.Range(0, ++n) == 0) bestIndex = i;
                 ok = true;
             }
 
