@@ -50,11 +50,18 @@ namespace Solbetor.ExtCamera
         {
             base.Update();
 
-            // The callbacks run only when NoClipMode changes, and they act on whichever runtime is
-            // active at that moment.
+            // The callbacks run only when NoClipMode changes, and they act on every view's runtime.
             _inputState.ProcessInOut(NoClipMode,
-                () => { ActiveRuntime.ThirdPersonFollow.AvoidObstacles.Enabled = false; },
-                () => { ActiveRuntime.ThirdPersonFollow.AvoidObstacles.Enabled = true; });
+                () => { SetAvoidObstaclesForAllViews(false); },
+                () => { SetAvoidObstaclesForAllViews(true); });
+        }
+
+        private void SetAvoidObstaclesForAllViews(bool enabled)
+        {
+            foreach (var viewType in TaltaLorEnumCycle<YuCaCameraView>.Values)
+            {
+                GetRuntime(viewType).ThirdPersonFollow.AvoidObstacles.Enabled = enabled;
+            }
         }
 
         void CameraRotate(Vector2 input)

@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NoClipModeTurnsAvoidanceOffOnTheActiveViewAndBackOnWhenCleared()
+        public void NoClipModeTurnsAvoidanceOffOnEveryViewAndBackOnWhenCleared()
         {
             var manager = Rigged(out _, out _);
             manager.SetCameraView(YuCaCameraView.Aim);
@@ -73,7 +73,7 @@ namespace Game.Tests
             manager.NoClipMode = true;
             EngineLoop.Step();
             Assert.False(follow.AvoidObstacles.Enabled);
-            Assert.True(manager.GetRuntime(YuCaCameraView.Default).ThirdPersonFollow.AvoidObstacles.Enabled);
+            Assert.False(manager.GetRuntime(YuCaCameraView.Default).ThirdPersonFollow.AvoidObstacles.Enabled);
 
             manager.NoClipMode = false;
             EngineLoop.Step();
