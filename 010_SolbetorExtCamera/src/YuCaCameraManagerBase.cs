@@ -237,9 +237,9 @@ namespace Solbetor.ExtCamera
                 }
                 
                 // worldPositionStays is left true for the parent change, then the position is
-                // zeroed so the sub-target sits on the new target.
+                // set to the root offset so the sub-target sits where the root will place it.
                 previousRuntime.TrackingTargetSub.transform.SetParent(target);
-                previousRuntime.TrackingTargetSub.transform.localPosition = Vector3.zero;
+                previousRuntime.TrackingTargetSub.transform.localPosition = Config.trackingRootOffset;
 
                 SetCameraView(previousView);
                 await UniTask.WaitUntil(() => EqualityComparer<TView>.Default.Equals(CameraView, previousView) && !IsBlending);
