@@ -17,7 +17,15 @@ namespace Solbetor.ExtCamera
         YuCaCameraSystem _cameraSystem;
 
         public YuInPlayerInput Input => YuInInput.PlayerDefault;
-        public bool IsInputEnabled { get => _isInputEnabled; set => _isInputEnabled = value; }
+        public bool IsInputEnabled
+        {
+            get => _isInputEnabled;
+            set
+            {
+                _isInputEnabled = value;
+                if (_cameraSystem != null) UpdateCameraInput(_cameraSystem.Cycle.Current);
+            }
+        }
 
         void Awake()
         {
