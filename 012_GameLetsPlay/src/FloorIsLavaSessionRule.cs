@@ -60,6 +60,10 @@ namespace Game.LetsPlay
         private void InitializeCollectZones()
         {
             // Clearing first keeps a repeated Starting from counting zones twice.
+            foreach (var collectZone in _collectZones)
+            {
+                collectZone.OnInteracted -= OnCollectZoneInteracted;
+            }
             _collectZones.Clear();
             // Inactive zones are excluded, so only zones active at session start count toward the
             // total.
@@ -163,7 +167,7 @@ namespace Game.LetsPlay
 
         private void SaveSurfaceMaterials(Surface surface)
         {
-            var meshRenderers = surface.GetComponentsInChildren<MeshRenderer>();
+            var meshRenderers = surface.GetComponentsInChildren<MeshRenderer>(true);
             foreach (var meshRenderer in meshRenderers)
             {
                 // TryAdd keeps the first material stored, so a renderer reached through two
@@ -174,7 +178,7 @@ namespace Game.LetsPlay
 
         private void ChangeSurfaceMaterial(Surface surface, Material material)
         {
-            var meshRenderers = surface.GetComponentsInChildren<MeshRenderer>();
+            var meshRenderers = surface.GetComponentsInChildren<MeshRenderer>(true);
             foreach (var meshRenderer in meshRenderers)
             {
                 meshRenderer.material = material;
