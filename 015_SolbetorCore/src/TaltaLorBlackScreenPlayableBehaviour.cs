@@ -23,7 +23,9 @@ namespace Solbetor.Core {
             // Clip weight becomes the alpha, so blending the clip in and out fades the screen;
             // weight 0.5 gives half-opaque black.
             var progress = info.weight;
-            BlackScreen.SetTransparency(progress);
+            if (BlackScreen) {
+                BlackScreen.SetTransparency(progress);
+            }
         }
     }
 }
