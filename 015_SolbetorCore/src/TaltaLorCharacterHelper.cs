@@ -117,6 +117,11 @@ namespace Solbetor.Core
             if (useLookingDirection && rotationMode == TaltaLorRotationMode.Looking)
             {
                 lookingBlend = CalculateBlend2dFreeDirection(in localVelocity, speedWalk, speedRun, speedSprint);
+                float defaultAmplitude = CalculateBlend1d(localVelocity.magnitude, speedWalk, speedRun, speedSprint);
+                if (defaultAmplitude > 0f)
+                {
+                    lookingBlend *= CalculateBlend1d(localVelocity.magnitude, speedWalk, speedRun, speedSprint, blendToWalk, blendToRun, blendToSprint) / defaultAmplitude;
+                }
             }
         }
 
@@ -156,9 +161,9 @@ namespace Solbetor.Core
                 return Mathf.Lerp(0f, blendToWalk, Mathf.InverseLerp(0f, walk, v));
             }
             
-            // When walk equals run there is no run segment. Any speed past walk returns
-            // blendToRun, even beyond sprint speed.
-            if(Mathf.Approximately(walk, run))
+            // When walk equals run there is no run segment. Speeds up to run return
+            // blendToRun; faster speeds go on to the sprint segment.
+            if(Mathf.Approximately(walk, run) && v <= run)
             {
                 return blendToRun;
             }
