@@ -76,7 +76,7 @@ namespace Solbetor.Core
         {
             T current = Cycle.Current;
 
-            Cycle.ForEach(item => item.gameObject.SetActive(item == current));
+            Cycle.ForEach(item => { if (item != null) item.gameObject.SetActive(item == current); });
 
             OnChanged?.Invoke(current);
         }
