@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 
@@ -66,6 +67,23 @@ namespace Solbetor.Core
                 }
 
                 return arrCopy;
+            }
+
+            // List/Dictionary 등 컬렉션은 항목까지 복사
+            if (value is IList list)
+            {
+                IList listCopy = (IList)Activator.CreateInstance(t);
+                foreach (object item in list)
+                    listCopy.Add(CopyValue(item));
+                return listCopy;
+            }
+
+            if (value is IDictionary dict)
+            {
+                IDictionary dictCopy = (IDictionary)Activator.CreateInstance(t);
+                foreach (DictionaryEntry entry in dict)
+                    dictCopy.Add(entry.Key, CopyValue(entry.Value));
+                return dictCopy;
             }
 
             // 기본 정책: deep copy (원본 수정 방지 목적에 맞춤)
