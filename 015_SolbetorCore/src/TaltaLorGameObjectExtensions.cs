@@ -232,11 +232,10 @@ namespace Solbetor.Core
         public static T1 ExtGetOrAddComponent<T1, T2>(this Component baseComponent, T2 requiredComponentType) where T1 : Component where T2 : Type
         {
             T1 requiredComponent;
-            T2 baseGoComponent;
 
             if (!baseComponent.TryGetComponent(out requiredComponent))
             {
-                if (baseComponent.TryGetComponent(out baseGoComponent))
+                if (typeof(T1).IsAssignableFrom(requiredComponentType))
                     requiredComponent = (T1)baseComponent.gameObject.AddComponent(requiredComponentType);
             }
 
