@@ -112,15 +112,17 @@ namespace Solbetor.Core
             {
                 if (useFilter == true)
                 {
-                    if (NavMesh.SamplePosition(position, out var hit, currentRadius, filter))
+                    if (NavMesh.SamplePosition(position, out var hit, currentRadius, filter) &&
+                        NavMesh.FindClosestEdge(hit.position, out var edgeHit, filter))
                     {
-                        newPosition = hit.position;
+                        newPosition = edgeHit.position;
                         return true;
                     }
                 }
-                else if (NavMesh.SamplePosition(position, out var hit, currentRadius, NavMesh.AllAreas))
+                else if (NavMesh.SamplePosition(position, out var hit, currentRadius, NavMesh.AllAreas) &&
+                         NavMesh.FindClosestEdge(hit.position, out var edgeHit, NavMesh.AllAreas))
                 {
-                    newPosition = hit.position;
+                    newPosition = edgeHit.position;
                     return true;
                 }
 

@@ -22,6 +22,16 @@ namespace UnityEngine.AI
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, NavMeshQueryFilter filter) =>
             SamplePosition(sourcePosition, out hit, maxDistance, filter.areaMask);
 
+        // The whole world is walkable, so the mesh has no edge to find.
+        public static bool FindClosestEdge(Vector3 sourcePosition, out NavMeshHit hit, int areaMask)
+        {
+            hit = default;
+            return false;
+        }
+
+        public static bool FindClosestEdge(Vector3 sourcePosition, out NavMeshHit hit, NavMeshQueryFilter filter) =>
+            FindClosestEdge(sourcePosition, out hit, filter.areaMask);
+
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
         {
             if ((areaMask & WalkableMask) == 0)
