@@ -14,6 +14,11 @@ namespace Solbetor.Core
         /// share one pool.
         /// </summary>
         private readonly Dictionary<string, Pool> _pools = new();
+
+        /// <summary>
+        /// How often each instance was rented, so a delayed return can tell that it was rented again.
+        /// </summary>
+        private readonly Dictionary<E, int> _rentCounts = new();
         
         [field: SerializeField] public Transform GlobalContainer { get; set; }
         [field: SerializeField] public int DefaultPreWarmCount { get; set; } = 2;        
@@ -67,6 +72,8 @@ namespace Solbetor.Core
 
         #region Rent
 
+        public int RentCount(E instance) => _rentCounts.TryGetValue(instance, out var count) ? count : 0;
+
         public E Rent(E prefab) => Rent(prefab, Vector3.zero, Quaternion.identity);
         public E Rent(E prefab, Transform parent) => Rent(prefab, parent.position, parent. rotation, parent);
 
@@ -110,6 +117,7 @@ namespace Solbetor.Core
                 instance.transform.SetPositionAndRotation(position, rotation);
             }
 
+            _rentCounts[instance] = RentCount(instance) + 1;
             OnRent(instance);
             return instance;
         }

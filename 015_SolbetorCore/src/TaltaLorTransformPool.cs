@@ -87,10 +87,11 @@ namespace Solbetor.Core
 
         private IEnumerator ReturnRoutine(Transform obj, float delay)
         {
+            var rentCount = _pool.RentCount(obj);
             yield return GetCustomDelay(delay);
-            // Skipped if the object was destroyed or deactivated, i.e. already returned, so it is
-            // not returned a second time.
-            if (obj && obj.gameObject.activeSelf)
+            // Skipped if the object was destroyed or deactivated, i.e. already returned, or rented
+            // again since, so it is not returned a second time or taken from its new renter.
+            if (obj && obj.gameObject.activeSelf && _pool.RentCount(obj) == rentCount)
             {
                 _pool.Return(obj);
             }
