@@ -291,9 +291,9 @@ namespace Solbetor.Core
                 }
             }
             
-            // Duplicates are removed across the whole list, not just between neighbours. A route
-            // that passes the same corner twice keeps only the first visit.
-            RemoveDuplicatePositions(_cachedNavMeshPoints);
+            // Only neighbouring duplicates (and the last point matching the first) are merged, so
+            // a route that passes the same corner twice keeps both visits.
+            RemoveConsecutiveDuplicatePositions(_cachedNavMeshPoints);
             
             if (_navMeshClosestPointIsFirst)
             {
@@ -301,6 +301,36 @@ namespace Solbetor.Core
             }
         }
         
+        private static void RemoveConsecutiveDuplicatePositions(List<TaltaLorWayPoint> list)
+        {
+            for (int i = list.Count - 1; i > 0; i--)
+            {
+                if (!list[i].Position.Equals(list[i - 1].Position))
+                {
+                    continue;
+                }
+
+                if (list[i].RequireStopRotate)
+                {
+                    list[i - 1] = list[i];
+                }
+
+                list.RemoveAt(i);
+            }
+
+            int last = list.Count - 1;
+
+            if (last > 0 && list[last].Position.Equals(list[0].Position))
+            {
+                if (list[last].RequireStopRotate)
+                {
+                    list[0] = list[last];
+                }
+
+                list.RemoveAt(last);
+            }
+        }
+
         private static void RemoveDuplicatePositions(List<TaltaLorWayPoint> list)
         {
             // 같은 위치 포인트들 그룹 묶기
