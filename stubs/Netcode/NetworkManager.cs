@@ -23,7 +23,7 @@ namespace Unity.Netcode
         public bool IsListening { get; private set; }
         public ulong LocalClientId { get; private set; }
         public NetworkTickSystem NetworkTickSystem { get; private set; }
-        public NetworkTime ServerTime => new NetworkTime(_tick);
+        public NetworkTime ServerTime => new NetworkTime(_tick, Math.Max(0f, _tickTime) * TickRate);
         public IReadOnlyDictionary<ulong, NetworkClient> ConnectedClients => _clients;
         public Action<ConnectionApprovalRequest, ConnectionApprovalResponse> ConnectionApprovalCallback { get; set; }
 
@@ -123,9 +123,10 @@ namespace Unity.Netcode
 
     public readonly struct NetworkTime
     {
-        public NetworkTime(int tick) => Tick = tick;
+        public NetworkTime(int tick, double partial = 0) => (Tick, TickWithPartial) = (tick, tick + partial);
 
         public int Tick { get; }
+        public double TickWithPartial { get; }
     }
 
     public class NetworkTickSystem

@@ -438,7 +438,7 @@ namespace Solbetor.GNO.Basic
                 return;
             }
 
-            double targetTick = NetworkManager.ServerTime.Tick - _interpolationDelayTicks;
+            double targetTick = NetworkManager.ServerTime.TickWithPartial - _interpolationDelayTicks;
             var oldest = _remoteSnapshots[0];
 
             // Before the buffered range, hold the oldest state instead of extrapolating backward.
