@@ -15,9 +15,8 @@ namespace Solbetor.Common.Module
 
         public static void ExtAddForce(this Rigidbody target, Vector3 hitPoint, TaltaLorWeaponConfigArgs configArgs)
         {
-            // The direction is not normalized, so the push grows with distance: a body 2 units
-            // away gets twice the force of one 1 unit away.
-            var direction = target.transform.position - hitPoint;
+            // The direction is normalized, so the push has the same magnitude at any distance.
+            var direction = (target.transform.position - hitPoint).normalized;
             target.AddForce(direction * configArgs.force, configArgs.forceMode);
         }
 
