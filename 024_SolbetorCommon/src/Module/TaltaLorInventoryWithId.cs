@@ -89,6 +89,13 @@ namespace Solbetor.Common.Module
                 // changes nothing and sends no notification.
                 var newCount = stackable ? entry.count + range : 1;
                 
+                if (entry.item == null && runtimeItem != null)
+                {
+                    entry.item = runtimeItem;
+                    items[id] = entry;
+                    AddToGroup(runtimeItem);
+                }
+                
                 if (newCount != entry.count)
                 {
                     items[id] = (entry.item, newCount);
@@ -181,8 +188,8 @@ namespace Solbetor.Common.Module
             // Works on a snapshot because Remove changes the dictionary while it is being
             // enumerated. Non-stackable entries are refused by RemoveInternal and stay in the
             // inventory.
-            foreach (var (item, count) in items.Values.ToArray())
-                Remove(item, count);
+            foreach (var (id, entry) in items.ToArray())
+                RemoveInternal(id, entry.count);
         }
         
         /// <summary>
