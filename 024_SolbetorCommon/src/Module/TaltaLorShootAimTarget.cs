@@ -60,6 +60,10 @@ namespace Solbetor.Common.Module
         public void CorrectYAxisByShoulder()
         {
             var rightShoulder = AnimatorDispatcher.GetAnimator().GetBoneTransform(HumanBodyBones.RightShoulder);
+            if (!rightShoulder)
+            {
+                return;
+            }
             transform.position = new Vector3(transform.position.x, rightShoulder.position.y, transform.position.z);
         }
     }
