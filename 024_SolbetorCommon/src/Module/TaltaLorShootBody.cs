@@ -15,6 +15,14 @@ namespace Solbetor.Common.Module
         {
             AnimatorDispatcher.OnAnimatorIKPass += AnimatorDispatcherOnOnAnimatorIKPass;
         }
+
+        protected void OnDestroy()
+        {
+            if (AnimatorDispatcher != null)
+            {
+                AnimatorDispatcher.OnAnimatorIKPass -= AnimatorDispatcherOnOnAnimatorIKPass;
+            }
+        }
         
         private void AnimatorDispatcherOnOnAnimatorIKPass(int layerIndex)
         {
