@@ -108,7 +108,7 @@ namespace Solbetor.Common.Module
                     onlyIsNotLocked,
                     onlyIsAlive,
                     FindTargetCondition,
-                    new InlinePredicate<ITaltaLorTarget>((t) => HasLineOfSight(t.Transform.position))
+                    new InlinePredicate<ITaltaLorTarget>((t) => HasLineOfSight(t.Transform.position, t.Transform))
                 ))
             {
                 return target;
@@ -129,7 +129,7 @@ namespace Solbetor.Common.Module
                     false,
                     onlyIsAlive,
                     FindTargetCondition,
-                    new InlinePredicate<ITaltaLorTarget>((t) => HasLineOfSight(t.Transform.position))
+                    new InlinePredicate<ITaltaLorTarget>((t) => HasLineOfSight(t.Transform.position, t.Transform))
                 ))
             {
                 return target;
@@ -138,7 +138,9 @@ namespace Solbetor.Common.Module
             return null;
         }
 
-        public bool HasLineOfSight(Vector3 to)
+        public bool HasLineOfSight(Vector3 to) => HasLineOfSight(to, null);
+
+        private bool HasLineOfSight(Vector3 to, Transform target)
         {
             var from = CurrentTransform.position;
             var eyePos = from + lineOfSightOffset;
@@ -166,9 +168,11 @@ namespace Solbetor.Common.Module
                     QueryTriggerInteraction.Ignore))
             {
                 var hitTransform = hit.transform;
-                // Anything hit whose pivot is not exactly at the target position blocks the view,
-                // including the target's own collider when its pivot is offset.
-                if (hitTransform != null && hitTransform.position != to)
+                // Anything hit that does not belong to the target blocks the view. Without a known
+                // target, anything whose pivot is not exactly at the target position blocks it.
+                if (hitTransform != null && !(target != null
+                        ? hit.collider.transform.IsChildOf(target)
+                        : hitTransform.position == to))
                     return false;
             }
             
