@@ -140,10 +140,10 @@ namespace Solbetor.Common.Module
                 target.CheckGridCellTick();
             }
 
-            // Where is lazy, so SensorEnabled is read while the loop runs. A detector that enables
-            // or disables itself or others during DetectWithInvoke changes the _detectors list and
-            // ends the enumeration with an exception.
-            var enabledDetectors = _detectors.Where(d => d.SensorEnabled);
+            // The enabled detectors are copied before the loop, so SensorEnabled is read once per
+            // tick. A detector that enables or disables itself or others during DetectWithInvoke
+            // changes the _detectors list but not the copy being enumerated.
+            var enabledDetectors = _detectors.Where(d => d.SensorEnabled).ToList();
             foreach (var detector in enabledDetectors)
             {
                 detector.DetectWithInvoke();
