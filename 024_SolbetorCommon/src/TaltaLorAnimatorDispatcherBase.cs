@@ -121,8 +121,11 @@ namespace Solbetor.Common
             
             // normalizedTime reaches 1 at the end of the first pass, so a looping state completes
             // after one loop.
-            while (animator.GetCurrentAnimatorStateInfo(layer).normalizedTime < 1.0f)
+            while (true)
             {
+                var info = animator.GetCurrentAnimatorStateInfo(layer);
+                if (!info.IsName(stateName)) yield break;
+                if (info.normalizedTime >= 1.0f) break;
                 yield return null;
             }
 
@@ -140,8 +143,11 @@ namespace Solbetor.Common
                 yield return null;
             }
             
-            while (animator.GetCurrentAnimatorStateInfo(layer).normalizedTime < 1.0f)
+            while (true)
             {
+                var info = animator.GetCurrentAnimatorStateInfo(layer);
+                if (info.shortNameHash != stateHashName) yield break;
+                if (info.normalizedTime >= 1.0f) break;
                 yield return null;
             }
 
