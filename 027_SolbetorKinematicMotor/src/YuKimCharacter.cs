@@ -78,10 +78,10 @@ namespace Solbetor.Kinematic.Motor
         private Vector3 GetPlanarDir(Vector3 forwardReference, YuKiMotor motor)
         {
             var d = Vector3.ProjectOnPlane(forwardReference, motor.CharacterUp).normalized;
-            // If the reference is parallel to up, the projection collapses, and CharacterUp is
-            // used as the fallback forward.
+            // If the reference is parallel to up, the projection collapses, and the character's
+            // forward is used as the fallback forward.
             if (d.sqrMagnitude < 0.0001f)
-                d = motor.CharacterUp;
+                d = motor.CharacterForward;
             return d;
         }
 
