@@ -61,9 +61,13 @@ namespace Solbetor.Kinematic.Motor
         public void SetCrouchInput(bool crouchDown, bool crouchUp)
         {
             // While crouching is disallowed, for example in the air, key presses are dropped, not
-            // queued.
+            // queued; a release still clears the wish to crouch.
             if (this.IsCrouchAllowed.Invoke() == false)
+            {
+                if (crouchUp)
+                    _shouldBeCrouching = false;
                 return;
+            }
 
             if (crouchDown)
             {
