@@ -152,8 +152,8 @@ namespace Solbetor.Locomotion.System.V1
         }
 
         /// <summary>
-        /// Finds the first unsupported sample by probing every other point, then searching between
-        /// the last pair. Returns 0 when the start is unsupported, -1 when all are supported.
+        /// Finds the first unsupported sample by probing points in pairs, then searching within
+        /// the failing pair. Returns 0 when the start is unsupported, -1 when all are supported.
         /// Throws on an empty list.
         /// </summary>
         private static int FindMissIndexForEdgeHybrid(YuKiMotor m, List<YuKiMotorHelper.YuKiSamplePoint> samples, float radius)
@@ -164,7 +164,7 @@ namespace Solbetor.Locomotion.System.V1
 
             while (checkIndex < samples.Count)
             {
-                if (!HasSurfaceAtPoint(m, samples[checkIndex], radius))
+                if (!HasSurfaceAtPoint(m, samples[checkIndex - 1], radius) || !HasSurfaceAtPoint(m, samples[checkIndex], radius))
                 {
                     var lowerBound = checkIndex - 1;
                     var upperBound = checkIndex;
