@@ -109,6 +109,11 @@ namespace Solbetor.Vehicle
 
         private void TargetReset()
         {
+            if (!_aimTarget)
+            {
+                InitAimTarget();
+            }
+
             var aimTargetTransform = _aimTarget.transform;
             // The marker goes back under the turret, so it is not destroyed along with a target it
             // was attached to.
@@ -155,6 +160,7 @@ namespace Solbetor.Vehicle
             
             if (!Target)
             {
+                TargetReset();
                 TryFindAndLockTarget();
                 return;
             }
