@@ -66,11 +66,14 @@ namespace Solbetor.Vehicle
         public YuVeTurretIntent Intent => _intent;
 
         /// <summary>
-        /// Forces the lasers off on enable without touching _laserVisible. If the flag is already
-        /// false, the next Update does nothing, and the lasers stay hidden until a true intent
-        /// arrives.
+        /// Forces the lasers off on enable and clears _laserVisible to match. The next Update then
+        /// does nothing, and the lasers stay hidden until a true intent is seen.
         /// </summary>
-        private void OnEnable() => RefreshLaserVisibility(false);
+        private void OnEnable()
+        {
+            _laserVisible = false;
+            RefreshLaserVisibility(false);
+        }
 
         private bool _laserVisible; 
         /// <summary>
