@@ -70,6 +70,7 @@ namespace Solbetor.GameFlow
 
         private IEnumerator ReturnRoutine(Transform obj, float delay)
         {
+            int rentCount = _pool.RentCount(obj);
             yield return GetCustomDelay(delay);
 
             if (!obj)
@@ -78,8 +79,8 @@ namespace Solbetor.GameFlow
             }
 
             // An inactive instance is taken to be returned already, which avoids returning it
-            // twice.
-            if (!obj.gameObject.activeSelf)
+            // twice; one rented again since belongs to its new renter.
+            if (!obj.gameObject.activeSelf || _pool.RentCount(obj) != rentCount)
             {
                 yield break;
             }
