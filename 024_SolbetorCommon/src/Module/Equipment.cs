@@ -357,9 +357,10 @@ namespace Solbetor.Common.Module
         {
             if (observers.TryGetValue(key, out var list))
             {
-                for (int i = 0, c = list.Count; i < c; ++i)
+                var snapshot = list.ToArray();
+                for (int i = 0, c = snapshot.Length; i < c; ++i)
                 {
-                    list[i].OnStateChanged(occupied, value);
+                    snapshot[i].OnStateChanged(occupied, value);
                 }
             }
 

@@ -373,7 +373,7 @@ namespace Solbetor.Common.Module
         private void Notify(string id, int count)
         {
             if (observers.TryGetValue(id, out var list))
-            foreach (var o in list)
+            foreach (var o in list.ToArray())
                 o.OnStateChanged(count);
 
             if (items.TryGetValue(id, out var entry))
