@@ -33,7 +33,10 @@ namespace Solbetor.Core
         {
             // Vector3.Lerp clamps its factor to 0..1, so Target never moves past StartPos or
             // EndPos.
-            Target.position = Vector3.Lerp(StartPos, EndPos, playable.ExtGetProgress());
+            if (Target)
+            {
+                Target.position = Vector3.Lerp(StartPos, EndPos, playable.ExtGetProgress());
+            }
         }   
     }
 }
