@@ -82,9 +82,9 @@ namespace Solbetor.Animation
             if (playerSpeed <= speedWalk)
                 return Mathf.Lerp(0f, _speedBlendProfile.blendToWalk, Mathf.InverseLerp(0f, speedWalk, playerSpeed));
 
-            // Equal walk and run speeds would make InverseLerp divide a zero range, so the run
-            // blend is returned directly.
-            if (Mathf.Approximately(speedWalk, speedRun))
+            // Equal walk and run speeds would make InverseLerp divide a zero range, so up to run
+            // speed the run blend is returned directly; faster speeds go on to the sprint segment.
+            if (Mathf.Approximately(speedWalk, speedRun) && playerSpeed <= speedRun)
                 return _speedBlendProfile.blendToRun;
 
             if (playerSpeed <= speedRun)
