@@ -39,10 +39,12 @@ namespace Solbetor.Kinematic.Character
 
         public void SetCrouchInput(bool crouchDown, bool crouchUp)
         {
-            // While the condition fails, releases are dropped as well, so a crouch requested
-            // earlier stays requested.
+            // While the condition fails, presses are dropped; a release still clears the wish to
+            // crouch.
             if (!Condition.Invoke())
             {
+                if (crouchUp)
+                    _shouldBeCrouching = false;
                 return;
             }
             
