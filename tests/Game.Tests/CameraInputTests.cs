@@ -91,6 +91,13 @@ namespace Game.Tests
             EngineLoop.Step(2);
             Assert.Equal("▶ Rig B", second.name);
             Assert.Same(second, system.Cycle.Current);
+
+            var cycling = system.GetComponent<YuCaCameraSystemInput>();
+            cycling.IsInputEnabled = false;
+            Assert.False(second.GetComponent<YuCaCameraManagerInput>().IsInputEnabled);
+            cycling.IsInputEnabled = true;
+            Assert.True(second.GetComponent<YuCaCameraManagerInput>().IsInputEnabled);
+            Assert.False(first.GetComponent<YuCaCameraManagerInput>().IsInputEnabled);
         }
     }
 }

@@ -243,6 +243,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShimmyTowardAShortGapInTheLedgeStopsBeforeTheGap()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            KinematicMotorTests.Box("Ledge", new Vector3(-1.415f, 3.7f, 2f), new Vector3(3.17f, 0.6f, 2f), Quaternion.identity);
+            KinematicMotorTests.Box("Ledge", new Vector3(1.615f, 3.7f, 2f), new Vector3(2.77f, 0.6f, 2f), Quaternion.identity);
+            var character = Character(new Vector3(0f, 2.8f, 0.45f));
+            FallToGrab(character);
+            Play(character, 0.6f, default);
+
+            Play(character, EngineLoop.FrameTime, Move(Vector3.right));
+            Assert.True(InState(character, "LedgeFreeShimmyRight"));
+            Play(character, 0.8f, default);
+            Assert.InRange(Position(character).x, 0.05f, 0.15f);
+        }
+
+        [Fact]
         public void ClimbingStartsNoSwimAndALetGoLedgeIsGrabbedAgain()
         {
             Engine.Fresh();
