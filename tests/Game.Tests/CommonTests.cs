@@ -452,6 +452,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADetectorThatDisablesItselfOnItsTargetLeavesTheOtherEnabledSensorsReportingInThatTick()
+        {
+            Engine.Fresh();
+            var scene = Engine.SceneRoot();
+            var targetGo = Engine.Child(scene, "Near", new Vector3(0f, 0f, 4f));
+            targetGo.AddComponent<SphereCollider>();
+            var target = targetGo.AddComponent<TestTarget>();
+            Engine.Child(scene, "Targets").AddComponent<TaltaLorTargetSystem>();
+            var first = Engine.Child(scene, "First").AddComponent<TaltaLorTargetDetector>();
+            var second = Engine.Child(scene, "Second").AddComponent<TaltaLorTargetDetector>();
+            var firstSeen = new List<ITaltaLorTarget>();
+            var secondSeen = new List<ITaltaLorTarget>();
+            first.OnTarget += t => { firstSeen.Add(t); first.enabled = false; };
+            second.OnTarget += secondSeen.Add;
+            first.SensorEnable();
+            second.SensorEnable();
+            scene.SetActive(true);
+
+            var errors = Engine.Errors(() => EngineLoop.RunFor(0.15f));
+
+            Assert.Equal("", errors);
+            Assert.Equal(new ITaltaLorTarget[] { target }, firstSeen);
+            Assert.Equal(new ITaltaLorTarget[] { target, target }, secondSeen);
+        }
+
+        [Fact]
         public void ALeftFootClipEventPutsADecalOnTheGroundForThreeSeconds()
         {
             Engine.Fresh();

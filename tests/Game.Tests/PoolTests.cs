@@ -63,5 +63,28 @@ namespace Game.Tests
             EngineLoop.RunFor(0.2f);
             Assert.False(step.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void TransformPoolLeavesAnItemReturnedEarlyAndRentedAgainActiveUntilItsNewDelayEnds()
+        {
+            Engine.Fresh();
+            var prefab = new GameObject("Step").transform;
+            var root = Engine.SceneRoot();
+            var transformPool = root.AddComponent<TaltaLorTransformPool>();
+            Engine.Set(transformPool, "_initPrefabs", new[] { new TaltaLorTransformPoolItem { prefab = prefab, count = 1 } });
+            root.SetActive(true);
+            EngineLoop.Step();
+
+            var first = TaltaLorTransformPool.Instance.RentAndReturn(prefab, 0.5f);
+            TaltaLorTransformPool.Instance.Pool.Return(first);
+            var second = TaltaLorTransformPool.Instance.RentAndReturn(prefab, 1f);
+            Assert.Same(first, second);
+
+            EngineLoop.RunFor(0.7f);
+            Assert.True(second.gameObject.activeSelf);
+
+            EngineLoop.RunFor(0.4f);
+            Assert.False(second.gameObject.activeSelf);
+        }
     }
 }

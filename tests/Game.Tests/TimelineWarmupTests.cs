@@ -107,6 +107,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BlackScreenAndTranslateClipsWhoseScreenAndTargetAreUnboundPlayThroughWithoutErrors()
+        {
+            Engine.Fresh();
+            var (root, director, clip) = Timeline<TaltaLorBlackScreenPlayableAsset>(4, 1, 2);
+            Engine.Set(clip.asset, "blackScreenRef", new ExposedReference<TaltaLorBlackScreenUi> { exposedName = "Screen" });
+            var translate = ((TimelineAsset)director.playableAsset).CreateTrack<PlayableTrack>().CreateClip<TaltaLorTranslatePlayableAsset>();
+            translate.start = 1;
+            translate.duration = 2;
+            Engine.Set(translate.asset, "targetRef", new ExposedReference<Transform> { exposedName = "Target" });
+            Engine.Set(translate.asset, "startPosRef", new ExposedReference<Transform> { exposedName = "From" });
+            Engine.Set(translate.asset, "endPosRef", new ExposedReference<Transform> { exposedName = "To" });
+            director.SetReferenceValue("From", Engine.Child(root, "From", new Vector3(1, 0, 0)).transform);
+            director.SetReferenceValue("To", Engine.Child(root, "To", new Vector3(5, 0, 2)).transform);
+            root.SetActive(true);
+
+            var errors = Engine.Errors(() => EngineLoop.RunFor(4.5f));
+
+            Assert.Equal("", errors);
+        }
+
+        [Fact]
         public void WarmupRunsItsTasksInOrderReportingProgressUpToOne()
         {
             Engine.Fresh();
