@@ -74,6 +74,14 @@ namespace Game.Tests
         public static PlayerIntent Intent(bool interactDown) =>
             new PlayerIntent { Input = new YuInInputSnapshotBuilder { InteractDown = interactDown }.Build() };
 
+        /// <summary>A prop the player can look at: a collider and a selectable entity.</summary>
+        public static SceneGameEntity SelectableProp(GameObject root, Vector3 position)
+        {
+            var go = Engine.Child(root, "Prop", position);
+            go.AddComponent<BoxCollider>();
+            return Entity(go, Add<SelectableInstaller>(go));
+        }
+
         /// <summary>A player as its prefab holds it: transform, control, player, selection, intent resolver and interact-selected.</summary>
         public static SceneGameEntity Player(GameObject root, Vector3 position, ControlSource control = ControlSource.Player)
         {
@@ -209,6 +217,46 @@ namespace Game.Tests
             player.GetPlayerIntentCommand().Invoke(ElementsScene.Intent(true));
             Assert.True(bulb.activeSelf);
         }
+        [Fact]
+        public void APropWhoseSelectableConditionFailsForAFrameShowsSelectedAgainOnceTheConditionHolds()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            ElementsScene.Player(root, Vector3.zero);
+            var prop = ElementsScene.SelectableProp(root, new Vector3(0f, 0f, 2f));
+            root.SetActive(true);
+            EngineLoop.RunFor(0.2f);
+            Assert.True(prop.GetSelectableSelected().Value);
+
+            var locked = true;
+            prop.GetSelectable().Condition.Add(() => !locked);
+            EngineLoop.Step();
+            Assert.False(prop.GetSelectableSelected().Value);
+            locked = false;
+            EngineLoop.RunFor(0.25f);
+
+            Assert.True(prop.GetSelectableSelected().Value);
+        }
+
+        [Fact]
+        public void APlayerInControlFromTheStartSelectsThePropInFrontThoughItsSelectIsSwitchedOffUntilItReleasesControl()
+        {
+            Engine.Fresh();
+            var root = Engine.SceneRoot();
+            var player = ElementsScene.Player(root, Vector3.zero);
+            Engine.Set(Engine.Get(player.GetComponent<SelectInstaller>(), "_select"), "_canSelect", false);
+            var prop = ElementsScene.SelectableProp(root, new Vector3(0f, 0f, 2f));
+            root.SetActive(true);
+            EngineLoop.RunFor(0.2f);
+
+            Assert.True(player.GetPlayerControllable().Value);
+            Assert.True(prop.GetSelectableSelected().Value);
+            Assert.Same(prop, player.GetSelect().Selected);
+            player.GetControl().ReleaseControl();
+            EngineLoop.Step();
+            Assert.False(prop.GetSelectableSelected().Value);
+        }
+
         /// <summary>Stands for another intent candidate of the player's (an attack, a vehicle seat): takes interact presses.</summary>
         private sealed class Candidate : IPlayerIntentCandidate
         {

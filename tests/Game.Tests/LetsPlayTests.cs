@@ -220,6 +220,25 @@ namespace Game.Tests
             Assert.True(r.Join.gameObject.activeSelf);
         }
         [Fact]
+        public void ALavaTileThatIsInactiveWhenTheRoundStartsShowsLavaOnceItIsEnabledDuringPlay()
+        {
+            var r = LetsPlayRound.Build();
+            var player = LetsPlayRound.Player(r.Root, "Player", new Vector3(0f, 0f, -8f));
+            var tile = KinematicMotorTests.Box("HiddenLavaTile", new Vector3(-10f, -0.5f, 0f), new Vector3(4f, 1f, 4f), Quaternion.identity);
+            var tileRenderer = tile.AddComponent<MeshRenderer>();
+            tileRenderer.sharedMaterial = r.Stone;
+            ElementsScene.Add<Surface>(tile, ("_type", SurfaceType.Lava));
+            tile.SetActive(false);
+            r.Root.SetActive(true);
+
+            r.Play(player);
+            Assert.Equal(PlaySessionState.Playing, r.SessionState);
+            tile.SetActive(true);
+
+            Assert.Same(r.LavaMaterial, tileRenderer.sharedMaterial);
+        }
+
+        [Fact]
         public void EnteringTheCancelZoneWhilePlayingShowsTheCancelPanelForTwoSecondsAndTheRoomResets()
         {
             var r = LetsPlayRound.Build();
