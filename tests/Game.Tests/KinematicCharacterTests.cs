@@ -152,6 +152,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MotorCharacterThatLetsGoOfCrouchInTheAirStandsAfterLanding()
+        {
+            Engine.Fresh();
+            KinematicMotorTests.Floor();
+            KinematicMotorTests.Box("Ledge", new Vector3(0f, 1.5f, 0f), new Vector3(4f, 3f, 2f), Quaternion.identity);
+            var character = Character(new Vector3(0f, 3.01f, 0f));
+            EngineLoop.RunFor(0.3f);
+
+            Play(character, EngineLoop.FrameTime, new YuKimMotorInputs { IsCrouchKeyDown = true });
+            Assert.True(character.MotorModule.ground.crouch.IsCrouching);
+            Play(character, 1.5f, Move(Vector3.forward, Vector3.forward));
+            Assert.False(character.MotorModule.ground.IsGrounded);
+            Play(character, EngineLoop.FrameTime, new YuKimMotorInputs { IsCrouchKeyUp = true });
+            Play(character, 1f, default);
+            Assert.True(character.MotorModule.ground.IsGrounded);
+            Assert.False(character.MotorModule.ground.crouch.IsCrouching);
+            Assert.Equal(YuKimStanceMode.Standing, character.MotorModule.locomotion.StanceMode);
+        }
+
+        [Fact]
         public void MotorCharacterSwimsInWaterAndRunsOutOfBreathUnderIt()
         {
             Engine.Fresh();

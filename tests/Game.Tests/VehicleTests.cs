@@ -104,6 +104,10 @@ namespace Game.Tests
             Assert.True(laser.activeSelf);
             var turretTransform = turret.transform.Find("Turret");
             Assert.True(Vector3.Angle(turretTransform.forward, new Vector3(1f, 0f, 1f)) < 1f);
+            turret.enabled = false;
+            turret.enabled = true;
+            EngineLoop.RunFor(0.1f);
+            Assert.True(laser.activeSelf);
 
             var (auto, _) = Turret<YuVeAutoTurret>(new Vector3(50f, 0f, 0f));
             Engine.Set(auto, "_detectingLayerMask", (LayerMask)~0);
@@ -114,6 +118,32 @@ namespace Game.Tests
             Assert.Equal("Target", auto.Target.name);
             Assert.True(auto.IsTargetAimed);
             Assert.True(Vector3.Angle(auto.transform.Find("Turret").forward, Vector3.left) < 1f);
+        }
+
+        [Fact]
+        public void AnAutoTurretWhoseTargetIsDestroyedStopsAimingWithNothingLoggedAndLocksTheNextTargetInRange()
+        {
+            Engine.Fresh();
+            var (auto, _) = Turret<YuVeAutoTurret>(Vector3.zero);
+            Engine.Set(auto, "_detectingLayerMask", (LayerMask)~0);
+            Engine.Set(auto, "_detectingIgnoreRoot", auto.transform);
+            auto.IsDetecting = true;
+            var first = KinematicMotorTests.Box("First", new Vector3(-10f, 1f, 0f), Vector3.one, Quaternion.identity);
+            EngineLoop.RunFor(2f);
+            Assert.True(auto.IsAutoAiming);
+            var errors = Engine.Errors(() =>
+            {
+                Object.Destroy(first);
+                EngineLoop.RunFor(0.5f);
+                Assert.False(auto.IsAutoAiming);
+                KinematicMotorTests.Box("Next", new Vector3(10f, 1f, 0f), Vector3.one, Quaternion.identity);
+                EngineLoop.RunFor(4f);
+            });
+
+            Assert.Equal("", errors);
+            Assert.Equal("Next", auto.Target.name);
+            Assert.True(auto.IsTargetAimed);
+            Assert.True(Vector3.Angle(auto.transform.Find("Turret").forward, Vector3.right) < 1f);
         }
 
         [Fact]
