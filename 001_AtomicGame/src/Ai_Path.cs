@@ -98,8 +98,8 @@ namespace Atomic.Game {
                 return;
             }
 
-            var st = _pointStoppingDistance.Value;
-            var stoppingDistance = st * st;
+            var stoppingDistance = _pointStoppingDistance.Value;
+            var sqrStoppingDistance = stoppingDistance * stoppingDistance;
             // Corners already within the stopping distance are consumed in the same frame, so the
             // agent never stalls on them.
             while (_cornerList.Count > 0) {
@@ -109,7 +109,7 @@ namespace Atomic.Game {
                 var dir = next - pos;
                 dir.y = 0f;
 
-                if (dir.sqrMagnitude > stoppingDistance) {
+                if (dir.sqrMagnitude > sqrStoppingDistance) {
                     var moveDir = dir.normalized;
                     moveDir += _avoidance.CalculateAvoidance(moveDir);
                     // Normalizing again after avoidance keeps the move speed constant.

@@ -60,13 +60,13 @@ namespace Solbetor.GameFlow
                 audioSource.Stop();
                 audioSource.clip = GetAudioClip(mixerType);
 
-                YuGfSoundItemVolume ie = CreateItemVolume(mixerType, transform, mixerType.ToString(), _audio.GetVolume(mixerType));
+                YuGfSoundItemVolume item = CreateItemVolume(mixerType, transform, mixerType.ToString(), _audio.GetVolume(mixerType));
                 // Listeners are added after the slider gets its start value, so setting it does
                 // not call SetVolume or redraw the text.
-                ie.ToggleEl.toggle.onValueChanged.AddListener((value) => { OnToggleChanged(mixerType, value); });
-                ie.SliderWithVolumeEl.slider.onValueChanged.AddListener((value) => { OnSliderChanged(mixerType, value); });
+                item.ToggleEl.toggle.onValueChanged.AddListener((value) => { OnToggleChanged(mixerType, value); });
+                item.SliderWithVolumeEl.slider.onValueChanged.AddListener((value) => { OnSliderChanged(mixerType, value); });
                 // TryAdd keeps the first row if a channel appears twice.
-                _panels.TryAdd(mixerType, ie);
+                _panels.TryAdd(mixerType, item);
             }
         }
 
@@ -92,9 +92,9 @@ namespace Solbetor.GameFlow
                     if (key != YuAuMixerType.Master)
                     {
                         // Channels without a row are skipped.
-                        if (_panels.TryGetValue(key, out YuGfSoundItemVolume val))
+                        if (_panels.TryGetValue(key, out YuGfSoundItemVolume item))
                         {
-                            val.ToggleEl.toggle.isOn = value;
+                            item.ToggleEl.toggle.isOn = value;
                         }
                     }
                 }
@@ -146,11 +146,11 @@ namespace Solbetor.GameFlow
                     source.clip = null;
                 }
 
-                if (_panels.TryGetValue(mixerType, out YuGfSoundItemVolume imclip))
+                if (_panels.TryGetValue(mixerType, out YuGfSoundItemVolume item))
                 {
                     // Clears the lambdas added in Awake, which capture this panel.
-                    imclip.ToggleEl.toggle.onValueChanged.RemoveAllListeners();
-                    imclip.SliderWithVolumeEl.slider.onValueChanged.RemoveAllListeners();
+                    item.ToggleEl.toggle.onValueChanged.RemoveAllListeners();
+                    item.SliderWithVolumeEl.slider.onValueChanged.RemoveAllListeners();
                 }
             }
         }

@@ -24,8 +24,8 @@ namespace Modules.UtilityAI
             bestIndex = -1;
 
             // Stage 1: Filter
-            Span<int> temp = stackalloc int[count];
-            var tempLength = 0;
+            Span<int> passing = stackalloc int[count];
+            var passingCount = 0;
 
             for (int i = 0; i < count; i++)
             {
@@ -33,16 +33,16 @@ namespace Modules.UtilityAI
                 if (buffer[i] < _minThreshold)
                     continue;
 
-                temp[tempLength++] = i;
+                passing[passingCount++] = i;
             }
 
-            if (tempLength == 0)
+            if (passingCount == 0)
             {
                 return false;
             }
 
             // Stage 2: Random
-            bestIndex = temp[UnityEngine.Random.Range(0, tempLength)];
+            bestIndex = passing[UnityEngine.Random.Range(0, passingCount)];
             return true;
         }
     }

@@ -28,9 +28,9 @@ namespace Modules.UtilityAI
             var decisions = new KeyValuePair<TKey, IDecision>[count];
             for (int i = 0; i < count; i++)
             {
-                var ii = _decisions[i];
-                var key = ii.key;
-                var decision = ii.asset.Create(context);
+                var info = _decisions[i];
+                var key = info.key;
+                var decision = info.asset.Create(context);
                 decisions[i] = new(key, decision);
             }
 

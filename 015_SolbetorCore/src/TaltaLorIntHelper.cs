@@ -11,8 +11,8 @@ namespace Solbetor.Core
         public static bool IntMove(ref int from, int fromMax, ref int to, int toMax, int chargeVolume)
         {
             int chargeStart = Mathf.Min(chargeVolume, from);
-            int estableVolume = toMax - to;
-            int move = Mathf.Min(chargeStart, estableVolume);
+            int freeSpace = toMax - to;
+            int move = Mathf.Min(chargeStart, freeSpace);
 
             if (move <= 0)
                 return false;

@@ -131,12 +131,12 @@ namespace Solbetor.Core
         /// </summary>
         public void Return(E prefabOrInstance)
         {
-            var parentstring = GetPrefabName(prefabOrInstance);
+            var poolName = GetPrefabName(prefabOrInstance);
 
-            if (!_pools.TryGetValue(parentstring, out var pool))
+            if (!_pools.TryGetValue(poolName, out var pool))
             {
-                pool = CreatePool(parentstring);
-                _pools.Add(parentstring, pool);
+                pool = CreatePool(poolName);
+                _pools.Add(poolName, pool);
             }
 
             // Guards against double return. Contains is a linear scan over the stack, so cost

@@ -12,32 +12,32 @@ namespace Solbetor.Kinematic.Character
 
         public abstract void UpdateMovement(out UnityEngine.Vector3 goalPosition, out UnityEngine.Quaternion goalRotation, float deltaTime);
 
-        protected void ControlGravity(IYuKiMotorGetter cc)
+        protected void ControlGravity(IYuKiMotorGetter motor)
         {
-            if (cc is IYuKiGravityGetterSetter gravitySetter)
+            if (motor is IYuKiGravityGetterSetter gravitySetter)
             {
                 // TryAdd keeps the first saved value, so re-entry restores the gravity from before
                 // any control.
-                _savedGravity.TryAdd(cc, gravitySetter.Gravity);
+                _savedGravity.TryAdd(motor, gravitySetter.Gravity);
             }
 
-            Motors.Add(cc);
+            Motors.Add(motor);
         }
 
-        protected void UnControlGravity(IYuKiMotorGetter cc)
+        protected void UnControlGravity(IYuKiMotorGetter motor)
         {
-            if (cc is IYuKiGravityGetterSetter gravitySetter)
+            if (motor is IYuKiGravityGetterSetter gravitySetter)
             {
                 // Only gravity saved by ControlGravity is restored, and any other motor keeps its
                 // current gravity.
-                if (_savedGravity.TryGetValue(cc, out var gravity))
+                if (_savedGravity.TryGetValue(motor, out var gravity))
                 {
                     gravitySetter.Gravity = gravity;
-                    _savedGravity.Remove(cc);
+                    _savedGravity.Remove(motor);
                 }
             }
 
-            Motors.Remove(cc);
+            Motors.Remove(motor);
         }
     }
 }

@@ -102,9 +102,9 @@ namespace Solbetor.Kinematic.Motor
         {
             // QueryTriggerInteraction.Collide lets trigger colliders on the water layer count as
             // hits.
-            var ct = Owner.Motor.CharacterOverlap(Owner.Motor.TransientPosition, Owner.Motor.TransientRotation, _probedColliders, _waterLayer.value, QueryTriggerInteraction.Collide);
+            var hitCount = Owner.Motor.CharacterOverlap(Owner.Motor.TransientPosition, Owner.Motor.TransientRotation, _probedColliders, _waterLayer.value, QueryTriggerInteraction.Collide);
 
-            if (ct > 0 && _probedColliders[0])
+            if (hitCount > 0 && _probedColliders[0])
             {
                 var waterPoint = Physics.ClosestPoint(_waterReferencePoint.position, _probedColliders[0], _probedColliders[0].transform.position, _probedColliders[0].transform.rotation);
 

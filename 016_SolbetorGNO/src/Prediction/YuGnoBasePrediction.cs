@@ -221,8 +221,8 @@ namespace Solbetor.GNO.Prediction
                 return false;
             }
             // Squared to match sqrMagnitude, which avoids a square root per check.
-            var maxMagnitude = _maxInputMagnitude * _maxInputMagnitude;
-            return direction.sqrMagnitude <= maxMagnitude;
+            var sqrMaxMagnitude = _maxInputMagnitude * _maxInputMagnitude;
+            return direction.sqrMagnitude <= sqrMaxMagnitude;
         }
 
         private static bool IsFinite(float value)
