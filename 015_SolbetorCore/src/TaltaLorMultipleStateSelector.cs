@@ -150,7 +150,7 @@ namespace Solbetor.Core
             CurrentState = rootState;
             // Switching roots always raises OnStateChanged, even when moving to the same root with
             // a single registered root.
-            InvokeStateChanged(rootState, (Enum) selector.Current);
+            InvokeStateChanged(rootState, selector.Current);
         }
 
         private void InvokeStateChanged(TRootEnum rootState, Enum entryState)

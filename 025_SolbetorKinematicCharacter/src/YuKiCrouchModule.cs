@@ -32,9 +32,9 @@ namespace Solbetor.Kinematic.Character
 
         public override void OnCharacterCycleConditionSetup(YuKiCharacter character)
         {
-            Condition.Add((IFunction<bool>)new InlineFunction<bool>(() => Owner.MovementModule.Condition.Invoke()));
-            Condition.Add((IFunction<bool>)new InlineFunction<bool>(() => Owner.GravityModule.IsGrounded));
-            Condition.Add((IFunction<bool>)new InlineFunction<bool>(() => Owner.ModelModule.ViewModel.CurrentModelConfig));
+            Condition.Add(new InlineFunction<bool>(() => Owner.MovementModule.Condition.Invoke()));
+            Condition.Add(new InlineFunction<bool>(() => Owner.GravityModule.IsGrounded));
+            Condition.Add(new InlineFunction<bool>(() => Owner.ModelModule.ViewModel.CurrentModelConfig));
         }
 
         public void SetCrouchInput(bool crouchDown, bool crouchUp)
