@@ -22,8 +22,7 @@ namespace Solbetor.ExtCamera
                 return existTransform.GetComponent<CinemachineCamera>();
             }
 
-            var cameraLive = transform.CreateGo<CinemachineCamera>(cameraName);
-            return cameraLive;
+            return transform.CreateGo<CinemachineCamera>(cameraName);
         }
 
         public static CinemachineThirdPersonFollow GetOrAddThirdPersonFollow(CinemachineCamera camera)

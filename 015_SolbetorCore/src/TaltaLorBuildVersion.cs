@@ -58,8 +58,7 @@ namespace Solbetor.Core
             // - 0.0.0 (…)".
             if (Application.isEditor)
             {
-                var version = BlankVersionNumber;
-                return $"{GetPlatform()} {BuildVersion(version)}";
+                return $"{GetPlatform()} {BuildVersion(BlankVersionNumber)}";
             }
 
             var path = GetVersionFilePath();

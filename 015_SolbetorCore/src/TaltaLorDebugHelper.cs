@@ -28,8 +28,7 @@ namespace Solbetor.Core
             Vector3 posA = Vector3.zero;
             Vector3 posB = Vector3.zero;
 
-            int count = segments;
-            for (int i = 0; i < count; ++i)
+            for (int i = 0; i < segments; ++i)
             {
                 posA.x = Mathf.Cos(angle * i);
                 posA.y = Mathf.Sin(angle * i);

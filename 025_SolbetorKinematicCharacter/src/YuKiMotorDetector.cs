@@ -87,8 +87,7 @@ namespace Solbetor.Kinematic.Character
                 return;
             }
 
-            var trans = processTransform;
-            var motor = _motors.ExtGetOrRegisterValue(trans, false);
+            var motor = _motors.ExtGetOrRegisterValue(processTransform, false);
             // A body with no motor is ignored.
             if (motor == null)
             {

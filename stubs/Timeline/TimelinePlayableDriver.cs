@@ -106,8 +106,7 @@ namespace UnityEngine.Timeline
                 if (target == null) continue;
                 foreach (var receiver in target.GetComponents<INotificationReceiver>())
                 {
-                    var r = receiver;
-                    PlayableNode.Call(() => r.OnNotify(_root.AsPlayable, (INotification)marker, binding));
+                    PlayableNode.Call(() => receiver.OnNotify(_root.AsPlayable, (INotification)marker, binding));
                 }
             }
         }

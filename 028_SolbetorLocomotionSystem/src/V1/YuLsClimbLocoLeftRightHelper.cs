@@ -27,8 +27,7 @@ namespace Solbetor.Locomotion.System.V1
             var minStep = GetLeftRightMinStep(c, p, true);
             var precision = GetLeftRightPrecision(c, p, true);
             var samplePoint = m.Helper.GenerateSamplePoints(point, dir, length, precision);
-            var result = CanShimmyWithCalcMultiplier(m, p, dir, length, samplePoint, radius, minStep);
-            return result;
+            return CanShimmyWithCalcMultiplier(m, p, dir, length, samplePoint, radius, minStep);
         }
 
         public static bool CanJumpLeftRight(YuKiMotor m, YuLsClimbConfig c, YuLsClimbParams p, bool isRight)
@@ -41,8 +40,7 @@ namespace Solbetor.Locomotion.System.V1
             var minStep = GetLeftRightMinStep(c, p, false);
             var precision = GetLeftRightPrecision(c, p, false);
             var samplePoint = m.Helper.GenerateSamplePoints(point, dir, length, precision);
-            var result = CanJumpWithCalcMultiplier(m, p, dir, length, samplePoint, radius, minStep);
-            return result;
+            return CanJumpWithCalcMultiplier(m, p, dir, length, samplePoint, radius, minStep);
         }
 
         /// <summary>
