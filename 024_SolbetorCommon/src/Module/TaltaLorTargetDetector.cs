@@ -156,7 +156,7 @@ namespace Solbetor.Common.Module
                 return true;
             
             // Ignore Raycast layer를 무시, trigger 무시
-            var mask = ~(1 << 2);
+            var mask = Physics.DefaultRaycastLayers;
             
             if (Physics.SphereCast(
                     eyePos, 

@@ -144,11 +144,11 @@ namespace Solbetor.Locomotion.System.V1
             
             var isGroundedOrForce = MotorCharacter.MotorModule.ground.IsGrounded || ForceIsGrounded;
             
-            // Swimming and stance 999 always count as locomotion, whatever the grounding.
+            // Swimming and NoClip always count as locomotion, whatever the grounding.
             calculatedAnimStruct.ToLocomotion =
                 (stance is YuKimStanceMode.Standing or YuKimStanceMode.Crouching && isGroundedOrForce) ||
                 (stance is YuKimStanceMode.Swimming) ||
-                (stance is 999);
+                (stance is YuKimStanceMode.NoClip);
             calculatedAnimStruct.ToFalling = !calculatedAnimStruct.ToLocomotion;
 
 
