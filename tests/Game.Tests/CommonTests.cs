@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>What a scene holds for the common gameplay jobs: humanoid models, weapons, crates, sounds.</summary>
+    /// <summary>What a scene holds for common gameplay: humanoid models, weapons, crates, sounds.</summary>
     internal static class CommonScene
     {
         private static readonly (HumanBodyBones Bone, HumanBodyBones Parent, float X, float Y, float Z)[] Bones =

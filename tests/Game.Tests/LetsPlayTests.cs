@@ -17,7 +17,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// What a LetsPlay level holds (r012 §2.1): a room and a session entity with their installers in order, the join,
+    /// What a LetsPlay level holds: a room and a session entity with their installers in order, the join,
     /// cancel and finish trigger zones, the three panels, a floor with a lava tile, two outlined collectables, and a
     /// player with the human motor and an interact zone.
     /// </summary>
