@@ -143,14 +143,9 @@ namespace Modules.GOAP
         /// <param name="b">The index of the second element.</param>
         private void Swap(int a, int b)
         {
-            ref var tmpA = ref _heap[a];
-            ref var tmpB = ref _heap[b];
-
-            var temp = _heap[b];
-            var tempSource = _heap[a];
-
-            tmpA = temp;
-            tmpB = tempSource;
+            var temp = _heap[a];
+            _heap[a] = _heap[b];
+            _heap[b] = temp;
         }
 
         /// <summary>
