@@ -46,7 +46,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TransformPoolReturnsARentedItemAfterItsDelay()
+        public void TransformPoolReturnsARentedItemAfterItsDelayAndOneRentedAgainAfterItsNewDelay()
         {
             Engine.Fresh();
             var prefab = new GameObject("Step").transform;
@@ -62,19 +62,9 @@ namespace Game.Tests
 
             EngineLoop.RunFor(0.2f);
             Assert.False(step.gameObject.activeSelf);
-        }
 
-        [Fact]
-        public void TransformPoolLeavesAnItemReturnedEarlyAndRentedAgainActiveUntilItsNewDelayEnds()
-        {
-            Engine.Fresh();
-            var prefab = new GameObject("Step").transform;
-            var root = Engine.SceneRoot();
-            var transformPool = root.AddComponent<TaltaLorTransformPool>();
-            Engine.Set(transformPool, "_initPrefabs", new[] { new TaltaLorTransformPoolItem { prefab = prefab, count = 1 } });
-            root.SetActive(true);
-            EngineLoop.Step();
-
+            // Returned early and rented again in the same frame, it stays with its new renter
+            // until its own delay ends.
             var first = TaltaLorTransformPool.Instance.RentAndReturn(prefab, 0.5f);
             TaltaLorTransformPool.Instance.Pool.Return(first);
             var second = TaltaLorTransformPool.Instance.RentAndReturn(prefab, 1f);
