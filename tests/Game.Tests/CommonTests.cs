@@ -336,6 +336,9 @@ namespace Game.Tests
             manager.InvokeHit(hit);
             Assert.Equal(new[] { "Decal", "Push" }, log);
             Assert.Equal(new Vector3(0f, 0f, 2f), body.linearVelocity);
+            var farCrate = CommonScene.Crate(new Vector3(3f, 0f, 5f), 30);
+            manager.InvokeHit(CommonScene.Hit(new Vector3(3f, 0f, 3f), farCrate.GetComponent<Collider>(), 10, 2f));
+            Assert.Equal(new Vector3(0f, 0f, 2f), farCrate.GetComponent<Rigidbody>().linearVelocity);
             Assert.False(crate.GetComponent<TaltaLorHealthable>().GetHealth().IsEmpty());
 
             manager.InvokeHit(hit);
