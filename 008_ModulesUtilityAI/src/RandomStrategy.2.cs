@@ -20,7 +20,8 @@ namespace Modules.UtilityAI
                 if (_minThreshold >= buffer[i].Value)
                     continue;
 
-                // The int overload of Random.Range excludes its upper bound; each eligible entry replaces the pick with probability 1/n, so the choice is uniform.
+                // The int overload of Random.Range excludes its upper bound; each eligible entry
+                // replaces the pick with probability 1/n, so the choice is uniform.
                 if (UnityEngine.Random.Range(0, ++n) == 0) bestIndex = i;
                 ok = true;
             }

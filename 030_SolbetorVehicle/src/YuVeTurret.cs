@@ -66,8 +66,8 @@ namespace Solbetor.Vehicle
         public YuVeTurretIntent Intent => _intent;
 
         /// <summary>
-        /// Forces the lasers off on enable and clears _laserVisible to match. The next Update then
-        /// does nothing, and the lasers stay hidden until a true intent is seen.
+        /// Forces the lasers off on enable and clears _laserVisible to match, so the next Update
+        /// shows them again if the intent still asks for them.
         /// </summary>
         private void OnEnable()
         {
