@@ -228,35 +228,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AShimmyTowardTheLedgeEndStopsAtTheLastSupportedSample()
+        public void AShimmyTowardTheLedgeEndOrAShortGapInTheLedgeStopsAtTheLastSupportedSample()
         {
-            Engine.Fresh();
-            Ledge();
-            var character = Character(new Vector3(2.75f, 2.8f, 0.45f));
-            FallToGrab(character);
-            Play(character, 0.6f, default);
+            foreach (var (gap, startX, stopMin, stopMax) in new[] { (false, 2.75f, 2.9f, 3f), (true, 0f, 0.05f, 0.15f) })
+            {
+                Engine.Fresh();
+                if (gap)
+                {
+                    // Two ledge boxes with a 0.06 m gap between x 0.17 and 0.23.
+                    KinematicMotorTests.Floor();
+                    KinematicMotorTests.Box("Ledge", new Vector3(-1.415f, 3.7f, 2f), new Vector3(3.17f, 0.6f, 2f), Quaternion.identity);
+                    KinematicMotorTests.Box("Ledge", new Vector3(1.615f, 3.7f, 2f), new Vector3(2.77f, 0.6f, 2f), Quaternion.identity);
+                }
+                else
+                {
+                    Ledge();
+                }
+                var character = Character(new Vector3(startX, 2.8f, 0.45f));
+                FallToGrab(character);
+                Play(character, 0.6f, default);
 
-            Play(character, EngineLoop.FrameTime, Move(Vector3.right));
-            Assert.True(InState(character, "LedgeFreeShimmyRight"));
-            Play(character, 0.8f, default);
-            Assert.InRange(Position(character).x, 2.9f, 3f);
-        }
-
-        [Fact]
-        public void AShimmyTowardAShortGapInTheLedgeStopsBeforeTheGap()
-        {
-            Engine.Fresh();
-            KinematicMotorTests.Floor();
-            KinematicMotorTests.Box("Ledge", new Vector3(-1.415f, 3.7f, 2f), new Vector3(3.17f, 0.6f, 2f), Quaternion.identity);
-            KinematicMotorTests.Box("Ledge", new Vector3(1.615f, 3.7f, 2f), new Vector3(2.77f, 0.6f, 2f), Quaternion.identity);
-            var character = Character(new Vector3(0f, 2.8f, 0.45f));
-            FallToGrab(character);
-            Play(character, 0.6f, default);
-
-            Play(character, EngineLoop.FrameTime, Move(Vector3.right));
-            Assert.True(InState(character, "LedgeFreeShimmyRight"));
-            Play(character, 0.8f, default);
-            Assert.InRange(Position(character).x, 0.05f, 0.15f);
+                Play(character, EngineLoop.FrameTime, Move(Vector3.right));
+                Assert.True(InState(character, "LedgeFreeShimmyRight"));
+                Play(character, 0.8f, default);
+                Assert.InRange(Position(character).x, stopMin, stopMax);
+            }
         }
 
         [Fact]
