@@ -40,8 +40,9 @@ namespace Solbetor.GNO.Basic
         private const int MaxPendingInputs = 256;
         private const int MaxQueuedServerInputs = 256;
         /// <summary>
-        /// The server simulates at most this many new commands per tick for this player, so a burst
-        /// of late inputs drains over several ticks instead of teleporting the character.
+        /// The server earns one command per tick for this player and saves at most this many, so a
+        /// burst of late inputs drains over several ticks instead of teleporting the character, and
+        /// extra commands per tick never move it faster than one per tick.
         /// </summary>
         private const int MaxServerCommandsPerTick = 4;
         private const int MaxSnapshots = 32;
@@ -62,6 +63,7 @@ namespace Solbetor.GNO.Basic
         private int _nextInputSequence;
         private int _lastReceivedSequence;
         private int _lastProcessedSequence;
+        private int _serverCommandBudget;
         private int _lastAuthoritativeTick = -1;
         private int _lastReconciledSequence;
         private bool _hasRemoteSnapshot;
@@ -86,6 +88,7 @@ namespace Solbetor.GNO.Basic
             _nextInputSequence = 0;
             _lastReceivedSequence = 0;
             _lastProcessedSequence = 0;
+            _serverCommandBudget = 0;
             _lastAuthoritativeTick = -1;
             _lastReconciledSequence = 0;
             _pendingInputs.Clear();
@@ -254,12 +257,12 @@ namespace Solbetor.GNO.Basic
 
         private void ProcessServerInputQueue()
         {
-            var processed = 0;
-            while (_serverInputQueue.Count > 0 && processed < MaxServerCommandsPerTick)
+            _serverCommandBudget = Mathf.Min(_serverCommandBudget + 1, MaxServerCommandsPerTick);
+            while (_serverInputQueue.Count > 0 && _serverCommandBudget > 0)
             {
                 var command = _serverInputQueue.Dequeue();
                 // Unreliable delivery can duplicate or reorder commands; anything at or below the
-                // last processed sequence is skipped and does not count toward the per-tick limit.
+                // last processed sequence is skipped and does not spend the budget.
                 if (command.Sequence <= _lastProcessedSequence)
                 {
                     continue;
@@ -267,7 +270,7 @@ namespace Solbetor.GNO.Basic
 
                 SimulateCommand(command);
                 _lastProcessedSequence = command.Sequence;
-                processed++;
+                _serverCommandBudget--;
             }
         }
 
