@@ -63,9 +63,9 @@ namespace Atomic.Game {
                 
                 // 가까울수록 강하게 밀림
                 var strength = 1f - distSq / (_radius * _radius);
-                // Every neighbour pushes to the same side of moveDir, so the effect is a
-                // consistent veer rather than a push directly away.
+                // Each neighbour pushes sideways off moveDir, to the side away from it.
                 var side = Vector3.Cross(Vector3.up, moveDir);
+                if (Vector3.Dot(side, toOtherDir) > 0f) side = -side;
 
                 avoidance += side * strength;
             }

@@ -149,8 +149,10 @@ namespace Game.Tests
             Assert.Null(enemy.GetValue(Ai_Api.Ai_Target).Value);
         }
 
-        [Fact]
-        public void ANavMeshChaseBlockedByTheCapsuleCastFollowsThePathBentAsideByAnAgentAheadAndSearchesAtItsEnd()
+        [Theory]
+        [InlineData(-1f)]
+        [InlineData(1f)]
+        public void ANavMeshChaseBlockedByTheCapsuleCastFollowsThePathBentAsideByAnAgentAheadAndSearchesAtItsEnd(float agentSide)
         {
             Engine.Fresh();
             var root = CycleScene();
@@ -162,7 +164,7 @@ namespace Game.Tests
             Engine.Set(api, "_pointStoppingDistance", new Const<float>(0.3f));
             var ledge = Engine.Child(root, "Ledge", new Vector3(0, 1, 8.58f));
             ledge.AddComponent<BoxCollider>().size = new Vector3(4, 1, 0.4f);
-            var agent = Engine.Child(root, "Agent", new Vector3(-1f, 0, 3f));
+            var agent = Engine.Child(root, "Agent", new Vector3(agentSide, 0, 3f));
             agent.layer = Unit;
             agent.AddComponent<SphereCollider>().radius = 0.1f;
             root.SetActive(true);
@@ -173,7 +175,7 @@ namespace Game.Tests
             for (var end = Time.time + 4f; Decision(enemy) == Ai_DecisionType.Combat && Time.time < end;)
             {
                 EngineLoop.Step();
-                maxSide = Mathf.Max(maxSide, enemy.transform.position.x);
+                maxSide = Mathf.Max(maxSide, -agentSide * enemy.transform.position.x);
             }
 
             Assert.Equal(Ai_DecisionType.Search, Decision(enemy));
