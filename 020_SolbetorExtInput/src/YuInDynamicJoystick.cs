@@ -11,7 +11,7 @@ namespace Solbetor.ExtInput
     {
         /// <summary>
         /// Pixels the pointer may travel from the background centre before the background follows
-        /// it.
+        /// it; never less than the radius, so full input stays reachable.
         /// </summary>
         public float moveThreshold = 50f;
 
@@ -34,11 +34,12 @@ namespace Solbetor.ExtInput
             );
 
             var magnitude = pos.magnitude;
-            // Moves the background by the overshoot only; e.g. pos length 80 with threshold 50
+            var threshold = Mathf.Max(moveThreshold, radius);
+            // Moves the background by the overshoot only; e.g. pos length 130 with threshold 100
             // shifts it 30 toward the pointer.
-            if (magnitude > moveThreshold)
+            if (magnitude > threshold)
             {
-                var difference = pos.normalized * (magnitude - moveThreshold);
+                var difference = pos.normalized * (magnitude - threshold);
                 background.anchoredPosition += difference;
             }
 

@@ -318,6 +318,12 @@ namespace Game.Tests
             joystick.OnDrag(Pointer(new Vector2(300f, 400f)));
             Assert.Equal(new Vector2(0.6f, 0.8f), joystick.Direction);
 
+            var dynamic = Joystick<YuInDynamicJoystick>();
+            EngineLoop.Step();
+            dynamic.OnDrag(Pointer(new Vector2(300f, 0f)));
+            Assert.Equal(new Vector2(1f, 0f), dynamic.Direction);
+            Assert.Equal(new Vector2(200f, 0f), dynamic.background.anchoredPosition);
+
             var horizontal = Joystick<YuInHorizontalJoystick>();
             horizontal.OnDrag(Pointer(new Vector2(-50f, 70f)));
             Assert.Equal(new Vector2(-0.5f, 0f), horizontal.Direction);
