@@ -29,9 +29,8 @@ namespace Solbetor.ExtInput
 
         public void OnPointerUp(PointerEventData eventData)
         {
+            // The press edge stays until consumed, so a tap released before the next read still counts.
             IsPressed = false;
-            // Clearing here drops a press that was released before anything consumed it.
-            _isDown = false;
         }
     }
 }

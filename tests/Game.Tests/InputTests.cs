@@ -240,6 +240,9 @@ namespace Game.Tests
                 jump.OnPointerDown(Pointer(Vector2.zero));
                 Assert.True(input.IsJumpDown);
                 Assert.False(input.IsJumpDown);
+                jump.OnPointerDown(Pointer(Vector2.zero));
+                jump.OnPointerUp(Pointer(Vector2.zero));
+                Assert.True(input.IsJumpDown);
             }
             finally
             {
