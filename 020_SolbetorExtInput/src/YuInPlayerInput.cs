@@ -570,9 +570,6 @@ namespace Solbetor.ExtInput
         {
             get
             {
-                // A non-null ExternalZoomFunc replaces this horizontal look value and is returned
-                // without scaling; ZoomAxis itself never reads it.
-                if (ExternalZoomFunc != null) return ExternalZoomFunc();
                     var v = LookHorizontal.ReadValue<float>();
 
                     return ActiveInputType switch
@@ -603,8 +600,10 @@ namespace Solbetor.ExtInput
         {
             get
             {
-                // Mouse scroll and gamepad zoom use separate sensitivities, for example with a
-                // scroll of 120 and a sensitivity of 0.01 the result is 1.2.
+                // A non-null ExternalZoomFunc replaces the zoom value and is returned without
+                // scaling. Mouse scroll and gamepad zoom use separate sensitivities, for example
+                // with a scroll of 120 and a sensitivity of 0.01 the result is 1.2.
+                if (ExternalZoomFunc != null) return ExternalZoomFunc();
                 var v = Zoom.ReadValue<float>();
 
                 return ActiveInputType switch

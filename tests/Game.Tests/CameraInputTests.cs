@@ -1,4 +1,5 @@
 using Solbetor.ExtCamera;
+using Solbetor.ExtInput;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
@@ -44,6 +45,12 @@ namespace Game.Tests
             Mouse.current.Set("Zoom", 1f);
             EngineLoop.RunFor(1.5f);
             Assert.Equal(2f, Vector3.Distance(RootOffset, main.position), 2);
+            Mouse.current.Set("Zoom", 0f);
+            YuInInput.PlayerDefault.ExternalZoomFunc = () => -1f;
+            EngineLoop.RunFor(1.5f);
+            YuInInput.PlayerDefault.ExternalZoomFunc = null;
+            Assert.Equal(10f, Vector3.Distance(RootOffset, main.position), 2);
+            Assert.InRange(Yaw(main), 50f, 62f);
 
             Mouse.current.Press("AimCamera");
             EngineLoop.Step();
