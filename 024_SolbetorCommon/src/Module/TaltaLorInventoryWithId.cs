@@ -140,8 +140,8 @@ namespace Solbetor.Common.Module
             if (!items.TryGetValue(id, out var entry))
                 return false;
             
-            // Non-stackable entries can never be removed through this path, even with range 1.
-            if (!IsStackable(entry.item))
+            // A non-stackable entry holds one item and is removed with range 1 only.
+            if (!IsStackable(entry.item) && range != 1)
                 return false;
             
             // Partial removal is refused outright. Having 2 and removing 3 returns false and
@@ -186,8 +186,7 @@ namespace Solbetor.Common.Module
         public void Clear()
         {
             // Works on a snapshot because Remove changes the dictionary while it is being
-            // enumerated. Non-stackable entries are refused by RemoveInternal and stay in the
-            // inventory.
+            // enumerated.
             foreach (var (id, entry) in items.ToArray())
                 RemoveInternal(id, entry.count);
         }
